@@ -1,0 +1,15 @@
+using LanviTia.CommonData.Attributes;
+
+namespace LanviTia.Gen7.Swimming.Common.Enums;
+
+/// <summary>
+/// None is value 0 and has no display string, so it stands for an unset backplane.
+/// </summary>
+public enum BackplaneType
+{
+    None,
+    [DisplayString(ResourceKey = "Legacy")]
+    Legacy,
+    [DisplayString(ResourceKey = "Serial")]
+    Serial
+}

@@ -1,0 +1,24 @@
+using LanviTia.CommonData.Attributes;
+
+namespace LanviTia.Gen7.Swimming.Common.Enums;
+
+/// <summary>
+/// Only Closed and Open are shown; Corroded and Shorted stay out of the display lists.
+/// </summary>
+public enum InputState
+{
+    [DisplayExclusion]
+    None,
+
+    [DisplayString(ResourceKey = "Closed")]
+    Closed,
+
+    [DisplayExclusion]
+    Corroded,
+
+    [DisplayExclusion]
+    Shorted,
+
+    [DisplayString(ResourceKey = "Open")]
+    Open
+}

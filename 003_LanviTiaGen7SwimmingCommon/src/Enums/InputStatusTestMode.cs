@@ -1,0 +1,24 @@
+using LanviTia.CommonData.Attributes;
+
+namespace LanviTia.Gen7.Swimming.Common.Enums;
+
+/// <summary>
+/// MaxHold and EsdTest keep display strings but are excluded, so they never appear as selectable
+/// modes.
+/// </summary>
+public enum InputStatusTestMode
+{
+    [DisplayString(ResourceKey = "PreMeetCheck")]
+    PreMeet,
+
+    [DisplayString(ResourceKey = "RealTime")]
+    RealTime,
+
+    [DisplayExclusion]
+    [DisplayString(ResourceKey = "MaxHold")]
+    MaxHold,
+
+    [DisplayExclusion]
+    [DisplayString("ESD Tests")]
+    EsdTest
+}

@@ -1,0 +1,13 @@
+namespace LanviTia.Gen7.Swimming.Common.Enums;
+
+/// <summary>
+/// InDeckService is fixed at 7, so the values between 3 and 7 have no name.
+/// </summary>
+public enum TimerType
+{
+    None,
+    Gen7Timer,
+    Gen7TimerLite,
+    InDeckCustomer,
+    InDeckService = 7
+}

@@ -1,0 +1,28 @@
+namespace LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
+
+/// <summary>
+/// Unknown is value 0; the Error values name specific reasons an update cannot go ahead.
+/// </summary>
+public enum FirmwareUpdateStatus
+{
+    Unknown,
+    Pending,
+    Starting,
+    InProgress,
+    Done,
+    NotStarted,
+    Failed,
+
+    ErrorUpdateInProgress,
+
+    ErrorFirmwarePackageCorrupt,
+
+    ErrorPackageDeviceMismatch,
+
+    Reflashing,
+    ChecksumComplete,
+    Notifying,
+    Cancelled,
+    Uploading,
+    TimedOut
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Prism holds subscribers of this event weakly unless keepSubscriberReferenceAlive is set.
+    /// </summary>
+    public class CompleteResultsUpdatedEvent : PubSubEvent<CompleteResultsUpdatedEventInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload is ConnectionStateInfo, not a type ending in EventInfo.
+    /// </summary>
+    public class ConnectionStateChangedEvent : PubSubEvent<ConnectionStateInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries CurrentEventHeatChangeEventInfo to every subscriber of this event type.
+    /// </summary>
+    public class CurrentEventHeatChangedEvent : PubSubEvent<CurrentEventHeatChangeEventInfo>
+    {
+    }
+}

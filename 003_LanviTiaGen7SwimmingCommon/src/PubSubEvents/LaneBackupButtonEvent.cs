@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries LaneBackupButtonEventInfo to subscribers through the shared aggregator.
+    /// </summary>
+    public class LaneBackupButtonEvent : PubSubEvent<LaneBackupButtonEventInfo>
+    {
+    }
+}

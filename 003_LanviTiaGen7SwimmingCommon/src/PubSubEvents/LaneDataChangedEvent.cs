@@ -1,0 +1,15 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Event triggered when we toggle the lane being used
+    /// </summary>
+    /// <remarks>
+    /// Was SetLaneOnOffMsg
+    /// </remarks>
+    public class LaneDataChangedEvent : PubSubEvent<LaneDataChangedEventInfo>
+    {
+    }
+}

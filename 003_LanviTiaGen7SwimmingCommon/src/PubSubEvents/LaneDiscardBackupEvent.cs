@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload type is SetLaneDiscardBackupEventInfo, which is named differently from this event.
+    /// </summary>
+    public class LaneDiscardBackupEvent : PubSubEvent<SetLaneDiscardBackupEventInfo>
+    {
+    }
+}

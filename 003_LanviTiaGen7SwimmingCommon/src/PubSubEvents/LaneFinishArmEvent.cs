@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries LaneFinishArmEventInfo, whereas FinishArmEvent passes LaneData directly.
+    /// </summary>
+    public class LaneFinishArmEvent : PubSubEvent<LaneFinishArmEventInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload is LaneOnOffEventInfo, separate from LaneDataChangedEvent and its info type.
+    /// </summary>
+    public class LaneOnOffEvent : PubSubEvent<LaneOnOffEventInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries LanePlaceAdjustmentEventInfo and is distinct from UpdateLanePlacesEvent.
+    /// </summary>
+    public class LanePlaceAdjustmentEvent : PubSubEvent<LanePlaceAdjustmentEventInfo>
+    {
+    }
+}

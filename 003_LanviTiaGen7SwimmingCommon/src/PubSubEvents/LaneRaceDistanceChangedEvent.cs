@@ -1,0 +1,13 @@
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+using Prism.Events;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Separate from CurrentRaceDistanceChangedEvent; its payload is
+    /// LaneRaceDistanceChangedEventInfo.
+    /// </summary>
+    public class LaneRaceDistanceChangedEvent : PubSubEvent<LaneRaceDistanceChangedEventInfo>
+    {
+    }
+}

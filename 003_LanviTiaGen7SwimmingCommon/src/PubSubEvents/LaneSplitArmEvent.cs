@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries LaneSplitArmEventInfo; finish arming uses LaneFinishArmEvent instead.
+    /// </summary>
+    public class LaneSplitArmEvent : PubSubEvent<LaneSplitArmEventInfo>
+    {
+    }
+}

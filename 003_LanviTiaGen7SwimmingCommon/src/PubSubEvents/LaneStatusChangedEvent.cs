@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload LaneStatusChangedEventInfo is published through the shared Prism aggregator.
+    /// </summary>
+    public class LaneStatusChangedEvent : PubSubEvent<LaneStatusChangedEventInfo>
+    {
+    }
+}

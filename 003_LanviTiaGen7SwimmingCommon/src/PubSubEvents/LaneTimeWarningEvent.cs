@@ -1,0 +1,13 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries LaneTimeWarningEventInfo; subscribers choose their thread with ThreadOption.
+    /// </summary>
+    public class LaneTimeWarningEvent : PubSubEvent<LaneTimeWarningEventInfo>
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload is LaneTouchEventInfo; each publish reaches all live subscribers.
+    /// </summary>
+    public class LaneTouchEvent : PubSubEvent<LaneTouchEventInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries NoopEventInfo and is otherwise published like any PubSubEvent.
+    /// </summary>
+    public class NoopEvent : PubSubEvent<NoopEventInfo>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Prism.Events;
+
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries PaceClockNewDataInfo to subscribers when published.
+    /// </summary>
+    public class PaceClockNewDataLoadedEvent : PubSubEvent<PaceClockNewDataInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Contains the lanes with NO packets received for race reset
+    /// </summary>
+    public class RaceResetEvent : PubSubEvent<RaceResetEventInfo>
+    {
+    }
+}

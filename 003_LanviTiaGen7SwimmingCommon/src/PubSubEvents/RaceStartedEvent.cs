@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload is RaceStartedEventInfo; RaceFinishedEvent carries its own RaceFinishedEventInfo.
+    /// </summary>
+    public class RaceStartedEvent : PubSubEvent<RaceStartedEventInfo>
+    {
+    }
+}

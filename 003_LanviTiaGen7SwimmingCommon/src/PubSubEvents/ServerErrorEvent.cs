@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload ServerErrorEventInfo is published through the shared aggregator.
+    /// </summary>
+    public class ServerErrorEvent : PubSubEvent<ServerErrorEventInfo>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using Prism.Events;
+
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Carries ServerLogLevelChangedEventInfo to subscribers when published.
+    /// </summary>
+    public class ServerLogLevelChangedEvent : PubSubEvent<ServerLogLevelChangedEventInfo>
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+using Prism.Events;
+using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
+
+namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
+{
+    /// <summary>
+    /// Payload SwimEventUpdatedEventInfo is delivered to subscribers on publish.
+    /// </summary>
+    public class SwimEventUpdatedEvent : PubSubEvent<SwimEventUpdatedEventInfo>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using LanviTia.Gen7.Swimming.Common.DatabaseModels;
+using LanviTia.Gen7.Swimming.Common.Interfaces;
+using LanviTia.Gen7.Swimming.SharedData;
+using MoreLinq;
+
+namespace LanviTia.Gen7.Swimming.Common
+{
+    /// <summary>
+    /// Event update
+    /// </summary>
+    public record UpdateSwimEventInfo(int CourseId, int HeatNumber, SwimEvent SwimEvent) { }
+}

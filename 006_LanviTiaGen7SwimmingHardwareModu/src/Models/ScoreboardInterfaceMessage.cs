@@ -1,0 +1,61 @@
+using LanviTia.Gen7.Swimming.Common.Helpers;
+using System;
+using System.Collections.Generic;
+
+namespace LanviTia.Gen7.Swimming.HardwareModule.Models
+{
+    /// <summary>
+    /// Scoreboard message: device id 0x0121, command byte and course number ahead of the payload.
+    /// </summary>
+    public class ScoreboardInterfaceMessage : IInterfaceMessage
+    {
+        byte _cmd;
+
+        /// <summary>
+        /// CourseNumber starts at 8 and can be changed after construction.
+        /// </summary>
+        public ScoreboardInterfaceMessage(byte cmd, byte[] payload)
+        {
+            _cmd = cmd;
+            Payload = payload;
+            DeviceId = 0x0121;
+            CourseNumber = 8;
+        }
+
+        public byte CourseNumber { get; set; }
+        
+        public ushort DeviceId { get; set; }
+
+        public IEnumerable<byte> AllData
+        {
+            get
+            {
+                var val = new List<byte> { DeviceId.Hi(), DeviceId.Lo(), _cmd, CourseNumber};
+                val.AddRange(Payload);
+                return val;
+            }
+        }
+
+        public IInterfaceMessage Copy()
+        {
+            var newPayload = new byte[Payload.Length];
+            Payload.CopyTo(newPayload, 0);
+
+            // The copy is built from the command only, so CourseNumber goes back to 8 and any
+            // changed DeviceId to 0x0121.
+            return new ScoreboardInterfaceMessage(_cmd, newPayload);
+        }
+
+        /// <summary>
+        /// Counts only the id bytes and payload; AllData also holds the command and course bytes.
+        /// </summary>
+        public byte Length => (byte)(Payload.Length + 2);
+
+        public byte[] Payload { get; private set; }
+
+        public void SetPayload(byte[] newPayload)
+        {
+            Payload = newPayload;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using LanviTia.Gen7.Swimming.Common;
+using Prism.Events;
+
+namespace LanviTia.Gen7.Swimming.ServerCommon.PubSubEvents;
+
+/// <summary>
+/// Prism event delivering a DqNoShowExhibChangedInfo to every subscriber.
+/// </summary>
+public class DqNoShowExhibChangedEvent : PubSubEvent<DqNoShowExhibChangedInfo>;

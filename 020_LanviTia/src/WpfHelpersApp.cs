@@ -1,0 +1,8 @@
+namespace LanviTia
+{
+    using System.Windows;
+
+    public partial class WpfHelpersApp : Application
+    {
+    }
+}

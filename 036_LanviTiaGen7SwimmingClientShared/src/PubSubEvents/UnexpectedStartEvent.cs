@@ -1,0 +1,12 @@
+using LanviTia.Gen7.Swimming.ClientShared.Models;
+using Prism.Events;
+
+namespace LanviTia.Gen7.Swimming.ClientShared.PubSubEvents
+{
+    /// <summary>
+    /// Published on an unexpected start, with an UnexpectedStartInfo payload.
+    /// </summary>
+    public class UnexpectedStartEvent : PubSubEvent<UnexpectedStartInfo>
+    {
+    }
+}
