@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;
-using LanviTia.Gen7.Swimming.Common.VueData;
 
 namespace LanviTia.Gen7.Swimming.Common;
 

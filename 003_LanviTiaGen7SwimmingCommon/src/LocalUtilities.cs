@@ -1,7 +1,6 @@
 using System;
 using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
-using LanviTia.Gen7.Swimming.SharedData.SwimMeet;
 
 namespace LanviTia.Gen7.Swimming.Common
 {

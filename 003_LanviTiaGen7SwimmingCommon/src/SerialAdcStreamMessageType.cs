@@ -10,5 +10,13 @@ public enum SerialAdcStreamMessageType
     Inputs,
     Aux,
     Start,
-    Threshold
+    Threshold,
+
+    // Message kinds of the serial nodes' streams.
+    BonusTimer,
+    Expanded,
+    NoStall,
+    ShortValue,
+    ShortStall,
+    FaultSetup
 }

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 
 using LanviTia.Gen7.Swimming.Common.Interfaces;
-using LanviTia.Gen7.Swimming.SharedData;
 
 using JetBrains.Annotations;
 

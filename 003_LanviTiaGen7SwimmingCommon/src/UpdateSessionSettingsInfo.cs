@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
 using LanviTia.Gen7.Swimming.Common.Settings;
-using LanviTia.Gen7.Swimming.SharedData;
 
 namespace LanviTia.Gen7.Swimming.Common
 {

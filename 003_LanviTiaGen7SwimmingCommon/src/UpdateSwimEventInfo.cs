@@ -1,6 +1,5 @@
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
-using LanviTia.Gen7.Swimming.SharedData;
 using MoreLinq;
 
 namespace LanviTia.Gen7.Swimming.Common

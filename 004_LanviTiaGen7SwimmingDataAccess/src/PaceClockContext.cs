@@ -1,6 +1,5 @@
 using LanviTia.CommonData.Attributes;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
-using LanviTia.Gen7.Swimming.Common.DatabaseModels.Interfaces;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 
 using Microsoft.Data.Sqlite;

@@ -298,26 +298,26 @@ namespace LanviTia.Gen7.Swimming.DataAccess
             // value equal to the CLR default (false, 0, the first enum member or null) would be
             // left out of the insert, and the database default would replace it. For example, a
             // false ArchLightOnDuringRaces would be stored as true.
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.NearEndCableHarnessEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Zero).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.FarEndCableHarnessEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Infinite).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.NearEndCableHarnessEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Near).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.FarEndCableHarnessEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Far).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.NearEndCableHarnessPool).HasDefaultValue(1).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.FarEndCableHarnessPool).HasDefaultValue(1).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlueSquarePrimaryPool).HasDefaultValue(null).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlackDiamondPrimaryPool).HasDefaultValue(null).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlueSquareOutputProtocol).HasDefaultValue(Common.Enums.ScoreboardOutputProtocol.Ascii).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlackDiamondOutputProtocol).HasDefaultValue(Common.Enums.ScoreboardOutputProtocol.Ascii).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.MMAlphaUdpServiceMode).HasDefaultValue(Common.Enums.MMAlphaUdpServiceMode.Disabled).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlueSquareOutputProtocol).HasDefaultValue(Common.Enums.ScoreboardOutputProtocol.WelvanixEnhanced).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.BlackDiamondOutputProtocol).HasDefaultValue(Common.Enums.ScoreboardOutputProtocol.WelvanixEnhanced).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.MMAlphaUdpServiceMode).HasDefaultValue(Common.Enums.MMAlphaUdpServiceMode.None).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.TimerStartInputPool).HasDefaultValue(1).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.TimerStartInputEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Zero).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.TimerStartInputEnd).HasDefaultValue(Common.Enums.TimingEventEnd.Near).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.TimerStartInputSpeedLightSegment).HasDefaultValue(null).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.ArchLightOnDuringRaces).HasDefaultValue(true).ValueGeneratedNever();
             modelBuilder.Entity<SwimmingSettings>().Property(s => s.KeepTimesOnBoardForOffLanesAfterReset).HasDefaultValue(true).ValueGeneratedNever();
-            modelBuilder.Entity<SwimmingSettings>().Property(s => s.ScoreboardDisplayForDq).HasDefaultValue(Common.Enums.ScoreboardDisplayForDq.DqCodeAndOfficialTime).ValueGeneratedNever();
+            modelBuilder.Entity<SwimmingSettings>().Property(s => s.ScoreboardDisplayForDq).HasDefaultValue(Common.Enums.ScoreboardDisplayForDq.ShowFinishTime).ValueGeneratedNever();
 
             // The same rule as above applies to the per-session copies of these settings, so a
             // false or default value the caller chose is kept.
             modelBuilder.Entity<SessionSpecificSettings>().Property(s => s.KeepTimesOnBoardForOffLanesAfterReset).HasDefaultValue(true).ValueGeneratedNever();
-            modelBuilder.Entity<SessionSpecificSettings>().Property(s => s.ScoreboardDisplayForDq).HasDefaultValue(Common.Enums.ScoreboardDisplayForDq.DqCodeAndOfficialTime).ValueGeneratedNever();
+            modelBuilder.Entity<SessionSpecificSettings>().Property(s => s.ScoreboardDisplayForDq).HasDefaultValue(Common.Enums.ScoreboardDisplayForDq.ShowFinishTime).ValueGeneratedNever();
 
 
             modelBuilder.Entity<StartList>()

@@ -105,10 +105,10 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                 Title = StringHelpers.SafeSubString(incomingData, 8, 30).Trim(),
                 EventRound = incomingData[4] switch
                 {
-                    'P' => EventRound.Prelim,
-                    'S' => EventRound.Semifinal,
-                    'F' => EventRound.Final,
-                    _ => EventRound.Unknown
+                    'P' => EventRound.Prelims,
+                    'S' => EventRound.Semis,
+                    'F' => EventRound.Finals,
+                    _ => EventRound.None
                 }
             };
             for (var i = 0; i < numberLines; i++)
@@ -246,15 +246,15 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             };
 
             var recordTime = StringHelpers.SafeSubString(data, 98, 9).Trim();
-            if (!string.IsNullOrEmpty(recordTime) && TimeSpanFormatter.StringToTimeSpan(recordTime, TimingResolution.TenthSecond, out TimeSpan ts))
+            if (!string.IsNullOrEmpty(recordTime) && TimeSpanFormatter.StringToTimeSpan(recordTime, TimingResolution.Tenths, out TimeSpan ts))
             {
                 sl.RecordTime1 = ts;
             }
 
             var qualTime = StringHelpers.SafeSubString(data, 107, 9).Trim();
-            if (!string.IsNullOrEmpty(qualTime) && TimeSpanFormatter.StringToTimeSpan(qualTime, TimingResolution.TenthSecond, out TimeSpan futureTime))
+            if (!string.IsNullOrEmpty(qualTime) && TimeSpanFormatter.StringToTimeSpan(qualTime, TimingResolution.Tenths, out TimeSpan futureTime))
             {
-                sl.RecordTime1 = futureTime;
+                sl.RecordTime2 = futureTime;
             }
 
             // Ten lanes of 38 characters start at offset 116. All ten are added even when blank,
@@ -335,7 +335,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             {
                 Gender.Girls => 8,
                 Gender.Boys => 9,
-                Gender.Combined => 9,
+                Gender.Mixed => 9,
                 Gender.Both => 8,
                 _ => 7
             };
@@ -349,8 +349,8 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
         {
             var ch = round switch
             {
-                EventRound.Prelim => 'P',
-                EventRound.Semifinal => 'S',
+                EventRound.Prelims => 'P',
+                EventRound.Semis => 'S',
                 _ => 'F'
             };
             // For example, event 5 with a final sends 0x02 "005 F6" 0x04. Any round other than

@@ -28,17 +28,17 @@ public class MeetManagementApiNotificationService : IMeetManagementApiNotificati
         {
             case RequestType.None:
                 throw new ArgumentException("Request type cannot be None");
-            case RequestType.Race when request.HeatNumber is null:
-            case RequestType.Bib when request.HeatNumber is null:
-                // Race and Bib without a heat number are rejected here, before the general cases
-                // below.
+            case RequestType.HeatResults when request.HeatNumber is null:
+            case RequestType.StartLists when request.HeatNumber is null:
+                // Heat results and start lists without a heat number are rejected here, before the
+                // general cases below.
                 throw new ArgumentNullException("HeatNumber cannot be Null");
-            case RequestType.Format when request.HeatNumber is null:
+            case RequestType.TeamScores when request.HeatNumber is null:
                 throw new ArgumentNullException("Format cannot be Null or None");
-            case RequestType.Race:
-            case RequestType.Bib:
-            case RequestType.Roster:
-            case RequestType.Format:
+            case RequestType.HeatResults:
+            case RequestType.StartLists:
+            case RequestType.EventResults:
+            case RequestType.TeamScores:
                 DateTime timeStamp = DateTime.Now;
                 // One-shot timer: fires once after five minutes and never repeats. The time stamp
                 // is passed as state so the callback knows which entries are old enough to drop.

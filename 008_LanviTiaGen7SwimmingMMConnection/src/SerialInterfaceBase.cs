@@ -48,7 +48,19 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             Task.Run(() => ProcessOutgoingData(_outgoingMessageProcessorCancellationToken), _outgoingMessageProcessorCancellationToken);
         }
 
+        /// <summary>
+        /// Environment variable that names the serial port used off Windows.
+        /// </summary>
+        public const string LinuxPortNameVariable = "GEN7_SERIAL_INTERFACE_PORT";
+
         private string InterfaceName => IsClientSide ? "CSSI" : "SSSI";
+
+        /// <summary>
+        /// The port opened off Windows: the board's UART unless the environment variable, or this
+        /// setting before Initialize, names another port of the machine.
+        /// </summary>
+        public string LinuxPortName { get; set; } = Environment.GetEnvironmentVariable(LinuxPortNameVariable) ?? "/dev/ttymxc0";
+
         public bool IsClientSide { get; private set; }
         public bool IsInitialized { get; private set; }
 
@@ -125,7 +137,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             return encData;
         }
 
-        protected async Task<TransmittedSerialInterfaceMessage> EnqueueMessage(ISerialInterfaceMessage message, bool requestAck)
+        protected async Task<TransmittedSerialInterfaceMessage> EnqueueMessage(ISerialInterfaceMessage message, bool requestAck = false)
         {
             var payload = new List<byte>((int)message.Length);
             payload.AddRange(message.AllData);
@@ -201,7 +213,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             if (!System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(
                         System.Runtime.InteropServices.OSPlatform.Windows))
             {
-                _portName = "/dev/ttymxc0";
+                _portName = LinuxPortName;
                 if (!File.Exists(_portName))
                     return false;
             }
@@ -365,7 +377,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                                 {
                                     var fid = _incomingFrameId;
                                     var did = _deviceId;
-                                    SendAck(fid, did, MessageStatus.Ok);
+                                    SendAck(fid, did, MessageStatus.Good);
                                 }
                                 ProcessMessage(deviceId, _incomingFrameId, payload);
                             }
@@ -373,7 +385,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                             {
                                 var did = _deviceId;
                                 var fid = _incomingFrameId;
-                                SendAck(fid, did, MessageStatus.Illegal);
+                                SendAck(fid, did, MessageStatus.BadDestination);
                             }
                         }
                         else
@@ -384,7 +396,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                                 var fid = _incomingFrameId;
                                 var did = _deviceId;
                                 var rChecksum = _receivedChecksum;
-                                SendAck(fid, did, MessageStatus.Corrupt, calculatedChecksum, rChecksum);
+                                SendAck(fid, did, MessageStatus.BadChecksum, calculatedChecksum, rChecksum);
                             }
                         }
                     }
@@ -525,7 +537,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                                     if (_incomingFrameId > 0)
                                     {
                                         var fid = _incomingFrameId; var did = _deviceId;
-                                        SendAck(fid, did, MessageStatus.Ok);
+                                        SendAck(fid, did, MessageStatus.Good);
                                     }
                                     // The payload is null for empty frames, so ProcessMessage
                                     // implementations must accept a null list.
@@ -536,7 +548,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                                 {
                                     var did = _deviceId;
                                     var fid = _incomingFrameId;
-                                    SendAck(fid, did, MessageStatus.Illegal);
+                                    SendAck(fid, did, MessageStatus.BadDestination);
                                 }
                             }
                             else
@@ -548,7 +560,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                                     var did = _deviceId;
                                     var cChecksum = calculatedChecksum;
                                     var rChecksum = _receivedChecksum;
-                                    SendAck(fid, did, MessageStatus.Corrupt, cChecksum, rChecksum);
+                                    SendAck(fid, did, MessageStatus.BadChecksum, cChecksum, rChecksum);
                                 }
                             }
                         }
@@ -593,19 +605,19 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             var checksum = (byte) (frameId + ((deviceId & 0xFF00) >> 8) + (deviceId & 0xFF));
             switch (status)
             {
-                case MessageStatus.Ok:
+                case MessageStatus.Good:
                     frameId |= 0b0001_0000;
                     checksum += 0b0001_0000;
                     break;
-                case MessageStatus.Corrupt:
+                case MessageStatus.BadChecksum:
                     frameId |= 0b0010_0000;
                     checksum += 0b0010_0000;
                     break;
-                case MessageStatus.Illegal:
+                case MessageStatus.BadDestination:
                     frameId |= 0b0011_0000;
                     checksum += 0b0011_0000;
                     break;
-                case MessageStatus.Unknown:
+                case MessageStatus.Timeout:
                     frameId |= 0b0100_0000;
                     checksum += 0b0100_0000;
                     break;
@@ -751,7 +763,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                     _inPacket = false;
                     _receivedCount = 0;
                     if (!Debugger.IsAttached)
-                        Task.Run(() => SendAck(0, 0, MessageStatus.Unknown));
+                        Task.Run(() => SendAck(0, 0, MessageStatus.Timeout));
                 }
             }
         }

@@ -56,7 +56,7 @@ namespace LanviTia.JwtAuthentication
         {
             return context =>
             {
-                if (!context.Request.Path.ToString().Contains("authenticate"))
+                if (!context.Request.Path.ToString().Contains("authenticate", StringComparison.OrdinalIgnoreCase))
                 {
                     return JwtBearerDefaults.AuthenticationScheme;
                 }

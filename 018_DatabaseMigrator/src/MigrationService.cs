@@ -1,5 +1,5 @@
 using AutoMapper;
-using LanviTia.Gen7.Diving.Common.Entities;
+using LanviTia.Gen7.Diving.DataAccess;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Settings;
 using DatabaseMigrator.Diving;
@@ -23,8 +23,8 @@ namespace DatabaseMigrator
             var optionsBuilder = new DbContextOptionsBuilder<DivingContext>();
             // Foreign-key enforcement is turned off for this connection, so SQLite accepts rows
             // whose key columns point at rows not yet inserted or never present.
-            optionsBuilder.UseSqlite(dbPath,
-                                     builder => { builder.SuppressForeignKeyEnforcement(true); }
+            optionsBuilder.UseSqlite(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(dbPath) { ForeignKeys = false }.ToString(),
+                                     builder => { }
                                     );
             optionsBuilder.EnableSensitiveDataLogging(true);
 
@@ -49,8 +49,8 @@ namespace DatabaseMigrator
         public static void AddDivingMeetToEfCore2Db(DivingMeet divingMeet, string dbPath)
         {
             var optionsBuilder = new DbContextOptionsBuilder<DivingContext>();
-            optionsBuilder.UseSqlite(dbPath,
-                                     builder => { builder.SuppressForeignKeyEnforcement(true); }
+            optionsBuilder.UseSqlite(new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder(dbPath) { ForeignKeys = false }.ToString(),
+                                     builder => { }
                                     );
             optionsBuilder.EnableSensitiveDataLogging(true);
             

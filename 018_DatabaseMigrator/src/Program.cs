@@ -7,14 +7,17 @@ namespace DatabaseMigrator
     class Program
     {
         /// <summary>
-        /// The legacy path is a full connection string with a DataSource key, while the new one is
-        /// a bare file path; the two are passed to different methods, so keep each form as it is.
+        /// Both are connection strings with a data source key; the files default to the program
+        /// data folder and can be given as arguments.
         /// </summary>
-        private const string DivingDbPath = "DataSource=C:\\ProgramData\\LanviTia\\Gen7.Diving\\Diving.db;";
-        private const string DivingEfCore2DbPath = "C:\\ProgramData\\LanviTia\\Gen7.Diving\\DivingEfCore2.db;";
+        private static string DivingDbPath = "DataSource=C:\\ProgramData\\LanviTia\\Gen7.Diving\\Diving.db;";
+        private static string DivingEfCore2DbPath = "Data Source=C:\\ProgramData\\LanviTia\\Gen7.Diving\\DivingEfCore2.db;";
 
         static async Task Main(string[] args)
         {
+            // Optional arguments: the legacy Diving.db file, then the new DivingEfCore2.db file.
+            if (args.Length > 0) DivingDbPath = $"DataSource={args[0]};";
+            if (args.Length > 1) DivingEfCore2DbPath = $"Data Source={args[1]};";
             // Only meets are migrated; settings and scoreboard mappings in the legacy database are
             // not touched here.
             await MigrateMeets();

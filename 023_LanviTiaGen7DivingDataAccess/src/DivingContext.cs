@@ -17,6 +17,18 @@ public class DivingContext : DbContext
 {
     public static readonly LoggerFactory NLogLoggerFactory = new(new[] {new NLogLoggerProvider()});
 
+    public DivingContext()
+    {
+    }
+
+    /// <summary>
+    /// A context on the given options (the migrator opens its target file this way); the
+    /// program's database path is then not used.
+    /// </summary>
+    public DivingContext(DbContextOptions<DivingContext> options) : base(options)
+    {
+    }
+
     public DbSet<Athlete> Athletes { get; set; } = null!;
     public DbSet<Diver> Divers { get; set; } = null!;
     public DbSet<Dive> Dives { get; set; } = null!;
@@ -34,6 +46,11 @@ public class DivingContext : DbContext
 
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
     {
+        if (optionsBuilder.IsConfigured)
+        {
+            return;
+        }
+
         // Reading ProgramDataDirectory is kept for its side effect of initialising
         // ApplicationConstants before DatabasePath is read; the value itself is discarded.
         string _ = ApplicationConstants.ProgramDataDirectory;
@@ -219,22 +236,22 @@ public class DivingContext : DbContext
             SelectedPrinter = "default",
             EnableReferee = false,
             EnableAsstReferee = false,
-            ScoreboardNameCasingIndiv = CommonData.Enums.NameCasing.Standard,
-            ScreenNameCasingIndiv = CommonData.Enums.NameCasing.Standard,
-            ScoreboardNameCasingSynchro = CommonData.Enums.NameCasing.Standard,
-            ScreenNameCasingSynchro = CommonData.Enums.NameCasing.Standard,
-            LeaderboardNameCasingIndiv = CommonData.Enums.NameCasing.Standard,
-            LeaderboardNameCasingSynchro = CommonData.Enums.NameCasing.Standard,
-            ReportNameCasingIndiv = CommonData.Enums.NameCasing.Standard,
-            ReportNameCasingSynchro = CommonData.Enums.NameCasing.Standard,
-            ScoreboardNameFormatIndiv = CommonData.Enums.NameFormat.Last_Commas_First,
-            ScreenNameFormatIndiv = CommonData.Enums.NameFormat.Last_Commas_First,
-            ScoreboardNameFormatSynchro = CommonData.Enums.NameFormat.First_Last,
-            ScreenNameFormatSynchro = CommonData.Enums.NameFormat.First_Last,
-            LeaderboardNameFormatIndiv = CommonData.Enums.NameFormat.Last_Commas_First,
-            LeaderboardNameFormatSynchro = CommonData.Enums.NameFormat.First_Last,
-            ReportNameFormatIndiv = CommonData.Enums.NameFormat.Last_Commas_First,
-            ReportNameFormatSynchro = CommonData.Enums.NameFormat.First_Last,
+            ScoreboardNameCasingIndiv = CommonData.Enums.NameCasing.AsEntered,
+            ScreenNameCasingIndiv = CommonData.Enums.NameCasing.AsEntered,
+            ScoreboardNameCasingSynchro = CommonData.Enums.NameCasing.AsEntered,
+            ScreenNameCasingSynchro = CommonData.Enums.NameCasing.AsEntered,
+            LeaderboardNameCasingIndiv = CommonData.Enums.NameCasing.AsEntered,
+            LeaderboardNameCasingSynchro = CommonData.Enums.NameCasing.AsEntered,
+            ReportNameCasingIndiv = CommonData.Enums.NameCasing.AsEntered,
+            ReportNameCasingSynchro = CommonData.Enums.NameCasing.AsEntered,
+            ScoreboardNameFormatIndiv = CommonData.Enums.NameFormat.LastNameFirstName,
+            ScreenNameFormatIndiv = CommonData.Enums.NameFormat.LastNameFirstName,
+            ScoreboardNameFormatSynchro = CommonData.Enums.NameFormat.FirstNameLastName,
+            ScreenNameFormatSynchro = CommonData.Enums.NameFormat.FirstNameLastName,
+            LeaderboardNameFormatIndiv = CommonData.Enums.NameFormat.LastNameFirstName,
+            LeaderboardNameFormatSynchro = CommonData.Enums.NameFormat.FirstNameLastName,
+            ReportNameFormatIndiv = CommonData.Enums.NameFormat.LastNameFirstName,
+            ReportNameFormatSynchro = CommonData.Enums.NameFormat.FirstNameLastName,
             ScoreboardIntensity = 7,
             EnableAnimations = true
         });

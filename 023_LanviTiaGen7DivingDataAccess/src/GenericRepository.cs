@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Data.Sqlite;
-using LanviTia.Gen7.Diving.Common.Exceptions;
 using LanviTia.Gen7.Diving.Common.Interfaces;
 using MoreLinq;
 using System;

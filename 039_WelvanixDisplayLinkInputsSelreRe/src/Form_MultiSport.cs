@@ -54,7 +54,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 Sport sport = (sender as ListBox).SelectedItem as Sport;
                 foreach (var guiItem in sport.GuiItems)
                 {
-                    if (guiItem.ItemType == GuiItemType.Text)
+                    if (guiItem.ItemType == GuiItemType.TextIem)
                     {
                         var label = new Label();
 

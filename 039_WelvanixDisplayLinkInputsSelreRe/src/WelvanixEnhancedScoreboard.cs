@@ -5,6 +5,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
     using System.IO.Ports;
     using System.Linq;
     using System.Text;
+    using System.Threading;
     using Welvanix.DisplayLink.Interfaces.DataInput;
     using Welvanix.DisplayLink.Interfaces.Inputs;
 
@@ -94,9 +95,10 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
             this.incPort.StopBits = StopBits.One;
             this.incPort.DataReceived += DataRcvd;
 
-            // Only names starting with "COM" (case-sensitive) are tried. Otherwise the object
-            // exists with PortOpen false and the port is never opened.
-            if ((portName == null) || (string.IsNullOrEmpty(portName)) || (!portName.StartsWith("COM", StringComparison.Ordinal)))
+            // Only names starting with "COM" (case-sensitive), or "/dev/" as SerialPort.GetPortNames
+            // lists ports on Unix, are tried. Otherwise the object exists with PortOpen false and the
+            // port is never opened.
+            if ((portName == null) || (string.IsNullOrEmpty(portName)) || (!portName.StartsWith("COM", StringComparison.Ordinal) && !portName.StartsWith("/dev/", StringComparison.Ordinal)))
             {
                 PortOpen = false;
                 return;
@@ -144,6 +146,12 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 var commandstring = new byte[] { 0x80, 0x1F, 0x0F, 0x02 };
 
                 this.incPort.Write(commandstring, 0, commandstring.Length);
+
+                // Mono never raises DataReceived, so there a background thread polls the port.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    new Thread(this.PollPort) { IsBackground = true }.Start();
+                }
                 return true;
             }
             catch
@@ -152,6 +160,28 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
             }
         }
         
+        private void PollPort()
+        {
+            try
+            {
+                while (this.incPort.IsOpen)
+                {
+                    if (this.incPort.BytesToRead > 0)
+                    {
+                        this.DataRcvd(this.incPort, null);
+                    }
+                    else
+                    {
+                        Thread.Sleep(10);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // The port was closed or disposed between the checks.
+            }
+        }
+
         public bool ClosePort()
         {
             try
@@ -341,6 +371,14 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
 
             this.incPort.Read(data, 0, data.Length);
 
+            this.ReceiveBytes(data);
+        }
+
+        /// <summary>
+        /// Descrambles, frames and parses the bytes as they were read from the port.
+        /// </summary>
+        internal void ReceiveBytes(byte[] data)
+        {
             for (var i = 0; i < data.Length; i++)
             {
                 var originalData = data[i];

@@ -57,8 +57,12 @@ namespace Welvanix.DisplayLink.Inputs.EvraBex
 
             _statusTimer = new Timer(StatusTimerCallback, null, new TimeSpan(0, 0, 2), new TimeSpan(0, 0, 5));
 
-            HideCaret(txtInternetStatus.Handle);
-            HideCaret(txtClientStatus.Handle);
+            // user32 exists only on Windows.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                HideCaret(txtInternetStatus.Handle);
+                HideCaret(txtClientStatus.Handle);
+            }
 
             _vmClientPath = Path.Combine(VirtualMeetConstants.ExeLocation, "VirtualMeetClient.exe");
 

@@ -548,8 +548,12 @@ namespace Welvanix.DisplayLink.Inputs.EvraBex
                 // maxNumberOfServerInstances is 1, so creating a new instance throws IOException
                 // while a previous one still holds the name; the catch below waits 500 ms and
                 // retries.
+                // Message mode exists only on Windows; elsewhere a byte stream serves, as every
+                // message carries its own length prefix.
                 _pipeToServer = new NamedPipeServerStream("LanviTia.StreamingScoreboard.DLPipe",
-                    PipeDirection.InOut, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                    PipeDirection.InOut, 1,
+                    Environment.OSVersion.Platform == PlatformID.Win32NT ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte,
+                    PipeOptions.Asynchronous);
             }
             catch (System.IO.IOException)
             {

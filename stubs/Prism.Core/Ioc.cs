@@ -40,6 +40,21 @@ namespace Prism.Ioc
         TContainer Instance { get; }
     }
 
+    /// <summary>Thrown when the container cannot make a type.</summary>
+    public class ContainerResolutionException : Exception
+    {
+        public ContainerResolutionException(Type serviceType, string serviceName, Exception innerException)
+            : base($"An error occurred while resolving the type '{serviceType?.FullName}'" + (serviceName == null ? "." : $" named '{serviceName}'."), innerException)
+        {
+            ServiceType = serviceType;
+            ServiceName = serviceName;
+        }
+
+        public Type ServiceType { get; }
+
+        public string ServiceName { get; }
+    }
+
     public static class ContainerLocator
     {
         private static Lazy<IContainerExtension> _lazyContainer;
@@ -163,14 +178,22 @@ namespace Prism.Unity
         public bool IsRegistered(Type type) => Instance.IsRegistered(type);
         public bool IsRegistered(Type type, string name) => Instance.IsRegistered(type, name);
 
-        public object Resolve(Type type) => Instance.Resolve(type, (string)null);
-        public object Resolve(Type type, string name) => Instance.Resolve(type, name);
+        public object Resolve(Type type) => Resolve(type, (string)null);
+        public object Resolve(Type type, string name) => Resolve(type, name, Array.Empty<(Type, object)>());
         public object Resolve(Type type, params (Type Type, object Instance)[] parameters) => Resolve(type, null, parameters);
 
+        /// <summary>A failure of Unity comes out as a ContainerResolutionException, as in Prism.</summary>
         public object Resolve(Type type, string name, params (Type Type, object Instance)[] parameters)
         {
             var overrides = parameters.Select(p => (ResolverOverride)new DependencyOverride(p.Type, p.Instance)).ToArray();
-            return Instance.Resolve(type, name, overrides);
+            try
+            {
+                return Instance.Resolve(type, name, overrides);
+            }
+            catch (ResolutionFailedException e)
+            {
+                throw new ContainerResolutionException(type, name, e);
+            }
         }
     }
 

@@ -32,6 +32,19 @@ namespace LanviTia.CommonData.Enums
         /// Custom is handled only by ToOlder. The switch methods throw for it.
         /// </summary>
         [DisplayString(ResourceKey = "Custom")]
-        Custom = 6
+        Custom = 6,
+
+        /// <summary>
+        /// Both the boys' and the girls' lists, as a team-score request asks for them; not a label.
+        /// </summary>
+        [DisplayExclusion]
+        [Browsable(false)]
+        Both = 7,
+
+        /// <summary>
+        /// Masters (age-group) events, as diving meet management sends them.
+        /// </summary>
+        [DisplayString("Masters")]
+        Masters = 8
     }
 }

@@ -1,6 +1,6 @@
 namespace LanviTia.CommonData.Helpers
 {
-    internal static class ExtensionMethods
+    public static class ExtensionMethods
     {
         /// <summary>
         /// The index counts from the end: "1234".InsertFromEnd(2, ".") gives "12.34".

@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 
 using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
-using LanviTia.Gen7.Swimming.Common.Validation;
 
 namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
 {

@@ -216,8 +216,8 @@ namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
         {
             get
             {
-                // Preliminaries is treated as the default round and is left out of the text.
-                if (Round == EventRound.Preliminaries)
+                // Prelims is treated as the default round and is left out of the text.
+                if (Round == EventRound.Prelims)
                     return DescriptionString;
 
                 var enumToString = new EnumToString();
@@ -318,7 +318,7 @@ namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
             {
                 // The event number is argument {1} but is placed first, giving text like "5)
                 // description".
-                if (Round is EventRound.Preliminaries)
+                if (Round is EventRound.Prelims)
                     return StringWithEnumFormatter.FormatWithDisplayString(
                         CultureInfo.CurrentUICulture,
                         "{1}) {0}",

@@ -177,7 +177,7 @@ namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
 						CultureInfo.CurrentCulture,
 						"{0} {1}", DescriptionString, CustomRound).TrimEnd();
 				}
-				if (Round != EventRound.NotRunAsHeats)
+				if (Round != EventRound.None)
 				{
 					return StringWithEnumFormatter.FormatWithDisplayString(
 						CultureInfo.CurrentCulture,

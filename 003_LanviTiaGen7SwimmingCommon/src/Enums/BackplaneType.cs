@@ -11,5 +11,11 @@ public enum BackplaneType
     [DisplayString(ResourceKey = "Legacy")]
     Legacy,
     [DisplayString(ResourceKey = "Serial")]
-    Serial
+    Serial,
+
+    /// <summary>
+    /// Hardware-side values: a starting-system timer backplane, and a backplane that did not identify itself.
+    /// </summary>
+    StartingTimer,
+    Unknown
 }

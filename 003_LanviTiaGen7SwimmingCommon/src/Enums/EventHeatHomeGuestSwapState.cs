@@ -13,4 +13,7 @@ public enum EventHeatHomeGuestSwapState
 
     // Any other mixture of home/guest that we get from the admin client
     Custom = 2,
+
+    // The panels follow the scoreboard's own choice; the stored mappings are left as they are
+    Auto = 3,
 }

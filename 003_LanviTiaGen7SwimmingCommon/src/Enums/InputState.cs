@@ -20,5 +20,27 @@ public enum InputState
     Shorted,
 
     [DisplayString(ResourceKey = "Open")]
-    Open
+    Open,
+
+    /// <summary>
+    /// Transition states of an input; like Corroded and Shorted they stay out of the display lists.
+    /// </summary>
+    [DisplayExclusion]
+    ClosedFromT,
+
+    [DisplayExclusion]
+    ClosedToT,
+
+    // Reading levels of a streamed lane input (hardware side only).
+    [DisplayExclusion]
+    Ambient,
+
+    [DisplayExclusion]
+    Covered,
+
+    [DisplayExclusion]
+    Detected,
+
+    [DisplayExclusion]
+    Partial
 }

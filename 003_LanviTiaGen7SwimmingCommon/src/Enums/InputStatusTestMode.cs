@@ -20,5 +20,19 @@ public enum InputStatusTestMode
 
     [DisplayExclusion]
     [DisplayString("ESD Tests")]
-    EsdTest
+    EsdTest,
+
+    // Stream modes of the hardware input test: NORMAL keeps the lowest reading, NORMAL_LT takes
+    // only lower ones, TEST and ONE_GRAPH take every change.
+    [DisplayExclusion]
+    NORMAL,
+
+    [DisplayExclusion]
+    NORMAL_LT,
+
+    [DisplayExclusion]
+    TEST,
+
+    [DisplayExclusion]
+    ONE_GRAPH
 }

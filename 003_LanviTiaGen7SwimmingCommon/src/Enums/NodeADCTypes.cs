@@ -19,5 +19,16 @@ public enum NodeAdcTypes : byte
     MoisturePin = 0xDA,
     UpstreamPin = 0xE0,
     Speaker1TestPt = 0xE7,
-    Speaker2TestPt = 0xE8
+    Speaker2TestPt = 0xE8,
+
+    // Sensor readings of the finish and start nodes.
+    GyroX = 0xB0,
+    GyroY = 0xB1,
+    GyroZ = 0xB2,
+    GyroXQuat = 0xB3,
+    GyroYQuat = 0xB4,
+    CapacitiveTouch = 0xC0,
+    ColorLight = 0xC1,
+    MotionPir = 0xC3,
+    BatteryVoltage = 0xC4
 }

@@ -9,5 +9,12 @@ public enum TimerType
     Gen7Timer,
     Gen7TimerLite,
     InDeckCustomer,
-    InDeckService = 7
+    InDeckService = 7,
+
+    /// <summary>
+    /// Hardware-side values: the half-meter serial timer, the in-deck interface, and a timer that did not identify itself.
+    /// </summary>
+    HalfMeter,
+    Gen7InDeck,
+    Unknown
 }

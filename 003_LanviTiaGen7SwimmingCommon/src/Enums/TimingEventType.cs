@@ -32,5 +32,12 @@ public enum TimingEventType
     [DisplayExclusion] RunningTime,
     [DisplayExclusion] Unknown,
     [DisplayExclusion] Pending,
-    [DisplayExclusion] Speedlight
+    [DisplayExclusion] Speedlight,
+
+    // Lane inputs of the legacy backplane's input status test (hardware side only).
+    [DisplayExclusion] BackWall,
+    [DisplayExclusion] Takeoff,
+    [DisplayExclusion] FinishHorizontal,
+    [DisplayExclusion] FinishVertical,
+    [DisplayExclusion] Reaction
 }

@@ -1,6 +1,5 @@
 using LanviTia.ReportingData;
 using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
-using LanviTia.Gen7.Swimming.Common.QuestTypes;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -104,6 +104,24 @@ public enum ProductTypeGen7 : ushort
 	Gen7StarterRadio = 0x0430,
 	[DisplayString("Gen7 Starter Mic")]
 	Gen7StarterMic = 0x0440,
+
+	// Serial bus nodes the hardware layer tells apart: end-station harnesses, finish and horn units.
+	[DisplayString("Lane Equipment Harness")]
+	LaneEquipmentSerialConnectedHarness = 0x0018,
+	[DisplayString("Lane Equipment Harness V2")]
+	LaneEquipmentSerialConnectedHarnessV2 = 0x0019,
+	[DisplayString("Finish")]
+	Finish = 0x0060,
+	[DisplayString("Finish - Portrait")]
+	FinishPortrait = 0x0061,
+	[DisplayString("Finish - Two Face")]
+	Finish2Face = 0x0062,
+	[DisplayString("Finish - Two Face Outdoor")]
+	Finish2FaceOutDoor = 0x0063,
+	[DisplayString("Bull Horn")]
+	BullHorn = 0x0068,
+	[DisplayString("Bull Horn Outdoor")]
+	BullHornOutDoor = 0x0069,
 }
 
 /// <summary>

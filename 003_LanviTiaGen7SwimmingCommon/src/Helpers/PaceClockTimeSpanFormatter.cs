@@ -1,4 +1,5 @@
 using LanviTia.CommonData.Enums;
+using LanviTia.CommonData.Helpers;
 using System;
 using System.Globalization;
 
@@ -87,7 +88,7 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
                         decimalInsertIndex = 2;
 
                         break;
-                    case TimingResolution.ThreeDecimalPlaces:
+                    case TimingResolution.Thousandths:
 
                         // insert the required leading 0s
                         targetLength = 6;
@@ -99,7 +100,7 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
                         decimalInsertIndex = 3;
 
                         break;
-                    case TimingResolution.FourDecimalPlaces:
+                    case TimingResolution.Ticks:
 
                         // insert the required leading 0s
                         targetLength = 7;
@@ -193,13 +194,13 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
 
                         break;
 
-                    case TimingResolution.ThreeDecimalPlaces:
+                    case TimingResolution.Thousandths:
 
                         decimalPart = "\\.fff";
 
                         break;
 
-                    case TimingResolution.FourDecimalPlaces:
+                    case TimingResolution.Ticks:
 
                         decimalPart = "\\.ffff";
 

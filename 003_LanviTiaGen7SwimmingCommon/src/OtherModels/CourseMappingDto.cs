@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics;
 using JetBrains.Annotations;
-using Trackmeet.Models.Results.Swimming;
 namespace LanviTia.Gen7.Swimming.Common.OtherModels;
 
 [DebuggerDisplay("{DebuggerDisplay,nq}")]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Diagnostics;
 using LanviTia.Gen7.Swimming.Common.Enums;
 
@@ -115,6 +116,19 @@ namespace LanviTia.Gen7.Swimming.Common.OtherModels
         public Gen7DeviceNodeSerial()
         {
             
+        }
+
+        /// <summary>
+        /// A node from an inventory reply: its address, unique id as space separated hex bytes, PCB
+        /// version text and hardware build version.
+        /// </summary>
+        public Gen7DeviceNodeSerial(byte address, string serialNumber, string pcbVersion, string hardwareBuildVersion)
+        {
+            Address = address;
+            SerialNumberList = serialNumber.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)
+                .Select(b => System.Convert.ToByte(b, 16)).ToList();
+            PCBVersion = pcbVersion;
+            HardwareBuildVersion = hardwareBuildVersion;
         }
     }
 }

@@ -49,7 +49,7 @@ public class Gen7DeviceNodeSerialHarness : Gen7DeviceNodeSerial
 
     // Backup status and starting lane come only from the product type, not the address; "High"
     // variants start at lane 11, all others at lane 1.
-    IsBackup           = productTypeGen7 is ProductTypeGen7.LaneHarnessBackup or ProductTypeGen7.LaneHarnessBackupHigh;
+    IsBackup           = productTypeGen7 is ProductTypeGen7.LaneHarnessBackupLow or ProductTypeGen7.LaneHarnessBackupHigh;
     StartingLaneNumber = productTypeGen7 is ProductTypeGen7.LaneHarnessPrimaryHigh
                                          or ProductTypeGen7.LaneHarnessBackupHigh
                            ? 11

@@ -83,7 +83,7 @@ namespace LanviTia.Gen7.Swimming.Common.OtherModels
             long.TryParse(match.Groups[nameof(TimeStamp)].Value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var rawTicks);
             // Each raw count is 2500 ticks (250 µs): raw 0x10 = 16 gives 40,000 ticks = 4 ms. The
             // result is then cut down to whole tenths of a second.
-            rli.TimeStamp = TimeSpan.FromTicks(TimeHelpers.Truncate(rawTicks * 2500L, TimingResolution.TenthSecond));
+            rli.TimeStamp = TimeSpan.FromTicks(TimeHelpers.Truncate(rawTicks * 2500L, TimingResolution.Tenths));
             Enum.TryParse(match.Groups[nameof(End)].Value, out rli._end);
             Enum.TryParse(match.Groups[nameof(EventType)].Value, out rli._eventType);
             // Case-sensitive compare: only upper-case "C" means closed, so a lower-case "c"

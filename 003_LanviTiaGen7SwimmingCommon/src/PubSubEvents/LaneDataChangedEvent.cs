@@ -1,5 +1,4 @@
 using Prism.Events;
-using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
 
 namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
 {

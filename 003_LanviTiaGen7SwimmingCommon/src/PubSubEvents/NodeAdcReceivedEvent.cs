@@ -1,4 +1,3 @@
-using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
 using Prism.Events;
 
 namespace LanviTia.Gen7.Swimming.Common.PubSubEvents

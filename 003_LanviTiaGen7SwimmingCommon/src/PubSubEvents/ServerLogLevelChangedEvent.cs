@@ -1,6 +1,5 @@
 using Prism.Events;
 
-using LanviTia.Gen7.Swimming.Common.PubSubEvents.EventArgs;
 
 namespace LanviTia.Gen7.Swimming.Common.PubSubEvents
 {

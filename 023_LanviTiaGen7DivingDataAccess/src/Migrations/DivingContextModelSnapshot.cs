@@ -1,5 +1,4 @@
 using System;
-using LanviTia.Gen7.Diving.DataAccess.Context;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;

@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Migrations;
-using LanviTia.Gen7.Common;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Settings;
 

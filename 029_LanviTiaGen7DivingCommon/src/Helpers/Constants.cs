@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace LanviTia.Gen7.Diving.Common.Helpers
 {
-    public static class Constants
+    public static class ApplicationConstants
     {
         private static string _logDirectory;
 
@@ -22,7 +22,7 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
 
         // ReSharper disable once InconsistentNaming
         public static readonly Guid UniqueGuid = new Guid("{D19BB36F-438B-4E25-894D-B9F82DCE27B5}");
-        public static readonly SemanticVersion Version = new SemanticVersion(typeof(Constants).GetTypeInfo().Assembly.GetName().Version.ToString(3));
+        public static readonly SemanticVersion Version = new SemanticVersion(typeof(ApplicationConstants).GetTypeInfo().Assembly.GetName().Version.ToString(3));
 
         /// <summary>
         /// Rebuilt on every read, so it follows BaseDirectory; Path.Combine throws while

@@ -31,80 +31,82 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
         public static NameFormat ScreenNameFormatSynchro { get; private set; }
 
         /// <summary>
-        /// Both Upper and Family casing uppercase the family name; only Upper also uppercases the
-        /// given name. With Family casing, "Berg"/"Anna" becomes "BERG Anna" in GivenFamily order.
+        /// Both FullNameUppercase and LastNameUppercase casing uppercase the family name; only
+        /// FullNameUppercase also uppercases the given name. With LastNameUppercase casing,
+        /// "Berg"/"Anna" becomes "Anna BERG" in FirstNameLastName order.
         /// The same rule is repeated below for every output and event kind.
         /// </summary>
         private static string FamilyNameLeaderboardIndiv(this string str) => LeaderboardNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameLeaderboardSynchro(this string str) => LeaderboardNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameReportIndiv(this string str) => ReportNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameReportSynchro(this string str) => ReportNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameScoreboardIndiv(this string str) => ScoreboardNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameScoreboardSynchro(this string str) => ScoreboardNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameScreenIndiv(this string str) => ScreenNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string FamilyNameScreenSynchro(this string str) => ScreenNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
-            NameCasing.Family => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
+            NameCasing.LastNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         /// <summary>
         /// A null or whitespace given name falls back to the family name alone, except with
-        /// GivenName, which returns the given name as is. For "Berg"/"Anna": FamilyGiven "Berg,
-        /// Anna", GivenFamily "Anna Berg", GivenDotFamily "A. Berg", FamilyDotGiven "Anna B.",
-        /// FamilyDotGivenComma "Berg, A.". Any unlisted format gives "Berg".
+        /// FirstNameOnly, which returns the given name as is. For "Berg"/"Anna": LastNameFirstName
+        /// "Berg, Anna", FirstNameLastName "Anna Berg", FirstInitLastName "A. Berg",
+        /// FirstNameLastInit "Anna B.", LastNameFirstInit "Berg, A.". Any unlisted format
+        /// (LastNameOnly) gives "Berg".
         /// </summary>
         private static string FormatName(string familyName, string givenName, NameFormat nameFormat) => nameFormat switch
         {
-            NameFormat.GivenName => givenName,
-            NameFormat.FamilyGiven => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{familyName}, {givenName}",
-            NameFormat.GivenFamily => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName} {familyName}",
-            NameFormat.GivenDotFamily => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName.FirstOrDefault()}. {familyName}",
-            NameFormat.FamilyDotGiven => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName} {familyName.FirstOrDefault()}.",
-            NameFormat.FamilyDotGivenComma => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{familyName}, {givenName.FirstOrDefault()}.",
+            NameFormat.FirstNameOnly => givenName,
+            NameFormat.LastNameFirstName => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{familyName}, {givenName}",
+            NameFormat.FirstNameLastName => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName} {familyName}",
+            NameFormat.FirstInitLastName => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName.FirstOrDefault()}. {familyName}",
+            NameFormat.FirstNameLastInit => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{givenName} {familyName.FirstOrDefault()}.",
+            NameFormat.LastNameFirstInit => string.IsNullOrWhiteSpace(givenName) ? familyName : $"{familyName}, {givenName.FirstOrDefault()}.",
             _ => familyName,
         };
 
@@ -349,53 +351,53 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
         }
 
         /// <summary>
-        /// Given names change only under Upper; Family casing leaves them as entered.
+        /// Given names change only under FullNameUppercase; LastNameUppercase leaves them as entered.
         /// </summary>
         private static string GivenNameLeaderboardIndiv(this string str) => LeaderboardNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameLeaderboardSynchro(this string str) => LeaderboardNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameReportIndiv(this string str) => ReportNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameReportSynchro(this string str) => ReportNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameScoreboardIndiv(this string str) => ScoreboardNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameScoreboardSynchro(this string str) => ScoreboardNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameScreenIndiv(this string str) => ScreenNameCasingIndiv switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 
         private static string GivenNameScreenSynchro(this string str) => ScreenNameCasingSynchro switch
         {
-            NameCasing.Upper => str.ToUpperInvariant(),
+            NameCasing.FullNameUppercase => str.ToUpperInvariant(),
             _ => str,
         };
 

@@ -2,9 +2,9 @@ using System;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Metadata;
-using LanviTia.Gen7.Diving.Common.Entities;
+using LanviTia.Gen7.Diving.DataAccess;
 
-namespace LanviTia.Gen7.Diving.Common.Migrations
+namespace LanviTia.Gen7.Diving.DataAccess.Migrations
 {
     [DbContext(typeof(DivingContext))]
     [Migration("20180724145150_InitialMigration")]
@@ -18,6 +18,8 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
+            // The data columns of each table are those of this migration's target model
+            // (BuildTargetModel, in 023), on which every later migration builds.
             // Every key uses the SQLite AUTOINCREMENT annotation, so an Id from a deleted row is
             // not handed out again. Deleting a meet cascades through Teams to Athletes, Divers,
             // Dives and JudgesAwards, and through DivingEvents as well.
@@ -28,11 +30,11 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     EndDate = table.Column<DateTime>(nullable: true),
-                    ChiefStarter = table.Column<string>(nullable: true),
-                    IsDualMeet = table.Column<bool>(nullable: false),
-                    MeetManager = table.Column<string>(nullable: true),
-                    MeetDate = table.Column<DateTime>(nullable: false),
-                    Name = table.Column<string>(nullable: false)
+                    Host = table.Column<string>(nullable: true),
+                    IsArchived = table.Column<bool>(nullable: false),
+                    Location = table.Column<string>(nullable: true),
+                    StartDate = table.Column<DateTime>(nullable: true),
+                    Title = table.Column<string>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -90,9 +92,9 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                 {
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    JudgeCount = table.Column<int>(nullable: false),
-                    ParentRuleID = table.Column<int>(nullable: false),
-                    TossOutHighestLowest = table.Column<bool>(nullable: false)
+                    IsSynchro = table.Column<bool>(nullable: false),
+                    NumberOfJudges = table.Column<int>(nullable: false),
+                    NumberOfScoresCastOut = table.Column<int>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -107,7 +109,7 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                         .Annotation("Sqlite:Autoincrement", true),
                     DivingMeetId = table.Column<int>(nullable: false),
                     Name = table.Column<string>(nullable: true),
-                    PlunderDiveList = table.Column<string>(nullable: true)
+                    Abbreviation = table.Column<string>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -128,10 +130,10 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                 {
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    Lane = table.Column<int>(nullable: false),
                     SwimmingSettingsId = table.Column<int>(nullable: false),
-                    Visibility = table.Column<bool>(nullable: false),
-                    WorkerIdNumber = table.Column<int>(nullable: true)
+                    ChannelNumber = table.Column<int>(nullable: false),
+                    IsDynamicModule = table.Column<bool>(nullable: false),
+                    MappedModule = table.Column<int>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -153,8 +155,8 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     JudgePatternId = table.Column<int>(nullable: false),
-                    JudgeNumber = table.Column<int>(nullable: false),
-                    JudgeType = table.Column<int>(nullable: false)
+                    JudgeType = table.Column<int>(nullable: false),
+                    Number = table.Column<int>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -174,10 +176,10 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     TeamId = table.Column<int>(nullable: false),
-                    Age = table.Column<int>(nullable: false),
-                    FirstName = table.Column<string>(nullable: false),
-                    IdNumber = table.Column<int>(nullable: false),
-                    LastName = table.Column<string>(nullable: false)
+                    AthleteStatus = table.Column<int>(nullable: false),
+                    FamilyName = table.Column<string>(nullable: false),
+                    Gender = table.Column<int>(nullable: false),
+                    GivenName = table.Column<string>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -201,16 +203,16 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     AthleteId = table.Column<int>(nullable: false),
                     DivingEventId = table.Column<int>(nullable: false),
                     SynchroAthleteId = table.Column<int>(nullable: true),
-                    DivingMeetId = table.Column<int>(nullable: false),
-                    Place = table.Column<int>(nullable: true),
-                    IsSynchro = table.Column<bool>(nullable: false),
-                    Comment = table.Column<string>(nullable: true),
-                    PreviousPlace = table.Column<int>(nullable: true),
-                    StartOrderNumber = table.Column<int>(nullable: false),
-                    Points = table.Column<decimal>(nullable: true),
-                    StartIdNumber = table.Column<int>(nullable: false),
-                    TimeStamp = table.Column<DateTime>(nullable: false),
-                    Deviations = table.Column<decimal>(nullable: true)
+                    AthleteStatus = table.Column<int>(nullable: false),
+                    CutAfterRound = table.Column<int>(nullable: true),
+                    IsCut = table.Column<bool>(nullable: false),
+                    MeetManagementId = table.Column<string>(nullable: true),
+                    Order = table.Column<int>(nullable: true),
+                    RecvdOrder = table.Column<int>(nullable: false),
+                    StartingScore = table.Column<decimal>(nullable: true),
+                    SubEventId = table.Column<int>(nullable: false),
+                    TimeEntered = table.Column<DateTime>(nullable: false),
+                    TotalScore = table.Column<decimal>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -242,15 +244,15 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     DiverId = table.Column<int>(nullable: false),
-                    AwardedPoints = table.Column<decimal>(nullable: false),
-                    DiveDescription = table.Column<string>(nullable: true),
                     DiveNumber = table.Column<string>(nullable: true),
-                    DivingEventId = table.Column<int>(nullable: false),
-                    RoundNumber = table.Column<int>(nullable: false),
-                    Gr05 = table.Column<decimal>(nullable: true),
-                    Gr10 = table.Column<decimal>(nullable: true),
-                    InRoundScore = table.Column<TimeSpan>(nullable: false),
-                    Height = table.Column<int>(nullable: false)
+                    DegreeOfDifficulty = table.Column<decimal>(nullable: false),
+                    DiveNumberB = table.Column<string>(nullable: true),
+                    DiveStatus = table.Column<int>(nullable: false),
+                    Order = table.Column<int>(nullable: false),
+                    Score = table.Column<decimal>(nullable: true),
+                    SubTotal = table.Column<decimal>(nullable: true),
+                    TimeToComplete = table.Column<TimeSpan>(nullable: false),
+                    TowerLevel = table.Column<int>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -275,11 +277,11 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     DiveId = table.Column<int>(nullable: false),
                     Award = table.Column<decimal>(nullable: true),
                     JudgeNumber = table.Column<int>(nullable: false),
-                    IsTossout = table.Column<bool>(nullable: false),
                     JudgeType = table.Column<int>(nullable: false),
-                    Position = table.Column<int>(nullable: false),
                     OriginalAward = table.Column<decimal>(nullable: true),
-                    IsOverridden = table.Column<bool>(nullable: false)
+                    CastOutStatus = table.Column<int>(nullable: false),
+                    IsUsed = table.Column<bool>(nullable: false),
+                    TakeAverage = table.Column<bool>(nullable: false)
                 },
                 constraints: table =>
                 {
@@ -300,11 +302,11 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     DivingEventId = table.Column<int>(nullable: true),
-                    FirstName = table.Column<string>(nullable: true),
-                    LastName = table.Column<string>(nullable: true),
-                    Gender = table.Column<int>(nullable: false),
-                    City = table.Column<string>(nullable: true),
-                    State = table.Column<string>(nullable: true)
+                    FamilyName = table.Column<string>(nullable: true),
+                    GivenName = table.Column<string>(nullable: true),
+                    Number = table.Column<int>(nullable: false),
+                    Panel = table.Column<string>(nullable: true),
+                    Team = table.Column<string>(nullable: true)
                 },
                 constraints: table =>
                 {
@@ -321,24 +323,24 @@ namespace LanviTia.Gen7.Diving.Common.Migrations
                     Id = table.Column<int>(nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
                     DivingMeetId = table.Column<int>(nullable: false),
-                    EventId = table.Column<int>(nullable: false),
                     DivingBoard = table.Column<int>(nullable: false),
-                    DiveCount = table.Column<int>(nullable: false),
-                    EventName = table.Column<string>(nullable: true),
-                    GenderRestrictionCode = table.Column<int>(nullable: false),
                     IsSynchro = table.Column<bool>(nullable: false),
-                    RoundCount = table.Column<int>(nullable: false),
-                    Order = table.Column<int>(nullable: false),
-                    TargetScores = table.Column<int>(nullable: false),
                     JudgePatternId = table.Column<int>(nullable: true),
-                    IdNumber = table.Column<int>(nullable: false),
-                    Elimination = table.Column<bool>(nullable: false),
-                    IsTournament = table.Column<bool>(nullable: false),
                     RefereeId = table.Column<int>(nullable: true),
-                    Status = table.Column<int>(nullable: false),
                     StartTime = table.Column<DateTime>(nullable: true),
-                    OverrideName = table.Column<string>(nullable: true),
-                    AsstRefereeId = table.Column<int>(nullable: true)
+                    AsstRefereeId = table.Column<int>(nullable: true),
+                    CustomAgeGroupString = table.Column<string>(nullable: true),
+                    DiverOrder = table.Column<int>(nullable: false),
+                    DiverOrderSet = table.Column<bool>(nullable: false),
+                    DivingEventStatus = table.Column<int>(nullable: false),
+                    EventGender = table.Column<int>(nullable: false),
+                    EventNumber = table.Column<int>(nullable: true),
+                    EventRound = table.Column<int>(nullable: false),
+                    FromMeetManagement = table.Column<bool>(nullable: false),
+                    LowerAge = table.Column<int>(nullable: true),
+                    NumberOfRounds = table.Column<int>(nullable: false),
+                    Tag = table.Column<string>(nullable: true),
+                    UpperAge = table.Column<int>(nullable: true)
                 },
                 constraints: table =>
                 {

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using LanviTia.CommonData.BaseClasses;
-using LanviTia.CommonData.Interfaces;
 using LanviTia.CommonData.Attributes;
 using LanviTia.Gen7.Diving.Common.BaseClasses;
 

@@ -139,7 +139,7 @@ namespace LanviTia.Gen7.Diving.Common.ReportData
                     // Only scored panel A dives that did not fail count toward the margin,
                     // whichever panel is being built; a null result means no group average or no
                     // award, and counts neither way.
-                    var panelAValues = d.Dives.Where(dv => evt.PanelARounds.Contains(dv.Order) && dv.Score.HasValue && dv.DiveStatus != DiveStatus.Fail).Select(dv =>
+                    var panelAValues = d.Dives.Where(dv => evt.PanelARounds.Contains(dv.Order) && dv.Score.HasValue && dv.DiveStatus != DiveStatus.Failed).Select(dv =>
                     {
                         // The average uses only the current group's filtered awards, judge numbers
                         // startNum+1 to endNum.
@@ -196,7 +196,7 @@ namespace LanviTia.Gen7.Diving.Common.ReportData
                     var judgeVariance = d.Dives.Where(dv => isPanelA
                         ? evt.PanelARounds.Contains(dv.Order)
                         : evt.PanelBRounds.Contains(dv.Order)).Where(dv => dv.Score.HasValue
-                                && dv.DiveStatus != DiveStatus.Fail).Average(dv => Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value) -
+                                && dv.DiveStatus != DiveStatus.Failed).Average(dv => Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value) -
                             dv.Awards[judgeNum].Award.Value));
 
                     pj.JudgeVarianceNumber += judgeVariance;

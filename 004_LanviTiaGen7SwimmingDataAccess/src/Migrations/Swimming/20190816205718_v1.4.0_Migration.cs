@@ -6,6 +6,24 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Migrations.Swimming
     {
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.DropColumn(
+                name: "SplitDisplayTimeTicks2",
+                table: "SessionSpecificSettings");
+
+            migrationBuilder.RenameColumn(
+                name: "SplitDisplayTimeTicks1",
+                table: "SessionSpecificSettings",
+                newName: "SplitDisplayTimeTicks");
+
+            migrationBuilder.DropColumn(
+                name: "SplitDisplayTimeTicks2",
+                table: "SwimmingSettings");
+
+            migrationBuilder.RenameColumn(
+                name: "SplitDisplayTimeTicks1",
+                table: "SwimmingSettings",
+                newName: "SplitDisplayTimeTicks");
+
             // Down drops each column that Up added; removing a column in SQLite makes EF Core
             // rebuild the table.
             migrationBuilder.DropColumn(
@@ -64,6 +82,30 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Migrations.Swimming
                 table: "SessionSpecificSettings",
                 nullable: false,
                 defaultValue: false);
+
+            // The single split display time becomes the first of two, as the target model has it;
+            // the second starts at 0 ticks.
+            migrationBuilder.RenameColumn(
+                name: "SplitDisplayTimeTicks",
+                table: "SwimmingSettings",
+                newName: "SplitDisplayTimeTicks1");
+
+            migrationBuilder.AddColumn<long>(
+                name: "SplitDisplayTimeTicks2",
+                table: "SwimmingSettings",
+                nullable: false,
+                defaultValue: 0L);
+
+            migrationBuilder.RenameColumn(
+                name: "SplitDisplayTimeTicks",
+                table: "SessionSpecificSettings",
+                newName: "SplitDisplayTimeTicks1");
+
+            migrationBuilder.AddColumn<long>(
+                name: "SplitDisplayTimeTicks2",
+                table: "SessionSpecificSettings",
+                nullable: false,
+                defaultValue: 0L);
         }
     }
 }

@@ -26,6 +26,18 @@ public class v20230_Migration : Migration
         migrationBuilder.DropTable(
             name: "PerCourseLaneMapping");
 
+        migrationBuilder.DropColumn(
+            name: "ScoreboardDisplayForMissedFinish",
+            table: "SwimmingSettings");
+
+        migrationBuilder.DropColumn(
+            name: "ScoreboardDisplayForMissedFinish",
+            table: "SessionSpecificSettings");
+
+        migrationBuilder.DropColumn(
+            name: "EventNumberString",
+            table: "SwimEvents");
+
         // Column names must match Up table by table. ArchLightOnDuringRaces,
         // DefaultSkipBlanksWhilePhasing and WirelessPrimaryPool exist only on SwimmingSettings.
         migrationBuilder.DropColumn(
@@ -209,6 +221,27 @@ public class v20230_Migration : Migration
             type: "INTEGER",
             nullable: false,
             defaultValue: false);
+
+        // These three columns are in this migration's target model; existing rows get 0 or null.
+        migrationBuilder.AddColumn<int>(
+            name: "ScoreboardDisplayForMissedFinish",
+            table: "SwimmingSettings",
+            type: "INTEGER",
+            nullable: false,
+            defaultValue: 0);
+
+        migrationBuilder.AddColumn<int>(
+            name: "ScoreboardDisplayForMissedFinish",
+            table: "SessionSpecificSettings",
+            type: "INTEGER",
+            nullable: false,
+            defaultValue: 0);
+
+        migrationBuilder.AddColumn<string>(
+            name: "EventNumberString",
+            table: "SwimEvents",
+            type: "TEXT",
+            nullable: true);
 
         // Rows keyed to a session's settings by SessionSpecificSettingsId, each with a CourseId.
         // Only SessionSpecificSettingsId is a foreign key. CourseId and SessionId are plain

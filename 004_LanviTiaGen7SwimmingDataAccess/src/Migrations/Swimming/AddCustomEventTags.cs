@@ -1,4 +1,3 @@
-using LanviTia.Gen7.Swimming.DataAccess.ModelSource;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;

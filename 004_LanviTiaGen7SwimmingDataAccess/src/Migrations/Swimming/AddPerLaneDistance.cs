@@ -19,6 +19,14 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Migrations.Swimming
                 type: "INTEGER",
                 nullable: false,
                 defaultValue: false);
+
+            // StartType is in this migration's target model; existing heats get 0.
+            migrationBuilder.AddColumn<int>(
+                name: "StartType",
+                table: "SwimHeats",
+                type: "INTEGER",
+                nullable: false,
+                defaultValue: 0);
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
@@ -30,6 +38,10 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Migrations.Swimming
             migrationBuilder.DropColumn(
                 name: "AllowPerLaneDistanceSetting",
                 table: "SessionSpecificSettings");
+
+            migrationBuilder.DropColumn(
+                name: "StartType",
+                table: "SwimHeats");
         }
     }
 }

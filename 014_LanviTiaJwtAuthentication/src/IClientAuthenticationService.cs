@@ -1,0 +1,13 @@
+using System.Security.Claims;
+
+namespace LanviTia.JwtAuthentication
+{
+    public interface IClientAuthenticationService
+    {
+        /// <summary>
+        /// Returns the claims of the configured client whose secret (or thumbprint) matches, or an
+        /// empty array when none does.
+        /// </summary>
+        Claim[] Authenticate(TokenRequest request);
+    }
+}
