@@ -12,7 +12,6 @@ using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
 using LanviTia.Gen7.Swimming.Common.PubSubEvents;
-using LanviTia.Gen7.Swimming.ServerCommon.Extensions;
 using LanviTia.Gen7.Swimming.HardwareModule.Helpers;
 using LanviTia.Gen7.Swimming.ServerCommon;
 using Microsoft.Extensions.DependencyInjection;
@@ -22,7 +21,6 @@ using MoreLinq;
 using Nito.AsyncEx;
 using Prism.Events;
 using Unity;
-using LanviTia.Gen7.Swimming.Common.Models;
 using LanviTia.Gen7.Swimming.ServerCommon.Helpers;
 using LanviTia.Gen7.Swimming.ServerCommon.Interfaces;
 using LanviTia.Gen7.Swimming.ServerCommon.PubSubEvents;
@@ -128,7 +126,7 @@ public partial class TimingControllerInterface : InterfaceBase, ITimingControlle
                             or ProductTypeGen7.BullHornOutDoor or ProductTypeGen7.Finish2Face or ProductTypeGen7.Finish2FaceOutDoor:
                             EventAggregator.GetEvent<NodeAdcReceivedEvent>().Publish(new NodeAdcReceivedEventInfo(nodeAddress, (NodeAdcTypes)adcType, value, InterfaceName));
                             break;
-                        case NodeAdcTypes.Moisture:
+                        case NodeAdcTypes.MoistureSensor:
                             EventAggregator.GetEvent<NodeAdcReceivedEvent>().Publish(new NodeAdcReceivedEventInfo(nodeAddress, (NodeAdcTypes)adcType, value, InterfaceName));
                             // After a moisture reading the moisture pin command is sent back to
                             // this node, with byte 2 of the command cleared.
@@ -183,7 +181,7 @@ public partial class TimingControllerInterface : InterfaceBase, ITimingControlle
 
                                 // A device whose End is neither Finish nor Start leaves the key
                                 // null, so nothing is streamed for it.
-                                if (serialDevice.End == TimingEventEnd.Finish)
+                                if (serialDevice.End == TimingEventEnd.Near)
                                 {
                                     // The stream key is the raw channel byte ORed with the
                                     // end-station flag, plus 0x4000 for harness products. Example:
@@ -192,7 +190,7 @@ public partial class TimingControllerInterface : InterfaceBase, ITimingControlle
                                     // the event is built.
                                     tempMessageType = message[5] | (int)CanAddressFlags.FinishEndStation | (isHarness ? 0x4000 : 0);
                                 }
-                                else if (serialDevice.End == TimingEventEnd.Start)
+                                else if (serialDevice.End == TimingEventEnd.Far)
                                 {
                                     tempMessageType = message[5] | (int)CanAddressFlags.StartEndStation | (isHarness ? 0x4000 : 0);
                                 }
@@ -303,7 +301,7 @@ public partial class TimingControllerInterface : InterfaceBase, ITimingControlle
                     // gyro Z, and then the moisture pin command is sent back as in the 0x08 case.
                     var moisture = message.GetUShort12FromArray(6);
 
-                    EventAggregator.GetEvent<NodeAdcReceivedEvent>().Publish(new NodeAdcReceivedEventInfo(nodeAddress, NodeAdcTypes.Moisture, moisture, InterfaceName));
+                    EventAggregator.GetEvent<NodeAdcReceivedEvent>().Publish(new NodeAdcReceivedEventInfo(nodeAddress, NodeAdcTypes.MoistureSensor, moisture, InterfaceName));
 
                     var batteryVoltage = message.GetUShort12FromArray(4);
 
@@ -476,7 +474,7 @@ public partial class TimingControllerInterface : InterfaceBase, ITimingControlle
                     {
                         newDevice = new Gen7DeviceNodeSerialHarness(nodeAddress, (ProductTypeGen7)deviceId)
                         {
-                            End = (message[4] & (int)CanAddressFlags.TimingEvent) == (int)CanAddressFlags.TimingEvent ? TimingEventEnd.Start : TimingEventEnd.Finish,
+                            End = (message[4] & (int)CanAddressFlags.TimingEvent) == (int)CanAddressFlags.TimingEvent ? TimingEventEnd.Far : TimingEventEnd.Near,
                             HasStart = message[9] == 0x01,
                             LaneCount = message[10]
                         };

@@ -2,35 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using LanviTia.FtdiWrapper.Constants;
-using LanviTia.FtdiWrapper.Interface;
-using LanviTia.FtdiWrapper.Models;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.Enums;
-using LanviTia.Gen7.Swimming.Common.Enums.Errors;
 using LanviTia.Gen7.Swimming.Common.Extensions;
 using LanviTia.Gen7.Swimming.Common.Helpers;
-using LanviTia.Gen7.Swimming.Common.Models;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
 using LanviTia.Gen7.Swimming.DataAccess;
-using LanviTia.Gen7.Swimming.Domain.Helpers;
-using LanviTia.Gen7.Swimming.HardwareModule.Extensions;
 using LanviTia.Gen7.Swimming.HardwareModule.Helpers;
-using LanviTia.Gen7.Swimming.HardwareModule.Models.Deprecated;
-using LanviTia.Gen7.Swimming.HardwareModule.Models.V9;
-using LanviTia.Gen7.Swimming.HardwareModule.Models.V9.Nodes;
 using LanviTia.Gen7.Swimming.Logging;
-using LanviTia.Gen7.Swimming.ServerCommon.Enums;
-using LanviTia.Gen7.Swimming.ServerCommon.Events;
 using LanviTia.Gen7.Swimming.ServerCommon.Interfaces;
 using MoreLinq.Extensions;
 using Newtonsoft.Json;
 using Nito.AsyncEx;
 using Nito.AsyncEx.Synchronous;
 using Prism.Events;
-using Unity.Attributes;
-using ColorFormat = LanviTia.Gen7.Swimming.ServerCommon.Enums.ColorFormat;
-using CtLogger = LanviTia.Gen7.Swimming.Logging.CtLogger;
 
 namespace LanviTia.Gen7.Swimming.HardwareModule
 {

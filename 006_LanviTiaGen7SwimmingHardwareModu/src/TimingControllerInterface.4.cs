@@ -9,15 +9,9 @@ using LanviTia.Gen7.Swimming.Common.Extensions;
 using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
-using LanviTia.Gen7.Swimming.DataAccess.Entities;
-using LanviTia.Gen7.Swimming.HardwareModule.Constants;
-using LanviTia.Gen7.Swimming.HardwareModule.EventArguments;
-using LanviTia.Gen7.Swimming.HardwareModule.Extensions;
 using LanviTia.Gen7.Swimming.HardwareModule.Helpers;
-using LanviTia.Gen7.Swimming.HardwareModule.HelperExtensionMethods;
 using LanviTia.Gen7.Swimming.Logging;
 using LanviTia.Gen7.Swimming.ServerCommon;
-using LanviTia.Gen7.Swimming.ServerCommon.Events;
 using LanviTia.Gen7.Swimming.ServerCommon.Interfaces;
 using MoreLinq.Extensions;
 
@@ -66,14 +60,14 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
 
                             // Near end wins: a node address listed in both segments is only ever
                             // mapped to the near end.
-                            var nearMapping = configuration.NearEndSegment.LaneMappings.FirstOrDefault(l => l.NodeAddress == node.Address);
+                            var nearMapping = configuration.NearEndSegment.LaneMappings.FirstOrDefault(l => l.Address == node.Address);
 
                             if (nearMapping != null)
                             {
                                 // Segment lane numbers are translated through the requested
                                 // near-end mapping, bounded by the configuration's lane count.
                                 var laneNumber = MapLaneNumber(nearMapping.LaneNumber, laneMappingNear, configuration.LaneCount);
-                                var courseEndLane = GetCourseEndLane(courseId, TimingEventEnd.NearEnd, laneNumber);
+                                var courseEndLane = GetCourseEndLane(courseId, TimingEventEnd.Near, laneNumber);
                                 _logger.LogInformation($"Serial Mapping: Near: [{courseId}] {node.Address:X2} -> {laneNumber} {courseEndLane:X2}");
 
                                 if (configureHardware)
@@ -90,14 +84,14 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
                                     await SetSpeedlightMask(node.Address, (byte)(configuration.NearEndSegment.Id + 1)).ConfigureAwait(false);
 
                                     // Only Ttc devices get speaker relay settings.
-                                    if (node.ProductGroup == ProductTypeGen7.Ttc)
+                                    if (node.ProductGroup == ProductTypeGen7.StartWallPlate)
                                         await SetSpeakerRelay(node.Address, nearMapping.UpstreamSpeakerRelayClosed, nearMapping.DownstreamSpeakerRelayClosed).ConfigureAwait(false);
                                 }
 
                                 // Local node state is updated even when configureHardware is
                                 // false, so the software view can differ from what the device
                                 // holds.
-                                node.End = TimingEventEnd.NearEnd;
+                                node.End = TimingEventEnd.Near;
                                 node.CourseOwner = (byte)courseId;
                                 node.LaneNumber = laneNumber;
                                 // Skip the far-end lookup once a node is mapped at the near end.
@@ -110,12 +104,12 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
 
                             // FarEndSegment may be null for single-ended layouts; the null check
                             // makes farMapping null then.
-                            var farMapping = configuration.FarEndSegment?.LaneMappings.FirstOrDefault(l => l.NodeAddress == node.Address);
+                            var farMapping = configuration.FarEndSegment?.LaneMappings.FirstOrDefault(l => l.Address == node.Address);
 
                             if (farMapping != null)
                             {
                                 var laneNumber = MapLaneNumber(farMapping.LaneNumber, laneMappingFar, configuration.LaneCount);
-                                var courseEndLane = GetCourseEndLane(courseId, TimingEventEnd.FarEnd, laneNumber);
+                                var courseEndLane = GetCourseEndLane(courseId, TimingEventEnd.Far, laneNumber);
                                 _logger.LogInformation($"Serial Mapping: Far: [{courseId}] {node.Address:X2} -> {laneNumber} {courseEndLane:X2}");
 
                                 if (configureHardware)
@@ -128,11 +122,11 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
 
                                     await SetSpeedlightMask(node.Address, (byte)(configuration.FarEndSegment.Id + 1)).ConfigureAwait(false);
 
-                                    if (node.ProductGroup == ProductTypeGen7.Ttc)
+                                    if (node.ProductGroup == ProductTypeGen7.StartWallPlate)
                                         await SetSpeakerRelay(node.Address, farMapping.UpstreamSpeakerRelayClosed, farMapping.DownstreamSpeakerRelayClosed).ConfigureAwait(false);
                                 }
 
-                                node.End = TimingEventEnd.FarEnd;
+                                node.End = TimingEventEnd.Far;
                                 node.CourseOwner = (byte)courseId;
                                 node.LaneNumber = laneNumber;
                             }

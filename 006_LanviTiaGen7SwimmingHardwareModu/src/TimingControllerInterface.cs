@@ -263,12 +263,12 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
                                 {
                                     // While processing is disabled, only addresses that are not
                                     // already connected get this treatment.
-                                    if (!ConnectedDevices.Any(node => node.Address == address))
+                                    if (!ConnectedDevices.Any(node => node is Gen7DeviceNodeSerial serial && serial.Address == address))
                                     {
                                         var disableInventoryMessage = new CanBusInterfaceMessage(
                                             address,
                                             MessageType.Command,
-                                            MessageParameter.None,
+                                            CanBusInterfaceMessage.MessageParameter.None,
                                             1,
                                             6);
                                         

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -25,13 +26,23 @@ namespace LanviTia.Gen7.Swimming.SetTimeOfDayService
             // timing console is about to set.
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
             {
-                var procStartInfo = new ProcessStartInfo("/usr/bin/timedatectl", "set-ntp no");
+                // GEN7_TIMEDATECTL names another tool in its place (a test points it at a harmless one).
+                var procStartInfo = new ProcessStartInfo(Environment.GetEnvironmentVariable("GEN7_TIMEDATECTL") ?? "/usr/bin/timedatectl", "set-ntp no");
                 procStartInfo.UseShellExecute = true;
 
+                try
+                {
                 Process process = Process.Start(procStartInfo);
                 // Waits for timedatectl to finish so sync is off before the console time arrives.
                 await process.WaitForExitAsync();
+                if (process.ExitCode != 0) logger.LogError($"{procStartInfo.FileName} set-ntp no failed: exit code {process.ExitCode}");
                 process.Close();
+                }
+                catch (Win32Exception e)
+                {
+                    // A missing or not permitted tool is reported; the console time is still read.
+                    logger.LogError($"{procStartInfo.FileName} set-ntp no failed: {e.Message}");
+                }
             }
             
             var eventAggregator = new EventAggregator();

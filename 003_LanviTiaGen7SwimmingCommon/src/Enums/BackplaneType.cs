@@ -17,5 +17,15 @@ public enum BackplaneType
     /// Hardware-side values: a starting-system timer backplane, and a backplane that did not identify itself.
     /// </summary>
     StartingTimer,
-    Unknown
+    Unknown,
+
+    // Backplane kinds the client tells apart: serial over USB (a multiplex adapter), where the
+    // lane mapping is always reset, and the backplane series its About dialog reports.
+    SerialUsb,
+    MultiplexAdapter,
+    Series2,
+    Series2E,
+    Series3,
+    Series3E,
+    Vertical
 }

@@ -20,5 +20,13 @@ public enum PlaceAdjustmentFlags : UInt16
 
     DeclaredFalseStart = (1 << 3),
 
-    DidNotFinish = (1 << 4)
+    DidNotFinish = (1 << 4),
+    // Adjustments the server accepts without changing the lane's own flags.
+    Backup = (1 << 5),
+    Scratch = (1 << 6),
+    Exempt = (1 << 7),
+    NoSwim = (1 << 8),
+    // Adjustments the race screen ignores.
+    Paid = (1 << 9),
+    Penalty = (1 << 10)
 }

@@ -14,4 +14,12 @@ public enum RaceOptions
 
     [DisplayString(ResourceKey = "FarEndSplits")]
     FarEndSplits = 1 << 0,
+
+    // Options the client screens read (a default event entered as exhibition, and minus touches
+    // allowed for the race).
+    [DisplayString(ResourceKey = "Exhibition")]
+    Exhibition = 1 << 1,
+
+    [DisplayString(ResourceKey = "AllowMinusTouch")]
+    AllowMinusTouch = 1 << 2,
 }

@@ -19,5 +19,16 @@ public enum ServerCommState
     [DisplayString(ResourceKey = "Reconnecting")]
     Reconnecting,
     [DisplayString(ResourceKey = "Reconnected")]
-    Reconnected
+    Reconnected,
+
+    // Client-side states: while it looks for timers, and a timer that must be updated (and is
+    // then sought again, at its new address).
+    [DisplayString(ResourceKey = "Found")]
+    Found,
+    [DisplayString(ResourceKey = "NotFound")]
+    NotFound,
+    [DisplayString(ResourceKey = "Searching")]
+    Searching,
+    [DisplayExclusion]
+    BadUpdateNeeded
 }

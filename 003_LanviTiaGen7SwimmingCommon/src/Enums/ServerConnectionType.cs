@@ -18,5 +18,9 @@ public enum ServerConnectionType
     [DisplayString(ResourceKey = "USB")]
     USB,
     [DisplayString(ResourceKey = "InDeck")]
-    InDeck
+    InDeck,
+
+    // A server on this computer (the client shows its address).
+    [DisplayString(ResourceKey = "Localhost")]
+    Localhost
 }

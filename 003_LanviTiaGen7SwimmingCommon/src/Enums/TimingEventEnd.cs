@@ -14,5 +14,9 @@ public enum TimingEventEnd
     Near,
 
     [DisplayString(ResourceKey = "Far")]
-    Far
+    Far,
+
+    // A start the client takes from the server's current race (after a reconnect), not from an end.
+    [DisplayExclusion]
+    FromServer
 }

@@ -39,5 +39,8 @@ public enum TimingEventType
     [DisplayExclusion] Takeoff,
     [DisplayExclusion] FinishHorizontal,
     [DisplayExclusion] FinishVertical,
-    [DisplayExclusion] Reaction
+    [DisplayExclusion] Reaction,
+
+    // The lane's official finish time, as the client edits it.
+    [DisplayExclusion] Finish
 }

@@ -15,5 +15,8 @@ public enum TimingStatus
     FinishArmed,
     FinishDelay,
     Finished,
-    FarEndFinished
+    FarEndFinished,
+
+    // Race control: off the finish end on the last lengths, where the next touch only stubs a split.
+    TouchForDummySplit
 }

@@ -24,5 +24,13 @@ public enum FirmwareUpdateStatus
     Notifying,
     Cancelled,
     Uploading,
-    TimedOut
+    TimedOut,
+
+    // Statuses the timer clients report while they follow an update: a cancel under way, the
+    // server copying its new package, and the failures of each step.
+    Cancelling,
+    Copying,
+    Exception,
+    Updating_Failed,
+    Uploading_Failed
 }

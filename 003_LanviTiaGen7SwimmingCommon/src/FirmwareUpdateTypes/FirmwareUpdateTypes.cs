@@ -122,6 +122,91 @@ public enum ProductTypeGen7 : ushort
 	BullHorn = 0x0068,
 	[DisplayString("Bull Horn Outdoor")]
 	BullHornOutDoor = 0x0069,
+
+	// Product names the client screens use that have no product code here; they take codes of
+	// their own in the 0xFE00 block, apart from the codes the timer reports, and stay out of the
+	// displayed lists.
+	// Device files of the firmware-update service.
+	[DisplayExclusion]
+	PRODUCT_TYPE_7TIMER_DEDICATED_BOARD_BIGHEAD = 0xFE01,
+	[DisplayExclusion]
+	PRODUCT_TYPE_7TIMER_PATH_TO_BACKSTROKE_LED = 0xFE02,
+	[DisplayExclusion]
+	PRODUCT_TYPE_7TIMER_DRY_TIRTUAL_WALL = 0xFE03,
+	[DisplayExclusion]
+	PRODUCT_TYPE_7TIMER_SINGLE_COMPONENT_SCOREBOARD_DEVICE_2ND_GEN = 0xFE04,
+	// Timer products of the firmware-update screen (its Timer group).
+	[DisplayExclusion]
+	Starter = 0xFE05,
+	[DisplayExclusion]
+	District200Lane = 0xFE06,
+	[DisplayExclusion]
+	Genesis200Lane = 0xFE07,
+	[DisplayExclusion]
+	ColoradoBoldName = 0xFE08,
+	[DisplayExclusion]
+	ColoradoBoldNon = 0xFE09,
+	[DisplayExclusion]
+	District300M = 0xFE0A,
+	[DisplayExclusion]
+	Mondo = 0xFE0B,
+	[DisplayExclusion]
+	ArtificialTime = 0xFE0C,
+	[DisplayExclusion]
+	Judging = 0xFE0D,
+	[DisplayExclusion]
+	Training = 0xFE0E,
+	[DisplayExclusion]
+	WaterPolo = 0xFE0F,
+	[DisplayExclusion]
+	FourLine = 0xFE10,
+	// Peripheral products of the firmware-update screen (its Peripheral group).
+	[DisplayExclusion]
+	BhmInOne = 0xFE11,
+	[DisplayExclusion]
+	BhmInOneFamily = 0xFE12,
+	[DisplayExclusion]
+	BhmLowBattery = 0xFE13,
+	[DisplayExclusion]
+	BhmLowBatteryFamily = 0xFE14,
+	[DisplayExclusion]
+	BhmPcbTest = 0xFE15,
+	[DisplayExclusion]
+	BhmPcbTestFamily = 0xFE16,
+	[DisplayExclusion]
+	BhmProduction = 0xFE17,
+	[DisplayExclusion]
+	BhmProductionFamily = 0xFE18,
+	[DisplayExclusion]
+	ConnectMcuBransonArtificialTime = 0xFE19,
+	[DisplayExclusion]
+	ConnectMcuFrogArtificialTime = 0xFE1A,
+	[DisplayExclusion]
+	ConnectMcuBransonQualification = 0xFE1B,
+	[DisplayExclusion]
+	ConnectMcuFrogQualification = 0xFE1C,
+	[DisplayExclusion]
+	PsbMcu = 0xFE1D,
+	[DisplayExclusion]
+	PsbMax = 0xFE1E,
+	[DisplayExclusion]
+	TouchpadBranson = 0xFE1F,
+	[DisplayExclusion]
+	TouchpadFrog = 0xFE20,
+	// Hardware versions of the About dialog (the timer chip and the backplane parts, BackplaneCpu to BackplaneFpga3).
+	[DisplayExclusion]
+	TimerChip = 0xFE21,
+	[DisplayExclusion]
+	BackplaneCpu = 0xFE22,
+	[DisplayExclusion]
+	BackplaneFpga3 = 0xFE23,
+
+	// Software version mismatches between this client and the timer server: the client is older
+	// (T1Software) or the server is (T1SoftwareOld).
+	[DisplayString("Timer Software")]
+	T1Software = 0xFF02,
+	[DisplayString("Timer Software (older)")]
+	T1SoftwareOld = 0xFF03,
 }
 
 /// <summary>

@@ -15,6 +15,12 @@ public record MeetMgmtEventResultsLine(string Rank, string LastName, string Firs
 /// </summary>
 public class MeetMgmtEventResults
 {
+    /// <summary>
+    /// The event the results belong to; a client sets it when it asks the server to request
+    /// results.
+    /// </summary>
+    public int EventNumber { get; set; }
+
     public EventRound EventRound { get; set; }
 
     public List<MeetMgmtEventResultsLine> ResultLines { get; set; } = new List<MeetMgmtEventResultsLine>();

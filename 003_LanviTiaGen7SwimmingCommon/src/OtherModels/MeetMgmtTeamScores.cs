@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanviTia.CommonData.Enums;
 
 namespace LanviTia.Gen7.Swimming.Common.OtherModels;
 
@@ -19,6 +20,11 @@ public enum MeetMgmtTeamScoresType
 /// </summary>
 public class MeetMgmtTeamScores
 {
+    /// <summary>
+    /// Which list a client wants when it asks the server to request team scores.
+    /// </summary>
+    public Gender Gender { get; set; }
+
     public MeetMgmtTeamScoresType LastReceived { get; set; }
 
     public int ScoreThru { get; set; }

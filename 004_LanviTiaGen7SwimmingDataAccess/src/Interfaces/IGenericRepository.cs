@@ -40,7 +40,7 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Interfaces
             params string[] includedProperties) where TEntity : class;
 
         Task<TEntity> GetSingleReadOnlyAsync<TEntity>(Expression<Func<TEntity, bool>> predicate,
-            params string[] includedProperties) where TEntity : class;
+            params string[] includes) where TEntity : class;
 
         void Initialize();
 

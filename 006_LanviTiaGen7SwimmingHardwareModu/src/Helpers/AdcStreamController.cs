@@ -270,7 +270,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
         /// Clears all of the device values for a lane
         /// </summary>
         /// <param name="eventEnd">The end to clear</param>
-        public Task ClearAdcLane(int courseId, TimingEventEnd eventEnd, int laneNumber) => ClearAdcLaneDevice(courseId, eventEnd, laneNumber, TimingEventType.NONE);
+        public Task ClearAdcLane(int courseId, TimingEventEnd eventEnd, int laneNumber) => ClearAdcLaneDevice(courseId, eventEnd, laneNumber, TimingEventType.None);
 
         public async Task ClearAdcLaneDevice(int courseId, TimingEventEnd eventEnd, int laneNumber, TimingEventType timingEventType)
         {
@@ -299,7 +299,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             }
 
             //Clear all devices if (A - NONE) means all device types
-            var action = timingEventType == TimingEventType.NONE ? Clear : ClearDevice;
+            Action<AdcLaneRecord> action = timingEventType == TimingEventType.None ? Clear : ClearDevice;
             AdcLaneRecord? item = null;
             
             // Lane 127 always means the timer start input, whatever end is given. It is cleared
@@ -333,7 +333,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                 // the other end's entry first.
                 if (item.IsBlank)
                 {
-                    item.EndCurrentlyOnScbd = TimingEventEnd.NONE;
+                    item.EndCurrentlyOnScbd = TimingEventEnd.None;
                 }
                 // Restart keeps the events already pending and restarts only the stream for this
                 // lane's node.
@@ -462,7 +462,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             _welvanix?.Cancel();
             _timer.Enabled = false;
             _logger.SetComDebugEnabled(true);
-            if (_timingControllerInterface?.BackplaneType == BackplaneType.Usb)
+            if (_timingControllerInterface?.BackplaneType == BackplaneType.Legacy)
             {
                 await _timingControllerInterface.StopAllAdcStreams();
                 await _timingControllerInterface.StopTimerStartAdcStream();
@@ -563,7 +563,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             TimerStartInput = new AdcLaneRecord
             {
                 LaneNumber = 127,
-                End = TimingEventEnd.NONE
+                End = TimingEventEnd.None
             };
             // Lane records are created in lane order so that a list index equals the lane number.
             // Inserting or reordering here would break every [map.LaneNumber] lookup.
@@ -634,12 +634,12 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             var farEnd = settings.PerCourseLaneMappings[0].FarEndAdvancedLaneMapping;
             if (_inputsLegacyNearEnd.TryGetValue(ioValue, out var nearResult))
             {
-                if (nearEndMapping == LaneMapping.Default)
+                if (nearEndMapping == LaneMapping.Normal)
                 {
                     return nearResult;
                 }
 
-                if (nearEndMapping == LaneMapping.Reverse)
+                if (nearEndMapping == LaneMapping.Reversed)
                 {
                     if (nearResult.lane == 0)
                     {
@@ -677,12 +677,12 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
 
             if (_inputsLegacyFarEnd.TryGetValue(ioValue, out var farResult))
             {
-                if (farEndMapping == LaneMapping.Default)
+                if (farEndMapping == LaneMapping.Normal)
                 {
                     return farResult;
                 }
 
-                if (farEndMapping == LaneMapping.Reverse)
+                if (farEndMapping == LaneMapping.Reversed)
                 {
                     if (farResult.lane == 0)
                     {
@@ -725,7 +725,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             // even when the legacy lookup found nothing.
             if (evt.Key == 9)
             {
-                mapped = (127, TimingEventType.BackWall, TimingEventEnd.NONE);
+                mapped = (127, TimingEventType.BackWall, TimingEventEnd.None);
             }
             if (mapped == null)
             {
@@ -755,7 +755,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             }
 
             var ac = false;
-            var evtType = mapped.Value.evtType;
+            var evtType = mapped.Value.eventType;
             var newState = InputState.Ambient;
             var oldValue = src.GetValue(evtType);
             var oldState = src.GetInputState(evtType);
@@ -798,7 +798,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                     lock (_adcEventsLockObject)
                     {
                         _pendingEvents[0].Add(new AdcChangedEventInfo(1, (byte)(src.LaneNumber | (isFarEnd ? 0x80 : 0x00)),
-                            evtType, evt.Value, newState));
+                            evtType, evt.Value, newState, 0));
                     }
 
                     if (_mode == InputStatusTestMode.NORMAL)
@@ -1017,7 +1017,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                 await _scoreboardControllerInterface.SetManualPhasingMode(courseId, true);
             }
 
-            if (_timingControllerInterface?.BackplaneType == BackplaneType.Usb)
+            if (_timingControllerInterface?.BackplaneType == BackplaneType.Legacy)
             {
                 // A fresh unbounded channel is created on each start, so readings are never
                 // dropped for lack of room.
@@ -1111,7 +1111,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             // The read loop starts only after the streams are running, and the batch timer is
             // enabled last.
             _welvanix = new CancellationTokenSource();
-            if (_timingControllerInterface?.BackplaneType == BackplaneType.Usb)
+            if (_timingControllerInterface?.BackplaneType == BackplaneType.Legacy)
             {
                 _ = Task.Run(() => LoopOnAdcStreamEvents(_welvanix.Token), _welvanix.Token);
             }
@@ -1172,12 +1172,12 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             }
 
             //If the end we're updating is different from what is/was on the scoreboard, remove what is there so the ends dont conflict
-            if (item.EndCurrentlyOnScbd != TimingEventEnd.NONE && item.EndCurrentlyOnScbd != end)
+            if (item.EndCurrentlyOnScbd != TimingEventEnd.None && item.EndCurrentlyOnScbd != end)
             {
-                await _scoreboardControllerInterface.SetPlace(course, item.LaneNumber, 0);
+                await _scoreboardControllerInterface.SetPlace(course, item.LaneNumber, 0, true);
                 await _scoreboardControllerInterface.SetTimeString(course, item.LaneNumber, string.Empty);
             }
-            await _scoreboardControllerInterface.SetPlace(course, item.LaneNumber, placeString);
+            await _scoreboardControllerInterface.SetPlace(course, item.LaneNumber, placeString, true);
             await _scoreboardControllerInterface.SetTimeString(course, item.LaneNumber, item.GetScbdLine());
             // Remembers the end now shown on the scoreboard for the next end-change check.
             item.EndCurrentlyOnScbd = end;

@@ -8,7 +8,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
     /// CAN bus message with a five-byte header: device id (high, low), bus id, priority, bus
     /// address, then payload.
     /// </summary>
-    public class CanBusInterfaceMessage : IInterfaceMessage
+    public partial class CanBusInterfaceMessage : IInterfaceMessage
     {
         #region constructors
 

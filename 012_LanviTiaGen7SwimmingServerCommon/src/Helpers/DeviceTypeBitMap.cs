@@ -34,7 +34,7 @@ public class DeviceTypeBitMap {
             Gen7Timer => TimerType.Gen7Timer,
             Gen7TimerLite => TimerType.Gen7TimerLite,
             InDeckInterface => TimerType.Gen7InDeck,
-            InDeckService => TimerType.Gen7InDeckService,
+            InDeckService => TimerType.InDeckService,
             _ => TimerType.Unknown
         };
 
@@ -64,7 +64,7 @@ public class DeviceTypeBitMap {
             case TimerType.Gen7InDeck:
                 backplane._bitmap |= InDeckInterface;
                 break;
-            case TimerType.Gen7InDeckService:
+            case TimerType.InDeckService:
                 backplane._bitmap |= InDeckService;
                 break;
         }
