@@ -11,4 +11,4 @@ public record LaneBackupButtonEventInfo(
     bool IsCalculatedTime,
     TimeSpan? Time,
     Enums.TimingEventEnd TimingEventEnd,
-    Enums.TimingEventType TimingEventType);
+    Enums.TimingEventType TimingEventType = Enums.TimingEventType.None);

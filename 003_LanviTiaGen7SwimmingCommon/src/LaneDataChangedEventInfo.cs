@@ -16,5 +16,5 @@ namespace LanviTia.Gen7.Swimming.Common;
 /// <param name="End">If the timing event happened at the start or the end of this lane for this timing event</param>
 /// <param name="Flag">The different types of timing events whether it be a start or finish.</param>
 /// <param name="RecordTag">If it was a personal best or record</param>
-public record class LaneDataChangedEventInfo(int CourseId, Lane Lane, int SplitIndex, TimingEventEnd End, LaneDataChangeFlag Flag, [CanBeNull] string? RecordTag,
-   bool IsButtonFinish, bool LatePad): LaneData(CourseId, Lane);
+public record class LaneDataChangedEventInfo(int CourseId, Lane Lane, int SplitIndex, TimingEventEnd End, LaneDataChangeFlag Flag, [CanBeNull] string? RecordTag = null,
+   bool IsButtonFinish = false, bool LatePad = false): LaneData(CourseId, Lane);

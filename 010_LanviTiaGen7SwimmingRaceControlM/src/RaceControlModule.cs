@@ -31,8 +31,9 @@ public class RaceControlModule : IServerModule
         var timingControllerInterface = ContainerLocator.Current.Resolve<ITimingControllerInterface>();
         systemController.Initialize(timingControllerInterface.BackplaneType ,
                                     timingControllerInterface.MaxSimultaneousCourses );
-        // Registered only after Initialize so consumers resolving IServerSystemController get an
-        // initialized instance; OnShutdownAsync resolves it through this interface.
+        // The same singleton that RegisterTypes put behind IServerSystemController (modules that
+        // initialize earlier, such as NetworkModule, may already hold it); OnShutdownAsync resolves
+        // it through this interface.
         ContainerLocator.Current.RegisterInstance<IServerSystemController>(systemController);
 
         // Create a Pace Clock 
@@ -80,6 +81,10 @@ public class RaceControlModule : IServerModule
     {
         containerRegistry.Register<IServerLaneController, ServerLaneController>();
         containerRegistry.Register<IServerCourseController, ServerCourseController>();
+        // One system controller from the start, so services resolved before OnInitializedAsync
+        // (NetworkModule's NotificationService) get the instance that OnInitializedAsync initializes.
+        containerRegistry.RegisterSingleton<ServerSystemController>();
+        containerRegistry.RegisterSingleton<IServerSystemController>(c => c.Resolve<ServerSystemController>());
         // Singleton, so the instance resolved during initialization is the one later registered by
         // name and shut down; lane and course controllers are created per resolve.
         containerRegistry.RegisterSingleton<IServerPaceClockController, ServerPaceClockController>();

@@ -27,5 +27,8 @@ public enum BackplaneType
     Series2E,
     Series3,
     Series3E,
-    Vertical
+    Vertical,
+
+    // The multi-lane backplane, the one the network settings tool (021) offers Wi-Fi for.
+    MultiLane
 }

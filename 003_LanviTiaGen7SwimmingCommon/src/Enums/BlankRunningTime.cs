@@ -16,5 +16,9 @@ public enum BlankRunningTime
     OnAllFinish = 1,
 
     [DisplayString(ResourceKey = "BlankOnReset")]
-    OnReset = 2
+    OnReset = 2,
+
+    // Pace-clock mode: the running time shown without leading zeros.
+    [DisplayExclusion]
+    RemoveLeadingZeros = 3
 }

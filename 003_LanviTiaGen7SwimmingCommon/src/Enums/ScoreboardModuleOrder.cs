@@ -14,5 +14,9 @@ public enum ScoreboardModuleOrder
     LaneOrderSeparateRunningTime,
 
     [DisplayString(ResourceKey = "PlaceOrder")]
-    PlaceOrder
+    PlaceOrder,
+
+    // Pace-clock mode: modules in the order of the channels mapped to them.
+    [DisplayExclusion]
+    ChannelOrder
 }

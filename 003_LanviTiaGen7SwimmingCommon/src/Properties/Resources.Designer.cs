@@ -1099,5 +1099,788 @@ namespace LanviTia.Gen7.Swimming.Common.Properties {
                 return ResourceManager.GetString("USB", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Accept.
+        /// </summary>
+        public static string Accept {
+            get {
+                return ResourceManager.GetString("Accept", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Allow Minus Touch.
+        /// </summary>
+        public static string AllowMinusTouch {
+            get {
+                return ResourceManager.GetString("AllowMinusTouch", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gen7 Swimming.
+        /// </summary>
+        public static string ApplicationTitle {
+            get {
+                return ResourceManager.GetString("ApplicationTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} Removed.
+        /// </summary>
+        public static string BlankRemoved {
+            get {
+                return ResourceManager.GetString("BlankRemoved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Canceled.
+        /// </summary>
+        public static string Canceled {
+            get {
+                return ResourceManager.GetString("Canceled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The finish time cannot be edited until the lane has finished..
+        /// </summary>
+        public static string CannotEditUntilFinish {
+            get {
+                return ResourceManager.GetString("CannotEditUntilFinish", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot exit while a race is running..
+        /// </summary>
+        public static string CannotExitWhileRunning {
+            get {
+                return ResourceManager.GetString("CannotExitWhileRunning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot exit while {0}..
+        /// </summary>
+        public static string CannotExitWhileUpdating {
+            get {
+                return ResourceManager.GetString("CannotExitWhileUpdating", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The timer could not be shut down..
+        /// </summary>
+        public static string CannotShutdownTimer {
+            get {
+                return ResourceManager.GetString("CannotShutdownTimer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configure Name Formatting.
+        /// </summary>
+        public static string ConfigureNameFormatting {
+            get {
+                return ResourceManager.GetString("ConfigureNameFormatting", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to exit?.
+        /// </summary>
+        public static string ConfirmShutdown {
+            get {
+                return ResourceManager.GetString("ConfirmShutdown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connection to the timer was lost. Reconnecting....
+        /// </summary>
+        public static string ConnectionLostReconnectingMsg {
+            get {
+                return ResourceManager.GetString("ConnectionLostReconnectingMsg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Continue.
+        /// </summary>
+        public static string Continue {
+            get {
+                return ResourceManager.GetString("Continue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Decline.
+        /// </summary>
+        public static string Decline {
+            get {
+                return ResourceManager.GetString("Decline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Disqualification.
+        /// </summary>
+        public static string Disqualification {
+            get {
+                return ResourceManager.GetString("Disqualification", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Download Complete.
+        /// </summary>
+        public static string DownloadComplete {
+            get {
+                return ResourceManager.GetString("DownloadComplete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Downloading....
+        /// </summary>
+        public static string Downloading {
+            get {
+                return ResourceManager.GetString("Downloading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit.
+        /// </summary>
+        public static string Edit {
+            get {
+                return ResourceManager.GetString("Edit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to End.
+        /// </summary>
+        public static string End {
+            get {
+                return ResourceManager.GetString("End", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exhibition.
+        /// </summary>
+        public static string Exhibition {
+            get {
+                return ResourceManager.GetString("Exhibition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exit.
+        /// </summary>
+        public static string Exit {
+            get {
+                return ResourceManager.GetString("Exit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Final Time.
+        /// </summary>
+        public static string FinalTime {
+            get {
+                return ResourceManager.GetString("FinalTime", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Finish Armed.
+        /// </summary>
+        public static string FinishArmed {
+            get {
+                return ResourceManager.GetString("FinishArmed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Found.
+        /// </summary>
+        public static string Found {
+            get {
+                return ResourceManager.GetString("Found", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gather Logs.
+        /// </summary>
+        public static string GatherLogs {
+            get {
+                return ResourceManager.GetString("GatherLogs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An in-deck overcurrent was detected. Check the in-deck connections before continuing..
+        /// </summary>
+        public static string InDeckOvercurrentDetected {
+            get {
+                return ResourceManager.GetString("InDeckOvercurrentDetected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid IP address..
+        /// </summary>
+        public static string InvalidIpAddress {
+            get {
+                return ResourceManager.GetString("InvalidIpAddress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JV.
+        /// </summary>
+        public static string JV {
+            get {
+                return ResourceManager.GetString("JV", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Lane Time Warning.
+        /// </summary>
+        public static string LaneTimeWarning {
+            get {
+                return ResourceManager.GetString("LaneTimeWarning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License Agreement.
+        /// </summary>
+        public static string LicenseAgreement {
+            get {
+                return ResourceManager.GetString("LicenseAgreement", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Licensed Features.
+        /// </summary>
+        public static string LicensedFeaturesView_Title {
+            get {
+                return ResourceManager.GetString("LicensedFeaturesView_Title", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading....
+        /// </summary>
+        public static string Loading {
+            get {
+                return ResourceManager.GetString("Loading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Localhost.
+        /// </summary>
+        public static string Localhost {
+            get {
+                return ResourceManager.GetString("Localhost", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Minus Touch.
+        /// </summary>
+        public static string MinusTouch {
+            get {
+                return ResourceManager.GetString("MinusTouch", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The new language is used after the program is restarted..
+        /// </summary>
+        public static string NewLanguageMessage {
+            get {
+                return ResourceManager.GetString("NewLanguageMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No serial connections were found on the timer..
+        /// </summary>
+        public static string NoSerialConnections {
+            get {
+                return ResourceManager.GetString("NoSerialConnections", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No Show.
+        /// </summary>
+        public static string NoShow {
+            get {
+                return ResourceManager.GetString("NoShow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not Found.
+        /// </summary>
+        public static string NotFound {
+            get {
+                return ResourceManager.GetString("NotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        public static string Ok {
+            get {
+                return ResourceManager.GetString("Ok", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Plus Touch.
+        /// </summary>
+        public static string PlusTouch {
+            get {
+                return ResourceManager.GetString("PlusTouch", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Power off the timer.
+        /// </summary>
+        public static string PowerOffTimer {
+            get {
+                return ResourceManager.GetString("PowerOffTimer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Privacy Policy.
+        /// </summary>
+        public static string PrivacyPolicy {
+            get {
+                return ResourceManager.GetString("PrivacyPolicy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Race.
+        /// </summary>
+        public static string Race {
+            get {
+                return ResourceManager.GetString("Race", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Race Log.
+        /// </summary>
+        public static string RaceLog {
+            get {
+                return ResourceManager.GetString("RaceLog", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove DQ.
+        /// </summary>
+        public static string RemoveDQ {
+            get {
+                return ResourceManager.GetString("RemoveDQ", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove Exhibition.
+        /// </summary>
+        public static string RemoveExhibition {
+            get {
+                return ResourceManager.GetString("RemoveExhibition", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove No Show.
+        /// </summary>
+        public static string RemoveNoShow {
+            get {
+                return ResourceManager.GetString("RemoveNoShow", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Searching.
+        /// </summary>
+        public static string Searching {
+            get {
+                return ResourceManager.GetString("Searching", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select Different.
+        /// </summary>
+        public static string SelectDifferent {
+            get {
+                return ResourceManager.GetString("SelectDifferent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select Timer Connection.
+        /// </summary>
+        public static string SelectTimerConnection {
+            get {
+                return ResourceManager.GetString("SelectTimerConnection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Serial Number:.
+        /// </summary>
+        public static string SerialNumber {
+            get {
+                return ResourceManager.GetString("SerialNumber", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Shut Down.
+        /// </summary>
+        public static string Shutdown {
+            get {
+                return ResourceManager.GetString("Shutdown", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Split Arm.
+        /// </summary>
+        public static string SplitArm {
+            get {
+                return ResourceManager.GetString("SplitArm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start From Wrong End.
+        /// </summary>
+        public static string StartFromWrongEnd {
+            get {
+                return ResourceManager.GetString("StartFromWrongEnd", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start Time.
+        /// </summary>
+        public static string StartTime {
+            get {
+                return ResourceManager.GetString("StartTime", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start Without Reset.
+        /// </summary>
+        public static string StartWithoutReset {
+            get {
+                return ResourceManager.GetString("StartWithoutReset", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to State.
+        /// </summary>
+        public static string State {
+            get {
+                return ResourceManager.GetString("State", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Submit Feedback.
+        /// </summary>
+        public static string SubmitFeedback {
+            get {
+                return ResourceManager.GetString("SubmitFeedback", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time.
+        /// </summary>
+        public static string Time {
+            get {
+                return ResourceManager.GetString("Time", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Touch received while the lane was off.
+        /// </summary>
+        public static string TouchReceivedWhileOff {
+            get {
+                return ResourceManager.GetString("TouchReceivedWhileOff", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Type.
+        /// </summary>
+        public static string Type {
+            get {
+                return ResourceManager.GetString("Type", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Use Current.
+        /// </summary>
+        public static string UseCurrent {
+            get {
+                return ResourceManager.GetString("UseCurrent", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Varsity.
+        /// </summary>
+        public static string Varsity {
+            get {
+                return ResourceManager.GetString("Varsity", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The timer is on meet "{0}", session "{1}". Use them, or select a different meet and session?.
+        /// </summary>
+        public static string WouldYouLikeToChangeMeetSession {
+            get {
+                return ResourceManager.GetString("WouldYouLikeToChangeMeetSession", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Zipping....
+        /// </summary>
+        public static string Zipping {
+            get {
+                return ResourceManager.GetString("Zipping", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add.
+        /// </summary>
+        public static string Add {
+            get {
+                return ResourceManager.GetString("Add", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add a timer by its address.
+        /// </summary>
+        public static string AddTimerManually {
+            get {
+                return ResourceManager.GetString("AddTimerManually", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connect automatically when only one timer is found.
+        /// </summary>
+        public static string AutoConnectTimer {
+            get {
+                return ResourceManager.GetString("AutoConnectTimer", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Backplane.
+        /// </summary>
+        public static string Backplane {
+            get {
+                return ResourceManager.GetString("Backplane", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Client Version.
+        /// </summary>
+        public static string ClientVersion {
+            get {
+                return ResourceManager.GetString("ClientVersion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Detailed timer logging.
+        /// </summary>
+        public static string DetailedTimerLogging {
+            get {
+                return ResourceManager.GetString("DetailedTimerLogging", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to E-mail Address.
+        /// </summary>
+        public static string EmailAddress {
+            get {
+                return ResourceManager.GetString("EmailAddress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to End Date.
+        /// </summary>
+        public static string EndDate {
+            get {
+                return ResourceManager.GetString("EndDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export to Excel.
+        /// </summary>
+        public static string ExportToExcel {
+            get {
+                return ResourceManager.GetString("ExportToExcel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to An error occurred. Tell us what you were doing when it happened; the error report is sent with your feedback..
+        /// </summary>
+        public static string FeedbackErrorMessage {
+            get {
+                return ResourceManager.GetString("FeedbackErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Firmware update required.
+        /// </summary>
+        public static string FirmwareUpdateRequired {
+            get {
+                return ResourceManager.GetString("FirmwareUpdateRequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gather all logs.
+        /// </summary>
+        public static string GatherAllLogs {
+            get {
+                return ResourceManager.GetString("GatherAllLogs", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Licenses.
+        /// </summary>
+        public static string Licenses {
+            get {
+                return ResourceManager.GetString("Licenses", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Message.
+        /// </summary>
+        public static string Message {
+            get {
+                return ResourceManager.GetString("Message", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string Name {
+            get {
+                return ResourceManager.GetString("Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open after export.
+        /// </summary>
+        public static string OpenAfterExport {
+            get {
+                return ResourceManager.GetString("OpenAfterExport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Platform.
+        /// </summary>
+        public static string Platform {
+            get {
+                return ResourceManager.GetString("Platform", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Scan.
+        /// </summary>
+        public static string Scan {
+            get {
+                return ResourceManager.GetString("Scan", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start Date.
+        /// </summary>
+        public static string StartDate {
+            get {
+                return ResourceManager.GetString("StartDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Timer Chip.
+        /// </summary>
+        public static string TimerChip {
+            get {
+                return ResourceManager.GetString("TimerChip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Timer Version.
+        /// </summary>
+        public static string TimerVersion {
+            get {
+                return ResourceManager.GetString("TimerVersion", resourceCulture);
+            }
+        }
     }
 }

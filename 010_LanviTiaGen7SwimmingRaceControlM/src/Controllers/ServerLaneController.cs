@@ -62,20 +62,20 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       _timingStates = new Dictionary<TimingEventType, TimingState>
       {
         {TimingEventType.Pad, PadTimingState},
-        {TimingEventType.BackupA, BackupATimingState},
-        {TimingEventType.BackupB, BackupBTimingState},
-        {TimingEventType.BackupC, BackupCTimingState}
+        {TimingEventType.ButtonA, BackupATimingState},
+        {TimingEventType.ButtonB, BackupBTimingState},
+        {TimingEventType.ButtonC, BackupCTimingState}
       };
 
-      PadTimingState.NearEndTimingStatus = TimingStatus.Idle;
-      BackupATimingState.NearEndTimingStatus = TimingStatus.Idle;
-      BackupBTimingState.NearEndTimingStatus = TimingStatus.Idle;
-      BackupCTimingState.NearEndTimingStatus = TimingStatus.Idle;
+      PadTimingState.NearEndTimingStatus = TimingStatus.Reset;
+      BackupATimingState.NearEndTimingStatus = TimingStatus.Reset;
+      BackupBTimingState.NearEndTimingStatus = TimingStatus.Reset;
+      BackupCTimingState.NearEndTimingStatus = TimingStatus.Reset;
 
-      PadTimingState.FarEndTimingStatus = TimingStatus.Idle;
-      BackupATimingState.FarEndTimingStatus = TimingStatus.Idle;
-      BackupBTimingState.FarEndTimingStatus = TimingStatus.Idle;
-      BackupCTimingState.FarEndTimingStatus = TimingStatus.Idle;
+      PadTimingState.FarEndTimingStatus = TimingStatus.Reset;
+      BackupATimingState.FarEndTimingStatus = TimingStatus.Reset;
+      BackupBTimingState.FarEndTimingStatus = TimingStatus.Reset;
+      BackupCTimingState.FarEndTimingStatus = TimingStatus.Reset;
 
       ConfigureStateMachines();
 
@@ -101,8 +101,8 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
     public TimingEventEnd FinishEnd { get; set; }
 
     private bool IsButtonFinish =>
-      (StartEnd == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.Button) ||
-      (StartEnd == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.Button);
+      (StartEnd == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.ButtonsWithoutSplits) ||
+      (StartEnd == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.ButtonsWithoutSplits);
 
     private TimeSpan LastFarEndRelayTakeoff { get; set; }
 
@@ -251,7 +251,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
           AppendSplit(Lane, TimingEventType.Pad, padDummy, false);
           _eventAggregator.GetEvent<LaneDataChangedEvent>()
             .Publish(new LaneDataChangedEventInfo((int) _courseController.CourseId, Lane.GetValueClone(),
-              padDummy.Index.GetValueOrDefault(), padDummy.End, LaneDataChangeFlag.SplitTimes));
+              padDummy.Index.GetValueOrDefault(), padDummy.End, LaneDataChangeFlag.Split));
         }
       }
 
@@ -357,7 +357,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
     {
       var now = DateTime.Now;
 
-      var backwards = RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd);
+      var backwards = RaceOptions.HasFlag(RaceOptions.FarEndSplits);
 
       // need to be two lengths away from the end, since you only get points for completed lengths
       var leeway = backwards ? 1 : 2;
@@ -385,11 +385,11 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
 
       _eventAggregator.GetEvent<LaneDataChangedEvent>()
         .Publish(new LaneDataChangedEventInfo((int)_courseController.CourseId,
-          Lane.GetValueClone(), dummySplit.Index.GetValueOrDefault(), dummySplit.End, LaneDataChangeFlag.SplitTimes));
+          Lane.GetValueClone(), dummySplit.Index.GetValueOrDefault(), dummySplit.End, LaneDataChangeFlag.Split));
 
       // Only with touches at both ends does one added length move the swimmer to the other wall;
       // with two-length steps the end stays the same.
-      if (RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd))
+      if (RaceOptions.HasFlag(RaceOptions.FarEndSplits))
         PadTimingState.CurrentEnd = PadTimingState.CurrentEnd.OppositeEnd();
 
       PadTimingState.NearEndFire(TimingStatusTrigger.PlusOrMinusTouch);
@@ -420,15 +420,15 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         // At the far end, exchanges count only when the lane reports at both ends, except during
         // the start delay, where a start reaction is still possible.
         if (end == TimingEventEnd.Far)
-          if (!_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd) &&
+          if (!_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.FarEndSplits) &&
               status != TimingStatus.StartDelay)
             return;
 
         // A takeoff is judged only while a touch is expected or just recorded; during the start
         // delay the open signal is the start reaction.
-        if (status == TimingStatus.TouchForSplit || status == TimingStatus.TouchForLap21 ||
-            status == TimingStatus.UnarmedLap21 || status == TimingStatus.UnarmedSplit ||
-            status == TimingStatus.UnarmedFinish || status == TimingStatus.TouchForDummySplit)
+        if (status == TimingStatus.SplitArmed || status == TimingStatus.LastSplitArmed ||
+            status == TimingStatus.LastSplitDelay || status == TimingStatus.SplitDelay ||
+            status == TimingStatus.FinishDelay || status == TimingStatus.TouchForDummySplit)
         {
           if (end == TimingEventEnd.Near)
             LastNearEndRelayTakeoff = time;
@@ -441,7 +441,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       else
       {
         // A closing signal from backup A on this input is handled as a finish button.
-        if (type == TimingEventType.BackupA)
+        if (type == TimingEventType.ButtonA)
           ProcessButtonForFinish(time, end, type, isClosed);
       }
     }
@@ -452,23 +452,23 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       {
         var status = end == TimingEventEnd.Near ? PadTimingState.NearEndTimingStatus : PadTimingState.FarEndTimingStatus;
         if (end == TimingEventEnd.Far)
-          if (!_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd) &&
+          if (!_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.FarEndSplits) &&
               status != TimingStatus.StartDelay)
             return;
 
         var touchFinishIsPrimary = end == TimingEventEnd.Near
-          ? CurrentSession.Settings.NearEndPrimaryFinish == FinishType.TouchPad
-          : CurrentSession.Settings.FarEndPrimaryFinish == FinishType.TouchPad;
+          ? CurrentSession.Settings.NearEndPrimaryFinish == FinishType.Pads
+          : CurrentSession.Settings.FarEndPrimaryFinish == FinishType.Pads;
         if (touchFinishIsPrimary)
           if (isClosed)
           {
             // Touches count only while the pad is armed. In unarmed states they fall inside the
             // pad delay and are ignored.
-            if (status == TimingStatus.TouchForSplit || status == TimingStatus.TouchForLap21)
+            if (status == TimingStatus.SplitArmed || status == TimingStatus.LastSplitArmed)
             {
               AddSplitTime(time, end);
             }
-            else if (status == TimingStatus.TouchForFinish)
+            else if (status == TimingStatus.FinishArmed)
             {
               SetFinishTime(time, end, false);
             }
@@ -493,7 +493,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       else
       {
         if (ShouldPromoteInputs(end))
-          ProcessButtonAfterPromotion(time, end, TimingEventType.BackupA, isClosed);
+          ProcessButtonAfterPromotion(time, end, TimingEventType.ButtonA, isClosed);
       }
     }
 
@@ -604,10 +604,10 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
           PadTimingState.FarEndTimingStatus == TimingStatus.Finished)
         return;
       // If either end is waiting for the finish, rearming goes through FinishArm.
-      if (PadTimingState.NearEndTimingStatus == TimingStatus.TouchForFinish ||
-          PadTimingState.NearEndTimingStatus == TimingStatus.UnarmedFinish ||
-          PadTimingState.FarEndTimingStatus == TimingStatus.TouchForFinish ||
-          PadTimingState.FarEndTimingStatus == TimingStatus.UnarmedFinish)
+      if (PadTimingState.NearEndTimingStatus == TimingStatus.FinishArmed ||
+          PadTimingState.NearEndTimingStatus == TimingStatus.FinishDelay ||
+          PadTimingState.FarEndTimingStatus == TimingStatus.FinishArmed ||
+          PadTimingState.FarEndTimingStatus == TimingStatus.FinishDelay)
       {
         FinishArm();
         return;
@@ -623,9 +623,9 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       if (startEnd == ExpectedStartEnd)
       {
         // Both ends are reset to Idle first, because StartSignal is only permitted from Idle.
-        if (PadTimingState.NearEndTimingStatus != TimingStatus.Idle)
+        if (PadTimingState.NearEndTimingStatus != TimingStatus.Reset)
           PadTimingState.NearEndFire(TimingStatusTrigger.TimerReset);
-        if (PadTimingState.FarEndTimingStatus != TimingStatus.Idle)
+        if (PadTimingState.FarEndTimingStatus != TimingStatus.Reset)
           PadTimingState.FarEndFire(TimingStatusTrigger.TimerReset);
 
         _timingStates.ForEach(tsm => tsm.Value.NearEndFire(TimingStatusTrigger.StartSignal));
@@ -647,7 +647,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
     public void UpdateTimingStatus(TimeSpan currentTime, TimingEventEnd end = TimingEventEnd.None)
     {
       for (var stateType = TimingEventType.Pad;
-        stateType <= TimingEventType.BackupC;
+        stateType <= TimingEventType.ButtonC;
         stateType++)
       {
         var state = _timingStates[stateType];
@@ -667,9 +667,9 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
                   state.NearEndFire(TimingStatusTrigger.StartDelayExpires);
                 break;
               }
-              case TimingStatus.UnarmedSplit:
-              case TimingStatus.UnarmedLap21:
-              case TimingStatus.UnarmedFinish:
+              case TimingStatus.SplitDelay:
+              case TimingStatus.LastSplitDelay:
+              case TimingStatus.FinishDelay:
               {
                 // Unarmed states become armed only after the pad delay since the last touch at
                 // this end has passed, which debounces a single touch.
@@ -690,9 +690,9 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
                   state.FarEndFire(TimingStatusTrigger.StartDelayExpires);
                 break;
               }
-              case TimingStatus.UnarmedSplit:
-              case TimingStatus.UnarmedLap21:
-              case TimingStatus.UnarmedFinish:
+              case TimingStatus.SplitDelay:
+              case TimingStatus.LastSplitDelay:
+              case TimingStatus.FinishDelay:
               {
                 if (currentTime - state.LastFarEndTime >= CurrentSession.Settings.FarEndPadDelay)
                   state.FarEndFire(TimingStatusTrigger.SplitDelayExpires);
@@ -794,7 +794,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       TestRelay(end);
 
       var args = new LaneDataChangedEventInfo((int)_courseController.CourseId,
-        Lane.GetValueClone(), newSplit.Index.GetValueOrDefault(), end, LaneDataChangeFlag.SplitTimes);
+        Lane.GetValueClone(), newSplit.Index.GetValueOrDefault(), end, LaneDataChangeFlag.Split);
       _eventAggregator.GetEvent<LaneDataChangedEvent>().Publish(args);
 
       // After a near-end split, if that end has moved to TouchForDummySplit while the far end is
@@ -803,14 +803,14 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       {
         PadTimingState.NearEndFire(TimingStatusTrigger.TouchForSplit);
         if (PadTimingState.NearEndTimingStatus == TimingStatus.TouchForDummySplit &&
-            PadTimingState.FarEndTimingStatus == TimingStatus.TouchForSplit)
+            PadTimingState.FarEndTimingStatus == TimingStatus.SplitArmed)
           PadTimingState.FarEndFire(TimingStatusTrigger.ManualFinishArm);
       }
       else
       {
         PadTimingState.FarEndFire(TimingStatusTrigger.TouchForSplit);
         if (PadTimingState.FarEndTimingStatus == TimingStatus.TouchForDummySplit &&
-            PadTimingState.NearEndTimingStatus == TimingStatus.TouchForSplit)
+            PadTimingState.NearEndTimingStatus == TimingStatus.SplitArmed)
           PadTimingState.NearEndFire(TimingStatusTrigger.ManualFinishArm);
       }
 
@@ -821,7 +821,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       bool restoringOriginalPad)
     {
       var createTime = DateTime.Now;
-      var backwards = RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd);
+      var backwards = RaceOptions.HasFlag(RaceOptions.FarEndSplits);
       var splitsCreatedCount = 0;
 
       var existingSplits = lane.SplitTimes.OrderBy(s => s.Length).ToList();
@@ -918,12 +918,12 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       {
         {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.Pad), PadTimingState.NearEndStateMachine},
         {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.Pad), PadTimingState.FarEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.BackupA), BackupATimingState.NearEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.BackupA), BackupATimingState.FarEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.BackupB), BackupBTimingState.NearEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.BackupB), BackupBTimingState.FarEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.BackupC), BackupCTimingState.NearEndStateMachine},
-        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.BackupC), BackupCTimingState.FarEndStateMachine}
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.ButtonA), BackupATimingState.NearEndStateMachine},
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.ButtonA), BackupATimingState.FarEndStateMachine},
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.ButtonB), BackupBTimingState.NearEndStateMachine},
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.ButtonB), BackupBTimingState.FarEndStateMachine},
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Near, TimingEventType.ButtonC), BackupCTimingState.NearEndStateMachine},
+        {new Tuple<TimingEventEnd, TimingEventType>(TimingEventEnd.Far, TimingEventType.ButtonC), BackupCTimingState.FarEndStateMachine}
       };
 
       foreach (var stateMachine in stateMachines)
@@ -932,11 +932,11 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         var type = stateMachine.Key.Item2;
 
         stateMachine.Value
-          .Configure(TimingStatus.Idle)
+          .Configure(TimingStatus.Reset)
           .Permit(TimingStatusTrigger.StartSignal, TimingStatus.StartDelay);
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForFinish)
+          .Configure(TimingStatus.FinishArmed)
           .Permit(TimingStatusTrigger.TouchForFinish, TimingStatus.Finished);
 
         // From StartDelay, the destination depends on progress and the finish end.
@@ -946,80 +946,80 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
             () => StartDelayDestinationStateSelector(type, end));
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForSplit)
+          .Configure(TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.TouchForSplit,
             () => TouchForSplitDestinationSelector(type, end));
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForLap21)
+          .Configure(TimingStatus.LastSplitArmed)
           .Permit(TimingStatusTrigger.TouchForSplit, TimingStatus.TouchForDummySplit);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedSplit)
-          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.TouchForSplit);
+          .Configure(TimingStatus.SplitDelay)
+          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.SplitArmed);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedLap21)
-          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.TouchForLap21);
+          .Configure(TimingStatus.LastSplitDelay)
+          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.LastSplitArmed);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedFinish)
-          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.TouchForFinish);
+          .Configure(TimingStatus.FinishDelay)
+          .Permit(TimingStatusTrigger.SplitDelayExpires, TimingStatus.FinishArmed);
 
         stateMachine.Value
           .Configure(TimingStatus.StartDelay)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished);
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForSplit)
+          .Configure(TimingStatus.SplitArmed)
           .PermitReentry(TimingStatusTrigger.ManualSplitArm)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished)
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Ignore(TimingStatusTrigger.SplitDelayExpires);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedSplit)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Configure(TimingStatus.SplitDelay)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished);
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForLap21)
+          .Configure(TimingStatus.LastSplitArmed)
           .PermitReentry(TimingStatusTrigger.ManualSplitArm)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished)
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Ignore(TimingStatusTrigger.SplitDelayExpires);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedLap21)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Configure(TimingStatus.LastSplitDelay)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished);
 
         stateMachine.Value
-          .Configure(TimingStatus.TouchForFinish)
+          .Configure(TimingStatus.FinishArmed)
           .PermitReentry(TimingStatusTrigger.ManualFinishArm)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished);
 
         stateMachine.Value
-          .Configure(TimingStatus.UnarmedFinish)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Configure(TimingStatus.FinishDelay)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.ManualFinishAdjust, TimingStatus.Finished);
@@ -1027,22 +1027,22 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         stateMachine.Value
           .Configure(TimingStatus.Finished)
           .PermitReentry(TimingStatusTrigger.ManualFinishAdjust)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end));
 
         stateMachine.Value
           .Configure(TimingStatus.None)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.TouchForFinish, TimingStatus.Finished);
 
         stateMachine.Value
           .Configure(TimingStatus.TouchForDummySplit)
-          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Idle)
-          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.TouchForSplit)
+          .Permit(TimingStatusTrigger.TimerReset, TimingStatus.Reset)
+          .Permit(TimingStatusTrigger.ManualSplitArm, TimingStatus.SplitArmed)
           .PermitDynamic(TimingStatusTrigger.ManualFinishArm, () => ManualFinishArmDestinationSelector(type, end))
           .PermitDynamic(TimingStatusTrigger.PlusOrMinusTouch, () => PlusMinusTouchDestinationSelector(type, end))
           .Permit(TimingStatusTrigger.TouchForFinish, TimingStatus.Finished);
@@ -1065,11 +1065,11 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         switch (type)
         {
           case TimingEventType.Pad:
-            return TimingEventType.BackupA;
-          case TimingEventType.BackupA:
-            return TimingEventType.BackupB;
-          case TimingEventType.BackupB:
-            return TimingEventType.BackupC;
+            return TimingEventType.ButtonA;
+          case TimingEventType.ButtonA:
+            return TimingEventType.ButtonB;
+          case TimingEventType.ButtonB:
+            return TimingEventType.ButtonC;
         }
       }
 
@@ -1114,25 +1114,25 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
     private TimingStatus ManualFinishArmDestinationSelector(TimingEventType type, TimingEventEnd end)
     {
       if (end == ExpectedFinishEnd)
-        return TimingStatus.TouchForFinish;
+        return TimingStatus.FinishArmed;
 
       // Off the finish end, one length short of the distance, the next touch here is a dummy
       // split. Otherwise it is the lap before the finish.
       if (LengthsCompleted == Lane.LengthsRequired - 1)
         return TimingStatus.TouchForDummySplit;
 
-      return TimingStatus.TouchForLap21;
+      return TimingStatus.LastSplitArmed;
     }
 
     private void OnTransition(TimingEventType button, TimingEventEnd end,
-      StateMachine<TimingStatus, TimingStatusTrigger>.Transition transition)
+      global::Stateless.StateMachine<TimingStatus, TimingStatusTrigger>.Transition transition)
     {
       var to = transition.Destination;
       // Status changes are published only for the input that decides the finish: the pad when pads
       // are used at the finish end, otherwise backup A.
       if ((UsingPadsAtThisEnd(ExpectedFinishEnd) && button == TimingEventType.Pad)
           ||
-          (!UsingPadsAtThisEnd(ExpectedFinishEnd) && button == TimingEventType.BackupA)
+          (!UsingPadsAtThisEnd(ExpectedFinishEnd) && button == TimingEventType.ButtonA)
          )
       {
         if (IsActive)
@@ -1162,49 +1162,49 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       // For the far end this reads the pad state's status, not the state of the given type.
       var stateFinishTouchEither = (end == TimingEventEnd.Near ? state.NearEndTimingStatus : FarEndTimingStatus);
       var isTouchForFinish =
-        stateFinishTouchEither == TimingStatus.TouchForFinish
-        || stateFinishTouchEither == TimingStatus.TouchForSplit
-        || stateFinishTouchEither == TimingStatus.TouchForLap21;
+        stateFinishTouchEither == TimingStatus.FinishArmed
+        || stateFinishTouchEither == TimingStatus.SplitArmed
+        || stateFinishTouchEither == TimingStatus.LastSplitArmed;
       if (end == ExpectedFinishEnd)
       {
         if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 2)
         {
           if (!isTouchForFinish)
-            return TimingStatus.UnarmedFinish;
-          return TimingStatus.TouchForFinish;
+            return TimingStatus.FinishDelay;
+          return TimingStatus.FinishArmed;
         }
         if (!isTouchForFinish)
-          return TimingStatus.UnarmedSplit;
-        return TimingStatus.TouchForSplit;
+          return TimingStatus.SplitDelay;
+        return TimingStatus.SplitArmed;
       }
       // Exactly three lengths short on the non-finish end is the last lap before the finish turn
       // (Lap21).
       if (_timingStates[type].LengthsCompleted == Lane.LengthsRequired - 3)
       {
         if (!isTouchForFinish)
-          return TimingStatus.UnarmedLap21;
-        return TimingStatus.TouchForLap21;
+          return TimingStatus.LastSplitDelay;
+        return TimingStatus.LastSplitArmed;
       }
 
       // On the non-finish end, one length short or more means only a dummy split can come next.
       if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 1)
         return TimingStatus.TouchForDummySplit;
       if (!isTouchForFinish)
-        return TimingStatus.UnarmedSplit;
-      return TimingStatus.TouchForSplit;
+        return TimingStatus.SplitDelay;
+      return TimingStatus.SplitArmed;
     }
 
     private void
       ProcessButtonAfterPromotion(TimeSpan time, TimingEventEnd end, TimingEventType type, bool isClosed)
     {
       // With pads at this end, an opening backup A signal is a relay takeoff, not a button press.
-      if (UsingPadsAtThisEnd(end) && !isClosed && type == TimingEventType.BackupA)
+      if (UsingPadsAtThisEnd(end) && !isClosed && type == TimingEventType.ButtonA)
       {
         ProcessRelayExchange(time, end, type, isClosed);
         return;
       }
 
-      if (end == TimingEventEnd.Far && !_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.BackwardsAtFarEnd)
+      if (end == TimingEventEnd.Far && !_courseController.CurrentHeat.RaceOptions.HasFlag(RaceOptions.FarEndSplits)
       )
         return;
 
@@ -1214,7 +1214,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
 
         // Buttons count only while the finish is armed or already recorded; presses during the
         // race are ignored.
-        if (state == TimingStatus.TouchForFinish || state == TimingStatus.Finished) ProcessButtonForFinish(time, end, type, isClosed);
+        if (state == TimingStatus.FinishArmed || state == TimingStatus.Finished) ProcessButtonForFinish(time, end, type, isClosed);
       }
     }
 
@@ -1322,14 +1322,14 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       ProcessButtonForSplit(TimeSpan time, TimingEventEnd end, TimingEventType type, bool isClosed)
     {
       if (!isClosed) return;
-      if (type != TimingEventType.BackupA && type != TimingEventType.BackupB &&
-          type != TimingEventType.BackupC) return;
+      if (type != TimingEventType.ButtonA && type != TimingEventType.ButtonB &&
+          type != TimingEventType.ButtonC) return;
 
 
       var state = _timingStates[type];
       var status = end == TimingEventEnd.Near ? state.NearEndTimingStatus : state.FarEndTimingStatus;
-      if (status != TimingStatus.TouchForSplit && status != TimingStatus.TouchForLap21 &&
-          status != TimingStatus.TouchForFinish) return;
+      if (status != TimingStatus.SplitArmed && status != TimingStatus.LastSplitArmed &&
+          status != TimingStatus.FinishArmed) return;
 
       var newLengthsCompleted = state.LengthsCompleted;
       newLengthsCompleted += (state.CurrentEnd == end ? 2 : 1);
@@ -1550,7 +1550,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       if (IsButtonFinish)
       {
         if (end == ExpectedFinishEnd)
-          return TimingStatus.TouchForFinish;
+          return TimingStatus.FinishArmed;
         return TimingStatus.None;
       }
 
@@ -1559,17 +1559,17 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         // At the finish end the unarmed finish starts once progress is within two lengths of the
         // distance, matching IsOnFinishLap.
         if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 2)
-          return TimingStatus.UnarmedFinish;
+          return TimingStatus.FinishDelay;
       }
       else
       {
         if (_timingStates[type].LengthsCompleted == Lane.LengthsRequired - 3)
-          return TimingStatus.UnarmedLap21;
+          return TimingStatus.LastSplitDelay;
         if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 1)
           return TimingStatus.TouchForDummySplit;
       }
 
-      return TimingStatus.UnarmedSplit;
+      return TimingStatus.SplitDelay;
     }
 
     private TimeSpan? TestRelay(TimingEventEnd end)
@@ -1601,7 +1601,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
 
         _eventAggregator.GetEvent<LaneDataChangedEvent>().Publish(new LaneDataChangedEventInfo(
           (int) _courseController.CourseId, Lane.GetValueClone(),
-          exchangedSplit.Index.GetValueOrDefault(), TimingEventEnd.None, LaneDataChangeFlag.RelayTime));
+          exchangedSplit.Index.GetValueOrDefault(), TimingEventEnd.None, LaneDataChangeFlag.RelayExchange));
 
         return difference;
       }
@@ -1615,22 +1615,22 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
       if (IsButtonFinish)
       {
         if (end == ExpectedFinishEnd)
-          return TimingStatus.TouchForFinish;
+          return TimingStatus.FinishArmed;
         return TimingStatus.None;
       }
 
       if (end == ExpectedFinishEnd)
       {
         if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 2)
-          return TimingStatus.UnarmedFinish;
-        return TimingStatus.UnarmedSplit;
+          return TimingStatus.FinishDelay;
+        return TimingStatus.SplitDelay;
       }
 
       if (_timingStates[type].LengthsCompleted == Lane.LengthsRequired - 3)
-        return TimingStatus.UnarmedLap21;
+        return TimingStatus.LastSplitDelay;
       if (_timingStates[type].LengthsCompleted >= Lane.LengthsRequired - 1)
         return TimingStatus.TouchForDummySplit;
-      return TimingStatus.UnarmedSplit;
+      return TimingStatus.SplitDelay;
     }
 
     private void UnhandledTriggerAction(TimingStatus timingStatus, TimingStatusTrigger timingStatusTrigger,
@@ -1641,14 +1641,14 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
 
     private bool UsingButtonsAtThisEnd(TimingEventEnd end)
     {
-      return end == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.Button ||
-             end == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.Button;
+      return end == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.ButtonsWithoutSplits ||
+             end == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.ButtonsWithoutSplits;
     }
 
     private bool UsingPadsAtThisEnd(TimingEventEnd end)
     {
-      return end == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.TouchPad ||
-             end == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.TouchPad;
+      return end == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.Pads ||
+             end == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.Pads;
     }
   }
 }

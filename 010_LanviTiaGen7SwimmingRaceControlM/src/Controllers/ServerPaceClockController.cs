@@ -19,7 +19,6 @@ using LanviTia.Gen7.Swimming.Common.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common.Settings;
 using LanviTia.Gen7.Swimming.DataAccess;
 using LanviTia.Gen7.Swimming.DataAccess.Interfaces;
-using LanviTia.Gen7.Swimming.DataAccess.Repositories;
 using LanviTia.Gen7.Swimming.ServerCommon.Interfaces;
 using LanviTia.Gen7.Swimming.ServerCommon.PubSubEvents;
 using Microsoft.EntityFrameworkCore;
@@ -122,7 +121,7 @@ public class ServerPaceClockController : IServerPaceClockController
         var group = CurrentWorkout?.Groups?.FirstOrDefault(g => g.Id == groupId);
         // An idle group cannot be stepped, and the caller sees false just as for an unknown group.
         if (group is null
-            || group.WorkoutGroupState == PaceClockWorkoutGroupState.Idle)
+            || group.WorkoutGroupState == PaceClockWorkoutGroupState.None)
         {
             return false;
         }
@@ -305,7 +304,7 @@ public class ServerPaceClockController : IServerPaceClockController
             var mappings = new List<SessionSpecificScoreboardMapping>(31);
             for (var i = 0; i < 12; i++)
             {
-                mappings.Add(new ScoreboardMapping
+                mappings.Add(new SessionSpecificScoreboardMapping
                 {
                     MappedModule = i + 1,
                     ChannelNumber = 1 + i,
@@ -313,21 +312,23 @@ public class ServerPaceClockController : IServerPaceClockController
             }
 
             // Map module 22 to channel 23
-            mappings.Add(new ScoreboardMapping
+            mappings.Add(new SessionSpecificScoreboardMapping
             {
                 MappedModule = 22,
                 ChannelNumber = 23,
             });
 
-            await _scoreboardController.SetMapping(1, forceUpdate: true, mappings);
+            // The scoreboard interface sends every call (there is no force flag) and takes no
+            // leading-zero flag; the pace-clock mapping is not kept as the permanent one.
+            await _scoreboardController.SetMapping(1, permanent: false, mappings);
 
             await _scoreboardController.UpdateFormattingOptions(
                 1,
-                forceUpdate: true,
-                timingResolution: TimingResolution.Hundredths,
+                useHexLaneNumbers: false,
+                resolution: TimingResolution.Hundredths,
                 moduleOrder: ScoreboardModuleOrder.ChannelOrder,
                 blankRunningTime: BlankRunningTime.RemoveLeadingZeros,
-                leadingZeroAtMinutes: true);
+                keepTimesOnBoardForOffLanesAfterReset: false);
 
             // Polling starts only once the mapping and formatting were sent, and disabling stops
             // it again.
@@ -352,7 +353,7 @@ public class ServerPaceClockController : IServerPaceClockController
 
         var group = CurrentWorkout?.Groups?.FirstOrDefault(g => g.Id == groupId);
         if (group is null
-            || group.WorkoutGroupState == PaceClockWorkoutGroupState.Idle)
+            || group.WorkoutGroupState == PaceClockWorkoutGroupState.None)
         {
             return false;
         }
@@ -603,8 +604,8 @@ public class ServerPaceClockController : IServerPaceClockController
                         {
                             RepCount = repCount,
                             SetNumber = setIndex + 1,
-                            TimeCountDirection = ScoreboardLengthsCountDirection.CountUp,
-                            RepCountDirection = ScoreboardLengthsCountDirection.CountDown,
+                            TimeCountDirection = ScoreboardLengthsCountDirection.Up,
+                            RepCountDirection = ScoreboardLengthsCountDirection.Down,
                             SetTime = time,
                             WorkoutGroup = group
                         };
@@ -619,8 +620,8 @@ public class ServerPaceClockController : IServerPaceClockController
                         {
                             RepCount = (byte)(repCount - 100),
                             SetNumber = setIndex + 1,
-                            TimeCountDirection = ScoreboardLengthsCountDirection.CountDown,
-                            RepCountDirection = ScoreboardLengthsCountDirection.CountDown,
+                            TimeCountDirection = ScoreboardLengthsCountDirection.Down,
+                            RepCountDirection = ScoreboardLengthsCountDirection.Down,
                             SetTime = time,
                             WorkoutGroup = group
                         };
@@ -635,8 +636,8 @@ public class ServerPaceClockController : IServerPaceClockController
                         {
                             IsRestSet = true,
                             SetNumber = setIndex + 1,
-                            TimeCountDirection = ScoreboardLengthsCountDirection.CountDown,
-                            RepCountDirection = ScoreboardLengthsCountDirection.CountDown,
+                            TimeCountDirection = ScoreboardLengthsCountDirection.Down,
+                            RepCountDirection = ScoreboardLengthsCountDirection.Down,
                             SetTime = time,
                             WorkoutGroup = group
                         };
@@ -685,6 +686,37 @@ public class ServerPaceClockController : IServerPaceClockController
         // Subscribers are told after all groups are stored, so the id they receive refers to a
         // complete workout.
         _eventAggregator.GetEvent<PaceClockNewDataLoadedEvent>().Publish(new PaceClockNewDataInfo(workoutId));
+    }
+
+    /// <summary>
+    /// The loaded workout in the layout ParseIncomingDataSys6 reads: ten groups of 210 bytes, each
+    /// 64 sets of three bytes (rep count, seconds and minutes in BCD; 100 plus the reps when the
+    /// time counts down, 253 for a rest) and an 18-byte description. Unused bytes are 255.
+    /// </summary>
+    public IList<byte> GetOutgoingDataSys6()
+    {
+        var bytes = Enumerable.Repeat((byte)255, 210 * 10).ToArray();
+        var groups = CurrentWorkout?.Groups?.Where(g => g != null).Take(10).ToList() ?? new List<PaceClockWorkoutGroup>();
+        for (var groupIndex = 0; groupIndex < groups.Count; groupIndex++)
+        {
+            var sets = groups[groupIndex].Sets.OrderBy(s => s.SetNumber).Take(64).ToList();
+            for (var setIndex = 0; setIndex < sets.Count; setIndex++)
+            {
+                var set = sets[setIndex];
+                var time = set.SetTime ?? TimeSpan.Zero;
+                var setOffset = 210 * groupIndex + setIndex * 3;
+                bytes[setOffset] = set.IsRestSet
+                    ? (byte)253
+                    : (byte)(Math.Clamp((int)set.RepCount, 0, 99) + (set.TimeCountDirection == ScoreboardLengthsCountDirection.Down ? 100 : 0));
+                bytes[setOffset + 1] = time.Seconds.IntToBcd();
+                bytes[setOffset + 2] = Math.Min((int)time.TotalMinutes, 99).IntToBcd();
+            }
+
+            var description = System.Text.Encoding.ASCII.GetBytes(groups[groupIndex].Description ?? string.Empty);
+            Array.Copy(description, 0, bytes, 210 * groupIndex + 192, Math.Min(description.Length, 18));
+        }
+
+        return bytes;
     }
 
     private async Task<PaceClockWorkout> GetWorkoutAsReadOnlyFromStorage(int? workoutId)

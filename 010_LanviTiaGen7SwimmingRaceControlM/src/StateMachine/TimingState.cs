@@ -21,7 +21,7 @@ internal class TimingState : BindableBase
     /// <summary>
     /// A lane counts as finished once either end reports a set time, not both.
     /// </summary>
-    public bool IsFinished => NearEndTimingStatus == TimingStatus.SetTime || FarEndTimingStatus == TimingStatus.SetTime;
+    public bool IsFinished => NearEndTimingStatus == TimingStatus.Finished || FarEndTimingStatus == TimingStatus.Finished;
 
     public TimingEventEnd CurrentEnd { get; set; } = TimingEventEnd.None;
 
@@ -59,8 +59,8 @@ internal class TimingState : BindableBase
         LengthsCompleted = 0;
         // Backing fields are set directly to avoid one notification per status; the single event
         // with a null name below tells listeners that all properties changed.
-        _nearEndTimingStatus = TimingStatus.AwaitingTimingData;
-        _farEndTimingStatus = TimingStatus.AwaitingTimingData;
+        _nearEndTimingStatus = TimingStatus.Reset;
+        _farEndTimingStatus = TimingStatus.Reset;
         OnPropertyChanged(new PropertyChangedEventArgs(null));
     }
 }

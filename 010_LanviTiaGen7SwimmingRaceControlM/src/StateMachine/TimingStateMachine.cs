@@ -4,7 +4,7 @@ using Stateless;
 using LanviTia.Gen7.Swimming.Common.Enums;
 namespace LanviTia.Gen7.Swimming.RaceControlModule.StateMachine;
 
-internal class TimingStateMachine : StateMachine<TimingStatus, TimingStatusTrigger>
+internal class TimingStateMachine : global::Stateless.StateMachine<TimingStatus, TimingStatusTrigger>
 {
     /// <summary>
     /// Stores state externally through the accessor and mutator, letting the machine drive a bound
