@@ -98,6 +98,7 @@ public class DataTests
     {
         public event EventHandler<MeetManagementReceivedEventArgs> NewEventReceived;
         public event EventHandler<EventArgs> NewEventStarted;
+        public string PortName { get; set; }
         public void Receive(MeetManagementReceivedEventArgs args) => NewEventReceived?.Invoke(this, args);
         public bool Initialize() => true;
         public bool SendDiveResult(Dive dive, bool isPresentation) => true;

@@ -27,7 +27,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Helpers
 			get { return _scoreboards ?? (_scoreboards = new ObservableCollection<IScoreboardOutput>()); }
 		}
 
-		public static DivingSettings GetDivingSettings(IContainerProvider containerProvider)
+		public static DivingSettings GetDivingSettings(this IContainerProvider containerProvider)
 		{
 			using(var repository = containerProvider.Resolve<IGenericRepository<DivingContext>>())
 			{

@@ -98,18 +98,18 @@ public class AddEditEventViewModel : ConfirmationViewModelBase, IDisposable
         new(Gender.None, Resources.None),
         new(Gender.Boys, EnumConverter.GetString(Gender.Boys)),
         new(Gender.Girls, EnumConverter.GetString(Gender.Girls)),
-        new(Gender.Men, EnumConverter.GetString(Gender.Men)),
-        new(Gender.Women, EnumConverter.GetString(Gender.Women)),
+        new(Gender.Mens, EnumConverter.GetString(Gender.Mens)),
+        new(Gender.Womens, EnumConverter.GetString(Gender.Womens)),
         new(Gender.Mixed, EnumConverter.GetString(Gender.Mixed))
     ];
 
     public static List<RoundDisplay> AvailableRounds { get; } =
     [
         new(EventRound.None, Resources.None),
-        new(EventRound.Prelim, EnumConverter.GetString(EventRound.Prelim)),
-        new(EventRound.Semifinal, EnumConverter.GetString(EventRound.Semifinal)),
-        new(EventRound.Final, EnumConverter.GetString(EventRound.Final)),
-        new(EventRound.Consolation, EnumConverter.GetString(EventRound.Consolation))
+        new(EventRound.Prelims, EnumConverter.GetString(EventRound.Prelims)),
+        new(EventRound.Semis, EnumConverter.GetString(EventRound.Semis)),
+        new(EventRound.Finals, EnumConverter.GetString(EventRound.Finals)),
+        new(EventRound.Consols, EnumConverter.GetString(EventRound.Consols))
     ];
 
     private bool _canEditCombinedEvents;

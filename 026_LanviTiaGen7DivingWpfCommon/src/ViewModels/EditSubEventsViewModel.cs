@@ -54,20 +54,20 @@ internal class EditSubEventsViewModel : WpfHelpers.BaseClasses.ConfirmationViewM
     /// </summary>
     public static List<EventTypeDisplay> AvailableEventTypes =>
     [
-        new EventTypeDisplay(EventType.SingleOnePlain, Common.Properties.Resources.OneMeterAbbrev),
-        new EventTypeDisplay(EventType.SingleTwoPlain, Common.Properties.Resources.ThreeMeterAbbrev),
-        new EventTypeDisplay(EventType.SinglePlatform, Common.Properties.Resources.Platform),
-        new EventTypeDisplay(EventType.SynchroOne,
+        new EventTypeDisplay(EventType.OneMeter, Common.Properties.Resources.OneMeterAbbrev),
+        new EventTypeDisplay(EventType.ThreeMeter, Common.Properties.Resources.ThreeMeterAbbrev),
+        new EventTypeDisplay(EventType.Platform, Common.Properties.Resources.Platform),
+        new EventTypeDisplay(EventType.OneMeterSynchro,
             Common.Properties.Resources.OneMeterAbbrev + " " +
             Common.Properties.Resources.Synchro),
-        new EventTypeDisplay(EventType.SynchroTwo,
+        new EventTypeDisplay(EventType.ThreeMeterSynchro,
             Common.Properties.Resources.ThreeMeterAbbrev + " " +
             Common.Properties.Resources.Synchro),
-        new EventTypeDisplay(EventType.SynchroPlatform,
+        new EventTypeDisplay(EventType.PlatformSynchro,
             Common.Properties.Resources.Platform + " " +
             Common.Properties.Resources.Synchro),
-        new EventTypeDisplay(EventType.Nfhs6Dive, Common.Properties.Resources.Nfhs6Dive),
-        new EventTypeDisplay(EventType.Nfhs11Dive, Common.Properties.Resources.Nfhs11Dive),
+        new EventTypeDisplay(EventType.NfhsSixDive, Common.Properties.Resources.Nfhs6Dive),
+        new EventTypeDisplay(EventType.NfhsElevenDive, Common.Properties.Resources.Nfhs11Dive),
         new EventTypeDisplay(EventType.ComboSpringboard, Common.Properties.Resources.ComboSpringboard)
     ];
 
@@ -262,50 +262,50 @@ internal class EditSubEventsViewModel : WpfHelpers.BaseClasses.ConfirmationViewM
             // IsOk. The other types keep the existing round count.
             switch (subEvent.EventType)
             {
-                case EventType.SingleOnePlain:
-                    subEvent.DivingBoard = DivingBoard.One;
+                case EventType.OneMeter:
+                    subEvent.DivingBoard = DivingBoard.OneMeter;
                     subEvent.IsSynchro = false;
                     break;
 
-                case EventType.SingleTwoPlain:
-                    subEvent.DivingBoard = DivingBoard.Two;
+                case EventType.ThreeMeter:
+                    subEvent.DivingBoard = DivingBoard.ThreeMeter;
                     subEvent.IsSynchro = false;
                     break;
 
-                case EventType.SinglePlatform:
+                case EventType.Platform:
                     subEvent.DivingBoard = DivingBoard.Platform;
                     subEvent.IsSynchro = false;
                     break;
 
-                case EventType.SynchroOne:
-                    subEvent.DivingBoard = DivingBoard.One;
+                case EventType.OneMeterSynchro:
+                    subEvent.DivingBoard = DivingBoard.OneMeter;
                     subEvent.IsSynchro = true;
                     break;
 
-                case EventType.SynchroTwo:
-                    subEvent.DivingBoard = DivingBoard.Two;
+                case EventType.ThreeMeterSynchro:
+                    subEvent.DivingBoard = DivingBoard.ThreeMeter;
                     subEvent.IsSynchro = true;
                     break;
 
-                case EventType.SynchroPlatform:
+                case EventType.PlatformSynchro:
                     subEvent.DivingBoard = DivingBoard.Platform;
                     subEvent.IsSynchro = true;
                     break;
 
-                case EventType.Nfhs6Dive:
-                    subEvent.DivingBoard = DivingBoard.One;
+                case EventType.NfhsSixDive:
+                    subEvent.DivingBoard = DivingBoard.OneMeter;
                     subEvent.IsSynchro = false;
                     subEvent.NumberOfRounds = 6;
                     break;
 
-                case EventType.Nfhs11Dive:
-                    subEvent.DivingBoard = DivingBoard.One;
+                case EventType.NfhsElevenDive:
+                    subEvent.DivingBoard = DivingBoard.OneMeter;
                     subEvent.IsSynchro = false;
                     subEvent.NumberOfRounds = 11;
                     break;
 
                 case EventType.ComboSpringboard:
-                    subEvent.DivingBoard = DivingBoard.Springboard;
+                    subEvent.DivingBoard = DivingBoard.ComboSpringboard;
                     subEvent.IsSynchro = false;
                     break;
             }

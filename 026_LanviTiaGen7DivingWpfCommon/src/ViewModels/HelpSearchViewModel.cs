@@ -67,7 +67,7 @@ public class HelpSearchViewModel : ConfirmationViewModelBase
         }
         else
         {
-            FilteredEntries = new ObservableCollection<HelpDbEntry>(HelpRepo.HelpDb.HelpEntries.Where(h =>
+            FilteredEntries = new ObservableCollection<HelpDbEntry>(HelpRepo.HelpDb.HelpEntries.AsEnumerable().Where(h =>
                 h.Keywords?.Contains(SearchText, StringComparison.OrdinalIgnoreCase) == true
                 || h.OverlayText?.Contains(SearchText, StringComparison.OrdinalIgnoreCase) == true
                 || h.ToolTipContent?.Contains(SearchText, StringComparison.OrdinalIgnoreCase) == true));

@@ -188,7 +188,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 		/// </summary>
 		private void ExportDetailsToExcel()
 		{
-			ReportType = ReportType.ExportDetailsToExcel;
+			ReportType = ReportType.RosterExcel;
 			IsExport = true;
 
 			Ok();
@@ -196,7 +196,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 
 		private void ExportWorldAquaticsXml()
 		{
-			ReportType = ReportType.ExportWorldAquatics;
+			ReportType = ReportType.WorldAquaticsXml;
 			IsExport = true;
 
 			Ok();
@@ -208,7 +208,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 		/// </summary>
 		private void ShowAnnouncersList()
 		{
-			ReportType = ReportType.Announcers;
+			ReportType = ReportType.AnnouncersList;
 
 			Ok();
 		}
@@ -246,7 +246,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 
 		private void ShowEvaluatorsList()
 		{
-			ReportType = ReportType.Evaluators;
+			ReportType = ReportType.EvaluatorsList;
 			// The evaluator list always sorts by order and takes no parameter.
 			SortByOrder = true;
 
@@ -255,7 +255,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 
 		private void ShowJudgesEval()
 		{
-			ReportType = ReportType.JudgesEvaluation;
+			ReportType = ReportType.JudgesEval;
 
 			Ok();
 		}
@@ -270,7 +270,7 @@ namespace LanviTia.Gen7.Diving.WpfCommon.ViewModels
 
 		private void ShowStartList()
 		{
-			ReportType = ReportType.StartLists;
+			ReportType = ReportType.StartList;
 
 			Ok();
 		}

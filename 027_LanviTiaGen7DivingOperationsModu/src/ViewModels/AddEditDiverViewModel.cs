@@ -251,16 +251,16 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
                     // count. With orders 1, 2 and 5 the new dive gets 6; an empty list starts at
                     // 1.
                     var diveOrder = Dives.Any() ? Dives.Max(d => d.Order) + 1 : 1;
-                    // Any board other than the two synchro boards keeps this default level.
-                    var towerLevel = TowerLevel.Ninety;
+                    // Any board other than combo springboard and platform keeps this default level.
+                    var towerLevel = TowerLevel.OneMeter;
                     // The level comes from the event's own board here, while a sub-event selection
                     // later re-targets every dive to the sub-event's board.
                     switch (_divingEvent.DivingBoard)
                     {
-                        case DivingBoard.OneMeterSynchro:
+                        case DivingBoard.ComboSpringboard:
                             towerLevel = TowerLevel.OneMeter;
                             break;
-                        case DivingBoard.ThreeMeterSynchro:
+                        case DivingBoard.Platform:
                             towerLevel = TowerLevel.ThreeMeter;
                             break;
                     }
@@ -283,19 +283,19 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
 
                 // The high-school flag and the voluntary checkbox both depend on the same two
                 // event types.
-                IsHighSchool = SelectedSubEvent.EventType is EventType.HighSchoolMen or EventType.HighSchoolMixed;
-                ShowTowerLevel = SelectedSubEvent.DivingBoard == DivingBoard.ThreeMeterSynchro;
+                IsHighSchool = SelectedSubEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive;
+                ShowTowerLevel = SelectedSubEvent.DivingBoard == DivingBoard.Platform;
                 ShowSpringboardLevel = SelectedSubEvent.DivingBoard == DivingBoard.OneMeter;
-                ShowVolCheckbox = SelectedSubEvent.EventType is EventType.HighSchoolMen or EventType.HighSchoolMixed;
+                ShowVolCheckbox = SelectedSubEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive;
                 foreach (var dive in Dives)
                 {
-                    var towerLevel = TowerLevel.Ninety;
+                    var towerLevel = TowerLevel.OneMeter;
                     switch (SelectedSubEvent.DivingBoard)
                     {
-                        case DivingBoard.OneMeterSynchro:
+                        case DivingBoard.ComboSpringboard:
                             towerLevel = TowerLevel.OneMeter;
                             break;
-                        case DivingBoard.ThreeMeterSynchro:
+                        case DivingBoard.Platform:
                             towerLevel = TowerLevel.ThreeMeter;
                             break;
                     }
@@ -309,7 +309,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
                         // high-school type or the event forces them through UseHighSchoolDDs.
                         dive.UpdateDegreeOfDifficulty(SelectedSubEvent.DivingBoard, SelectedSubEvent.EventGender == Gender.Mixed,
                             SelectedSubEvent.IsSynchro,
-                            SelectedSubEvent.EventType is EventType.HighSchoolMen or EventType.HighSchoolMixed ||
+                            SelectedSubEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive ||
                             _divingEvent.UseHighSchoolDDs);
                     }
                 }
@@ -327,8 +327,8 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
         DiveSheetErrors.Clear();
         // The sub-event's type only counts when the event is split into sub-events. Otherwise the
         // event's own type decides, even if a sub-event is selected.
-        var eventType = _divingEvent.EventType == EventType.MultipleSubEvents && SelectedSubEvent != null ? SelectedSubEvent.EventType : _divingEvent.EventType;
-        if (eventType is EventType.HighSchoolMen or EventType.HighSchoolMixed)
+        var eventType = _divingEvent.EventType == EventType.Combined && SelectedSubEvent != null ? SelectedSubEvent.EventType : _divingEvent.EventType;
+        if (eventType is EventType.NfhsSixDive or EventType.NfhsElevenDive)
         {
             // Position letters A to D are stripped before comparing, so 103B and 103C count as the
             // same dive and are reported as a repeat. A missing dive number becomes an empty
@@ -350,7 +350,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
 
             var allGroups = new[] { 1, 2, 3, 4, 5 };
 
-            if (eventType is EventType.HighSchoolMixed)
+            if (eventType is EventType.NfhsElevenDive)
             {
                 // Orders 1–5 are prelims, 6–8 semi-finals and 9–11 finals. Each round needs an
                 // exact split: 2 voluntary and 3 optional in prelims, 2 and 1 in semis, 1 and 2 in
@@ -426,7 +426,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
                     DiveSheetErrors.Add("No optional group may be repeated in the first 8 rounds.");
                 }
             }
-            else if (eventType is EventType.HighSchoolMen)
+            else if (eventType is EventType.NfhsSixDive)
             {
                 var voluntaryOne = Dives.FirstOrDefault(d => d.Order == 1);
                 // The property pattern also fails when there is no dive with order 1, so an empty
@@ -483,7 +483,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
                 // With a sub-event selected, its board, gender, synchro flag and type decide the
                 // difficulty.
                 changedItem.UpdateDegreeOfDifficulty(SelectedSubEvent.DivingBoard, SelectedSubEvent.EventGender == Gender.Mixed, SelectedSubEvent.IsSynchro,
-                    SelectedSubEvent.EventType is EventType.HighSchoolMen or EventType.HighSchoolMixed ||
+                    SelectedSubEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive ||
                     _divingEvent.UseHighSchoolDDs);
             }
             else

@@ -322,16 +322,16 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
             get
             {
                 // For combined events the selected diver's sub-event type decides first. Otherwise
-                // only highboard and lowboard events show voluntary marks.
-                if (CurrentEvent.EventType == EventType.Combined && SelectedDiver?.SubEvent?.EventType is EventType.Highboard or EventType.Lowboard)
+                // only NFHS six- and eleven-dive events show voluntary marks.
+                if (CurrentEvent.EventType == EventType.Combined && SelectedDiver?.SubEvent?.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive)
                 {
                     return true;
                 }
 
                 switch (CurrentEvent.EventType)
                 {
-                    case EventType.Highboard:
-                    case EventType.Lowboard:
+                    case EventType.NfhsSixDive:
+                    case EventType.NfhsElevenDive:
                         return true;
                 }
 
@@ -485,7 +485,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
 
         /// <summary>
         /// A DQ outranks a scratch, and a scratch outranks the dive's own status. Any status other
-        /// than BALK, FAIL or OK gives an empty string.
+        /// than Balked, Failed or Complete gives an empty string.
         /// </summary>
         internal static string GetStatus(Diver diver, Dive dive)
         {
@@ -499,17 +499,17 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                 return "SCR";
             }
 
-            if (dive.DiveStatus == DiveStatus.BALK)
+            if (dive.DiveStatus == DiveStatus.Balked)
             {
                 return "BALK";
             }
 
-            if (dive.DiveStatus == DiveStatus.FAIL)
+            if (dive.DiveStatus == DiveStatus.Failed)
             {
                 return "FAIL";
             }
 
-            if (dive.DiveStatus == DiveStatus.OK)
+            if (dive.DiveStatus == DiveStatus.Complete)
             {
                 return "OK";
             }
@@ -555,17 +555,17 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                 NumberOfDives = CurrentEvent.EventType == EventType.Combined
                     ? CurrentEvent.SubEvents.FirstOrDefault().NumberOfRounds
                     : CurrentEvent.NumberOfRounds,
-                ShowTowerLevel = CurrentEvent.DivingBoard == DivingBoard.HighboardRegular,
-                ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.Springboard,
-                ShowVolCheckbox = CurrentEvent.EventType is EventType.Highboard or EventType.Lowboard,
+                ShowTowerLevel = CurrentEvent.DivingBoard == DivingBoard.Platform,
+                ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.ComboSpringboard,
+                ShowVolCheckbox = CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                 PossibleSubEvents = subEvents,
-                IsHighSchool = CurrentEvent.EventType is EventType.Highboard or EventType.Lowboard,
+                IsHighSchool = CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                 SchoolYear = "FR"
             };
             vm.SelectedSubEvent = vm.PossibleSubEvents.FirstOrDefault();
 
-            // On highboard the first dive starts marked voluntary.
-            if (CurrentEvent.EventType == EventType.Highboard)
+            // In an NFHS six-dive event the first dive starts marked voluntary.
+            if (CurrentEvent.EventType == EventType.NfhsSixDive)
             {
                 var firstDive = vm.Dives.FirstOrDefault(dv => dv.Order == 1);
                 if (firstDive != null)
@@ -761,10 +761,10 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                         AthleteId = diver.AthleteId,
                         Order = order++,
                         TimeEntered = DateTime.Now,
-                        AthleteStatus = AthleteStatus.Active
+                        AthleteStatus = AthleteStatus.Normal
                     };
                     // Only the dive list is carried over: number, DD, tower level and round order.
-                    // Every copied dive starts ON_DECK, with no awards or score.
+                    // Every copied dive starts NotScored, with no awards or score.
                     foreach (var dive in diver.Dives)
                     {
                         advancedDiver.Dives.Add(new Dive
@@ -772,7 +772,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                             Order = dive.Order,
                             DiveNumber = dive.DiveNumber,
                             DegreeOfDifficulty = dive.DegreeOfDifficulty,
-                            DiveStatus = DiveStatus.ON_DECK,
+                            DiveStatus = DiveStatus.NotScored,
                             TowerLevel = dive.TowerLevel
                         });
                     }
@@ -1027,7 +1027,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
         /// <summary>
         /// When a dive number or tower level changes, the DD is recalculated. A diver with a
         /// sub-event uses that sub-event's board, gender and synchro settings. High-school DDs
-        /// apply to highboard or lowboard sub-events, or when the event asks for them.
+        /// apply to NFHS six- or eleven-dive sub-events, or when the event asks for them.
         /// </summary>
         private void DivesOnItemChanged(object sender, ItemChangedEventArgs args)
         {
@@ -1042,7 +1042,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                         dive.Diver.SubEvent.DivingBoard,
                         dive.Diver.SubEvent.EventGender == Gender.Mixed,
                         dive.Diver.SubEvent.IsSynchro,
-                        dive.Diver.SubEvent.EventType is EventType.Highboard or EventType.Lowboard
+                        dive.Diver.SubEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
                         || CurrentEvent.UseHighSchoolDDs);
                 }
                 else
@@ -1086,18 +1086,18 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                         ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).IsSynchro
                         : CurrentEvent.IsSynchro,
                     IsHighSchool = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.Highboard or EventType.Lowboard
-                        : CurrentEvent.EventType is EventType.Highboard or EventType.Lowboard,
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
+                        : CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                     DiveOrder = SelectedDiver.Order,
                     StartingScore = SelectedDiver.StartingScore == 0 ? null : SelectedDiver.StartingScore,
                     NumberOfDives = CurrentEvent.EventType == EventType.Combined
                         ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).NumberOfRounds
                         : CurrentEvent.NumberOfRounds,
-                    ShowTowerLevel = CurrentEvent.DivingBoard == DivingBoard.HighboardRegular,
-                    ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.Springboard,
+                    ShowTowerLevel = CurrentEvent.DivingBoard == DivingBoard.Platform,
+                    ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.ComboSpringboard,
                     ShowVolCheckbox = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.Highboard or EventType.Lowboard
-                        : CurrentEvent.EventType is EventType.Highboard or EventType.Lowboard,
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
+                        : CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                     SchoolYear = SelectedDiver.Athlete?.SchoolYear ?? "FR",
                     PossibleSubEvents = subEvents,
                     IsAlternate = SelectedDiver.IsAlternate,
@@ -1323,8 +1323,8 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
             }
 
             // The event's checkbox options stay editable only while every dive of every diver is
-            // still ON_DECK.
-            var canEditCheckBoxes = !CurrentEvent.Divers.Any(diver => diver.Dives.Any(d => d.DiveStatus != DiveStatus.ON_DECK));
+            // still NotScored.
+            var canEditCheckBoxes = !CurrentEvent.Divers.Any(diver => diver.Dives.Any(d => d.DiveStatus != DiveStatus.NotScored));
 
             var vm = new AddEditEventViewModel(dbEvent, canEditCheckBoxes, _containerProvider.GetDivingSettings(), _dialogService)
             {
@@ -1883,7 +1883,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                             TimeEntered = DateTime.Now,
                             TotalScore = null,
                             StartingScore = null,
-                            AthleteStatus = AthleteStatus.Active,
+                            AthleteStatus = AthleteStatus.Normal,
                             Order = order,
                             RecvdOrder = order++,
                             IsAlternate = importData.Alternate == "Y"
@@ -1919,9 +1919,9 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                                 DiveNumber = data.DiveNumber,
                                 MeetManagementId = data.DiveID,
                                 DegreeOfDifficulty = dd,
-                                TowerLevel = TowerLevel.NotApplicable,
+                                TowerLevel = TowerLevel.OneMeter,
                                 Order = dOrder,
-                                DiveStatus = DiveStatus.ON_DECK,
+                                DiveStatus = DiveStatus.NotScored,
                                 IsVoluntary = data.VolOpt.Equals("V", StringComparison.OrdinalIgnoreCase)
                             });
                         }

@@ -333,13 +333,13 @@ public class EventsViewModel : ModelBase, INavigationAware, INavigationDepth
 		var newEventNumber = _events.Any() ? _events.Max(e => e.EventNumber ?? 0) + 1 : 1;
 		var newEvent = new DivingEvent
 		{
-			EventGender = Gender.Unknown,
+			EventGender = Gender.None,
 			EventNumber = newEventNumber,
-			EventRound = EventRound.FirstPrelims,
+			EventRound = EventRound.Prelims,
 			NumberOfRounds = 6,
-			DivingBoard = DivingBoard.OneMeterSpringboard,
+			DivingBoard = DivingBoard.OneMeter,
 			JudgePattern = new JudgePattern(),
-			EventType = Common.Enums.EventType.IndividualScratch,
+			EventType = Common.Enums.EventType.OneMeter,
 			UseHighSchoolDDs = DataAccessHelpers.GetDivingSettings(_containerProvider).UseHighSchoolDDsByDefault
 		};
 		newEvent.JudgePattern.Initialize();
@@ -496,9 +496,9 @@ public class EventsViewModel : ModelBase, INavigationAware, INavigationDepth
 				break;
 		}
 
-		// Any dive with a status other than Unset counts as scored, and a scored event is passed
+		// Any dive with a status other than NotScored counts as scored, and a scored event is passed
 		// false so it opens with limited editing.
-		bool hasScores = SelectedEvent.Divers.Any(diver => diver.Dives.Any(d => d.DiveStatus != DiveScoreStatus.Unset));
+		bool hasScores = SelectedEvent.Divers.Any(diver => diver.Dives.Any(d => d.DiveStatus != DiveStatus.NotScored));
 
 		AddEditEventViewModel vm = new AddEditEventViewModel(copy, !hasScores,
 				DataAccessHelpers.GetDivingSettings(_containerProvider), _dialogService)
@@ -633,7 +633,7 @@ public class EventsViewModel : ModelBase, INavigationAware, INavigationDepth
 			IncomingData = false;
 			switch (args.failureReason)
 			{
-				case IncomingDataFailure.Checksum:
+				case IncomingDataFailure.ChecksumFailure:
 					_popupService.ShowPopup(Resources.IncomingDataError, Resources.ChecksumFailure);
 					break;
 				case IncomingDataFailure.Timeout:

@@ -29,6 +29,9 @@ namespace LanviTia.Gen7.Diving.Common.Enums
         High = 5,
 
         /// <summary>By total score, lowest first.</summary>
-        Low = 6
+        Low = 6,
+
+        /// <summary>Keeps the present running order and numbers it again from 1, closing gaps.</summary>
+        UseSeedListAndReseed = 7
     }
 }

@@ -16,7 +16,7 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
         /// Age group, gender, board (or event type where the type is not a board), "Synchro",
         /// round and, when includeTag, the tag; empty parts are left out.
         /// </summary>
-        public static string GetTitle(IFormattableDivingEvent divingEvent, bool includeTag, CultureInfo culture)
+        public static string GetTitle(this IFormattableDivingEvent divingEvent, bool includeTag, CultureInfo culture)
         {
             if (divingEvent == null)
             {

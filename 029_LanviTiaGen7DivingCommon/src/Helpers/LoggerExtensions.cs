@@ -53,7 +53,7 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
             RawNewLog(logger, divingEvent.DivingMeetId, divingEvent.EventNumber.GetValueOrDefault(), divingEvent.Id);
         }
 
-        public static void ScoresIn(this ILogger logger, Dive dive, Diver diver, string tag, bool calculated)
+        public static void ScoresIn(this ILogger logger, Dive dive, Diver diver, string tag = "", bool calculated = false)
         {
             StringBuilder execution = new StringBuilder();
             // Awards from judge numbers above the pattern's judge count are left out.

@@ -8,6 +8,9 @@ namespace LanviTia.Gen7.Diving.Common.Interfaces
     /// </summary>
     public interface IDivingMeetManagement : IDisposable
     {
+        /// <summary>The serial port of the meet-management link; set before Initialize.</summary>
+        string PortName { get; set; }
+
         bool Initialize();
 
         bool SendDiveResult(Dive dive, bool isPresentation);

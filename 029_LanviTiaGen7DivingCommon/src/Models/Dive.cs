@@ -430,7 +430,45 @@ namespace LanviTia.Gen7.Diving.Common.Models
             }
         }
 
+        /// <summary>
+        /// An award was cleared after the dive was scored: the score and cast-outs go, awards and
+        /// penalties stay, and a completed dive is in progress again.
+        /// </summary>
+        public void Unscore()
+        {
+            foreach (var award in Awards)
+            {
+                award.CastOutStatus = CastOutStatus.None;
+                award.IsUsed = false;
+            }
+
+            PanelAverageAward = null;
+            Score = null;
+            SubTotal = null;
+            TotalAfterRound = null;
+            if (DiveStatus.HasFlag(DiveStatus.Complete))
+            {
+                DiveStatus = (DiveStatus & ~DiveStatus.Complete) | DiveStatus.Incomplete;
+            }
+
+            Diver?.UpdateTotalScore();
+        }
+
         #endregion
+
+        /// <summary>The id of the event the dive's diver is in.</summary>
+        [EntityExclusion]
+        public int EventId => Diver?.DivingEventId ?? 0;
+
+        /// <summary>Takes the dive itself (numbers, DD, tower level) from another dive; awards and score stay.</summary>
+        public void UpdateDive(Dive source)
+        {
+            DiveNumber = source.DiveNumber;
+            DiveNumberB = source.DiveNumberB;
+            DegreeOfDifficulty = source.DegreeOfDifficulty;
+            TowerLevel = source.TowerLevel;
+            IsVoluntary = source.IsVoluntary;
+        }
 
         public override string ToString() => $"{Order}: {DiveNumber} ({DegreeOfDifficulty:0.0})";
     }

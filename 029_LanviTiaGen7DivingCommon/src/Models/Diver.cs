@@ -99,6 +99,12 @@ namespace LanviTia.Gen7.Diving.Common.Models
             set => SetProperty(ref _order, value);
         }
 
+        /// <summary>
+        /// The diving order for sorting lists: alternates last, a diver without an order first
+        /// (as the report rows number them).
+        /// </summary>
+        public int OrderNumber => IsAlternate ? int.MaxValue : Order ?? 0;
+
         public int? OriginalOrder
         {
             get => _originalOrder;
@@ -252,6 +258,14 @@ namespace LanviTia.Gen7.Diving.Common.Models
                 Score = dive?.Score,
                 TotalScore = TotalScore
             };
+        }
+
+        /// <summary>Tells the screens that the formatted names changed (after the name settings did).</summary>
+        public void RaiseChangedEvents()
+        {
+            RaisePropertyChanged(nameof(DisplayName));
+            RaisePropertyChanged(nameof(DisplayTeamScoreboard));
+            RaisePropertyChanged(nameof(NameWithTeam));
         }
 
         public override string ToString() => NameWithTeam;

@@ -484,6 +484,42 @@ namespace LanviTia.Gen7.Diving.Common.Models
             }
         }
 
+        /// <summary>
+        /// Readies a loaded event for the scoring screen: links divers and dives back, builds the
+        /// running order, and marks a not yet started event in progress from now.
+        /// </summary>
+        public void StartEvent()
+        {
+            RefreshOrderedDives();
+            if (DivingEventStatus == DivingEventStatus.NotStarted)
+            {
+                DivingEventStatus = DivingEventStatus.Incomplete;
+            }
+
+            StartTime ??= DateTime.Now;
+        }
+
+        /// <summary>Every dive of every diver, alternates included, as (diver, round, dive).</summary>
+        [EntityExclusion]
+        public IReadOnlyList<DiverRoundSequence> DiverRoundSequences =>
+            Divers.SelectMany(diver => diver.Dives.Select(dive => new DiverRoundSequence(diver.Id, dive.Order, dive.Id))).ToList();
+
+        /// <summary>
+        /// Gives an alternate a dive in the current round (a new one when the alternate has none)
+        /// and returns its entry. The running order still leaves alternates out.
+        /// </summary>
+        public DiverRoundSequence AddAlternateToCurrentRound(Diver alternate)
+        {
+            var dive = alternate.GetDive(CurrentRound);
+            if (dive == null)
+            {
+                dive = new Dive(JudgePattern) { Order = CurrentRound, Diver = alternate };
+                alternate.Dives.Add(dive);
+            }
+
+            return new DiverRoundSequence(alternate.Id, CurrentRound, dive.Id);
+        }
+
         #endregion
 
         #region Orders, cuts and judges

@@ -95,6 +95,10 @@ namespace LanviTia.Gen7.Diving.Common.Models
             IsArchived = IsArchived
         };
 
+        /// <summary>Host and location as one line ("Host, Location"), leaving out an empty one.</summary>
+        [EntityExclusion]
+        public string HostLocation => string.Join(", ", new[] { Host, Location }.Where(s => !string.IsNullOrWhiteSpace(s)));
+
         public override string ToString() => Title;
     }
 }

@@ -12,9 +12,11 @@ namespace LanviTia.Gen7.Diving.Common.Models
     {
         private decimal? _award;
         private CastOutStatus _castOutStatus;
+        private bool _changeRequested;
         private bool _gotPresenceIndicator;
         private bool _isPresent;
         private bool _isUsed;
+        private bool _outOfRange;
         private int _judgeNumber;
         private JudgeType _judgeType;
         private decimal? _originalAward;
@@ -80,6 +82,22 @@ namespace LanviTia.Gen7.Diving.Common.Models
         {
             get => _gotPresenceIndicator;
             set => SetProperty(ref _gotPresenceIndicator, value);
+        }
+
+        /// <summary>The judge asked to change the award given.</summary>
+        [EntityExclusion]
+        public bool ChangeRequested
+        {
+            get => _changeRequested;
+            set => SetProperty(ref _changeRequested, value);
+        }
+
+        /// <summary>The award given was not a valid award.</summary>
+        [EntityExclusion]
+        public bool OutOfRange
+        {
+            get => _outOfRange;
+            set => SetProperty(ref _outOfRange, value);
         }
     }
 }

@@ -573,6 +573,15 @@ namespace LanviTia.Gen7.Diving.Common.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Cleared cached values.
+        /// </summary>
+        public static string ClearedCashedValues {
+            get {
+                return ResourceManager.GetString("ClearedCashedValues", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Clear Leaderboard.
         /// </summary>
         public static string ClearLeaderboard {

@@ -12,6 +12,7 @@ namespace LanviTia.Gen7.Diving.Common.Settings
         private int _channelNumber;
         private bool _isDynamicModule;
         private int? _mappedModule;
+        private bool _justChanged;
 
         public int ChannelNumber
         {
@@ -36,6 +37,22 @@ namespace LanviTia.Gen7.Diving.Common.Settings
         /// <summary>What the channel shows; not stored.</summary>
         [EntityExclusion]
         public string Description { get; set; }
+
+        /// <summary>The channel's module cannot be changed (from the defaults); not stored.</summary>
+        [EntityExclusion]
+        public bool RemapDisabled { get; set; }
+
+        /// <summary>The module before the last edit, while mappings are edited; not stored.</summary>
+        [EntityExclusion]
+        public int? LastMapping { get; set; }
+
+        /// <summary>The module was changed by a swap with another channel; not stored.</summary>
+        [EntityExclusion]
+        public bool JustChanged
+        {
+            get => _justChanged;
+            set => SetProperty(ref _justChanged, value);
+        }
 
         /// <summary>A copy with the same channel, module and description.</summary>
         public ScoreboardMapping Clone() => new ScoreboardMapping

@@ -67,5 +67,13 @@ namespace LanviTia.Gen7.Diving.SharedData
             }
             return output;
         }
+
+        /// <summary>
+        /// The RS-232 unlock answer for one byte of a hub's challenge. The unlock is a licensed
+        /// feature (IFeatureToggle.Is232UnlockAvailable) and its mapping is not in the repository,
+        /// so no answer is made.
+        /// </summary>
+        public static byte MapAtLocation(byte value, int index, int position, int location) =>
+            throw new System.NotSupportedException("The RS-232 unlock mapping is not in the repository.");
     }
 }

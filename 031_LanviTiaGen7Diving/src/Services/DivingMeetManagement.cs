@@ -215,16 +215,16 @@ namespace LanviTia.Gen7.Diving.Services
             // "1".
             switch (dive.TowerLevel)
             {
-                case TowerLevel.HighBoard:
+                case TowerLevel.ThreeMeter:
                     outputData.Add("3");
                     break;
-                case TowerLevel.HighBoard5M:
+                case TowerLevel.FiveMeter:
                     outputData.Add("5");
                     break;
-                case TowerLevel.HighBoard7M:
+                case TowerLevel.SevenMeter:
                     outputData.Add("7");
                     break;
-                case TowerLevel.HighBoard10M:
+                case TowerLevel.TenMeter:
                     outputData.Add("10");
                     break;
                 default:
@@ -243,7 +243,7 @@ namespace LanviTia.Gen7.Diving.Services
             // every field ends with one.
             stringBuilder.Insert(0, ",");
             var outputBytes = new List<byte>();
-            outputBytes.AddRange(stringBuilder.ToString().GetBytesFromString());
+            outputBytes.AddRange(GetBytesFromString(stringBuilder.ToString()));
             outputBytes.Insert(0, (byte)(isPresentation ? 1 : 2));
             outputBytes.Add((byte)(isPresentation ? 3 : 4));
             if (_serialPort != null && _serialPort.IsOpen)
@@ -556,16 +556,16 @@ namespace LanviTia.Gen7.Diving.Services
                                         {
                                             case 1: // inds 1mb
                                             case 4:
-                                                divingEvent.DivingBoard = DivingBoard.Diving1MetreBoard;
-                                                divingEvent.EventType = EventType.Individuals;
+                                                divingEvent.DivingBoard = DivingBoard.OneMeter;
+                                                divingEvent.EventType = EventType.OneMeter;
                                                 break;
                                             case 2: // inds 3ms
                                             case 5:
-                                                divingEvent.DivingBoard = DivingBoard.Diving3MetreBoard;
-                                                divingEvent.EventType = EventType.Individuals3m;
+                                                divingEvent.DivingBoard = DivingBoard.ThreeMeter;
+                                                divingEvent.EventType = EventType.ThreeMeter;
                                                 break;
                                             case 7: // inds hb
-                                                divingEvent.DivingBoard = DivingBoard.DivingTower;
+                                                divingEvent.DivingBoard = DivingBoard.Platform;
                                                 divingEvent.EventType = EventType.Platform;
                                                 break;
                                         }
@@ -573,8 +573,8 @@ namespace LanviTia.Gen7.Diving.Services
                                         // hold 0 and never match.
                                         if (EventTypes.Any(et => et == 3 || et == 6)) // syncs hb
                                         {
-                                            divingEvent.DivingBoard = DivingBoard.DivingPlatform;
-                                            divingEvent.EventType = EventType.Synchros;
+                                            divingEvent.DivingBoard = DivingBoard.Platform;
+                                            divingEvent.EventType = EventType.PlatformSynchro;
                                         }
                                         // This must follow the platform check so that Synchros
                                         // becomes SynchrosPlatform. Types not listed in the switch
@@ -584,9 +584,9 @@ namespace LanviTia.Gen7.Diving.Services
                                             divingEvent.IsSynchro = true;
                                             divingEvent.EventType = divingEvent.EventType switch
                                             {
-                                                EventType.Individuals => EventType.Synchros1m,
-                                                EventType.Individuals3m => EventType.Synchros3m,
-                                                EventType.Synchros => EventType.SynchrosPlatform,
+                                                EventType.OneMeter => EventType.OneMeterSynchro,
+                                                EventType.ThreeMeter => EventType.ThreeMeterSynchro,
+                                                EventType.PlatformSynchro => EventType.PlatformSynchro,
                                                 _ => divingEvent.EventType
                                             };
                                         }
@@ -596,19 +596,19 @@ namespace LanviTia.Gen7.Diving.Services
                                                 divingEvent.EventGender = Gender.Mixed;
                                                 break;
                                             case 2: // womens
-                                                divingEvent.EventGender = Gender.Female;
+                                                divingEvent.EventGender = Gender.Womens;
                                                 break;
                                             case 3: // mens
-                                                divingEvent.EventGender = Gender.Male;
+                                                divingEvent.EventGender = Gender.Mens;
                                                 break;
                                             case 4: // coed
-                                                divingEvent.EventGender = Gender.CoEducational;
+                                                divingEvent.EventGender = Gender.Mixed;
                                                 break;
                                             case 5: // master
                                                 divingEvent.EventGender = Gender.Masters;
                                                 break;
                                             case 6: // callaway
-                                                divingEvent.EventGender = Gender.NonGendered;
+                                                divingEvent.EventGender = Gender.None;
                                                 break;
                                         }
                                         // An unknown scheme byte leaves the judge counts as
@@ -846,24 +846,24 @@ namespace LanviTia.Gen7.Diving.Services
                                                 {
                                                     switch (tower)
                                                     {
-                                                        case 0x02: towerLevel = TowerLevel.HighBoard; break;
-                                                        case 0x03: towerLevel = TowerLevel.HighBoard5M; break;
-                                                        case 0x04: towerLevel = TowerLevel.HighBoard7M; break;
-                                                        case 0x05: towerLevel = TowerLevel.HighBoard10M; break;
-                                                        default: towerLevel = TowerLevel.LowBoard; break;
+                                                        case 0x02: towerLevel = TowerLevel.ThreeMeter; break;
+                                                        case 0x03: towerLevel = TowerLevel.FiveMeter; break;
+                                                        case 0x04: towerLevel = TowerLevel.SevenMeter; break;
+                                                        case 0x05: towerLevel = TowerLevel.TenMeter; break;
+                                                        default: towerLevel = TowerLevel.OneMeter; break;
                                                     }
                                                 }
                                                 else if (EventTypes[subEventIndex - 1] == 7)
                                                 {
-                                                    towerLevel = (tower == 0x02) ? TowerLevel.HighBoard : TowerLevel.LowBoard;
+                                                    towerLevel = (tower == 0x02) ? TowerLevel.ThreeMeter : TowerLevel.OneMeter;
                                                 }
                                                 else if ((EventTypes[subEventIndex - 1] == 2) || (EventTypes[subEventIndex - 1] == 5))
                                                 {
-                                                    towerLevel = TowerLevel.HighBoard;
+                                                    towerLevel = TowerLevel.ThreeMeter;
                                                 }
                                                 else
                                                 {
-                                                    towerLevel = TowerLevel.LowBoard;
+                                                    towerLevel = TowerLevel.OneMeter;
                                                 }
                                                 var dive = new Dive(divingEvent.JudgePattern)
                                                 {
@@ -871,7 +871,7 @@ namespace LanviTia.Gen7.Diving.Services
                                                     DegreeOfDifficulty = dd,
                                                     TowerLevel = towerLevel,
                                                     Order = (dix + 1),
-                                                    DiveStatus = DiveStatus.NoJump
+                                                    DiveStatus = DiveStatus.NotScored
                                                 };
                                                 diver.Dives.Add(dive);
                                             }
@@ -893,16 +893,16 @@ namespace LanviTia.Gen7.Diving.Services
                                             switch (roundString)
                                             {
                                                 case "prelims":
-                                                    divingEvent.EventRound = EventRound.Preliminary;
+                                                    divingEvent.EventRound = EventRound.Prelims;
                                                     break;
                                                 case "semis":
-                                                    divingEvent.EventRound = EventRound.Semifinals;
+                                                    divingEvent.EventRound = EventRound.Semis;
                                                     break;
                                                 case "finals":
                                                     divingEvent.EventRound = EventRound.Finals;
                                                     break;
                                                 case "consols":
-                                                    divingEvent.EventRound = EventRound.Consolation;
+                                                    divingEvent.EventRound = EventRound.Consols;
                                                     break;
                                             }
                                             // The age group is kept only as text, and LowerAge and
@@ -932,26 +932,26 @@ namespace LanviTia.Gen7.Diving.Services
                                                     NumberOfRounds = NumRounds[six],
                                                     DivingBoard = EventTypes[six] switch
                                                     {
-                                                        1 or 4 => DivingBoard.Diving1MetreBoard,
-                                                        2 or 5 => DivingBoard.Diving3MetreBoard,
-                                                        3 or 6 => DivingBoard.DivingPlatform,
-                                                        _ => DivingBoard.Diving1MetreBoard,
+                                                        1 or 4 => DivingBoard.OneMeter,
+                                                        2 or 5 => DivingBoard.ThreeMeter,
+                                                        3 or 6 => DivingBoard.Platform,
+                                                        _ => DivingBoard.OneMeter,
                                                     },
                                                     IsSynchro = EventTypes[six] >= 4 && EventTypes[six] <= 6,
                                                     EventGender = EventGenders[six] switch
                                                     {
                                                         1 => Gender.Mixed,
-                                                        2 => Gender.Female,
-                                                        3 => Gender.Male,
-                                                        4 => Gender.CoEducational,
+                                                        2 => Gender.Womens,
+                                                        3 => Gender.Mens,
+                                                        4 => Gender.Mixed,
                                                         5 => Gender.Masters,
-                                                        _ => Gender.NonGendered
+                                                        _ => Gender.None
                                                     },
                                                     Order = six + 1
                                                 };
                                                 divingEvent.SubEvents.Add(subEvent);
                                             }
-                                            divingEvent.EventType = EventType.Combination;
+                                            divingEvent.EventType = EventType.Combined;
                                             foreach (var diver in divingEvent.Divers)
                                             {
                                                 if (diver.SubEventId - 1 >= 0)
@@ -1047,8 +1047,8 @@ namespace LanviTia.Gen7.Diving.Services
                                     divingEvent.Referee = new Judge();
                                     divingEvent.AsstReferee = new Judge();
                                     divingEvent.JudgePattern.SetJudgeTypes(false);
-                                    divingEvent.DivingBoard = DivingBoard.Diving1MetreBoard;
-                                    divingEvent.EventGender = Gender.NonGendered; // no sex indicator in the protocol
+                                    divingEvent.DivingBoard = DivingBoard.OneMeter;
+                                    divingEvent.EventGender = Gender.None; // no sex indicator in the protocol
                                     var newAthletes = new List<Athlete>();
                                     var newTeams = new List<Team>();
                                     var pos = 0;
@@ -1142,9 +1142,9 @@ namespace LanviTia.Gen7.Diving.Services
                                                 {
                                                     DiveNumber = d,
                                                     DegreeOfDifficulty = dd,
-                                                    TowerLevel = TowerLevel.LowBoard,
+                                                    TowerLevel = TowerLevel.OneMeter,
                                                     Order = (r2 + 1),
-                                                    DiveStatus = DiveStatus.NoJump
+                                                    DiveStatus = DiveStatus.NotScored
                                                 };
                                                 diver.Dives.Add(dive);
 

@@ -132,6 +132,12 @@ namespace LanviTia.WpfHelpers.BaseClasses
             protected set => SetProperty(ref _okCommand, value);
         }
 
+        /// <summary>
+        /// The command parameter OK was given (e.g. "New" from a "save and add another" button);
+        /// null when OK had none.
+        /// </summary>
+        public object Parameter { get; private set; }
+
         public string OkText
         {
             get => _okText;
@@ -175,6 +181,7 @@ namespace LanviTia.WpfHelpers.BaseClasses
 
         protected virtual void Ok(object obj = null)
         {
+            Parameter = obj;
             Confirmed = true;
             FinishInteraction?.Invoke();
         }
