@@ -26,8 +26,8 @@ namespace LanviTia.Gen7.Swimming.HardwareModule;
 /// The scoreboard controller link. Controller commands go to device 0x0101 as [command, data…]
 /// (replies start with the same command byte); display data goes to 0x0121 as scoreboard messages
 /// [command, course, data…]; pace clock commands to 0x0126 and wireless commands to 0x0130. A
-/// simulated controller (IsSimulator) answers version and radio requests from its own state and
-/// takes every other message.
+/// simulated controller (IsSimulator) answers version and radio requests from its own state, runs
+/// simulated pace clocks, and takes every other message.
 /// </summary>
 public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControllerInterface
 {
@@ -95,6 +95,7 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
     private readonly IServiceScopeFactory? _scopeFactory;
     private readonly List<Gen7DeviceNode> _connectedDevices = new();
     private (int Channel, int Pan) _wirelessSettings;
+    private readonly Dictionary<byte, SimulatedPaceClockGroup> _simulatedPaceClocks = new();
 
     public ScoreboardControllerInterface([OptionalDependency] IServiceScopeFactory? scopeFactory, IEventAggregator eventAggregator,
         ILogger<ScoreboardControllerInterface> logger)
@@ -221,6 +222,11 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
 
     protected override Task SimulateMessage(IInterfaceMessage message)
     {
+        if (message.DeviceId == (ushort)ProductTypeGen7.PaceClockCommands && message.Payload.Length > 0)
+        {
+            return SimulatePaceClocks(message.Payload);
+        }
+
         if (message.DeviceId != (ushort)ProductTypeGen7.ScoreboardController || message.Payload.Length == 0)
         {
             return Task.CompletedTask;
@@ -234,6 +240,93 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
             RadioInfoCommand => SimulatedReply(controller, RadioInfoCommand, 0x00, 0x13, 0xA2, 0x00, 0x41, 0x00, 0x00, 0x01, 0x20, 0x1E, 0x40, 0x5F),
             _ => Task.CompletedTask
         };
+    }
+
+    /// <summary>
+    /// The simulated pace clocks, per group number: the set loaded next, the running set (the loaded
+    /// set becomes it on a set change, or when a group without one starts) and the run state. A group
+    /// state request is answered with the status the server reads: group number at 1, the set's
+    /// repeats at 2 and 4, its time in ms at 6, the set id at 21 and the state at 29.
+    /// </summary>
+    private Task SimulatePaceClocks(byte[] payload)
+    {
+        var data = payload.Skip(1).ToArray();
+        byte[]? status = null;
+        lock (_simulatedPaceClocks)
+        {
+            SimulatedPaceClockGroup Group(byte number) =>
+                _simulatedPaceClocks.TryGetValue(number, out var group) ? group : _simulatedPaceClocks[number] = new SimulatedPaceClockGroup();
+
+            switch (payload[0])
+            {
+                case PaceClockNewWorkoutCommand:
+                    _simulatedPaceClocks.Clear();
+                    break;
+                case PaceClockClear:
+                    Array.ForEach(data, number => _simulatedPaceClocks.Remove(number));
+                    break;
+                case PaceClockGroupProperties when data.Length > 0:
+                    Group(data[0]);
+                    break;
+                case PaceClockLoadSet when data.Length >= 14:
+                    Group(data[0]).NextSet = data[1..];
+                    break;
+                case PaceClockForceSetChangeCommand when data.Length > 0:
+                    Group(data[0]).ChangeSet();
+                    break;
+                case PaceClockStart:
+                    foreach (var group in data.Select(Group))
+                    {
+                        if (group.CurrentSet == null)
+                        {
+                            group.ChangeSet();
+                        }
+
+                        group.State = PaceClockWorkoutGroupState.Running;
+                    }
+
+                    break;
+                case PaceClockStop:
+                    foreach (var group in data.Select(Group))
+                    {
+                        group.State = PaceClockWorkoutGroupState.Stopped;
+                    }
+
+                    break;
+                case PaceClockGroupState when data.Length > 0 && _simulatedPaceClocks.TryGetValue(data[0], out var requested):
+                    var set = requested.CurrentSet ?? new byte[13];
+                    status = new byte[30];
+                    status[1] = data[0];
+                    set[4..6].CopyTo(status, 2);
+                    set[4..6].CopyTo(status, 4);
+                    var milliseconds = set.GetUShortFromArray(0) * 1000;
+                    new[] { (byte)(milliseconds >> 24), (byte)(milliseconds >> 16), (byte)(milliseconds >> 8), (byte)milliseconds }.CopyTo(status, 6);
+                    set[9..13].CopyTo(status, 21);
+                    status[29] = (byte)requested.State;
+                    break;
+            }
+        }
+
+        return status == null
+            ? Task.CompletedTask
+            : SimulatedReply((ushort)ProductTypeGen7.PaceClockCommands, new[] { PaceClockGroupState }.Concat(status).ToArray());
+    }
+
+    private sealed class SimulatedPaceClockGroup
+    {
+        public byte[]? CurrentSet { get; private set; }
+
+        public byte[]? NextSet { get; set; }
+
+        public PaceClockWorkoutGroupState State { get; set; } = PaceClockWorkoutGroupState.Stopped;
+
+        public void ChangeSet()
+        {
+            if (NextSet != null)
+            {
+                (CurrentSet, NextSet) = (NextSet, null);
+            }
+        }
     }
 
     #endregion
@@ -446,7 +539,8 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
     public Task PaceClockForceSetChange(byte groupNumber) => SendPaceClock(PaceClockForceSetChangeCommand, groupNumber);
 
     /// <summary>
-    /// Set time and programmed time in seconds, repeats, rest flag and count directions.
+    /// Set time and programmed time in seconds, repeats, rest flag, count directions and the set's id,
+    /// which the clocks report back in their group state as the running set.
     /// </summary>
     public Task PaceClockLoadNextSet(byte groupNumber, PaceClockSet setData) =>
         SendPaceClock(PaceClockLoadSet, new[] { groupNumber }
@@ -455,7 +549,8 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
             .Concat(Word(setData.RepCount))
             .Append(Flag(setData.IsRestSet))
             .Append((byte)setData.TimeCountDirection)
-            .Append((byte)setData.RepCountDirection).ToArray());
+            .Append((byte)setData.RepCountDirection)
+            .Concat(new[] { (byte)(setData.Id >> 24), (byte)(setData.Id >> 16), (byte)(setData.Id >> 8), (byte)setData.Id }).ToArray());
 
     public Task PaceClockNewWorkout() => SendPaceClock(PaceClockNewWorkoutCommand);
 

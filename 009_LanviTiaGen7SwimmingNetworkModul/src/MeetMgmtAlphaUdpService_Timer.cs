@@ -48,7 +48,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                     _lastReceiveAddress = value;
 
                     var systemController = ContainerLocator.Current.Resolve<IServerSystemController>();
-                    for (int i = 1; i < systemController.CourseCount; i++)
+                    for (int i = 1; i <= systemController.CourseCount; i++)
                     {
                         var course = systemController.GetControllerForCourse(i);
                         if (course != null && course.IsActive == true)

@@ -73,7 +73,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 {
                     var repo = scope.ServiceProvider.GetRequiredService<IGenericRepository<DataAccess.SwimmingContext>>();
                     var settings = await ServerConstants.GetSwimmingSettingsAsync(repo);
-                    if (settings?.MMAlphaUdpServiceMode == Common.Enums.MMAlphaUdpServiceMode.Adhoc)
+                    if (settings?.MMAlphaUdpServiceMode == Common.Enums.MMAlphaUdpServiceMode.Timer)
                     {
                         await _mmAlphaUdp.Open().ConfigureAwait(false);
                     }
@@ -91,7 +91,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             var serialIf = ContainerLocator.Current.Resolve<ServerSideSerialInterface>();
             serialIf.Dispose();
 
-            var mmAlphaUdp = ContainerLocator.Current.Resolve<MeetMgmtAlphaUdpService_Timer>();
+            var mmAlphaUdp = ContainerLocator.Current.Resolve<BaseMeetMgmtAlphaService>();
             await mmAlphaUdp.Close();
             mmAlphaUdp.Dispose();
         }
@@ -124,7 +124,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             using var scope = _serviceScopeFactory.CreateScope();
             var repo = scope.ServiceProvider.GetRequiredService<IGenericRepository<DataAccess.SwimmingContext>>();
             var settings = await ServerConstants.GetSwimmingSettingsAsync(repo);
-            if (settings.MMAlphaUdpServiceMode == Common.Enums.MMAlphaUdpServiceMode.Adhoc)
+            if (settings.MMAlphaUdpServiceMode == Common.Enums.MMAlphaUdpServiceMode.Timer)
             {
                 if (_mmAlphaUdp == null)
                 {

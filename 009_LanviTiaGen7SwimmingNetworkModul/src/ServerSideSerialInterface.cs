@@ -47,6 +47,27 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
         private Regex WiFiStrengthRegex =
             new Regex("\\s*Strength = (?<strength>\\d+)", RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
+        /// <summary>
+        /// Environment variables that name the network tool run for the controller's requests and
+        /// the folder its Wi-Fi passphrase files are written to.
+        /// </summary>
+        public const string ConnmanCtlPathVariable = "GEN7_CONNMANCTL_PATH";
+
+        public const string ConnmanConfigDirectoryVariable = "GEN7_CONNMAN_CONFIG_DIRECTORY";
+
+        /// <summary>
+        /// The network tool: the timer's connmanctl unless the environment variable, or this
+        /// setting, names another command.
+        /// </summary>
+        public string ConnmanCtlPath { get; set; } = Environment.GetEnvironmentVariable(ConnmanCtlPathVariable) ?? "/usr/bin/connmanctl";
+
+        /// <summary>
+        /// Where the Wi-Fi passphrase files go: the timer's connman folder unless the environment
+        /// variable, or this setting, names another folder.
+        /// </summary>
+        public string ConnmanConfigDirectory { get; set; } =
+            Environment.GetEnvironmentVariable(ConnmanConfigDirectoryVariable) ?? Path.Combine("/var", "lib", "connman");
+
         public ServerSideSerialInterface(IEventAggregator eventAggregator, IServerDebugSettingsMonitor debugSettingsMonitor,
             ILogger<ServerSideSerialInterface> logger) : base(eventAggregator, logger)
         {
@@ -59,14 +80,14 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
         }
 
         /// <summary>
-        /// Returns null when the name would resolve outside /var/lib/connman. For example,
-        /// "../etc/x" resolves to "/var/lib/etc/x-psk.config", whose directory does not match,
-        /// while "Pool" gives "/var/lib/connman/Pool-psk.config". Callers skip writing or deleting
-        /// on null.
+        /// Returns null when the name would resolve outside ConnmanConfigDirectory (/var/lib/connman
+        /// on the timer). For example, "../etc/x" resolves to "/var/lib/etc/x-psk.config", whose
+        /// directory does not match, while "Pool" gives "/var/lib/connman/Pool-psk.config". Callers
+        /// skip writing or deleting on null.
         /// </summary>
-        private static string GetPskConfigPath(string ssidName)
+        private string GetPskConfigPath(string ssidName)
         {
-            var baseFolder = Path.GetFullPath(Path.Combine("/var", "lib", "connman"));
+            var baseFolder = Path.GetFullPath(ConnmanConfigDirectory);
             var fullPath = Path.GetFullPath(Path.Combine(baseFolder, ssidName + "-psk.config"));
 
             // Ordinal comparison of the directory alone means names containing a separator, which
@@ -292,7 +313,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                         case (1):
                             try
                             {
-                                var ethernetServiceList = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "services");
+                                var ethernetServiceList = await Trdx.GetCommandOutput(ConnmanCtlPath, "services");
 
                                 // Only the first services row mentioning ethernet is used. The
                                 // identifier is taken from where "ethernet" starts to the end of
@@ -308,7 +329,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                                     Logger.LogInformation("SSSI: eth " + eth);
 
-                                    var ethernetSettings = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "services " + eth);
+                                    var ethernetSettings = await Trdx.GetCommandOutput(ConnmanCtlPath, "services " + eth);
 
                                     // Drops the first line of the output so that only the key =
                                     // value lines reach ExtractNetworkSettings.
@@ -350,7 +371,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                                     return;
                                 }
 
-                                var ethernetServiceStringList = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "services");
+                                var ethernetServiceStringList = await Trdx.GetCommandOutput(ConnmanCtlPath, "services");
 
                                 var ethernetServiceList =
                                     ethernetServiceStringList.Split(new[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries)
@@ -362,17 +383,17 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                                     if (newNetworkSettings.IsDynamic)
                                     {
-                                        await Trdx.GetCommandOutput("/usr/bin/connmanctl",
+                                        await Trdx.GetCommandOutput(ConnmanCtlPath,
                                             $"config {ethernetService} --ipv4 dhcp");
                                     }
                                     else
                                     {
-                                        await Trdx.GetCommandOutput("/usr/bin/connmanctl",
+                                        await Trdx.GetCommandOutput(ConnmanCtlPath,
                                             $"config {ethernetService} --ipv4 manual {newNetworkSettings.IpAddress} {newNetworkSettings.SubnetMask} {newNetworkSettings.DefaultGateway}");
 
                                         // Trim removes the trailing space left when NameServer2 is
                                         // empty, so connmanctl receives a single server.
-                                        await Trdx.GetCommandOutput("/usr/bin/connmanctl",
+                                        await Trdx.GetCommandOutput(ConnmanCtlPath,
                                             $"config {ethernetService} --nameservers {newNetworkSettings.NameServer1} {newNetworkSettings.NameServer2}"
                                                 .Trim());
                                     }
@@ -388,7 +409,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                     switch (commandCode)
                     {
                         case (1):
-                            var wifiServiceStringList = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "services");
+                            var wifiServiceStringList = await Trdx.GetCommandOutput(ConnmanCtlPath, "services");
                             
                             var wifiServiceList = wifiServiceStringList.Split(new[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries);
 
@@ -404,7 +425,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                                 Logger.LogInformation("SSSI: wifi " + wifi);
 
-                                var wifiSettings = await Trdx.GetCommandOutput("/usr/bin/connmanctl", 
+                                var wifiSettings = await Trdx.GetCommandOutput(ConnmanCtlPath, 
                                     "services " + wifi);
 
                                 var wifiSettingsList = wifiSettings.Split(new[] {Environment.NewLine}, StringSplitOptions.RemoveEmptyEntries)
@@ -444,7 +465,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                                     break;
                                 }
 
-                                var disconnectOutput = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "disconnect " + cachedSsidInfo.ServiceName);
+                                var disconnectOutput = await Trdx.GetCommandOutput(ConnmanCtlPath, "disconnect " + cachedSsidInfo.ServiceName);
                                 
                             }
                             break;
@@ -493,7 +514,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                                 }
 
                                 var connectOutput =
-                                    await Trdx.GetCommandOutput("/usr/bin/connmanctl", "connect " + cachedSsidInfo.ServiceName);
+                                    await Trdx.GetCommandOutput(ConnmanCtlPath, "connect " + cachedSsidInfo.ServiceName);
 
                             }
                             break;
@@ -565,13 +586,13 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
             var timingController = ContainerLocator.Current.Resolve<ITimingControllerInterface>();
 
-            var wifiEnableOutput = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "enable wifi");
-            var wifiScanOutput = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "scan wifi");
+            var wifiEnableOutput = await Trdx.GetCommandOutput(ConnmanCtlPath, "enable wifi");
+            var wifiScanOutput = await Trdx.GetCommandOutput(ConnmanCtlPath, "scan wifi");
 
             // The fixed two-second wait gives the scan time to populate the services list.
             await Task.Delay(2000);
 
-            var wifiServiceStringList = await Trdx.GetCommandOutput("/usr/bin/connmanctl", "services");
+            var wifiServiceStringList = await Trdx.GetCommandOutput(ConnmanCtlPath, "services");
             var wifiServiceList = wifiServiceStringList.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (var s in wifiServiceList)
@@ -580,7 +601,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 {
                     var wifiService = s.Substring(s.IndexOf("wifi_")).Trim();
 
-                    var wifiSettings = await Trdx.GetCommandOutput("/usr/bin/connmanctl", 
+                    var wifiSettings = await Trdx.GetCommandOutput(ConnmanCtlPath, 
                         "services " + wifiService);
 
                     // Each regex takes the first match anywhere in the output. A missing field

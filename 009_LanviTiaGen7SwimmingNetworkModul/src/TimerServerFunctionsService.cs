@@ -189,7 +189,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             var serverDevice = new[] {new Gen7DeviceNode
             {
                 DeviceId = 0xff00,
-                ProductType = ProductTypeGen7.Swimming,
+                ProductType = ProductTypeGen7.TimerServer,
                 FirmwareVersion = SwimmingConstants.Version
             }};
 
@@ -249,7 +249,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             return Task.FromResult(new SerialConnectionInfo(
                 TimingControllerInterface.SerialConnectedDevices.Count,
                 TimingControllerInterface.SerialConnectedDevices.Any(kvp => kvp.Value is Gen7DeviceNodeSerialHarness),
-                TimingControllerInterface.SerialConnectedDevices.Any(kvp => kvp.Value is Gen7DeviceNodeSerialHarness { End: TimingEventEnd.Serial2}),
+                TimingControllerInterface.SerialConnectedDevices.Any(kvp => kvp.Value is Gen7DeviceNodeSerialHarness { End: TimingEventEnd.Far}),
                 TimingControllerInterface.GetTimerVoltages().msBattery > 1500));
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using LanviTia.CommonData.BaseClasses;
 using LanviTia.Gen7.Swimming.Common;
-using LanviTia.Gen7.Swimming.Common.Comparers;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.Exceptions;
@@ -586,7 +585,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                     guestPanelMapping.MappedModule = 13;
                     break;
 
-                case EventHeatHomeGuestSwapState.Reverse:
+                case EventHeatHomeGuestSwapState.Swapped:
                     //Home side, L6/L7 is guest panel, home is L8/L9
                     homePanelMapping.MappedModule = 13;
                     guestPanelMapping.MappedModule = 12;
@@ -695,7 +694,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
         /// <summary>
         /// Three-stage upload whose state survives between calls in contextItems under
-        /// "tempEvtSeq". The order is Start, then any number of Update calls, then End.
+        /// "tempEvtSeq". The order is Start, then any number of Continue calls, then Done.
         /// contextItems must be supplied, because each stage reads or writes it directly.
         /// </summary>
         public async Task UpdateEventsSequenceForSessionAsync(UpdateEventsSequenceForSessionInfo request, IDictionary<object, object> contextItems = null)
@@ -713,21 +712,21 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 }
                 contextItems.Add("tempEvtSeq", new List<SwimEvent>());
             }
-            else if (request.Stage == EventSequenceUpdateStage.Update)
+            else if (request.Stage == EventSequenceUpdateStage.Continue)
             {
-                // Update and End need the key that Start created. Without it they throw, and no
+                // Continue and Done need the key that Start created. Without it they throw, and no
                 // session is loaded or changed.
                 if (!contextItems.ContainsKey("tempEvtSeq"))
                 {
                     throw new InvalidOperationException("Event Sequence Upload must be started with EventSequenceUpdateStage.Start message");
                 }
 
-                // Each Update appends its events in arrival order. Three Update calls of 10 events
-                // each give End a list of 30.
+                // Each Continue appends its events in arrival order. Three Continue calls of 10 events
+                // each give Done a list of 30.
                 var incomingTempList = (List<SwimEvent>)contextItems["tempEvtSeq"];
                 incomingTempList.AddRange(request.Events);
             }
-            else if (request.Stage == EventSequenceUpdateStage.End)
+            else if (request.Stage == EventSequenceUpdateStage.Done)
             {
                 if (!contextItems.ContainsKey("tempEvtSeq"))
                 {
@@ -750,8 +749,8 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 await SwimmingRepository.UpdateAsync(session);
                 var sequenceSessionUpdatedEventInfo = new EventSequenceUpdatedEventInfo(request.SessionId, request.FromMm, request.NotifyClients);
                 _eventAggregator.GetEvent<EventSequenceUpdatedEvent>().Publish(sequenceSessionUpdatedEventInfo);
-                // The key stays in contextItems with an empty list. A later Update or End without
-                // a new Start therefore does not throw, and an End at that point applies an empty
+                // The key stays in contextItems with an empty list. A later Continue or Done without
+                // a new Start therefore does not throw, and a Done at that point applies an empty
                 // list.
                 finalList.Clear();
             }
@@ -820,22 +819,22 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                     break;
 
-                case TimingEventType.BackupA:
+                case TimingEventType.ButtonA:
                     split.BackupATime = info.Time;
                     split.IsManualBackupATime = true;
                     break;
 
-                case TimingEventType.BackupB:
+                case TimingEventType.ButtonB:
                     split.BackupBTime = info.Time;
                     split.IsManualBackupBTime = true;
                     break;
 
-                case TimingEventType.BackupC:
+                case TimingEventType.ButtonC:
                     split.BackupCTime = info.Time;
                     split.IsManualBackupCTime = true;
                     break;
 
-                case TimingEventType.RelayEvent:
+                case TimingEventType.Rjp:
                     split.RelayTime = info.Time;
                     split.IsManualRelayTime = true;
                     break;
@@ -875,7 +874,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             {
                 // A manual official finish clears the promoted-backup flag and is copied onto the
                 // last split's pad time. This keeps the final split and the finish in step.
-                case TimingEventType.OfficialFinish:
+                case TimingEventType.Finish:
                     lane.OfficialFinishTime = info.Time;
                     lane.IsManaualFinishTime = true;
                     lane.IsPromotedBackupTime = false;
@@ -888,22 +887,22 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                     }
                     break;
 
-                case TimingEventType.BackupA:
+                case TimingEventType.ButtonA:
                     lane.BackupATime = info.Time;
                     lane.IsManualBackupATime = true;
                     break;
 
-                case TimingEventType.BackupB:
+                case TimingEventType.ButtonB:
                     lane.BackupBTime = info.Time;
                     lane.IsManualBackupBTime = true;
                     break;
 
-                case TimingEventType.BackupC:
+                case TimingEventType.ButtonC:
                     lane.BackupCTime = info.Time;
                     lane.IsManualBackupCTime = true;
                     break;
 
-                case TimingEventType.StartReaction:
+                case TimingEventType.Reaction:
                     lane.StartReaction = info.Time;
                     lane.IsManualStartReaction = true;
                     break;
@@ -1103,7 +1102,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             var (courseId, sessionId, settings) = request;
             _logger.LogTraceWithCallerName($"{DefaultLogFormat} {nameof(sessionId)}: {sessionId}");
 
-            var foundSession = await SwimmingRepository.GetSingleAsync<SessionSpecificSettings>(x => x.SessionId == sessionId, new[] { $"{nameof(SwimmingSettings.ScoreboardMappings)}", $"{nameof(SwimmingSettings.PerCourseLaneMappings)}" });
+            var foundSession = await SwimmingRepository.GetSingleAsync<SessionSpecificSettings>(x => x.SessionId == sessionId, new[] { $"{nameof(SwimmingSettings.ScoreboardMappings)}", $"{nameof(SessionSpecificSettings.PerCourseLaneMappings)}" });
 
             if (foundSession == null)
             {
@@ -1498,8 +1497,8 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 foundSettings.TimerStartInputSpeedLightSegment = 1;
                 foundSettings.TimerStartInputPool = 1;
                 foundSettings.TimerStartInputEnd = settings.TimerStartInputEnd;
-                foundSettings.NearEndCableHarnessEnd = TimingEventEnd.NearEnd;
-                foundSettings.FarEndCableHarnessEnd = TimingEventEnd.FarEnd;
+                foundSettings.NearEndCableHarnessEnd = TimingEventEnd.Near;
+                foundSettings.FarEndCableHarnessEnd = TimingEventEnd.Far;
             }
 
             foundSettings.BlueSquareOutputProtocol = settings.BlueSquareOutputProtocol;

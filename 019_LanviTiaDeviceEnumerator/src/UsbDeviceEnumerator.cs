@@ -50,19 +50,19 @@ namespace LanviTia.DeviceEnumerator
             {
                 case 'A':
                 case 'a':
-                    return UsbDeviceType.UsbGen7TimerBoardA;
+                    return UsbDeviceType.Gen7TimerBoardA;
                     
                 case 'B':
                 case 'b':
-                    return UsbDeviceType.UsbGen7TimerBoardB;
+                    return UsbDeviceType.Gen7TimerBoardB;
                     
                 case 'C':
                 case 'c':
-                    return UsbDeviceType.UsbGen7TimerBoardC;
+                    return UsbDeviceType.Gen7TimerBoardC;
                     
                 case 'D':
                 case 'd':
-                    return UsbDeviceType.UsbGen7TimerBoardD;
+                    return UsbDeviceType.Gen7TimerBoardD;
                     
                 default:
                     return UsbDeviceType.Unknown;
@@ -268,7 +268,7 @@ namespace LanviTia.DeviceEnumerator
             {
                 var newDevice = new UsbDeviceInfo(comPort.DeviceID, comPort.Description)
                 {
-                    UsbDeviceType = UsbDeviceType.SerialPort,
+                    UsbDeviceType = UsbDeviceType.ComPort,
                     ComPort = comPort.ComPort
                 };
 

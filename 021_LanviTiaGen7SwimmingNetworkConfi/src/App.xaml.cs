@@ -12,6 +12,7 @@ using Microsoft.Extensions.Logging;
 using Prism.Ioc;
 using Prism.Regions;
 using Prism.Unity;
+using Unity;
 
 namespace LanviTia.Gen7.Swimming.NetworkConfig;
 
@@ -85,6 +86,10 @@ public partial class App : PrismApplication
                          .Register<IExecute, Execute>()
                          .RegisterInstance(typeof(CommandService), commandService)
                          .RegisterSingleton<ClientSideSerialInterface>();
+
+        // The tabs OnInitialized and MainWindowViewModel put into ContentRegionName.
+        containerRegistry.RegisterForNavigation<EthernetView>();
+        containerRegistry.RegisterForNavigation<WifiView>();
 
         // IExecute must already be registered above for this resolve to succeed.
         var dialogService = new DialogService(nameof(MainWindow), Container.Resolve<IExecute>());

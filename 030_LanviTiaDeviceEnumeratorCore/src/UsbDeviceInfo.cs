@@ -40,6 +40,21 @@ namespace LanviTia.DeviceEnumerator.Core
 		Gen7TestKgu,
 		Gen7Starter,
 		MultiInterface,
-		ProductionTester
+		ProductionTester,
+		/// <summary>
+		/// Single-port FTDI timing boxes, told apart by the first two letters of the serial
+		/// number (see UsbDeviceEnumerator.GetUsableDevices).
+		/// </summary>
+		UsbSlimTimerZImpulsverzoegerung,
+		UsbSlimTimer,
+		UsbSlimTimerInternalSwitch,
+		UsbSlimTimerInternalSwitchWithMagicEye,
+		UsbSlimTimerPhotoZelle,
+		UsbSlimTimerInverso,
+		UsbDiamondBox1,
+		UsbDiamondBox2,
+		UsbDiamondBox3,
+		UsbDiamondBox4,
+		UsbDiamondBox5
 	}
 }

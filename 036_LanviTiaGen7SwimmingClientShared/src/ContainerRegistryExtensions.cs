@@ -1,6 +1,6 @@
 using System;
-using LanviTia.Gen7.Swimming.ClientShared.Interfaces;
-using LanviTia.Gen7.Swimming.ClientShared.TimerClients;
+using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
+using LanviTia.Gen7.Swimming.WpfCommon.TimerClients;
 using Prism.Ioc;
 
 namespace LanviTia.Gen7.Swimming.ClientShared
@@ -29,6 +29,8 @@ namespace LanviTia.Gen7.Swimming.ClientShared
         }
 
 
+        // The Thrift path stays out of the build (DESIGN.md): nothing creates a Thrift client.
+#if THRIFT_CLIENT
         public static IContainerRegistry AddThriftTimerClient(this IContainerRegistry services, Action<ThriftTimerClientOptions> options)
         {
             if (services == null) throw new ArgumentNullException(nameof(services));
@@ -42,6 +44,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared
 
             return services;
         }
+#endif
 
         /// <summary>
         /// Options are registered on every call, but the manager singleton only on the first, so

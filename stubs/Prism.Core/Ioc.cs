@@ -103,6 +103,9 @@ namespace Prism.Ioc
         public static T Resolve<T>(this IContainerProvider p, params (Type Type, object Instance)[] parameters) => (T)p.Resolve(typeof(T), parameters);
         public static T Resolve<T>(this IContainerProvider p, string name, params (Type Type, object Instance)[] parameters) => (T)p.Resolve(typeof(T), name, parameters);
         public static bool IsRegistered<T>(this IContainerProvider p) => p is IContainerRegistry r && r.IsRegistered(typeof(T));
+        public static bool IsRegistered<T>(this IContainerProvider p, string name) => p is IContainerRegistry r && r.IsRegistered(typeof(T), name);
+        // The container extension is both registry and provider; this overload keeps its calls unambiguous.
+        public static bool IsRegistered<T>(this IContainerExtension e, string name) => e.IsRegistered(typeof(T), name);
     }
 }
 

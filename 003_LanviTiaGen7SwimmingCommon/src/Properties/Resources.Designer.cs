@@ -1882,5 +1882,167 @@ namespace LanviTia.Gen7.Swimming.Common.Properties {
                 return ResourceManager.GetString("TimerVersion", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Animations.
+        /// </summary>
+        public static string Animations {
+            get {
+                return ResourceManager.GetString("Animations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gen7 Pace Clock.
+        /// </summary>
+        public static string ApplicationTitlePaceClock {
+            get {
+                return ResourceManager.GetString("ApplicationTitlePaceClock", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Back.
+        /// </summary>
+        public static string Back {
+            get {
+                return ResourceManager.GetString("Back", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Change Workout.
+        /// </summary>
+        public static string ChangeWorkout {
+            get {
+                return ResourceManager.GetString("ChangeWorkout", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Don't Save.
+        /// </summary>
+        public static string DontSave {
+            get {
+                return ResourceManager.GetString("DontSave", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to animations, transitions, effects.
+        /// </summary>
+        public static string HelpSettingsGeneralAnimationsKeywords {
+            get {
+                return ResourceManager.GetString("HelpSettingsGeneralAnimationsKeywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Turns the sliding and fading of screens and dialogs on or off..
+        /// </summary>
+        public static string HelpSettingsGeneralAnimationsToolTip {
+            get {
+                return ResourceManager.GetString("HelpSettingsGeneralAnimationsToolTip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to log, logging, log level, diagnostics.
+        /// </summary>
+        public static string HelpSettingsGeneralLoggingKeywords {
+            get {
+                return ResourceManager.GetString("HelpSettingsGeneralLoggingKeywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to How much detail the timer writes to its log..
+        /// </summary>
+        public static string HelpSettingsGeneralLoggingToolTip {
+            get {
+                return ResourceManager.GetString("HelpSettingsGeneralLoggingToolTip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to language, culture, English, Spanish.
+        /// </summary>
+        public static string HelpSettingsLanguageKeywords {
+            get {
+                return ResourceManager.GetString("HelpSettingsLanguageKeywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The language of the program; a change takes effect after a restart..
+        /// </summary>
+        public static string HelpSettingsLanguageToolTip {
+            get {
+                return ResourceManager.GetString("HelpSettingsLanguageToolTip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to settings, options, preferences.
+        /// </summary>
+        public static string HelpSettingsMainKeywords {
+            get {
+                return ResourceManager.GetString("HelpSettingsMainKeywords", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The settings of the pace clock program..
+        /// </summary>
+        public static string HelpSettingsMainToolTip {
+            get {
+                return ResourceManager.GetString("HelpSettingsMainToolTip", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Language:.
+        /// </summary>
+        public static string LanguageColon {
+            get {
+                return ResourceManager.GetString("LanguageColon", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log Level:.
+        /// </summary>
+        public static string LogLevelColon {
+            get {
+                return ResourceManager.GetString("LogLevelColon", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save the changes before leaving the settings?.
+        /// </summary>
+        public static string ReallyGoBackFromSettings {
+            get {
+                return ResourceManager.GetString("ReallyGoBackFromSettings", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save.
+        /// </summary>
+        public static string Save {
+            get {
+                return ResourceManager.GetString("Save", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The versions of the pace clock program and the timer do not match. Update the timer or the program, then start again..
+        /// </summary>
+        public static string VersionMismatchPaceClock {
+            get {
+                return ResourceManager.GetString("VersionMismatchPaceClock", resourceCulture);
+            }
+        }
     }
 }

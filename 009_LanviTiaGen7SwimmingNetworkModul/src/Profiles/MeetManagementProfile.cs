@@ -54,15 +54,15 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Profiles
             })
             .ForMember(dest => dest.StartType, opt =>
             {
-                // Backup starts are reported as "Automatic" together with automatic starts. Every
+                // Starts from the start system at either end are reported as "Automatic". Every
                 // other StartType value becomes "Manual".
-                opt.MapFrom(src => src.StartType == Common.Enums.StartType.Automatic || src.StartType == Common.Enums.StartType.Backup ? "Automatic" : "Manual");
+                opt.MapFrom(src => src.StartType == Common.Enums.StartType.NearEnd || src.StartType == Common.Enums.StartType.FarEnd ? "Automatic" : "Manual");
             })
             .ForMember(dest => dest.FarEndEnabled, opt =>
             {
-                // RaceOptions is a flag set. Only the FarEndTiming bit is tested, so other options
+                // RaceOptions is a flag set. Only the FarEndSplits bit is tested, so other options
                 // set alongside it do not affect this value.
-                opt.MapFrom(src => (src.RaceOptions & Common.Enums.RaceOptions.FarEndTiming) != 0);
+                opt.MapFrom(src => (src.RaceOptions & Common.Enums.RaceOptions.FarEndSplits) != 0);
             })
             .ForMember(dest => dest.NumberOfRelaySwimmers, opt =>
             {

@@ -180,9 +180,9 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
                 laneNumber
            ) = request;
 
-        // This always clears the lane as an End event, which routes to ClearAdcLane rather than to
-        // the per-device clear.
-        return ClearAdcLaneDeviceAsync( new ClearAdcLaneDeviceInfo( courseId, eventEnd, TimingEventType.End, laneNumber ) );
+        // This always clears the lane as a whole (no event type), which routes to ClearAdcLane
+        // rather than to the per-device clear.
+        return ClearAdcLaneDeviceAsync( new ClearAdcLaneDeviceInfo( courseId, eventEnd, TimingEventType.None, laneNumber ) );
     }
 
     public async Task ClearAdcLaneDeviceAsync( ClearAdcLaneDeviceInfo request )
@@ -192,7 +192,7 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         if( !IsCourseIdRegistered( request ) )
             throw NewCourseNotRegisteredException( request );
 
-        if( request.EventType == TimingEventType.End )
+        if( request.EventType == TimingEventType.None )
             await AdcStreamController!.ClearAdcLane( request.CourseId, request.EventEnd, request.LaneNumber );
         else
             await AdcStreamController!.ClearAdcLaneDevice( request.CourseId, request.EventEnd, request.LaneNumber, request.EventType );
@@ -495,7 +495,7 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         var file = Directory.GetFiles( dir, $@"*Race_{request.RaceNumber}.zip" );
 
         if( file.Any() )
-            return file[ 0 ].StreamFileAsAsyncEnumerable( LogChunkSize, ct );
+            return AsyncEnumerableHelpers.StreamFileAsAsyncEnumerable( file[ 0 ], LogChunkSize, ct );
 
         file = Directory.GetFiles( dir, $@"*Race_{request.RaceNumber}.log" );
 
@@ -505,7 +505,7 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         // Zipping must finish before the stream opens. The zip path is then derived by swapping
         // the .log extension; for example "x_Race_3.log" becomes "x_Race_3.zip".
         SwimmingServerLogger.ZipSingleLog( file[ 0 ] );
-        return Path.ChangeExtension( file[ 0 ], @".zip" ).StreamFileAsAsyncEnumerable( LogChunkSize, ct );
+        return AsyncEnumerableHelpers.StreamFileAsAsyncEnumerable( Path.ChangeExtension( file[ 0 ], @".zip" ), LogChunkSize, ct );
     }
 
     public Task<GetTimerVoltagesAsyncResponseInfo> GetTimerVoltagesAsync()
@@ -920,10 +920,10 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         // start is applied. Events missed while the start was unknown are then reprocessed against
         // that new start.
         await ServerCourseController!.ResetSaveAndCreateNewRace();
-        // The start type is the opposite of the end. A start reported at the Finish end is treated
-        // as StartType.Start, and any other end is treated as StartType.Finish.
+        // The start type follows the end: a start reported at the near end is a NearEnd start, and
+        // any other end gives a FarEnd start.
         await ServerCourseController.ProcessStartWithoutReset( request.AbsoluteTimeStamp, request.RealStartTime, request.EventEnd, new byte[ 8 ],
-                                                               request.EventEnd == TimingEventEnd.Finish ? StartType.Start : StartType.Finish );
+                                                               request.EventEnd == TimingEventEnd.Near ? StartType.NearEnd : StartType.FarEnd );
         await ServerCourseController.ProcessMissedEventsAfterNewStart();
     }
 
@@ -939,7 +939,7 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         // Unlike UpdateCurrentRaceStartTimeAsync, this does not reset or save the current race
         // first. The start is applied to the race already in progress.
         await ServerCourseController!.ProcessStartFromWrongEnd( request.AbsoluteTimeStamp, request.RealStartTime, request.EventEnd, new byte[ 8 ],
-                                                                request.EventEnd == TimingEventEnd.Finish ? StartType.Start : StartType.Finish );
+                                                                request.EventEnd == TimingEventEnd.Near ? StartType.NearEnd : StartType.FarEnd );
         await ServerCourseController.ProcessMissedEventsAfterNewStart();
     }
 

@@ -12,6 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Markup;
+using LanviTia.Gen7.Swimming.ClientShared;
 using LanviTia.Gen7.Swimming.Common.Extensions;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
 using LanviTia.Gen7.Swimming.Common.Helpers;
@@ -295,6 +296,9 @@ public abstract class AppBase<TSplashScreen,TShellWindow> : PrismApplication, IS
             .RegisterSingleton<IFirmwareUpdateService, FirmwareUpdateService>()
            .RegisterSingleton<IClientFunctionsHandler, EventAggregatorClientFunctionsHandler>()
             .RegisterInstance(ClientSettings.Instance)
+            // TimerClientManager reads demo mode through this optional interface; without it a demo
+            // client, which looks only on this computer, would never probe the local server.
+            .RegisterInstance<IClientSettings>(ClientSettings.Instance)
             .RegisterInstance(ClientAskedQuestions.Instance)
             .AddHubTimerClient(HubOptionsOnConfigureOptions)
             .AddTimerClientManager(options =>

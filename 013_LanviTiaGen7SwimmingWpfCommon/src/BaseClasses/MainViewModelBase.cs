@@ -8,7 +8,6 @@ using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using LanviTia.Gen7.Swimming.WpfCommon.ViewModels;
-using LanviTia.JwtAuthentication.Shared;
 using LanviTia.KeySequenceLibrary;
 using LanviTia.WpfHelpers.Data;
 using LanviTia.WpfHelpers.Helpers;
@@ -198,7 +197,7 @@ public abstract class MainViewModelBase : ModelBase, INavigationAware
 
 	protected virtual async void OnReconnectedEvent(ConnectionStateInfo info)
 	{
-		_commandService.HideBlockingMessage.Execute();
+		_commandService.HideBlockingMessage.Execute(null);
 
 		_connectionLostViewModel?.CloseWindow();
 		_connectionLostViewModel = null;

@@ -10,6 +10,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using LanviTia.Gen7.Swimming.ClientShared;
+using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
@@ -24,7 +26,6 @@ using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using LanviTia.Gen7.Swimming.WpfCommon.PubSubEvents;
-using LanviTia.Gen7.Swimming.WpfCommon.Records;
 using LanviTia.Gen7.Swimming.WpfCommon.ViewModels;
 using LanviTia.Gen7.Swimming.WpfCommon.Views;
 using LanviTia.WpfHelpers.Data;
@@ -176,7 +177,7 @@ public abstract class ShellWindowViewModelBase : ModelBase
         HelpDictionaryCollection = new HelpDictionaryCollection { HelpDictionary };
 
         CommState = ServerCommState.Found;
-        ConnectionType = ServerConnectionType.WebSocketsSecure;
+        ConnectionType = ServerConnectionType.Network;
         ServerAddress = string.Empty;
 
         // Send is the highest dispatcher priority, so TimerTick runs on the UI thread about every
@@ -519,7 +520,7 @@ public abstract class ShellWindowViewModelBase : ModelBase
         CommState = obj.CommState switch
         {
             ServerCommState.Connected or ServerCommState.Connecting => ServerCommState.Connected,
-            ServerCommState.NotFound or ServerCommState.Error or ServerCommState.Found or ServerCommState.Searching or
+            ServerCommState.NotFound or ServerCommState.Faulted or ServerCommState.Found or ServerCommState.Searching or
                 ServerCommState.Disconnected => obj.CommState,
             _ => throw new ArgumentOutOfRangeException()
         };

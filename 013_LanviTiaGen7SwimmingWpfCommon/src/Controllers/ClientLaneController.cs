@@ -6,6 +6,8 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using LanviTia.Gen7.Swimming.ClientShared;
+using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
@@ -15,7 +17,6 @@ using LanviTia.Gen7.Swimming.Common.Interfaces;
 using LanviTia.Gen7.Swimming.Common.PubSubEvents;
 using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.WpfCommon.PubSubEvents;
-using LanviTia.Gen7.Swimming.WpfCommon.Records;
 using LanviTia.WpfHelpers.Data;
 using LanviTia.WpfHelpers.Data.Commands;
 using Microsoft.Extensions.Logging;
@@ -382,7 +383,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
         /// </summary>
         public int DisplayLaneNumber
         {
-            get => _clientRaceController.CurrentSession.Settings.FirstLane == FirstLane.One
+            get => _clientRaceController.CurrentSession.Settings.FirstLane == FirstLane.LaneOne
                 ? Lane.LaneNumber
                 : Lane.LaneNumber - 1;
         }
@@ -821,7 +822,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
 
         internal bool CanPlusTouch()
         {
-            var hasMinusTouch = (_clientRaceController.CurrentHeat?.RaceOptions ?? TimingRaceOptions.None).HasFlag(TimingRaceOptions.AllowMinusTouch);
+            var hasMinusTouch = (_clientRaceController.CurrentHeat?.RaceOptions ?? RaceOptions.None).HasFlag(RaceOptions.AllowMinusTouch);
             // Without the minus-touch race option a plus touch stays allowed until one length
             // before the end. The second clause has no such condition, so from two short of the
             // end plus touch is always blocked. Example: with 8 required and minus touch off, 6
@@ -845,8 +846,8 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
         private bool CanSplitArm()
         {
             return !Lane.IsTurnedOff && !IsFinished && !_clientRaceController.IsReset && !OnFinishLap &&
-                   NearEndTimingStatus != TimingStatus.PadFinish &&
-                   FarEndTimingStatus != TimingStatus.PadFinish;
+                   NearEndTimingStatus != TimingStatus.Finished &&
+                   FarEndTimingStatus != TimingStatus.Finished;
         }
 
         private bool CheckForBackupDiscrepancy()
@@ -1377,15 +1378,15 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
             {
                 switch (info.TimingEventType)
                 {
-                    case TimingEventType.BackupA:
+                    case TimingEventType.ButtonA:
                         Lane.BackupATime = info.Time;
                         break;
 
-                    case TimingEventType.BackupB:
+                    case TimingEventType.ButtonB:
                         Lane.BackupBTime = info.Time;
                         break;
 
-                    case TimingEventType.BackupC:
+                    case TimingEventType.ButtonC:
                         Lane.BackupCTime = info.Time;
                         break;
                 }
@@ -1473,8 +1474,8 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
                 // A finished lane is shown as all lengths done and clean at both ends. Otherwise
                 // the count comes from the last split, or 0 when there are no splits.
                 LengthsCompleted = Lane.LengthsRequired;
-                NearEndTimingStatus = TimingStatus.FinishedClean;
-                FarEndTimingStatus = TimingStatus.FinishedClean;
+                NearEndTimingStatus = TimingStatus.Finished;
+                FarEndTimingStatus = TimingStatus.Finished;
             }
             else
             {
@@ -1615,8 +1616,8 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
         private async void SplitArm()
         {
             // Split arming is skipped once either end reports a clean finish.
-            if (NearEndTimingStatus == TimingStatus.FinishedClean ||
-                FarEndTimingStatus == TimingStatus.FinishedClean)
+            if (NearEndTimingStatus == TimingStatus.Finished ||
+                FarEndTimingStatus == TimingStatus.Finished)
             {
                 return;
             }

@@ -27,7 +27,7 @@ public sealed partial class ClientRaceController : ModelBase
         try
         {
             var session = await TimerClient.GetSessionAsync(sessionId, nameof(Session.Events), nameof(Session.SwimMeet),
-                    nameof(Session.Settings), $"{nameof(Session.Settings)}.{nameof(SwimmingSettings.PerCourseLaneMappings)}")
+                    nameof(Session.Settings), $"{nameof(Session.Settings)}.{nameof(SessionSpecificSettings.PerCourseLaneMappings)}")
                 .ConfigureAwait(true);
 
             // An unknown session id leaves the current session and event untouched.
@@ -119,7 +119,7 @@ public sealed partial class ClientRaceController : ModelBase
     /// </summary>
     private void CurrentSessionOnPropertyChanged(object? sender, PropertyChangedEventArgs propertyChangedEventArgs)
     {
-        if (propertyChangedEventArgs.PropertyName == nameof(SwimmingSettings.FirstLane))
+        if (propertyChangedEventArgs.PropertyName == nameof(SessionSpecificSettings.FirstLane))
         {
             RefreshLaneNumbers();
         }

@@ -5,13 +5,13 @@ using System.Media;
 using System.Threading.Tasks;
 using System.Timers;
 using LanviTia.CommonData.Enums;
+using LanviTia.Gen7.Swimming.ClientShared;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.Extensions;
 using LanviTia.Gen7.Swimming.Common.Helpers;
-using LanviTia.Gen7.Swimming.Common.RaceModels;
 using LanviTia.Gen7.Swimming.Common.Settings;
 using LanviTia.Gen7.Swimming.WpfCommon.Controls;
 using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
@@ -131,12 +131,12 @@ public sealed partial class ClientRaceController : ModelBase
             var events           = CurrentSession.Events.OrderBy(evt => evt.Order).ToList();
             switch (CurrentSession.Settings.EventSkipMode)
             {
-                case SessionEventSkipMode.BoysOnLane1_GirlsOnLane2:
+                case SessionEventSkipMode.Pool1MalePool2Female:
                 {
-                    // Mixed events are grouped with the boys and NotSet events with the girls, so
+                    // Mixed events are grouped with the boys and None (gender not set) events with the girls, so
                     // every event belongs to exactly one of the two lists.
-                    var boys  = events.Where(evt => evt.Gender is Gender.Male or Gender.Mixed).ToList();
-                    var girls = events.Where(evt => evt.Gender is Gender.Female or Gender.NotSet).ToList();
+                    var boys  = events.Where(evt => evt.Gender is Gender.Mens or Gender.Mixed).ToList();
+                    var girls = events.Where(evt => evt.Gender is Gender.Womens or Gender.None).ToList();
                     // IndexOf gives -1 when no event is selected or the selected event is not in
                     // this list, so the next pick is the first event in the list.
                     var l1Index = SelectedEvent == null ? -1 : boys.IndexOf(SelectedEvent);
@@ -167,10 +167,10 @@ public sealed partial class ClientRaceController : ModelBase
                     }
                     break;
                 }
-                case SessionEventSkipMode.GirlsOnLane1_BoysOnLane2:
+                case SessionEventSkipMode.Pool1FemalePool2Male:
                 {
-                    var girls = events.Where(evt => evt.Gender is Gender.Female or Gender.NotSet).ToList();
-                    var boys  = events.Where(evt => evt.Gender is Gender.Male or Gender.Mixed).ToList();
+                    var girls = events.Where(evt => evt.Gender is Gender.Womens or Gender.None).ToList();
+                    var boys  = events.Where(evt => evt.Gender is Gender.Mens or Gender.Mixed).ToList();
                     var l1Index = SelectedEvent == null ? -1 : girls.IndexOf(SelectedEvent);
                     var l2Index = SelectedEvent == null ? -1 : boys.IndexOf(SelectedEvent);
                     if (CourseId == 1)
@@ -228,7 +228,7 @@ public sealed partial class ClientRaceController : ModelBase
             // If CourseId is neither 1 nor 2 in an alternating mode, heatNumber stays 0.
             switch (CurrentSession.Settings.EventSkipMode)
             {
-                case SessionEventSkipMode.BoysOnLane1AndGirlsOnLane2:
+                case SessionEventSkipMode.Pool1OddHeatsPool2EvenHeats:
                     if (CourseId == 1)
                     {
                         // Course 1 stays on odd heats and course 2 on even heats. For example, on
@@ -255,7 +255,7 @@ public sealed partial class ClientRaceController : ModelBase
                         }
                     }
                     break;
-                case SessionEventSkipMode.GirlsOnLane1AndBoysOnLane2:
+                case SessionEventSkipMode.Pool1EvenHeatsPool2OddHeats:
                     if (CourseId == 1)
                     {
                         // This is the mirror of the mode above: course 1 stays on even heats and

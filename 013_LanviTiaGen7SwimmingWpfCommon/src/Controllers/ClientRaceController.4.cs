@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using LanviTia.CommonData.Enums;
+using LanviTia.Gen7.Swimming.ClientShared;
+using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
@@ -9,7 +11,6 @@ using LanviTia.Gen7.Swimming.Common.Settings;
 using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using LanviTia.Gen7.Swimming.WpfCommon.PubSubEvents;
-using LanviTia.Gen7.Swimming.WpfCommon.Records;
 using Microsoft.Extensions.Logging;
 using MoreLinq;
 using Prism.Ioc;
@@ -351,7 +352,7 @@ public sealed partial class ClientRaceController : ModelBase
 				.ConfigureAwait(true);
 
 			var session = await TimerClient.GetSessionAsync(CurrentSession.Id,
-					[nameof(Session.Settings), $"{nameof(Session.Settings)}.{nameof(SessionSetting.PerCourseLaneMappings)}"])
+					[nameof(Session.Settings), $"{nameof(Session.Settings)}.{nameof(SessionSpecificSettings.PerCourseLaneMappings)}"])
 				.ConfigureAwait(true);
 			CurrentSession.Settings = session.Settings;
 			// The registered session instance is updated too, since it may differ from

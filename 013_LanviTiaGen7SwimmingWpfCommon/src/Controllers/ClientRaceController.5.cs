@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using LanviTia.CommonData.Enums;
+using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
@@ -36,13 +37,13 @@ public sealed partial class ClientRaceController : ModelBase
 
             switch (this.CurrentSession.Settings.EventSkipMode)
             {
-                case SessionEventSkipMode.SkipMixedRelays:
-                    girlsEvents = events.Where(evt => evt.Gender is Gender.Male or Gender.Unknown)
+                case SessionEventSkipMode.Pool1MalePool2Female:
+                    girlsEvents = events.Where(evt => evt.Gender is Gender.Mens or Gender.None)
                                         .ToList();
-                    boysEvents = events.Where(evt => evt.Gender is Gender.Female or Gender.Mixed)
+                    boysEvents = events.Where(evt => evt.Gender is Gender.Womens or Gender.Mixed)
                                        .ToList();
 
-                    // In SkipMixedRelays, boysIndex is looked up in girlsEvents and girlsIndex in
+                    // In Pool1MalePool2Female, boysIndex is looked up in girlsEvents and girlsIndex in
                     // boysEvents; course 1 steps back through girlsEvents by boysIndex, course 2
                     // through boysEvents by girlsIndex. Each index is -1 when the selected event
                     // is not in that list.
@@ -103,11 +104,11 @@ public sealed partial class ClientRaceController : ModelBase
                     break;
 
                 // The reversed mode swaps the gender groups of the two lists. Course 1 then walks
-                // the Female/Mixed events and course 2 walks the Male/Unknown events.
-                case SessionEventSkipMode.SkipMixedRelaysReversed:
-                    girlsEvents = events.Where(evt => evt.Gender is Gender.Female or Gender.Mixed)
+                // the Womens/Mixed events and course 2 walks the Mens/None events.
+                case SessionEventSkipMode.Pool1FemalePool2Male:
+                    girlsEvents = events.Where(evt => evt.Gender is Gender.Womens or Gender.Mixed)
                                         .ToList();
-                    boysEvents = events.Where(evt => evt.Gender is Gender.Male or Gender.Unknown)
+                    boysEvents = events.Where(evt => evt.Gender is Gender.Mens or Gender.None)
                                        .ToList();
 
                     boysIndex = this.SelectedEvent == null
@@ -213,10 +214,10 @@ public sealed partial class ClientRaceController : ModelBase
             // TimerClient and CurrentEvent.
             switch (this.CurrentSession.Settings.EventSkipMode)
             {
-                // In SkipLanesOnly, course 1 skips back two heats from an odd heat and one from an
+                // In Pool1OddHeatsPool2EvenHeats, course 1 skips back two heats from an odd heat and one from an
                 // even heat; course 2 does the reverse. For example, course 1 at heat 5 goes to 3,
                 // at heat 4 goes to 3; course 2 at heat 4 goes to 2, at heat 5 goes to 4.
-                case SessionEventSkipMode.SkipLanesOnly:
+                case SessionEventSkipMode.Pool1OddHeatsPool2EvenHeats:
 
                     switch (this.CourseId)
                     {
@@ -245,9 +246,9 @@ public sealed partial class ClientRaceController : ModelBase
 
                     break;
 
-                // SkipIndividual uses the opposite parity from SkipLanesOnly: course 1 skips two
+                // Pool1EvenHeatsPool2OddHeats uses the opposite parity from Pool1OddHeatsPool2EvenHeats: course 1 skips two
                 // heats from an even heat and course 2 from an odd heat.
-                case SessionEventSkipMode.SkipIndividual:
+                case SessionEventSkipMode.Pool1EvenHeatsPool2OddHeats:
 
                     switch (this.CourseId)
                     {

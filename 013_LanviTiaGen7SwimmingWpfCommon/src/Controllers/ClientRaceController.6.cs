@@ -1,3 +1,4 @@
+using LanviTia.Gen7.Swimming.ClientShared;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;

@@ -11,6 +11,9 @@ using Microsoft.Extensions.Logging;
 
 using LanviTia.CommonData.BaseClasses;
 using LanviTia.CommonData.Enums;
+using LanviTia.Gen7.Swimming.ClientShared;
+using LanviTia.Gen7.Swimming.ClientShared.Helpers;
+using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
@@ -186,6 +189,10 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
             return session;
         }
 
+        // Not built: nothing calls this method, and it rests on members that no part (nor the timer
+        // server) has: GetRaceLaneStatusesAsync and GetBackupsAsync timer calls, a SessionInfo with
+        // Adjustments, and the EventsInCurrentSession and SessionHeats lists.
+#if CURRENT_RACE_CHANGED_HANDLER
         private async Task HandleCurrentRaceChanged(SwimHeat heat, TimingEventEnd startEnd)
         {
             // First throws if the server's heat refers to an event or heat not loaded in this
@@ -338,5 +345,6 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
             // Backup flags from the previous race no longer apply to the new one.
             BackupsAreFlagged = false;
         }
+#endif
     }
 }

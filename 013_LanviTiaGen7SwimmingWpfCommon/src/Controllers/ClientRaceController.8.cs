@@ -19,9 +19,9 @@ public sealed partial class ClientRaceController : ModelBase
     private async Task FarEndSplitsChanged(bool farEndPadsOn)
     {
         var raceOptions = default(RaceOptions);
-        // Only the FarEndPads flag is toggled; other options of the current heat are kept. With no
+        // Only the FarEndSplits flag is toggled; other options of the current heat are kept. With no
         // current heat the options sent are empty.
-        if(CurrentHeat != null) raceOptions = farEndPadsOn ? CurrentHeat.RaceOptions | RaceOptions.FarEndPads : CurrentHeat.RaceOptions & ~RaceOptions.FarEndPads;
+        if(CurrentHeat != null) raceOptions = farEndPadsOn ? CurrentHeat.RaceOptions | RaceOptions.FarEndSplits : CurrentHeat.RaceOptions & ~RaceOptions.FarEndSplits;
 
         try
         {

@@ -15,6 +15,20 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Helpers {
         public static readonly Key[] LaneKeys;
 
         /// <summary>
+        /// The key tables the gestures read: a lane is picked with a digit key of the main row or
+        /// of the number pad (0 for lane zero), within the key sequence library's default of one
+        /// second after the lead key.
+        /// </summary>
+        static KeyGestures()
+        {
+            SequenceTimeout = TimeSpan.FromSeconds(1);
+            NumericKeys = [Key.D0, Key.D1, Key.D2, Key.D3, Key.D4, Key.D5, Key.D6, Key.D7, Key.D8, Key.D9];
+            FunctionKeys = [Key.F1, Key.F2, Key.F3, Key.F4, Key.F5, Key.F6, Key.F7, Key.F8, Key.F9, Key.F10, Key.F11, Key.F12];
+            NumPadKeys = [Key.NumPad0, Key.NumPad1, Key.NumPad2, Key.NumPad3, Key.NumPad4, Key.NumPad5, Key.NumPad6, Key.NumPad7, Key.NumPad8, Key.NumPad9];
+            LaneKeys = [.. NumericKeys, .. NumPadKeys];
+        }
+
+        /// <summary>
         /// Sequence gestures pair a letter key with the lane keys. Per the display text, the letter
         /// comes first and then the lane number, within SequenceTimeout.
         /// </summary>

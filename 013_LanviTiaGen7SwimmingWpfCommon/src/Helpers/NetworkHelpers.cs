@@ -24,7 +24,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Helpers {
         }
     }
 
-    public static class NativeMethods
+    public static partial class NativeMethods
     {
         public enum ConnectionStates : int
         {

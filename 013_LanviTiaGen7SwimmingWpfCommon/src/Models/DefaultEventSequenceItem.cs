@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Globalization;
 using LanviTia.CommonData.Enums;
 using LanviTia.CommonData.Helpers;
+using LanviTia.Gen7.Swimming.ClientShared.Helpers;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;

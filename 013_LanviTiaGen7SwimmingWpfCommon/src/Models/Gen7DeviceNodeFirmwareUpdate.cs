@@ -21,7 +21,7 @@ public sealed class Gen7DeviceNodeFirmwareUpdate : Gen7DeviceNode
     /// </summary>
     private readonly List<ProductTypeGen7> _clientDeviceTypes =
     [
-        ProductTypeGen7.GenesisClientFirebird
+        ProductTypeGen7.TimerClient
     ];
 
     private readonly List<ProductTypeGen7> _peripheralDeviceTypes =

@@ -57,7 +57,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Settings
             modelBuilder.Entity<ClientSettings>().Property(x => x.EnableAnimations).HasDefaultValue(true);
             modelBuilder.Entity<ClientSettings>().Property(x => x.HideVersionInTitle).HasDefaultValue(false);
             modelBuilder.Entity<ClientSettings>().Property(x => x.LastCourseSelected).HasDefaultValue(0);
-            modelBuilder.Entity<ClientSettings>().Property(x => x.OnScreenLaneOrder).HasDefaultValue(Common.Enums.LaneMapping.ByLane);
+            modelBuilder.Entity<ClientSettings>().Property(x => x.OnScreenLaneOrder).HasDefaultValue(Common.Enums.LaneMapping.Normal);
             modelBuilder.Entity<ClientSettings>().Property(x => x.PaperSize).HasDefaultValue(ReportingData.PaperSizes.Letter);
             modelBuilder.Entity<ClientSettings>().Property(x => x.SelectedPrinter).HasDefaultValue("default");
             modelBuilder.Entity<ClientSettings>().Property(x => x.Server).HasDefaultValue("auto");

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Net.WebSockets;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
+using LanviTia.Gen7.Swimming.ClientShared.Helpers;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;
@@ -29,6 +30,7 @@ using Newtonsoft.Json;
 using Polly;
 using Polly.Retry;
 using Unity;
+using FirmwareUpdateTypes = LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 
 namespace LanviTia.Gen7.Swimming.WpfCommon.TimerClients;
 
@@ -37,7 +39,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.TimerClients;
 /// connection. File transfers and server-info queries go over the HttpClient, which shares the same
 /// base address.
 /// </summary>
-public class HubTimerClient : ITimerClientInternal
+public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceClockTimerClient
 {
     private readonly IClientFunctionsHandler _clientFunctionsEventHandler;
     private readonly HubConnection _connection;
@@ -327,7 +329,7 @@ public class HubTimerClient : ITimerClientInternal
     /// <summary>
     /// Runs one device update end to end. First the package is uploaded over HTTP. Then the client
     /// subscribes to firmware status, arms a 20 second timeout and asks the server to start. The
-    /// task completes true on Succeeded, or on Copying for a TimerServer device. It completes false
+    /// task completes true on Done, or on Copying for a TimerServer device. It completes false
     /// on failure, timeout or caller cancellation.
     /// </summary>
     public async Task<bool> UpdateDeviceAsync(string packageFilePath, Gen7DeviceNodeFirmwareUpdate device, IProgress<Gen7DeviceNodeFirmwareUpdate> deviceUpdateProgress, CancellationToken ct)
@@ -341,11 +343,11 @@ public class HubTimerClient : ITimerClientInternal
         var tcs = new TaskCompletionSource<bool>();
         var timeoutCancellationTokenSource = new CancellationTokenSource();
 
-        // The timeout only reports Canceled if no status for this device has arrived. The first
+        // The timeout only reports Cancelled if no status for this device has arrived. The first
         // matching status disposes this source, which stops the pending timer.
         timeoutCancellationTokenSource.Token.Register(() =>
         {
-            device.UpdateStatus = FirmwareUpdateTypes.FirmwareUpdateStatus.Canceled;
+            device.UpdateStatus = FirmwareUpdateTypes.FirmwareUpdateStatus.Cancelled;
             deviceUpdateProgress.Report(device);
             _firmwareUpdateStatusEvent -= OnFirmwareUpdateStatus;
             tcs.TrySetResult(false);
@@ -410,7 +412,7 @@ public class HubTimerClient : ITimerClientInternal
 
             switch (device.UpdateStatus)
             {
-                case FirmwareUpdateTypes.FirmwareUpdateStatus.Succeeded:
+                case FirmwareUpdateTypes.FirmwareUpdateStatus.Done:
                 {
                     _firmwareUpdateStatusEvent -= OnFirmwareUpdateStatus;
                     tcs.TrySetResult(true);
@@ -450,7 +452,7 @@ public class HubTimerClient : ITimerClientInternal
         _firmwareUpdateStatusEvent += OnFirmwareUpdateStatus;
 
         // Milliseconds. The server has 20 seconds to send a first status for this device before
-        // the update is reported as Canceled.
+        // the update is reported as Cancelled.
         timeoutCancellationTokenSource.CancelAfter(20_000);
 
         var request = new StartFirmwareUpdateInfo(
@@ -942,7 +944,7 @@ public class HubTimerClient : ITimerClientInternal
         if (ConnectionEventsEnabled)
         {
             // The state is always reported as a Hard connection for this client's address.
-            var stateInfo = new ConnectionStateInfo(state, ServerConnectionType.Hard, Address.ToString());
+            var stateInfo = new ConnectionStateInfo(state, ServerConnectionType.Network, Address.ToString());
             await _clientFunctionsEventHandler.ConnectionStateChanged(stateInfo);
         }
     }

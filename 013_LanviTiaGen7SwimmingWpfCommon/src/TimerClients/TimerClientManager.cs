@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using LanviTia.Gen7.Swimming.ClientShared.Helpers;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.Extensions;
@@ -116,7 +117,7 @@ public class TimerClientManager : ITimerClientManager
         {
             // The console itself is updated here so the reconnect after its restart is handled;
             // other devices go through the hub client.
-            success = (device.ProductType == ProductInfo.TimerServer.ProductType ?
+            success = (device.ProductType == ProductTypeGen7.TimerServer ?
                 UpdateTimerAsync(packageFilePath, device, deviceUpdateProgress, ct) :
                 hubTimerClient.UpdateDeviceAsync(packageFilePath, device, deviceUpdateProgress, ct));
         }
@@ -180,7 +181,7 @@ public class TimerClientManager : ITimerClientManager
         catch (Exception e)
         {
             _ = e;
-            await NotifyConnectionStateChanged(ServerCommState.Error);
+            await NotifyConnectionStateChanged(ServerCommState.Faulted);
         }
     }
 
@@ -208,7 +209,7 @@ public class TimerClientManager : ITimerClientManager
 
     private async Task NotifyConnectionStateChanged(ServerCommState state)
     {
-        var connectionInfo = new ConnectionStateInfo(state, ServerConnectionType.SignalR, CurrentConnection.Address.ToString());
+        var connectionInfo = new ConnectionStateInfo(state, ServerConnectionType.Network, CurrentConnection.Address.ToString());
         await _clientFunctionsHandler.ConnectionStateChanged(connectionInfo);
     }
 
@@ -252,7 +253,7 @@ public class TimerClientManager : ITimerClientManager
 
                         var address = IPAddress.Parse(ipAddress);
                         tasks.Add(CreateTimerClientTask(address, port, cancellationToken, onFound));
-                    }, timeoutInMilliseconds: scanTime, logger: _logger, ct: cancellationToken);
+                    }, scanTime: scanTime, logger: _logger, token: cancellationToken);
             }
             catch (SocketException) { }
         }
@@ -290,7 +291,7 @@ public class TimerClientManager : ITimerClientManager
 
                 ct.ThrowIfCancellationRequested();
                 device.IsCancellable = false;
-                device.UpdateStatus = FirmwareUpdateStatus.UploadingPackage;
+                device.UpdateStatus = FirmwareUpdateStatus.Uploading;
                 deviceUpdateProgress.Report(device);
 
                 // Events and timer polling are stopped before upload so the console restart is not
@@ -302,7 +303,7 @@ public class TimerClientManager : ITimerClientManager
                 await internTimerClient.UploadServerUpdatePackageWithProgress(packageFilePath, device,
                     deviceUpdateProgress.Report, ct);
 
-                device.UpdateStatus = FirmwareUpdateStatus.UpdatingPackage;
+                device.UpdateStatus = FirmwareUpdateStatus.InProgress;
 
                 // Assigned inside the task, so the outer WhenAny may still see the completed
                 // placeholder if it runs first.
@@ -316,7 +317,7 @@ public class TimerClientManager : ITimerClientManager
                     return false;
                 }
 
-                device.UpdateStatus = FirmwareUpdateStatus.UpdatingPackage;
+                device.UpdateStatus = FirmwareUpdateStatus.InProgress;
                 deviceUpdateProgress.Report(device);
 
                 // initiate a 3-minute timeout
@@ -365,15 +366,15 @@ public class TimerClientManager : ITimerClientManager
             }
             catch (Exception e)
             {
-                await NotifyConnectionStateChanged(ServerCommState.Error);
+                await NotifyConnectionStateChanged(ServerCommState.Faulted);
                 _logger.LogErrorWithCallerName(e);
                 throw;
             }
             finally
             {
                 // Runs on every exit path, including failure and cancellation, so the reported
-                // status is always PackageUpdateSuccess at the end.
-                device.UpdateStatus = FirmwareUpdateStatus.PackageUpdateSuccess;
+                // status is always Done at the end.
+                device.UpdateStatus = FirmwareUpdateStatus.Done;
                 deviceUpdateProgress.Report(device);
             }
         }, ct);

@@ -10,6 +10,7 @@ using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using LanviTia.Gen7.Swimming.ClientShared;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.Extensions;
@@ -18,7 +19,6 @@ using LanviTia.Gen7.Swimming.Common.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common.Settings;
 using LanviTia.Gen7.Swimming.Common.SemVer;
 using LanviTia.Gen7.Swimming.WpfCommon.BaseClasses;
-using LanviTia.Gen7.Swimming.WpfCommon.Data;
 using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.WpfHelpers.Data;
@@ -28,6 +28,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Ioc;
 using Exceptionless;
+using FirmwareUpdateTypes = LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 
 namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
 {

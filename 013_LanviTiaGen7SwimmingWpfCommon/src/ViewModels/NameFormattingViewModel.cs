@@ -29,7 +29,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         // last name only
         AvailableNameFormats.Add(new NameFormatViewModel
         {
-            NameFormat = NameFormat.ByLastNameOnly,
+            NameFormat = NameFormat.LastNameOnly,
             FormatDescription = CommonData.Properties.Resources.LastNameOnly,
             FormatExample = CommonData.Properties.Resources.LastNameOnlyExample
         });
@@ -37,7 +37,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         // first name only
         AvailableNameFormats.Add(new NameFormatViewModel
         {
-            NameFormat = NameFormat.ByFirstNameOnly,
+            NameFormat = NameFormat.FirstNameOnly,
             FormatDescription = CommonData.Properties.Resources.FirstNameOnly,
             FormatExample = CommonData.Properties.Resources.FirstNameOnlyExample
         });
@@ -45,7 +45,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         // last name, first name   
         AvailableNameFormats.Add(new NameFormatViewModel
         {
-            NameFormat = NameFormat.ByLastNameFirstName,
+            NameFormat = NameFormat.LastNameFirstName,
             FormatDescription = CommonData.Properties.Resources.LastNameFirstName,
             FormatExample = CommonData.Properties.Resources.LastNameFirstNameExample
         });
@@ -53,7 +53,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         // first name, last name   
         AvailableNameFormats.Add(new NameFormatViewModel
         {
-            NameFormat = NameFormat.ByFirstNameLastName,
+            NameFormat = NameFormat.FirstNameLastName,
             FormatDescription = CommonData.Properties.Resources.FirstNameLastName,
             FormatExample = CommonData.Properties.Resources.FirstNameLastNameExample
         });
@@ -61,7 +61,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         //first name Init, lastname
         AvailableNameFormats.Add(new NameFormatViewModel()
         {
-            NameFormat = NameFormat.ByFirstNameInitLastName,
+            NameFormat = NameFormat.FirstInitLastName,
             FormatDescription = CommonData.Properties.Resources.FirstInitLastName,
             FormatExample = CommonData.Properties.Resources.FirstInitLastNameExample
         });
@@ -69,7 +69,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         //first name, last name init
         AvailableNameFormats.Add(new NameFormatViewModel()
         {
-            NameFormat = NameFormat.ByFirstNameLastNameInit,
+            NameFormat = NameFormat.FirstNameLastInit,
             FormatDescription = CommonData.Properties.Resources.FirstNameLastInit,
             FormatExample = CommonData.Properties.Resources.FirstNameLastNameInitExample
         });
@@ -77,7 +77,7 @@ public class NameFormattingViewModel : ConfirmationViewModelBase
         //last name, first name init
         AvailableNameFormats.Add(new NameFormatViewModel()
         {
-            NameFormat = NameFormat.ByLastNameFirstNameInit,
+            NameFormat = NameFormat.LastNameFirstInit,
             FormatDescription = CommonData.Properties.Resources.LastNameFirstInit,
             FormatExample = CommonData.Properties.Resources.LastNameFirstNameInitExample
         });

@@ -19,6 +19,7 @@ using LanviTia.WpfHelpers.Data;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;
 using Prism.Mvvm;
+using Enums = LanviTia.Gen7.Swimming.Common.Enums;
 
 namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels;
 
@@ -54,8 +55,8 @@ public class RaceLogViewModel : BindableBase
         Title = Resources.RaceLog;
 
         SelectedLaneNumber = 1;
-        SelectedEventEnd = Enums.TimingEventEnd.Finish;
-        SelectedEventType = Enums.TimingEventType.Inband;
+        SelectedEventEnd = Enums.TimingEventEnd.Near;
+        SelectedEventType = Enums.TimingEventType.Pad;
         SelectedState = Enums.InputState.Open;
 
         // Subscribed only after the defaults are set. Otherwise each default would switch its

@@ -7,6 +7,7 @@ using LanviTia.WpfHelpers.Data;
 using LanviTia.WpfHelpers.Data.Commands;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;
+using Prism.Ioc;
 using System.Net;
 using System.Text.RegularExpressions;
 using System.ComponentModel;
@@ -405,7 +406,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
       IPAddress parsedAddress = IPAddress.Parse(ipAddress);
       // A DefaultTimerClient makes the entry visible at once. The client from CreateTimerClient
       // replaces it when ready.
-      TimerClientViewModel newTimer = new(new DefaultTimerClient(IPAddress.Parse(ipAddress)))
+      TimerClientViewModel newTimer = new(new DefaultTimerClient(IPAddress.Parse(ipAddress), ContainerLocator.Current.Resolve<ILogger<DefaultTimerClient>>()))
       {
         IsManuallyCreated = true
       };
@@ -421,7 +422,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
       }
       int port = 7105;
       // Not awaited, so the method returns the entry before the real client exists.
-      Task.Run(() => _timerClientManager.CreateTimerClient(parsedAddress, port)).ContinueWith(async task1 =>
+      Task.Run(() => _timerClientManager.CreateTimerClient(parsedAddress, port, CancellationToken.None)).ContinueWith(async task1 =>
       {
         ITimerClient newClient = await task1;
         newTimer.TimerClient = newClient;

@@ -104,7 +104,7 @@ public class TimerClientViewModel(ITimerClient timerClient): BindableBase
         {
             // Both arches get the colour. Only R, G and B are sent, so the brush's alpha is
             // dropped.
-            var info = new SetArcLightsColorInfo(Common.Enums.ArchLights.Both, brush.Color.R, brush.Color.G, brush.Color.B);
+            var info = new SetArcLightsColorInfo(Common.Enums.ArchLights.SingleColorOn, brush.Color.R, brush.Color.G, brush.Color.B);
             _timerClient.SetArchLightsColorAsync(info);
         }
         catch (Exception)

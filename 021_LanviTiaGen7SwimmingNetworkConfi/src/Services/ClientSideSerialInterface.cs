@@ -63,7 +63,7 @@ public class ClientSideSerialInterface : SerialInterfaceBase
                 if (t.ResponseReceived)
                 {
                     // The fourth byte of the reply holds the backplane type.
-                    return (BackplaneType)t.ReceivedData[3];
+                    return (BackplaneType?)t.ReceivedData[3];
                 }
             }
             return null;

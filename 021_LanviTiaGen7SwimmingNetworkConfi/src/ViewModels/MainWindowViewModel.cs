@@ -109,7 +109,9 @@ public class MainWindowViewModel : BindableBase
         {
             MessageBox.Show("Unable to find Timer.\r\nCheck cables and drivers.");
         }
-        _regionManager.RegisterViewWithRegion("ContentRegionName", typeof(EthernetView));
+        // OnInitialized has already navigated the region to EthernetView; navigating again selects
+        // that tab where registering the view would add a second one.
+        _regionManager.RequestNavigate("ContentRegionName", nameof(EthernetView));
 
         BackplaneType? bt = null;
         bt = await ss.GetBackplaneType();

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using MahApps.Metro.IconPacks;
 using Prism.Commands;
 using Prism.Events;
+using Prism.Ioc;
 using LanviTia.WpfHelpers.Data;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.Helpers;

@@ -287,13 +287,14 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
         get
         {
             // && binds tighter than ||. The result is true for a synchronized event whose current
-            // diver's sub-event is Men or Women, and for any Men or Women event. For synchronized
-            // events CurrentDiver and its SubEvent must be set before this is read.
-            return CurrentEvent.EventType == EventType.Synchronized
-                   && (CurrentDiver.SubEvent.EventType == EventType.Men
-                       || CurrentDiver.SubEvent.EventType == EventType.Women)
-                   || CurrentEvent.EventType == EventType.Men
-                   || CurrentEvent.EventType == EventType.Women;
+            // diver's sub-event is a men's or women's one, and for any men's or women's event. For
+            // synchronized events CurrentDiver and its SubEvent must be set before this is read.
+            // (Synchronized is the event's IsSynchro and Men/Women its gender in the model.)
+            return CurrentEvent.IsSynchro
+                   && (CurrentDiver.SubEvent.EventGender == CommonData.Enums.Gender.Mens
+                       || CurrentDiver.SubEvent.EventGender == CommonData.Enums.Gender.Womens)
+                   || CurrentEvent.EventGender == CommonData.Enums.Gender.Mens
+                   || CurrentEvent.EventGender == CommonData.Enums.Gender.Womens;
         }
     }
 
@@ -443,11 +444,11 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
             ListSortDirection.Ascending));
         // This check depends on CurrentEvent, so the event has to be loaded before the view is
         // built.
-        if (CurrentEvent.EventType == EventType.Synchronized)
+        if (CurrentEvent.IsSynchro)
         {
             LeaderboardView.GroupDescriptions.Add(new PropertyGroupDescription(nameof(LeaderboardInfo.SubEvent)));
             LeaderboardView.SortDescriptions.Add(new SortDescription($"{nameof(LeaderboardInfo.SubEvent)}." +
-                                                                     $"{nameof(DivingSubEvent.Order)}",
+                                                                     $"{nameof(SubEvent.Order)}",
                 ListSortDirection.Ascending));
         }
 
@@ -528,7 +529,7 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
             // for now.
             _scoreboards.Where(s => s.IsInitialized).ForEachAsync(
                 s => s.UpdateLeaderboardAsync(CurrentEvent,
-                    DiverSortOrder.Ranked, _containerProvider.GetDivingSettings()));
+                    DiverSortOrder.ByRank, _containerProvider.GetDivingSettings()));
         }
     }
 
@@ -571,17 +572,15 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
         var penaltyType = (obj as PenaltyType?).GetValueOrDefault();
         switch (penaltyType)
         {
-            // Each pair of penalty types shares one handler.
+            // One handler per penalty type (the model's three types stand for the older pairs
+            // BalkRisk1B, TwoThenHalf/PenUpTo442 and PenTwo/PenUpToTwo).
             case PenaltyType.Balk20PaF:
-            case PenaltyType.BalkRisk1B:
                 BalkCurrentDive();
                 break;
-            case PenaltyType.TwoThenHalf:
-            case PenaltyType.PenUpTo442:
+            case PenaltyType.MaxFourAndHalf:
                 MaxFourAndHalfCurrentDive();
                 break;
-            case PenaltyType.PenTwo:
-            case PenaltyType.PenUpToTwo:
+            case PenaltyType.MaxTwoInStandBack:
                 MaxTwoCurrentDive();
                 break;
         }

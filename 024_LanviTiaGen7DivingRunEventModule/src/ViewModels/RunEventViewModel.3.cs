@@ -453,8 +453,8 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
             DegreeOfDifficulty = CurrentDive.DegreeOfDifficulty,
             TowerLevel = CurrentDive.TowerLevel,
             ShowPlatformLevel = CurrentEvent.DivingBoard == DivingBoard.Platform,
-            ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.Springboard,
-            UseHighSchoolDDs = CurrentDiver.SubEvent?.EventType is EventType.HighSchoolBoys or EventType.HighSchoolGirls || CurrentEvent.UseHighSchoolDDs
+            ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.ComboSpringboard,
+            UseHighSchoolDDs = CurrentDiver.SubEvent?.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive || CurrentEvent.UseHighSchoolDDs
         };
         
         _dialogService.ShowDialogFromViewModel(vm, EditDiveCallback);

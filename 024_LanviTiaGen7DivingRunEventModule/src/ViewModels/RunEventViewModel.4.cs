@@ -1,6 +1,5 @@
 using System.Timers;
 using LanviTia.CommonData.BaseClasses;
-using LanviTia.CommonData.Definitions;
 using LanviTia.CommonData.Helpers;
 using LanviTia.Gen7.Diving.Common.BaseClasses;
 using LanviTia.Gen7.Diving.Common.Definitions;
@@ -263,12 +262,14 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
         vm.SelectedDiver = vm.AvailableDivers.FirstOrDefault(d => d.Id == CurrentDiver.Id);
         vm.SelectedRound = CurrentEvent.CurrentRound;
 
-        _dialogService.ShowDialogFromViewModel(vm, JumpToDiverCallBack);
+        // The dialog's answer goes to JumpToDiver (.8), the current handler; JumpToDiverCallBack
+        // below is the older one.
+        _dialogService.ShowDialogFromViewModel(vm, JumpToDiver);
     }
 
     private async void JumpToDiverCallBack(JumpToDiverViewModel obj)
     {
-        if (obj.State == Feedback.Okay)
+        if (obj.Confirmed)
         {
             _lastDiverPointer = 0;
             // Change handlers are detached from the old dive before switching; LoadCurrentDive is
@@ -281,7 +282,7 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
             if (obj.SelectedDiver.Order == 0 || obj.SelectedRound != CurrentEvent.CurrentRound)
             {
                 // Moving to an Alternate or Clearing a Scratch.
-                CurrentEvent.CurrentRound = obj.SelectedRound;
+                CurrentEvent.CurrentRound = obj.SelectedRound!.Value;
                 var dr = CurrentEvent.DiverRoundSequences.FirstOrDefault(d => d.DiverId == obj.SelectedDiver.Id && d.Round == obj.SelectedRound);
 
                 if (dr == null)
@@ -310,7 +311,7 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
             {
                 _judgesControl.ClearAllJudges();
                 _judgesControl.SetAbortMode(false);
-                _logger.LogDebug(Resources.ClearedCashedValues);
+                _logger.LogDebug(Common.Properties.Resources.ClearedCashedValues);
             });
             if(!_inDemoMode)
                 SetAllJudgesMode(JudgesDisplayMode.ScoreEntry);

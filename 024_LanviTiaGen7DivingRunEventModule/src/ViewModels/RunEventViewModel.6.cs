@@ -117,7 +117,7 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
             // The dive result is sent before the leaderboard, so each board has the new score when
             // it re-sorts by score.
             await _scoreboards.Where(s => s.IsInitialized).ForEachAsync(s => s.SendDiveResultAsync(CurrentDive));
-            await _scoreboards.Where(s => s.IsInitialized).ForEachAsync(s => s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByScore, _containerProvider.GetDivingSettings()));
+            await _scoreboards.Where(s => s.IsInitialized).ForEachAsync(s => s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByRank, _containerProvider.GetDivingSettings()));
             ScoresSent = true;
         }
 
@@ -136,7 +136,7 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
         private async void SendStartlist()
         {
             // Before scoring starts, the leaderboard is ordered by rotation rather than by score.
-            await _scoreboards.Where(s => s.IsInitialized).ForEachAsync(s => s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByRotation, _containerProvider.GetDivingSettings()));
+            await _scoreboards.Where(s => s.IsInitialized).ForEachAsync(s => s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByOrder, _containerProvider.GetDivingSettings()));
         }
 
         private void SetAllJudgesMode(JudgesDisplayMode mode)
@@ -264,7 +264,7 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
                     await s.SendDiveResultAsync(CurrentDive);
                 }
 
-                await s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByScore, DataAccessHelpers.GetDivingSettings(_containerProvider));
+                await s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByRank, DataAccessHelpers.GetDivingSettings(_containerProvider));
             });
             try
             {

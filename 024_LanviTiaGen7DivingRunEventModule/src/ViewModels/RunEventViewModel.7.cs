@@ -41,22 +41,23 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
             PenaltyTypes.Clear();
             if (CurrentDive != null)
             {
-                // Each penalty appears as either Set or Remove depending on its flag, so the menu
-                // always offers exactly one toggle per penalty type.
-                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.BalkPenaltySet))
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.RemoveBalkPenalty, PenaltyCommand));
+                // The menu always offers exactly one toggle per penalty type; the model has one
+                // type per penalty, which the command sets or removes by its flag (balk, max 4.5
+                // and max 2 stand for the older balk, amplitude and DD Set/Remove pairs).
+                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.Balked))
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.Balk20PaF, PenaltyCommand));
                 else
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.SetBalkPenalty, PenaltyCommand));
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.Balk20PaF, PenaltyCommand));
 
-                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.AmplitudePenaltySet))
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.RemoveAmplitudePenalty, PenaltyCommand));
+                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.MaxFourAndHalf))
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.MaxFourAndHalf, PenaltyCommand));
                 else
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.SetAmplitudePenalty, PenaltyCommand));
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.MaxFourAndHalf, PenaltyCommand));
 
-                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.DDPenaltySet))
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.RemoveDDPenalty, PenaltyCommand));
+                if (CurrentDive.DiveStatus.HasFlag(DiveStatus.MaxTwo))
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.MaxTwoInStandBack, PenaltyCommand));
                 else
-                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.SetDDPenalty, PenaltyCommand));
+                    PenaltyTypes.Add(new PenaltyTypeEntry(PenaltyType.MaxTwoInStandBack, PenaltyCommand));
             }
         }
 
@@ -130,9 +131,9 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
                     RefStatus = RefStatus.Waiting;
                     _execute.OnUIThread(GoToNextDiveCommand.RaiseCanExecuteChanged);
                     _execute.OnUIThread(SkipDiveCommand.RaiseCanExecuteChanged);
-                    // Only Unstarted or Incomplete are promoted; any other status, such as one
+                    // Only NotScored or Incomplete are promoted; any other status, such as one
                     // carrying penalty flags, is kept as it is.
-                    if(CurrentDive.DiveStatus ==  DiveStatus.Unstarted ||
+                    if(CurrentDive.DiveStatus ==  DiveStatus.NotScored ||
                         CurrentDive.DiveStatus == DiveStatus.Incomplete)
                         CurrentDive.DiveStatus = DiveStatus.Complete;
                     //  temporarily remove item changed handler so that the score calculations below don't evaluate the dive again
@@ -173,9 +174,9 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
                     // The event is marked MeetComplete as soon as no diver can be moved to. That
                     // status is also written to the stored event through a separately resolved
                     // repository.
-                    CurrentEvent.DivingEventStatus = CurrentEvent.CanMoveToNextDiver() ? DivingEventStatus.Incomplete : DivingEventStatus.MeetComplete;
+                    CurrentEvent.DivingEventStatus = CurrentEvent.CanMoveToNextDiver() ? DivingEventStatus.Incomplete : DivingEventStatus.Completed;
 
-                    if(CurrentEvent.DivingEventStatus == DivingEventStatus.MeetComplete)
+                    if(CurrentEvent.DivingEventStatus == DivingEventStatus.Completed)
                     {
                         _popupService.ShowPopup(Resources.EventCompleted, Resources.EventCompletedLong);
                         using IGenericRepository<DivingContext>
@@ -270,7 +271,7 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
                 await s.SendDiveResultAsync(CurrentDive);
             // The leaderboard is sent even when there is no current dive; only the dive result
             // depends on it.
-            await s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.Score, _containerProvider.GetDivingSettings());
+            await s.UpdateLeaderboardAsync(CurrentEvent, DiverSortOrder.ByRank, _containerProvider.GetDivingSettings());
         }
 
         private void SelectFirstJudgeWithoutAward()

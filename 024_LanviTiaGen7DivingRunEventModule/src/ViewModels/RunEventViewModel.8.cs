@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
 using LanviTia.CommonData.BaseClasses;
-using LanviTia.CommonData.Extensions;
 using LanviTia.Gen7.Diving.Common.BaseClasses;
 using LanviTia.Gen7.Diving.Common.Constants;
 using LanviTia.Gen7.Diving.Common.DataAccess;
@@ -28,7 +27,7 @@ using LanviTia.Gen7.Diving.WpfCommon.Interfaces;
 using LanviTia.Gen7.Diving.WpfCommon.ViewModels;
 using LanviTia.JudgesControlData;
 using Prism.Regions;
-using Constants = LanviTia.Gen7.Diving.Common.Constants.Constants;
+using Constants = LanviTia.Gen7.Diving.Common.Helpers.ApplicationConstants;
 using Timer = System.Timers.Timer;
 
 namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels

@@ -40,7 +40,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Threading;
-using LanviTia.Gen7.Diving.DataAccess.Interfaces;
 using Microsoft.Extensions.Logging;
 using Timer = System.Timers.Timer;
 
@@ -151,8 +150,6 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
     private Dive _onDeckDive;
     private Diver _onDeckDiver;
     private DiverSortOrder _onScreenLeaderboardSortOrder;
-    public DiverSortOrder OnScreenLeaderboardSortOrder { get; set; }
-    public bool ShowOverTake { get; set; }
     private int _overtakeBPlace;
     private int _overtakeCPlace;
     private DebouncedDelegateCommand<object> _penaltyCommand;
@@ -212,8 +209,8 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
         _featureToggle = featureToggle;
         _popupService = popupService;
 
-        // ShowOverTake is an auto-property; this assignment raises no PropertyChanged and is
-        // separate from the _showOverTake field.
+        // Set before PropertyChanged is subscribed below, so RunEventViewModelPropertyChanged does
+        // not see it.
         ShowOverTake = true;
 
         HelpDictionary = new HelpDictionary();
@@ -241,8 +238,8 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
                                                     BacklightUpdateCallback,
                                                     Dispatcher.CurrentDispatcher);
 
-        // OnScreenLeaderboardSortOrder is an auto-property, so this default raises no
-        // PropertyChanged.
+        // Set before the PropertyChanged subscription below, so its handler (which needs
+        // LeaderboardView) does not run for this default.
         OnScreenLeaderboardSortOrder = DiverSortOrder.PreviousRoundPlacement;
 
         // Subscribing to its own event routes every later property change of this view model,

@@ -92,12 +92,13 @@ namespace LanviTia.Gen7.Diving.OutputDevices
 
 		/// <summary>
 		/// Lists the COM port names of FTDI and USB serial adapters; entries can be null because
-		/// the result is forced non-null.
+		/// the result is forced non-null. The enumerator (019) lists FTDI devices of no known
+		/// product as Unknown and other serial ports as ComPort.
 		/// </summary>
 		public override IEnumerable<string> GetConnectedDevices(IEnumerable<UsbDeviceInfo> allDevices) {
 			return
 				allDevices
-					.Where(d => d.UsbDeviceType is UsbDeviceType.FTDI || d.UsbDeviceType is UsbDeviceType.SerialUsb)
+					.Where(d => d.UsbDeviceType is UsbDeviceType.Unknown || d.UsbDeviceType is UsbDeviceType.ComPort)
 					.Select(d => d.ComPort)
 					.ToList()!;
 		}

@@ -119,6 +119,12 @@ public sealed class FakeJudgesControl : IJudgesControl
     public void SetSystemId(int systemId, int systemCount)
     { }
 
+    public void SetSystemId(int systemId)
+    { }
+
+    public void SetAbortMode(bool abort)
+    { }
+
     public void Shutdown()
     { }
 

@@ -3,7 +3,7 @@ using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Helpers;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;
-using LanviTia.Gen7.Diving.ReportData;
+using LanviTia.Gen7.Diving.Common.ReportData;
 using LanviTia.WpfHelpers.Converters;
 using System;
 using System.Collections.Generic;
@@ -38,16 +38,16 @@ namespace LanviTia.Gen7.Diving.Services
             EnumDisplayer eThing = new(typeof(Gender));
             // In a dual meet the board, synchro flag and event type come from the diver's
             // sub-event, since the meet itself spans several.
-            bool ispform = diver.DivingEvent.EventType == EventType.DualMeetEvent ?
-                diver.SubEvent.DivingBoard is DivingBoard.Platform_60 or DivingBoard.Platform_77 :
-                diver.DivingEvent.DivingBoard is DivingBoard.Platform_60 or DivingBoard.Platform_77;
+            bool ispform = diver.DivingEvent.EventType == EventType.Combined ?
+                diver.SubEvent.DivingBoard is DivingBoard.Platform :
+                diver.DivingEvent.DivingBoard is DivingBoard.Platform;
 
-            bool issynchro = diver.DivingEvent.EventType == EventType.DualMeetEvent ?
+            bool issynchro = diver.DivingEvent.EventType == EventType.Combined ?
                 diver.SubEvent.IsSynchro :
                 diver.DivingEvent.IsSynchro;
-            bool istower = diver.DivingEvent.EventType == EventType.DualMeetEvent ?
-                diver.SubEvent.EventType is EventType.Synchro || diver.SubEvent.EventType is EventType.Tower :
-                diver.DivingEvent.EventType is EventType.Synchro || diver.DivingEvent.EventType is EventType.Tower;
+            bool istower = diver.DivingEvent.EventType == EventType.Combined ?
+                diver.SubEvent.EventType is EventType.PlatformSynchro || diver.SubEvent.EventType is EventType.Platform :
+                diver.DivingEvent.EventType is EventType.PlatformSynchro || diver.DivingEvent.EventType is EventType.Platform;
 
             List<Results> results = [];
             foreach (Dive? dive in diver.Dives.OrderBy(d => d.Order))
@@ -63,11 +63,11 @@ namespace LanviTia.Gen7.Diving.Services
                     ReportDate = reportDate,
                     IsSynchro = issynchro,
                     IsPlatform = ispform,
-                    EventGender = eThing.Convert(diver.DivingEvent.EventType != EventType.DualMeetEvent ?
+                    EventGender = eThing.Convert(diver.DivingEvent.EventType != EventType.Combined ?
                         diver.DivingEvent.EventGender :
-                        diver.SubEvent?.EventGender ?? Gender.Female, null, null, null) as string,
-                    SubEventTitle = diver.DivingEvent.EventType != EventType.DualMeetEvent ? string.Empty : diver.SubEvent?.ToString() ?? string.Empty,
-                    SubEventOrderNumber = diver.DivingEvent.EventType != EventType.DualMeetEvent ? 1 : diver.SubEvent?.Order ?? 1,
+                        diver.SubEvent?.EventGender ?? Gender.Womens, null, null, null) as string,
+                    SubEventTitle = diver.DivingEvent.EventType != EventType.Combined ? string.Empty : diver.SubEvent?.ToString() ?? string.Empty,
+                    SubEventOrderNumber = diver.DivingEvent.EventType != EventType.Combined ? 1 : diver.SubEvent?.Order ?? 1,
                     Id = diver.Id,
                     Order = diver.IsAlternate ? "A" : diver.Order.ToString(),
                     OrderNumber = diver.IsAlternate ? int.MaxValue : diver.Order ?? 0,
@@ -94,17 +94,17 @@ namespace LanviTia.Gen7.Diving.Services
                     Judge9Score = dive.Awards[8].Award,
                     Judge10Score = dive.Awards[9].Award,
                     Judge11Score = dive.Awards[10].Award,
-                    Judge1Castout = dive.Awards[0].CastOutStatus == CastOutStatus.CastOut || dive.Awards[0].CastOutStatus == CastOutStatus.HighCast,
-                    Judge2Castout = dive.Awards[1].CastOutStatus == CastOutStatus.CastOut || dive.Awards[1].CastOutStatus == CastOutStatus.HighCast,
-                    Judge3Castout = dive.Awards[2].CastOutStatus == CastOutStatus.CastOut || dive.Awards[2].CastOutStatus == CastOutStatus.HighCast,
-                    Judge4Castout = dive.Awards[3].CastOutStatus == CastOutStatus.CastOut || dive.Awards[3].CastOutStatus == CastOutStatus.HighCast,
-                    Judge5Castout = dive.Awards[4].CastOutStatus == CastOutStatus.CastOut || dive.Awards[4].CastOutStatus == CastOutStatus.HighCast,
-                    Judge6Castout = dive.Awards[5].CastOutStatus == CastOutStatus.CastOut || dive.Awards[5].CastOutStatus == CastOutStatus.HighCast,
-                    Judge7Castout = dive.Awards[6].CastOutStatus == CastOutStatus.CastOut || dive.Awards[6].CastOutStatus == CastOutStatus.HighCast,
-                    Judge8Castout = dive.Awards[7].CastOutStatus == CastOutStatus.CastOut || dive.Awards[7].CastOutStatus == CastOutStatus.HighCast,
-                    Judge9Castout = dive.Awards[8].CastOutStatus == CastOutStatus.CastOut || dive.Awards[8].CastOutStatus == CastOutStatus.HighCast,
-                    Judge10Castout = dive.Awards[9].CastOutStatus == CastOutStatus.CastOut || dive.Awards[9].CastOutStatus == CastOutStatus.HighCast,
-                    Judge11Castout = dive.Awards[10].CastOutStatus == CastOutStatus.CastOut || dive.Awards[10].CastOutStatus == CastOutStatus.HighCast,
+                    Judge1Castout = dive.Awards[0].CastOutStatus == CastOutStatus.Low || dive.Awards[0].CastOutStatus == CastOutStatus.High,
+                    Judge2Castout = dive.Awards[1].CastOutStatus == CastOutStatus.Low || dive.Awards[1].CastOutStatus == CastOutStatus.High,
+                    Judge3Castout = dive.Awards[2].CastOutStatus == CastOutStatus.Low || dive.Awards[2].CastOutStatus == CastOutStatus.High,
+                    Judge4Castout = dive.Awards[3].CastOutStatus == CastOutStatus.Low || dive.Awards[3].CastOutStatus == CastOutStatus.High,
+                    Judge5Castout = dive.Awards[4].CastOutStatus == CastOutStatus.Low || dive.Awards[4].CastOutStatus == CastOutStatus.High,
+                    Judge6Castout = dive.Awards[5].CastOutStatus == CastOutStatus.Low || dive.Awards[5].CastOutStatus == CastOutStatus.High,
+                    Judge7Castout = dive.Awards[6].CastOutStatus == CastOutStatus.Low || dive.Awards[6].CastOutStatus == CastOutStatus.High,
+                    Judge8Castout = dive.Awards[7].CastOutStatus == CastOutStatus.Low || dive.Awards[7].CastOutStatus == CastOutStatus.High,
+                    Judge9Castout = dive.Awards[8].CastOutStatus == CastOutStatus.Low || dive.Awards[8].CastOutStatus == CastOutStatus.High,
+                    Judge10Castout = dive.Awards[9].CastOutStatus == CastOutStatus.Low || dive.Awards[9].CastOutStatus == CastOutStatus.High,
+                    Judge11Castout = dive.Awards[10].CastOutStatus == CastOutStatus.Low || dive.Awards[10].CastOutStatus == CastOutStatus.High,
                     Judge1TookAverage = dive.Awards[0].TakeAverage,
                     Judge2TookAverage = dive.Awards[1].TakeAverage,
                     Judge3TookAverage = dive.Awards[2].TakeAverage,
@@ -254,10 +254,10 @@ namespace LanviTia.Gen7.Diving.Services
                     List<bool?> inMargins = diver.Dives.Where(dv => isPanelA ?
                         evt.PanelARounds.Contains(dv.Order)
                         && dv.Score.HasValue
-                        && dv.DiveStatus != DiveStatus.Alt :
+                        && dv.DiveStatus != DiveStatus.Skipped :
                         evt.PanelBRounds.Contains(dv.Order)
                         && dv.Score.HasValue
-                        && dv.DiveStatus != DiveStatus.Alt).Select(dv =>
+                        && dv.DiveStatus != DiveStatus.Skipped).Select(dv =>
                         dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum).Average(a => a.Award)
                             is decimal avg
                             ? dv.Awards.FirstOrDefault(a => a.JudgeNumber == judgeNum1 + 1) is JudgesAward jAward
@@ -274,10 +274,10 @@ namespace LanviTia.Gen7.Diving.Services
                     // awards on the dive, with missing awards counted as 0. Ties at the extreme
                     // are not credited to any judge.
                     int subHighCount = 0;
-                    // This tally counts CastOut statuses into HighCount.
+                    // This tally counts CastOut (Low) statuses into HighCount.
                     foreach (Dive dv in diver.Dives)
                         if ((isPanelA ? evt.PanelARounds.Contains(dv.Order) : evt.PanelBRounds.Contains(dv.Order))
-                            && dv.Awards[judgeNum].CastOutStatus == CastOutStatus.CastOut)
+                            && dv.Awards[judgeNum].CastOutStatus == CastOutStatus.Low)
                             if (dv.Awards.Select(a => a.Award.GetValueOrDefault()).Count(a => a == dv.Awards[judgeNum].Award.Value) == 1)
                             {
                                 JudgesEvalData data = judgeEval;
@@ -288,10 +288,10 @@ namespace LanviTia.Gen7.Diving.Services
                     sum.JudgeTotalHighCount += subHighCount;
 
                     int subLowCount = 0;
-                    // This tally counts HighCast statuses into LowCount.
+                    // This tally counts HighCast (High) statuses into LowCount.
                     foreach (Dive dv in diver.Dives)
                         if ((isPanelA ? evt.PanelARounds.Contains(dv.Order) : evt.PanelBRounds.Contains(dv.Order))
-                            && dv.Awards[judgeNum].CastOutStatus == CastOutStatus.HighCast)
+                            && dv.Awards[judgeNum].CastOutStatus == CastOutStatus.High)
                             if (dv.Awards.Select(a => a.Award.GetValueOrDefault()).Count(a => a == dv.Awards[judgeNum].Award.Value) == 1)
                             {
                                 JudgesEvalData data = judgeEval;
@@ -306,10 +306,10 @@ namespace LanviTia.Gen7.Diving.Services
                     decimal var = diver.Dives.Where(dv => isPanelA ?
                         evt.PanelARounds.Contains(dv.Order)
                         && dv.Score.HasValue
-                        && dv.DiveStatus != DiveStatus.Alt :
+                        && dv.DiveStatus != DiveStatus.Skipped :
                         evt.PanelBRounds.Contains(dv.Order)
                         && dv.Score.HasValue
-                        && dv.DiveStatus != DiveStatus.Alt).Average(dv =>
+                        && dv.DiveStatus != DiveStatus.Skipped).Average(dv =>
                         Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value)
                             - dv.Awards[judgeNum].Award.Value));
                     sum.JudgeVarianceNumber += var;

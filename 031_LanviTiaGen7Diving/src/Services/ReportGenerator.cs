@@ -57,7 +57,7 @@ public class ReportGenerator
             // numbering restarts. The offset is chosen so that this judge's label ends in 1: an
             // offset of judgeIndex - 1 makes judgeIndex - offset equal 1. For example, with
             // Synchro first found at index 4, indexes 4, 5 and 6 get S1, S2 and S3.
-            if (!foundSynchroJudges && judgeTypes[judgeIndex].JudgeType == JudgeType.Synchro)
+            if (!foundSynchroJudges && judgeTypes[judgeIndex].JudgeType == JudgeType.Synchronization)
             {
                 foundSynchroJudges = true;
                 judgeNumberOffset = judgeIndex - 1;
@@ -140,7 +140,7 @@ public class ReportGenerator
                 ws.Row(startRowNumber).Cell(colIndex++).Value = j.Award;
             ws.Row(startRowNumber).Cell(colIndex++).Value = dive.Score;
             // Normal dives leave Status blank. Only exceptional statuses are written out as text.
-            ws.Row(startRowNumber).Cell(colIndex++).Value = dive.DiveStatus != DiveStatus.Normal
+            ws.Row(startRowNumber).Cell(colIndex++).Value = dive.DiveStatus != DiveStatus.Complete
                 ? dive.DiveStatus.ToString()
                 : string.Empty;
             startRowNumber++;
@@ -274,8 +274,8 @@ public class ReportGenerator
         // "J".
         return jnt.JudgeType switch
         {
-            JudgeType.Elite => "E",
-            JudgeType.Synchro => "S",
+            JudgeType.Execution => "E",
+            JudgeType.Synchronization => "S",
             _ => "J"
         };
     }
@@ -319,7 +319,7 @@ public class ReportGenerator
 
         // A tandem event with sub-events counts as synchro when any of its sub-events is synchro.
         // Otherwise the event's own IsSynchro flag decides.
-        var synchroJudges = CurrentEvent.EventType == EventType.Tandem && CurrentEvent.SubEventCount > 0
+        var synchroJudges = CurrentEvent.EventType == EventType.Combined && CurrentEvent.SubEventCount > 0
             ? CurrentEvent.SubEvents.Any(se => se.IsSynchro)
             : CurrentEvent.IsSynchro;
         AddJudgeLabels(rvData, CurrentEvent.JudgePattern, synchroJudges);
@@ -348,27 +348,27 @@ public class ReportGenerator
         var reportName = $"Dive Sheets {CurrentEvent}";
         var rvData = new ReportViewerData(data) { ReportName = reportName };
         // Text-judge layouts apply when the event itself, or any tandem sub-event, uses a
-        // TextJudges or Text event type.
-        var textJudgesEvent = CurrentEvent.EventType == EventType.Tandem && CurrentEvent.SubEventCount > 0
-            ? CurrentEvent.SubEvents.Any(se => se.EventType is EventType.TextJudges or EventType.Text)
-            : CurrentEvent.EventType is EventType.TextJudges or EventType.Text;
-        var synchroJudges = CurrentEvent.EventType == EventType.Tandem && CurrentEvent.SubEventCount > 0
+        // NFHS (text-judge) event type, six or eleven dives.
+        var textJudgesEvent = CurrentEvent.EventType == EventType.Combined && CurrentEvent.SubEventCount > 0
+            ? CurrentEvent.SubEvents.Any(se => se.EventType is EventType.NfhsElevenDive or EventType.NfhsSixDive)
+            : CurrentEvent.EventType is EventType.NfhsElevenDive or EventType.NfhsSixDive;
+        var synchroJudges = CurrentEvent.EventType == EventType.Combined && CurrentEvent.SubEventCount > 0
             ? CurrentEvent.SubEvents.Any(se => se.IsSynchro)
             : CurrentEvent.IsSynchro;
 
         Stream reportStream;
         if (textJudgesEvent)
         {
-            // Events with a PlatformTarget element use the NFHS11 sheet, whether the element is a
-            // tandem sub-event or the event itself. Other text events use NFHS6.
-            if (CurrentEvent.EventType == EventType.Tandem && CurrentEvent.SubEventCount > 0
+            // Events with an eleven-dive (PlatformTarget) element use the NFHS11 sheet, whether the
+            // element is a tandem sub-event or the event itself. Other text events use NFHS6.
+            if (CurrentEvent.EventType == EventType.Combined && CurrentEvent.SubEventCount > 0
                                                            && CurrentEvent.SubEvents.Any(se =>
-                                                               se.EventType == EventType.PlatformTarget))
+                                                               se.EventType == EventType.NfhsElevenDive))
             {
                 //if the event is Tandem Diving and has a Target
                 reportStream = GetReportStream("DiveSheets_NFHS11");
             }
-            else if (CurrentEvent.EventType == EventType.PlatformTarget)
+            else if (CurrentEvent.EventType == EventType.NfhsElevenDive)
             {
                 //if the event is Target Diving
                 reportStream = GetReportStream("DiveSheets_NFHS11");
@@ -389,8 +389,8 @@ public class ReportGenerator
 
         rvData.ReportInstance = (Report)reportInstance.UnpackageDocument(reportStream);
         // The stream is opened in several branches, so it is disposed explicitly here once the
-        // document has been unpackaged.
-        reportStream.Dispose();
+        // document has been unpackaged (null when the report package is not present).
+        reportStream?.Dispose();
 
         rvData.ReportParameters.Add("WithResults", withResults.ToString());
         AddJudgeLabels(rvData, CurrentEvent.JudgePattern, synchroJudges);

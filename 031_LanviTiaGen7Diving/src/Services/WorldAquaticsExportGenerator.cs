@@ -35,7 +35,7 @@ public static class WorldAquaticsExportGenerator
             website = "www.scoring.example",
             contact = "contact@scoring.example",
             title = currentMeet.Title,
-            startdate = currentMeet.StartDate.Value,
+            startdate = currentMeet.StartDate,
             enddate = currentMeet.EndDate.Value,
         };
 
@@ -57,7 +57,7 @@ public static class WorldAquaticsExportGenerator
                     "Referee", "AsstReferee", "PanelJudges");
                 var tb = new timeTableEntry
                 {
-                    gender = evt.EventGender == Gender.Female ? "F" : "M",
+                    gender = evt.EventGender == Gender.Womens ? "F" : "M",
                     phase = evt.EventRound == EventRound.Prelims ? "Preliminaries" : "Finals",
                     group = "Open"
                 };
@@ -71,9 +71,9 @@ public static class WorldAquaticsExportGenerator
                 // Two panels are reported as soon as any Panel B round exists.
                 tb.panels = evt.PanelBRounds.Any() ? (byte) 2 : (byte) 1;
                 tb.name = GetEventCode(evt);
-                // None, Mixed and Other leave height null, and XmlSerializer then omits it. Any
-                // other unlisted board value throws and stops the export. This switch must stay in
-                // step with the one on the event record below.
+                // None and the combined springboard (the older Mixed and Other) leave height null,
+                // and XmlSerializer then omits it. Any other unlisted board value throws and stops
+                // the export. This switch must stay in step with the one on the event record below.
                 switch (evt.DivingBoard)
                 {
                     case DivingBoard.OneMeter:
@@ -86,8 +86,7 @@ public static class WorldAquaticsExportGenerator
                         tb.height = "Platform";
                         break;
                     case DivingBoard.None:
-                    case DivingBoard.Mixed:
-                    case DivingBoard.Other:
+                    case DivingBoard.ComboSpringboard:
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -98,7 +97,7 @@ public static class WorldAquaticsExportGenerator
                 var ev1 = new divingEvent1
                 {
                     name = GetEventCode(evt),
-                    gender = evt.EventGender == Gender.Female ? "F" : "M",
+                    gender = evt.EventGender == Gender.Womens ? "F" : "M",
                     phase = evt.EventRound == EventRound.Prelims ? "Preliminaries" : "Finals",
                     group = "Open",
                     timestamp = evt.StartTime.Value.ToString("yyyy-dd-MM HH:mm"),
@@ -122,8 +121,7 @@ public static class WorldAquaticsExportGenerator
                         ev1.height = "Platform";
                         break;
                     case DivingBoard.None:
-                    case DivingBoard.Mixed:
-                    case DivingBoard.Other:
+                    case DivingBoard.ComboSpringboard:
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -181,7 +179,7 @@ public static class WorldAquaticsExportGenerator
                     {
                         name1 = diver.Athlete.GivenName,
                         surname1 = diver.Athlete.FamilyName,
-                        gender1 = evt.EventGender == Gender.Male ? "M" : "F",
+                        gender1 = evt.EventGender == Gender.Mens ? "M" : "F",
                         nation1 = diver.Athlete.Team.Name,
                         order = (byte) diver.Order.Value,
                         exhibition = "FALSE",
@@ -198,7 +196,7 @@ public static class WorldAquaticsExportGenerator
                     {
                         dvr.name2 = diver.SynchroAthlete.GivenName;
                         dvr.surname2 = diver.SynchroAthlete.FamilyName;
-                        dvr.gender2 = evt.EventGender == Gender.Male ? "M" : "F";
+                        dvr.gender2 = evt.EventGender == Gender.Mens ? "M" : "F";
                         dvr.id2 = 0;
                         dvr.id2Specified = true;
                         dvr.teamid = 0;
@@ -219,7 +217,7 @@ public static class WorldAquaticsExportGenerator
                         };
                         // A no-dive is written as a balk. Missing scores and awards are written as
                         // 0.
-                        div.balk = dive.DiveStatus == DiveStatus.NoDive ? "TRUE" : "FALSE";
+                        div.balk = dive.DiveStatus == DiveStatus.Balked ? "TRUE" : "FALSE";
                         div.dd = dive.DegreeOfDifficulty;
                         div.points = dive.Score.GetValueOrDefault();
                         div.teammemberid = 0;
@@ -267,7 +265,7 @@ public static class WorldAquaticsExportGenerator
                 return "3M";
             case TowerLevel.FiveMeter:
                 return "5M";
-            case TowerLevel.SevenFiveMeter:
+            case TowerLevel.SevenMeter:
                 return "7.5M";
             case TowerLevel.TenMeter:
                 return "10M";
@@ -285,7 +283,7 @@ public static class WorldAquaticsExportGenerator
     {
         var returnValue = new StringBuilder();
 
-        returnValue.Append(evt.EventGender == Gender.Male ? "M" : "F");
+        returnValue.Append(evt.EventGender == Gender.Mens ? "M" : "F");
 
         switch (evt.DivingBoard)
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using Prism.Ioc;
 using LanviTia.CommonData.BaseClasses;
 using LanviTia.Gen7.Diving.Common.Helpers;
+using LanviTia.Gen7.Diving.Common.FakeData;
 using LanviTia.Gen7.Diving.Common.Interfaces;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;

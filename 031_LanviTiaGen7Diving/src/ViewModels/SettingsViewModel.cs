@@ -1,6 +1,7 @@
 using LanviTia.Gen7.Diving.Common.Constants;
 using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Events;
+using LanviTia.Gen7.Diving.Common.FakeData;
 using LanviTia.Gen7.Diving.Common.Helpers;
 using LanviTia.Gen7.Diving.Common.Interfaces;
 using LanviTia.Gen7.Diving.Common.Models;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using LanviTia.Gen7.Diving.Common.Data;
 using LanviTia.Gen7.Diving.Common.Helpers;
+using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;
 using LanviTia.Gen7.Diving.Common.Settings;
 using LanviTia.Gen7.Diving.DataAccess.Helpers;

@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using LanviTia.CommonData.BaseClasses;
 using LanviTia.Gen7.Diving.DataAccess.Helpers;
 using LanviTia.Gen7.Diving.SharedData;
-using LanviTia.JudgesControl;
 using LanviTia.JudgesControlData;
 using Microsoft.Extensions.Logging;
 using Prism.Commands;

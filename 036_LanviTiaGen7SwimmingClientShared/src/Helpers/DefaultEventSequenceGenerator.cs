@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using LanviTia.CommonData.Enums;
-using LanviTia.Gen7.Swimming.ClientShared.Models;
+using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
 
@@ -31,10 +31,10 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 200,
                     IsRelay = true,
-                    Stroke = Stroke.IndividualMedley,
+                    Stroke = Stroke.Medley,
                     NumberOfRelaySwimmers = 4
                 },
                 RaceOptions = RaceOptions.Exhibition
@@ -46,7 +46,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 200,
                     IsRelay = false,
                     Stroke = Stroke.Freestyle,
@@ -60,10 +60,10 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 200,
                     IsRelay = false,
-                    Stroke = Stroke.IndividualMedley,
+                    Stroke = Stroke.Medley,
                     NumberOfRelaySwimmers = 0,
                 },
             },
@@ -74,7 +74,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 50,
                     IsRelay = false,
                     Stroke = Stroke.Freestyle,
@@ -89,10 +89,10 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 0,
                     IsRelay = false,
-                    Stroke = Stroke.Diving,
+                    Stroke = Stroke.Diving1m,
                     NumberOfRelaySwimmers = 0
                 }
             },
@@ -103,7 +103,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 100,
                     IsRelay = false,
                     Stroke = Stroke.Butterfly,
@@ -118,7 +118,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 100,
                     IsRelay = false,
                     Stroke = Stroke.Freestyle,
@@ -133,7 +133,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 500,
                     IsRelay = false,
                     Stroke = Stroke.Freestyle,
@@ -147,7 +147,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 200,
                     IsRelay = true,
                     Stroke = Stroke.Freestyle,
@@ -162,7 +162,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 100,
                     IsRelay = false,
                     Stroke = Stroke.Backstroke,
@@ -177,7 +177,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 100,
                     IsRelay = false,
                     Stroke = Stroke.Breaststroke,
@@ -192,7 +192,7 @@ public static class DefaultEventSequenceGenerator
                 EventRound = EventRound.None,
                 EventDescription = new()
                 {
-                    Gender = Gender.Boy,
+                    Gender = Gender.Boys,
                     Distance = 400,
                     IsRelay = true,
                     Stroke = Stroke.Freestyle,
@@ -232,7 +232,7 @@ public static class DefaultEventSequenceGenerator
             // copying EventDescription, because its Gender is set on the copy.
             var girlsSequenceItem = defaultEventSequenceItem.Clone();
             girlsSequenceItem.Number = girlsSequenceItem.Order = girlsToggle++;
-            girlsSequenceItem.EventDescription.Gender = Gender.Girl;
+            girlsSequenceItem.EventDescription.Gender = Gender.Girls;
             coedHighSchool.SequenceItems.Add(girlsSequenceItem);
             var boysSequenceItem = defaultEventSequenceItem.Clone();
             // The boys copy takes the next number straight after its girls partner, for example
@@ -240,7 +240,7 @@ public static class DefaultEventSequenceGenerator
             boysSequenceItem.Number = boysSequenceItem.Order = girlsToggle++;
             // Set explicitly even though the template is already Boy, so each pair is defined only
             // by this loop.
-            boysSequenceItem.EventDescription.Gender = Gender.Boy;
+            boysSequenceItem.EventDescription.Gender = Gender.Boys;
             coedHighSchool.SequenceItems.Add(boysSequenceItem);
         }
         DefaultEventSequences.Add(coedHighSchool);
@@ -256,10 +256,10 @@ public static class DefaultEventSequenceGenerator
         foreach (var defaultEventSequenceItem in DefaultEventSequenceGenerator.BoysHighSchool.SequenceItems)
         {
             // Cloned for the same reason as the coed loop, so the shared template keeps
-            // Gender.Boy.
+            // Gender.Boys.
             var sequenceItem = defaultEventSequenceItem.Clone();
             sequenceItem.Number = sequenceItem.Order = number++;
-            sequenceItem.EventDescription.Gender = Gender.Girl;
+            sequenceItem.EventDescription.Gender = Gender.Girls;
             girlsHighSchool.SequenceItems.Add(sequenceItem);
         }
         DefaultEventSequences.Add(girlsHighSchool);

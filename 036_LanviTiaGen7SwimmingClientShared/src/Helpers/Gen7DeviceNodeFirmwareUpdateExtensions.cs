@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using LanviTia.Gen7.Swimming.ClientShared.Models;
+using LanviTia.Gen7.Swimming.WpfCommon.Models;
 
 namespace LanviTia.Gen7.Swimming.ClientShared.Helpers;
 

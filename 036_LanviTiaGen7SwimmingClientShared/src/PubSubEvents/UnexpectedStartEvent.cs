@@ -1,4 +1,4 @@
-using LanviTia.Gen7.Swimming.ClientShared.Models;
+using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using Prism.Events;
 
 namespace LanviTia.Gen7.Swimming.ClientShared.PubSubEvents

@@ -31,7 +31,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.ReportData
             returnValue.TeamAbbrev = athlete?.Team?.Abbreviation ?? string.Empty;
             // Lane numbers are shown one lower when the heat's first lane is not lane one, so
             // physical lane 1 appears as 0.
-            returnValue.LaneNumber = (currentHeat.FirstLane == FirstLane.One) ? lane.LaneNumber : lane.LaneNumber - 1;
+            returnValue.LaneNumber = (currentHeat.FirstLane == FirstLane.LaneOne) ? lane.LaneNumber : lane.LaneNumber - 1;
             returnValue.PlaceString = lane.PlaceInHeat;
             // Lanes without a numeric place get int.MaxValue so they sort after every placed lane.
             returnValue.PlaceNumber = lane.PlaceInHeatNumber ?? int.MaxValue;
@@ -79,7 +79,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.ReportData
 
             returnValue.AthleteName = athlete?.FormattedName ?? string.Empty;
             returnValue.TeamAbbrev = athlete?.Team?.Abbreviation ?? string.Empty;
-            returnValue.LaneNumber = (currentHeat.FirstLane == FirstLane.One) ? lane.LaneNumber : lane.LaneNumber - 1;
+            returnValue.LaneNumber = (currentHeat.FirstLane == FirstLane.LaneOne) ? lane.LaneNumber : lane.LaneNumber - 1;
             returnValue.PlaceString = lane.PlaceInHeat;
             returnValue.PlaceNumber = lane.PlaceInHeatNumber ?? int.MaxValue;
             returnValue.SortValue = lane.PlaceInHeatSortValue;

@@ -7,6 +7,7 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 
+using LanviTia.Gen7.Swimming.ClientShared.Helpers;
 using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
@@ -93,8 +94,8 @@ public class FirmwareUpdateService : IFirmwareUpdateService
     {
         _localDownloadPath = Path.Combine(Path.GetTempPath(),"gen7fw_tempDl");
 
-        var fwVersion = (int)device.ProductType == (int)ProductTypeGen7.PRODUCT_TYPE_7TIMER_SERVER ? device.LatestVersionString : device.LatestVersion.ToString(4);
-        var fileName  = (int)device.ProductType == (int)ProductTypeGen7.PRODUCT_TYPE_7TIMER_SERVER ?
+        var fwVersion = (int)device.ProductType == (int)ProductTypeGen7.TimerServer ? device.LatestVersionString : device.LatestVersion.ToString(4);
+        var fileName  = (int)device.ProductType == (int)ProductTypeGen7.TimerServer ?
                           GetFirmwareFileName(device.ProductGroup) + "_" + fwVersion + ".ipk" :
                           GetFirmwareFileName(device.ProductGroup) + "_" + fwVersion + ".fwp";
 
@@ -107,8 +108,9 @@ public class FirmwareUpdateService : IFirmwareUpdateService
             if (useOfflineFile) return tempFilePath;
 
             CreateOrClearDirectory(_localDownloadPath);
+            // The file name is relative to the update server address (the client's BaseAddress).
             await _httpClient.DownloadFileAsync(
-                fileName,
+                new Uri(fileName, UriKind.Relative),
                 tempFilePath, null, ct);
 
             return tempFilePath;
@@ -146,19 +148,19 @@ public class FirmwareUpdateService : IFirmwareUpdateService
 
     private static string GetFirmwareFileName(ProductTypeGen7 productType) => productType switch
         {
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_TECHCENTER => "7TiDP",
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_DEDICATED_POOLBOX => "7QChub",
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_DEDICATED_STARTBLOCK => "7StartDP",
-            ProductTypeGen7.PRODUCT_TYPE_SCOREBOARD => "7sCH",
+            ProductTypeGen7.TimerDeckPlate => "7TiDP",
+            ProductTypeGen7.QuickConnectHub => "7QChub",
+            ProductTypeGen7.StartDeckPlate => "7StartDP",
+            ProductTypeGen7.ScoreboardController => "7sCH",
             ProductTypeGen7.PRODUCT_TYPE_7TIMER_DEDICATED_BOARD_BIGHEAD => "7FP_BH_QC",
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_DEDICATED_SMALLCBOARD => "7ScbdDP",
+            ProductTypeGen7.ScoreboardDeckPlate => "7ScbdDP",
             ProductTypeGen7.PRODUCT_TYPE_7TIMER_PATH_TO_BACKSTROKE_LED => "7timerPB",
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_SWEEP_CLOCK => "7timerSweep",
+            ProductTypeGen7.TimerSweepLed => "7timerSweep",
             ProductTypeGen7.PRODUCT_TYPE_7TIMER_DRY_TIRTUAL_WALL => "7timerTC",
             ProductTypeGen7.PRODUCT_TYPE_7TIMER_SINGLE_COMPONENT_SCOREBOARD_DEVICE_2ND_GEN => "7timerSCBD",
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_POWER_CONTROLLER => "7timerPwrCtrl",
+            ProductTypeGen7.PowerController => "7timerPwrCtrl",
 
-            ProductTypeGen7.PRODUCT_TYPE_7TIMER_SERVER => "7timerServer",
+            ProductTypeGen7.TimerServer => "7timerServer",
             _ => throw new ArgumentOutOfRangeException(nameof(productType), productType, null)
         };
 

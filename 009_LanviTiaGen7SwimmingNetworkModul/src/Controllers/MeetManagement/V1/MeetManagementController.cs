@@ -16,7 +16,6 @@ using LanviTia.Gen7.Swimming.MMConnections.Services;
 using LanviTia.Gen7.Swimming.NetworkModule.Models.MeetManagement.V1;
 using LanviTia.Gen7.Swimming.ServerCommon.Interfaces;
 using LanviTia.Gen7.Swimming.ServerCommon.Models;
-using LanviTia.Gen7.Swimming.ServerCommon.Models.Wrappers;
 using LanviTia.Gen7.Swimming.SharedData;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -240,17 +239,19 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                 // The DTOs are materialized first so that mapping and the join below each run over
                 // a single enumeration.
                 var startList = _mapper.Map<IEnumerable<StartList>>(startListsDtoList).ToList();
+                // The DTOs carry no session, so every list takes the route's session.
+                startList.ForEach(list => list.SessionId = sessionId);
                 var activeSessions = _serverSystemController.GetActiveSessions().ToList();
-                var notFoundResults = startList.Join(activeSessions, startList => startList.SessionId,
-                        activeSession => activeSession.SessionId, (startList, activeSession) => (startList, activeSession))
+                // Lists whose session is active on no course are refused.
+                var notFoundResults = startList.Where(list => activeSessions.All(activeSession => activeSession.SessionId != list.SessionId))
                     .ToList();
                 if (notFoundResults.Any())
                 {
                     return BadRequest(
-                        $"The Sessions with the following SessionIds are not active: {string.Join(",", notFoundResults.Select(tuple => tuple.activeSession.SessionId))}");
+                        $"The Sessions with the following SessionIds are not active: {string.Join(",", notFoundResults.Select(list => list.SessionId).Distinct())}");
                 }
-                // The route sessionId is passed alongside the mapped lists, each of which keeps
-                // its own SessionId.
+                // The route sessionId is passed alongside the mapped lists, which carry it as their
+                // SessionId.
                 var getSwimStartListInfo = new UpdateStartListsInfo(sessionId, startList);
                 await _swimmingContextFunctions.UpdateStartListsAsync(getSwimStartListInfo);
                 _logger.LogDebug(
@@ -381,7 +382,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                 new UpdateEventsSequenceForSessionInfo(
                     foundSession.Id,
                     null,
-                    EventSequenceUpdateStage.PurgeEvents);
+                    EventSequenceUpdateStage.Start);
 
             var context = new Dictionary<object, object>();
             await _swimmingContextFunctions.UpdateEventsSequenceForSessionAsync(updateEventsForSessionInfo, context);
@@ -393,7 +394,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                 updateEventsForSessionInfo = new UpdateEventsSequenceForSessionInfo(
                     foundSession.Id,
                     chunkedEventList,
-                    EventSequenceUpdateStage.AddEvents);
+                    EventSequenceUpdateStage.Continue);
                 await _swimmingContextFunctions.UpdateEventsSequenceForSessionAsync(updateEventsForSessionInfo, context);
             }
 
@@ -403,7 +404,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                 new UpdateEventsSequenceForSessionInfo(
                     foundSession.Id,
                     null,
-                    EventSequenceUpdateStage.WriteChangesToDb,
+                    EventSequenceUpdateStage.Done,
                     true,
                     true);
             await _swimmingContextFunctions.UpdateEventsSequenceForSessionAsync(updateEventsForSessionInfo, context);
