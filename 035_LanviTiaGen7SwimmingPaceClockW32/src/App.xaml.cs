@@ -9,6 +9,7 @@ using LanviTia.Gen7.Swimming.PaceClockW32.Views;
 using LanviTia.Gen7.Swimming.SharedData;
 using LanviTia.Gen7.Swimming.WpfCommon.BaseClasses;
 using LanviTia.Gen7.Swimming.WpfCommon.Extensions;
+using LanviTia.Gen7.Swimming.WpfCommon.Helpers;
 using LanviTia.Gen7.Swimming.WpfCommon.Models;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -28,7 +29,11 @@ public partial class App : AppBase<CustomSplashScreen, ShellWindow>
     /// Gets the client certificate used to talk to the server.
     /// </summary>
     protected override X509Certificate2 ClientCertificate =>
-        new(Properties.Resources.LanviTia_Gen7_Client, SharedDataConstants.CertSecret, X509KeyStorageFlags.UserKeySet);
+        // Application.Properties hides the Properties namespace here. Without the embedded
+        // certificate (it is not in the sources) there is none: demo mode, on plain http, needs none.
+        PaceClockW32.Properties.Resources.LanviTia_Gen7_Client is { } certificate
+            ? new(certificate, SharedDataConstants.CertSecret, X509KeyStorageFlags.UserKeySet)
+            : null;
 
     /// <summary>
     /// Gets the unique application id.

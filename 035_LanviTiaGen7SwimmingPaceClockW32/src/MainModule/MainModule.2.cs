@@ -1,5 +1,4 @@
 using LanviTia.Gen7.Swimming.PaceClockW32.MainModule.Views;
-using LanviTia.Gen7.Swimming.PaceClockW32.Utilities;
 using Microsoft.Extensions.Logging;
 using Prism.Ioc;
 using Prism.Modularity;

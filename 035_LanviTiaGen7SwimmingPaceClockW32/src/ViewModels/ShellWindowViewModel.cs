@@ -1,5 +1,5 @@
 using System;
-using LanviTia.Gen7.Swimming.ClientShared.Interfaces;
+using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 using LanviTia.Gen7.Swimming.Common.Properties;
 using LanviTia.Gen7.Swimming.PaceClockW32.Services;

@@ -1,4 +1,4 @@
-using LanviTia.Gen7.Swimming.ClientShared.Interfaces;
+using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;

@@ -1,9 +1,9 @@
-using LanviTia.Common.Util;
-using LanviTia.Gen7.Swimming.ClientShared.Interfaces;
+using LanviTia.Gen7.Swimming.WpfCommon.Interfaces;
 using LanviTia.Gen7.Swimming.ClientShared.PubSubEvents;
 using LanviTia.Gen7.Swimming.Common.BaseClasses;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
 using LanviTia.Gen7.Swimming.Common.Settings;
+using LanviTia.Gen7.Swimming.WpfCommon.PubSubEvents;
 using LanviTia.Gen7.Swimming.PaceClockW32.Services;
 using LanviTia.WpfHelpers;
 using LanviTia.WpfHelpOverlay;
@@ -17,7 +17,7 @@ using System.Windows;
 
 namespace LanviTia.Gen7.Swimming.PaceClockW32.SettingsModule.ViewModels;
 
-public class SettingsViewModel : ModelBase, INavigationAware
+public partial class SettingsViewModel : ModelBase, INavigationAware
 {
 	private readonly CommandService _commandService;
 	private readonly IEventAggregator _eventAggregator;
@@ -59,6 +59,7 @@ public class SettingsViewModel : ModelBase, INavigationAware
 
 	public void OnNavigatedFrom(NavigationContext navigationContext)
 	{
+		SaveViewSettings(navigationContext);
 	}
 
 	/// <summary>
@@ -69,6 +70,8 @@ public class SettingsViewModel : ModelBase, INavigationAware
 	{
 		ContainerLocator.Current.Resolve<IRegionManager>().RequestNavigate("ToolBarRegion",
 			new Uri("SettingsToolBar", UriKind.Relative), navigationContext.Parameters);
+
+		LoadViewSettings();
 
 		_settings = await PaceClockTimerClient.GetSwimmingSettingsAsync(Array.Empty<string>());
 
