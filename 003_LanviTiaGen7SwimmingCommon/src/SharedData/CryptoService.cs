@@ -1,21 +1,14 @@
 using System;
-using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
+using LanviTia.CommonData.Helpers;
 
 namespace LanviTia.Gen7.Swimming.SharedData;
 
 /// <summary>
-/// AES helpers keyed by a shared secret. The key is derived from the secret with PBKDF2 over a
-/// random salt; the output is salt, IV and AES-CBC cipher text, in that order (Base64 for strings),
-/// so each result decrypts on its own with the same secret.
+/// AES helpers keyed by a shared secret (see <see cref="SharedSecrets"/>); strings travel as Base64.
 /// </summary>
 public static class CryptoService
 {
-    private const int SaltSize = 16;
-    private const int IvSize = 16;
-    private const int KeySize = 32;
-    private const int KeyDerivationIterations = 10000;
 
     public static string EncryptStringAES(string plainText, string sharedSecret)
     {
@@ -24,7 +17,7 @@ public static class CryptoService
             throw new ArgumentNullException(nameof(plainText));
         }
 
-        return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(plainText), sharedSecret));
+        return Convert.ToBase64String(SharedSecrets.Encrypt(Encoding.UTF8.GetBytes(plainText), sharedSecret));
     }
 
     /// <summary>
@@ -38,7 +31,7 @@ public static class CryptoService
             throw new ArgumentNullException(nameof(cipherText));
         }
 
-        return Encoding.UTF8.GetString(Decrypt(Convert.FromBase64String(cipherText), sharedSecret));
+        return Encoding.UTF8.GetString(SharedSecrets.Decrypt(Convert.FromBase64String(cipherText), sharedSecret));
     }
 
     /// <summary>
@@ -46,42 +39,6 @@ public static class CryptoService
     /// </summary>
     public static byte[] EncryptArray(byte[] data)
     {
-        return Encrypt(data ?? throw new ArgumentNullException(nameof(data)), SharedDataConstants.DebugLogSecret);
-    }
-
-    private static byte[] Encrypt(byte[] plain, string sharedSecret)
-    {
-        var salt = RandomNumberGenerator.GetBytes(SaltSize);
-        using var aes = Aes.Create();
-        aes.Key = DeriveKey(sharedSecret, salt);
-        aes.GenerateIV();
-
-        return salt.Concat(aes.IV).Concat(aes.EncryptCbc(plain, aes.IV)).ToArray();
-    }
-
-    private static byte[] Decrypt(byte[] data, string sharedSecret)
-    {
-        if (data.Length < SaltSize + IvSize)
-        {
-            throw new CryptographicException("Encrypted data is too short.");
-        }
-
-        using var aes = Aes.Create();
-        aes.Key = DeriveKey(sharedSecret, data.AsSpan(0, SaltSize).ToArray());
-
-        return aes.DecryptCbc(data.AsSpan(SaltSize + IvSize), data.AsSpan(SaltSize, IvSize));
-    }
-
-    /// <summary>
-    /// A missing secret (SharedDataConstants not loaded) fails here rather than encrypting with an empty key.
-    /// </summary>
-    private static byte[] DeriveKey(string sharedSecret, byte[] salt)
-    {
-        if (string.IsNullOrEmpty(sharedSecret))
-        {
-            throw new ArgumentNullException(nameof(sharedSecret), "The shared secret is not loaded.");
-        }
-
-        return Rfc2898DeriveBytes.Pbkdf2(sharedSecret, salt, KeyDerivationIterations, HashAlgorithmName.SHA256, KeySize);
+        return SharedSecrets.Encrypt(data ?? throw new ArgumentNullException(nameof(data)), SharedDataConstants.DebugLogSecret);
     }
 }

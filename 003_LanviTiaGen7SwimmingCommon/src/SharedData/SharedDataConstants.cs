@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
+using LanviTia.CommonData.Helpers;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 
 namespace LanviTia.Gen7.Swimming.SharedData;
@@ -64,23 +64,11 @@ public static class SharedDataConstants
     /// default under the program data directory (the common application data folder while
     /// SwimmingConstants.BaseDirectory is not yet set).
     /// </summary>
-    public static string ResolveSettingsFilePath()
-    {
-        if (!string.IsNullOrWhiteSpace(SettingsFilePath))
-        {
-            return SettingsFilePath;
-        }
-
-        var fromEnvironment = Environment.GetEnvironmentVariable(SettingsFileVariable);
-        if (!string.IsNullOrWhiteSpace(fromEnvironment))
-        {
-            return fromEnvironment;
-        }
-
-        return string.IsNullOrWhiteSpace(SwimmingConstants.BaseDirectory)
-            ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanviTia", "Gen7.Swimming", SettingsFileName)
-            : Path.Combine(SwimmingConstants.ProgramDataDirectory, SettingsFileName);
-    }
+    public static string ResolveSettingsFilePath() =>
+        SharedSecrets.ResolveSettingsFilePath(SettingsFilePath, SettingsFileVariable, () =>
+            string.IsNullOrWhiteSpace(SwimmingConstants.BaseDirectory)
+                ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanviTia", "Gen7.Swimming", SettingsFileName)
+                : Path.Combine(SwimmingConstants.ProgramDataDirectory, SettingsFileName));
 
     /// <summary>
     /// Loads the secrets. Gives (false, reason) and keeps none when the file is absent or is not a
@@ -88,32 +76,9 @@ public static class SharedDataConstants
     /// </summary>
     public static (bool, string) Initialize()
     {
-        var path = ResolveSettingsFilePath();
-
         lock (LoadLock)
         {
-            _secrets = new Dictionary<string, string>(StringComparer.Ordinal);
-
-            if (!File.Exists(path))
-            {
-                return (false, $"shared data file not found: {path}");
-            }
-
-            try
-            {
-                var values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-                if (values == null)
-                {
-                    return (false, $"shared data file is empty: {path}");
-                }
-
-                _secrets = new Dictionary<string, string>(values, StringComparer.Ordinal);
-                return (true, string.Empty);
-            }
-            catch (Exception e) when (e is JsonException or IOException or UnauthorizedAccessException)
-            {
-                return (false, $"shared data file could not be read: {path}: {e.Message}");
-            }
+            return SharedSecrets.Load(ResolveSettingsFilePath(), out _secrets);
         }
     }
 

@@ -1,7 +1,5 @@
 using LanviTia.CommonData.BaseClasses;
 using LanviTia.Gen7.Diving.Common.BaseClasses;
-using LanviTia.Gen7.Diving.Common.Constants;
-using LanviTia.Gen7.Diving.Common.DTO;
 using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Events;
 using LanviTia.Gen7.Diving.Common.Helpers;

@@ -15,8 +15,6 @@ using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Settings;
 using LanviTia.Gen7.Diving.DataAccess;
 using LanviTia.Gen7.Diving.DataAccess.Helpers;
-using LanviTia.Gen7.Diving.RunEventModule.Helpers;
-using LanviTia.Gen7.Diving.RunEventModule.Services;
 using LanviTia.Gen7.Diving.WpfCommon.Interfaces;
 using LanviTia.Gen7.Diving.WpfCommon.ViewModels;
 using LanviTia.JudgesControlData;

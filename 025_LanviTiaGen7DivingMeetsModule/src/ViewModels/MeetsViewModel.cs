@@ -8,7 +8,6 @@ using LanviTia.CommonData.BaseClasses;
 using LanviTia.Gen7.Diving.Common;
 using LanviTia.Gen7.Diving.Common.BaseClasses;
 using LanviTia.Gen7.Diving.Common.Events;
-using LanviTia.Gen7.Diving.Common.Extensions;
 using LanviTia.Gen7.Diving.Common.Interfaces;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
+using LanviTia.CommonData.Helpers;
 using LanviTia.Gen7.Diving.Common.Helpers;
 
 namespace LanviTia.Gen7.Diving.SharedData
@@ -30,29 +30,19 @@ namespace LanviTia.Gen7.Diving.SharedData
         /// <summary>Key of the encrypted firmware package (.fwp) contents.</summary>
         public static string FwpSharedSecret => Read(nameof(FwpSharedSecret));
 
-        public static string ResolveSettingsFilePath()
-        {
-            if (!string.IsNullOrWhiteSpace(SettingsFilePath))
+        public static string ResolveSettingsFilePath() =>
+            SharedSecrets.ResolveSettingsFilePath(SettingsFilePath, SettingsFileVariable, () =>
             {
-                return SettingsFilePath;
-            }
-
-            var fromEnvironment = Environment.GetEnvironmentVariable(SettingsFileVariable);
-            if (!string.IsNullOrWhiteSpace(fromEnvironment))
-            {
-                return fromEnvironment;
-            }
-
-            try
-            {
-                return Path.Combine(ApplicationConstants.ProgramDataDirectory, SettingsFileName);
-            }
-            catch (ArgumentNullException)
-            {
-                // ApplicationConstants.BaseDirectory is not set yet.
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanviTia", "Gen7.Diving", SettingsFileName);
-            }
-        }
+                try
+                {
+                    return Path.Combine(ApplicationConstants.ProgramDataDirectory, SettingsFileName);
+                }
+                catch (ArgumentNullException)
+                {
+                    // ApplicationConstants.BaseDirectory is not set yet.
+                    return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "LanviTia", "Gen7.Diving", SettingsFileName);
+                }
+            });
 
         /// <summary>
         /// Loads the secrets. Gives (false, reason) and keeps none when the file is absent or is
@@ -60,32 +50,9 @@ namespace LanviTia.Gen7.Diving.SharedData
         /// </summary>
         public static (bool, string) Initialize()
         {
-            var path = ResolveSettingsFilePath();
-
             lock (LoadLock)
             {
-                _secrets = new Dictionary<string, string>(StringComparer.Ordinal);
-
-                if (!File.Exists(path))
-                {
-                    return (false, $"shared data file not found: {path}");
-                }
-
-                try
-                {
-                    var values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-                    if (values == null)
-                    {
-                        return (false, $"shared data file is empty: {path}");
-                    }
-
-                    _secrets = new Dictionary<string, string>(values, StringComparer.Ordinal);
-                    return (true, string.Empty);
-                }
-                catch (Exception e) when (e is JsonException or IOException or UnauthorizedAccessException)
-                {
-                    return (false, $"shared data file could not be read: {path}: {e.Message}");
-                }
+                return SharedSecrets.Load(ResolveSettingsFilePath(), out _secrets);
             }
         }
 

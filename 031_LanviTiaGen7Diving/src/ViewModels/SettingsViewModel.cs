@@ -1,4 +1,3 @@
-using LanviTia.Gen7.Diving.Common.Constants;
 using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Events;
 using LanviTia.Gen7.Diving.Common.FakeData;
@@ -20,7 +19,6 @@ using LanviTia.JudgesControlData;
 using LanviTia.WpfHelpers.BaseClasses;
 using LanviTia.WpfHelpers.Data;
 using LanviTia.WpfHelpers.Data.Commands;
-using LanviTia.WpfHelpers.Data.Converters;
 using DryIoc;
 using Ookii.Dialogs.Wpf;
 using Prism.DryIoc;

@@ -4,7 +4,6 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using LanviTia.Gen7.Diving.Common.Data;
 using LanviTia.Gen7.Diving.Common.Helpers;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;

@@ -22,7 +22,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Data;
-using LanviTia.WpfHelpers.Common;
 using LanviTia.WpfHelpers.Data;
 using LanviTia.WpfHelpers.Data.Commands;
 using LanviTia.WpfHelpers.BaseClasses;

@@ -1,6 +1,5 @@
 using System.Net.Http.Headers;
 using LanviTia.JwtAuthentication;
-using LanviTia.WpfHelpers.Data.Logging;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using static LanviTia.Gen7.Swimming.SharedData.SharedDataConstants;

@@ -1,5 +1,4 @@
 using LanviTia.Gen7.Swimming.SharedData;
-using LanviTia.WpfHelpers.Data.Logging;
 using Microsoft.Extensions.Logging;
 using Zeroconf;
 
