@@ -14,8 +14,8 @@ namespace LanviTia.Gen7.Diving.Common.Protocols
     /// display opens its port) and the module frame the display parses: a module byte
     /// (0x80 | module, 0x40 universal, 0x20 horn) followed by digit/value pairs (digit &amp; 0x1F,
     /// 0x40 decimal point, 0x20 segment-mapped; value = character code). Which modules and digits
-    /// of a diving board show the dive, awards, totals, leaderboard or time of day is in no file,
-    /// so the messages that would need that layout are not sent: they throw NotSupportedException.
+    /// of a diving board show the dive, awards, totals or time of day is in no file, so the messages
+    /// that would need that layout are not sent: they throw NotSupportedException.
     /// </summary>
     public class WelvanixEnhancedScoreboardProtocol : IScoreboardProtocol
     {
@@ -58,8 +58,37 @@ namespace LanviTia.Gen7.Diving.Common.Protocols
         public IList<byte> ScrollLeaderboard(int startPosition, DiverSortOrder sortOrder, int count) => Array.Empty<byte>();
         public IList<byte> SendDiveResult(Dive dive) => throw LayoutNotKnown();
         public IList<byte> UpdateLeaderboard(DivingEvent divingEvent, DiverSortOrder sortOrder, DivingSettings settings) => throw LayoutNotKnown();
-        public IList<byte> ClearScoreboard() => throw LayoutNotKnown();
-        public IList<byte> ClearLeaderboard() => throw LayoutNotKnown();
+        /// <summary>
+        /// Blanks every digit (value 0) of each mapped module, or of all 32 modules when none is
+        /// mapped: clearing needs no layout.
+        /// </summary>
+        public IList<byte> ClearScoreboard()
+        {
+            var modules = new List<int>();
+            foreach (var mapped in _moduleMappings.Values)
+            {
+                if (mapped.HasValue && !modules.Contains(mapped.Value)) modules.Add(mapped.Value);
+            }
+            if (modules.Count == 0)
+            {
+                for (var module = 0; module < 32; module++) modules.Add(module);
+            }
+
+            var data = new List<byte>();
+            foreach (var module in modules)
+            {
+                data.Add((byte)(0x80 | (module & 0x1F)));
+                for (var digit = 0; digit < 0x1F; digit++)
+                {
+                    data.Add((byte)digit);
+                    data.Add(0);
+                }
+            }
+            return data;
+        }
+
+        /// <summary>The protocol has no leaderboard slots, so there is nothing to clear.</summary>
+        public IList<byte> ClearLeaderboard() => Array.Empty<byte>();
         public IList<byte> SendTimeOfDay(string timeString) => throw LayoutNotKnown();
         public IList<byte> SetLowIntensity() => throw LayoutNotKnown();
         public IList<byte> SetHighIntensity() => throw LayoutNotKnown();
