@@ -15,6 +15,19 @@ namespace Prism
 
 namespace Prism.Commands
 {
+    internal static class CommandEvents
+    {
+        /// <summary>Raises the event on the context the command was made on, when that is another thread's.</summary>
+        public static void Raise(SynchronizationContext context, EventHandler handler, object sender)
+        {
+            if (handler == null) return;
+            if (context != null && context != SynchronizationContext.Current)
+                context.Post(_ => handler(sender, EventArgs.Empty), null);
+            else
+                handler(sender, EventArgs.Empty);
+        }
+    }
+
     public abstract class DelegateCommandBase : ICommand, IActiveAware
     {
         private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
@@ -26,12 +39,7 @@ namespace Prism.Commands
 
         protected virtual void OnCanExecuteChanged()
         {
-            var handler = CanExecuteChanged;
-            if (handler == null) return;
-            if (_synchronizationContext != null && _synchronizationContext != SynchronizationContext.Current)
-                _synchronizationContext.Post(_ => handler(this, EventArgs.Empty), null);
-            else
-                handler(this, EventArgs.Empty);
+            CommandEvents.Raise(_synchronizationContext, CanExecuteChanged, this);
         }
 
         public void RaiseCanExecuteChanged() => OnCanExecuteChanged();
@@ -233,12 +241,7 @@ namespace Prism.Commands
 
         protected virtual void OnCanExecuteChanged()
         {
-            var handler = CanExecuteChanged;
-            if (handler == null) return;
-            if (_synchronizationContext != null && _synchronizationContext != SynchronizationContext.Current)
-                _synchronizationContext.Post(_ => handler(this, EventArgs.Empty), null);
-            else
-                handler(this, EventArgs.Empty);
+            CommandEvents.Raise(_synchronizationContext, CanExecuteChanged, this);
         }
     }
 }
