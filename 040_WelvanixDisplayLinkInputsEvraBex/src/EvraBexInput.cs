@@ -47,6 +47,7 @@ namespace Welvanix.DisplayLink.Inputs.EvraBex
             {
                 NdiScoreboardPipeServer = new NdiScoreboardPipeServer();
                 NdiScoreboardPipeServer.StartPipeThread();
+                VirtualMeetPipeServer = new VirtualMeetPipeServer(VirtualMeetConstants.PipeName);
             }
 
             _detectThread = new Thread(DetectClient);
