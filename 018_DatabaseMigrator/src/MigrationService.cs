@@ -119,7 +119,7 @@ namespace DatabaseMigrator
                                .ThenInclude(m => m.AsstReferee)
                                .Include(m => m.Teams)
                                .ThenInclude(t => t.Athletes)
-                               .AsNoTracking()
+                               .AsNoTrackingWithIdentityResolution()
                                .ToList();
 
 
@@ -172,7 +172,8 @@ namespace DatabaseMigrator
             .ForMember(a => a.JudgePatternId, opt => opt.Ignore());
 
             cfg.CreateMap<OldJudgePattern, JudgePattern>()
-            .ForMember(a => a.Id, opt => opt.Ignore());
+            .ForMember(a => a.Id, opt => opt.Ignore())
+            .ForMember(a => a.JudgeTypes, opt => opt.MapFrom(b => b.JudgeNumberAndTypes));
 
             cfg.CreateMap<OldJudge, Judge>()
             .ForMember(a => a.Id, opt => opt.Ignore())

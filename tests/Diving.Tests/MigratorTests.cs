@@ -26,26 +26,8 @@ public class MigratorTests
         {
             legacy.Database.EnsureCreated();
             legacy.DivingMeet.Add(new OldDivingMeet { Title = "Sample Meet", StartDateTicks = new DateTime(2019, 1, 5).Ticks });
-            var meet = new OldDivingMeet { Title = "State Championship", Location = "Aquatic Center", StartDateTicks = new DateTime(2019, 2, 9).Ticks, Teams = new List<OldTeam>(), DivingEvents = new List<OldDivingEvent>() };
-            var team = new OldTeam { Name = "North", Abbreviation = "NOR", Athletes = new List<OldAthlete>() };
-            var athlete = new OldAthlete { GivenName = "Ann", FamilyName = "Lee", Gender = Gender.Girls };
-            team.Athletes.Add(athlete);
-            meet.Teams.Add(team);
-            var referee = new OldJudge { GivenName = "Rita", FamilyName = "Ray" };
-            var evt = new OldDivingEvent
-            {
-                EventNumber = 4, NumberOfRounds = 1, EventGender = Gender.Girls, Referee = referee, AsstReferee = new OldJudge(),
-                JudgePattern = new OldJudgePattern { NumberOfJudges = 5, NumberOfScoresCastOut = 1 },
-                Divers = new List<OldDiver>()
-            };
-            var dive = new OldDive { Order = 1, DiveNumber = "101B", DegreeOfDifficulty = 1.3m, Score = 27.3m, DiveStatus = DiveStatus.Complete, JudgesAwards = new List<OldJudgesAward>() };
-            for (var j = 1; j <= 5; j++)
-            {
-                dive.JudgesAwards.Add(new OldJudgesAward { JudgeNumber = j, Award = 7m, OriginalAward = 7m });
-            }
-            evt.Divers.Add(new OldDiver { Athlete = athlete, Order = 1, TotalScore = 27.3m, Dives = new List<OldDive> { dive } });
-            meet.DivingEvents.Add(evt);
-            legacy.DivingMeet.Add(meet);
+            legacy.DivingMeet.Add(LegacyMeet("State Championship", new DateTime(2019, 2, 9), 4, "Ann", "Bea", "Cy"));
+            legacy.DivingMeet.Add(LegacyMeet("County Meet", new DateTime(2019, 3, 2), 1, "Di", "Ed"));
             legacy.SaveChanges();
         }
 
@@ -67,15 +49,40 @@ public class MigratorTests
 
         using (var target = new DivingContext(new DbContextOptionsBuilder<DivingContext>().UseSqlite($"Data Source={newFile}").Options))
         {
-            var meet = Assert.Single(target.DivingMeets.Include("EventsDb.DiversDb.DivesDb.AwardsDb").Include("Teams.AthletesDb").ToList());
-            Assert.Equal("State Championship", meet.Title);
+            Assert.Equal(5, target.Athletes.Count());
+            var meet = target.DivingMeets.Include("EventsDb.DiversDb.DivesDb.AwardsDb").Include("Teams.AthletesDb").Single(m => m.Title == "State Championship");
             Assert.Equal(new DateTime(2019, 2, 9), meet.StartDate);
-            Assert.Equal("Ann", meet.Teams.Single().Athletes.Single().GivenName);
+            Assert.Equal("Ann", meet.Teams.Single().Athletes.First().GivenName);
             var evt = Assert.Single(meet.Events);
             Assert.Equal(4, evt.EventNumber);
-            var dive = evt.Divers.Single().Dives.Single();
+            var dive = evt.Divers.First().Dives.Single();
             Assert.Equal(27.3m, dive.Score);
             Assert.Equal(5, dive.Awards.Count(a => a.Award == 7m));
+            // Each event as the run-event screen (024) loads it: every diver with its athlete's team, and the panel roles.
+            foreach (var id in target.DivingEvents.Select(e => e.Id).ToList())
+            {
+                var loaded = target.DivingEvents.Include("DiversDb.Athlete.Team").Include("DiversDb.SynchroAthlete.Team").Include("JudgePattern.JudgeTypes").Single(e => e.Id == id);
+                Assert.Equal(target.Divers.Count(d => d.DivingEventId == id), loaded.Divers.Count(d => d.Athlete.Team.Name == "North"));
+                Assert.Equal(new[] { JudgeType.Execution, JudgeType.Execution, JudgeType.Execution, JudgeType.Synchronization, JudgeType.Synchronization },
+                    loaded.JudgePattern.JudgeTypes.OrderBy(t => t.Number).Select(t => t.JudgeType));
+            }
         }
+    }
+
+    private static OldDivingMeet LegacyMeet(string title, DateTime start, int eventNumber, params string[] names)
+    {
+        var team = new OldTeam { Name = "North", Abbreviation = "NOR", Athletes = names.Select(n => new OldAthlete { GivenName = n, FamilyName = "Lee", Gender = Gender.Girls }).ToList() };
+        var evt = new OldDivingEvent
+        {
+            EventNumber = eventNumber, NumberOfRounds = 1, EventGender = Gender.Girls, Referee = new OldJudge { GivenName = "Rita", FamilyName = "Ray" }, AsstReferee = new OldJudge(),
+            JudgePattern = new OldJudgePattern { NumberOfJudges = 5, NumberOfScoresCastOut = 1, IsSynchro = true,
+                JudgeNumberAndTypes = Enumerable.Range(1, 5).Select(j => new OldJudgeNumberAndType { Number = j, JudgeType = j <= 3 ? JudgeType.Execution : JudgeType.Synchronization }).ToList() },
+            Divers = team.Athletes.Select((a, i) => new OldDiver { Athlete = a, SynchroAthlete = i == 0 ? team.Athletes.Last() : null, Order = i + 1, TotalScore = 27.3m, Dives = new List<OldDive>
+            {
+                new() { Order = 1, DiveNumber = "101B", DegreeOfDifficulty = 1.3m, Score = 27.3m, DiveStatus = DiveStatus.Complete,
+                    JudgesAwards = Enumerable.Range(1, 5).Select(j => new OldJudgesAward { JudgeNumber = j, Award = 7m, OriginalAward = 7m }).ToList() }
+            } }).ToList()
+        };
+        return new OldDivingMeet { Title = title, Location = "Aquatic Center", StartDateTicks = start.Ticks, Teams = new List<OldTeam> { team }, DivingEvents = new List<OldDivingEvent> { evt } };
     }
 }

@@ -32,14 +32,14 @@ namespace LanviTia.Gen7.Diving.OutputDevices
 		private readonly object _lockObject = new();
 
 		/// <summary>
-		/// Options offered to the settings UI; SetOption also accepts the generic BaudRate and
-		/// PortName keys that are not listed here.
+		/// Options offered to the settings UI, under the keys the settings write; SetOption also
+		/// accepts the SerialBaudRate, SerialParity, SerialPort and PortName keys not listed here.
 		/// </summary>
 		private readonly Dictionary<OutputOption, ScoreboardOptionType> _options = new()
 		{
-			{ OutputOption.SerialBaudRate, ScoreboardOptionType.BaudRate },
-			{ OutputOption.SerialParity, ScoreboardOptionType.Parity },
-			{ OutputOption.SerialPort, ScoreboardOptionType.SerialPort },
+			{ OutputOption.BaudRate, ScoreboardOptionType.BaudRate },
+			{ OutputOption.Parity, ScoreboardOptionType.Parity },
+			{ OutputOption.ComPort, ScoreboardOptionType.SerialPort },
 		};
 
 		private readonly SerialPort _outputPort = new();
@@ -191,12 +191,12 @@ namespace LanviTia.Gen7.Diving.OutputDevices
 			if (optionName is OutputOption.SerialBaudRate or OutputOption.BaudRate) {
 				_baudRate = (int)value;
 			}
-			else if (optionName is OutputOption.SerialParity) {
+			else if (optionName is OutputOption.SerialParity or OutputOption.Parity) {
 				// Parsing ignores case, so "even" and "Even" both work; an unknown name throws
 				// ArgumentException.
 				_parity = (Parity)Enum.Parse(typeof(Parity), (string)value, true);
 			}
-			else if (optionName is OutputOption.SerialPort or OutputOption.PortName) {
+			else if (optionName is OutputOption.SerialPort or OutputOption.PortName or OutputOption.ComPort) {
 				_portName = (string)value;
 			}
 		}

@@ -47,7 +47,7 @@ namespace LanviTia.Gen7.Diving.OutputDevices
 		{
 			{ OutputOption.BaudRate, ScoreboardOptionType.BaudRate },
 			{ OutputOption.Parity, ScoreboardOptionType.Parity },
-			{ OutputOption.SerialNumber, ScoreboardOptionType.SerialNumber },
+			{ OutputOption.ComPort, ScoreboardOptionType.SerialNumber },
 		};
 		List<Type> _protocols = new()
 		{
@@ -198,7 +198,7 @@ namespace LanviTia.Gen7.Diving.OutputDevices
 				// Parsing ignores case; an unknown parity name throws ArgumentException.
 				_parity = (Parity)Enum.Parse(typeof(Parity), (string)value, true);
 			}
-			else if (optionName is OutputOption.SerialNumber) {
+			else if (optionName is OutputOption.SerialNumber or OutputOption.ComPort) {
 				_serialNumber = (string)value;
 			}
 		}

@@ -51,7 +51,7 @@ namespace LanviTia.Gen7.Diving.OutputDevices
         private readonly Dictionary<OutputOption, ScoreboardOptionType> _options = new()
         {
             {
-                OutputOption.SerialNumber, ScoreboardOptionType.String
+                OutputOption.ComPort, ScoreboardOptionType.String
             },
             {
                 OutputOption.Channel, ScoreboardOptionType.String
@@ -158,10 +158,10 @@ namespace LanviTia.Gen7.Diving.OutputDevices
                 _outputPort.DataBits = 8;
                 _outputPort.Parity   = Parity.None;
                 _outputPort.StopBits = StopBits.One;
-                // The port is looked up afresh by the serial number given through SetOption. A
-                // null or unmatched serial number yields no port, and the method returns false.
+                // The port is looked up afresh by the serial number or COM port given through
+                // SetOption. A null or unmatched value yields no port, and the method returns false.
                 var portName = UsbDeviceEnumerator.GetUsableDevices()
-                                                  .FirstOrDefault( d => d.SerialNumber == _serialNumber )
+                                                  .FirstOrDefault( d => d.SerialNumber == _serialNumber || d.ComPort == _serialNumber )
                                                  ?.ComPort;
 
                 if ( string.IsNullOrWhiteSpace( portName ) )
@@ -299,7 +299,7 @@ namespace LanviTia.Gen7.Diving.OutputDevices
         /// </summary>
         public override void SetOption( OutputOption optionName, object value )
         {
-            if ( optionName == OutputOption.SerialNumber )
+            if ( optionName == OutputOption.SerialNumber || optionName == OutputOption.ComPort )
             {
                 _serialNumber = ( string )value;
             }
