@@ -29,7 +29,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared
         }
 
 
-        // The Thrift path stays out of the build (DESIGN.md): nothing creates a Thrift client.
+        // The Thrift path stays out of the build: nothing creates a Thrift client.
 #if THRIFT_CLIENT
         public static IContainerRegistry AddThriftTimerClient(this IContainerRegistry services, Action<ThriftTimerClientOptions> options)
         {

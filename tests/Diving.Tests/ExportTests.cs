@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Models;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace Diving.Tests;
@@ -35,8 +34,6 @@ public class ExportTests
         var divers = XDocument.Parse(xml.ToString()).Root!.Elements("diver").ToList();
         Assert.Equal(new[] { "1", "2" }, divers.Select(d => (string)d.Attribute("order")));
 
-        // As ExportEvent writes it: loops back from divers to their event are skipped.
-        var json = JsonConvert.SerializeObject(evt, Formatting.Indented, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
-        Assert.Contains("\"Bo Kim\"", json);
+        Assert.Contains("\"Bo Kim\"", evt.ExportToJson());   // loops back from divers to their event are skipped
     }
 }

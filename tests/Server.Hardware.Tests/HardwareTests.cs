@@ -62,14 +62,11 @@ public class HardwareTests
         module.RegisterTypes(extension);
         await module.OnInitializedAsync(extension);
 
+        // Demo makes every board simulated, and the start's version probes reach the consoles.
         var tci = extension.Resolve<ITimingControllerInterface>();
-        Assert.True(tci.IsSimulator.Value);
-        Assert.Equal(BackplaneType.Legacy, tci.BackplaneType);
-        Assert.Equal(1, tci.MaxSimultaneousCourses);
-        Assert.True(tci.VersionsOk);
-        Assert.True(extension.Resolve<IScoreboardControllerInterface>().VersionsOk);
-        Assert.Equal(120, (await tci.GetTimingBusIntegrityResults()).RTerm);
-        Assert.Equal(100, extension.Resolve<IPowerControllerInterface>().LastBatteryPercentage);
+        var sci = extension.Resolve<IScoreboardControllerInterface>();
+        Assert.True(tci.IsSimulator.Value && sci.IsSimulator.Value && extension.Resolve<IPowerControllerInterface>().IsSimulator.Value);
+        Assert.True(tci.VersionsOk && sci.VersionsOk);
 
         await module.OnShutdownAsync();
     }

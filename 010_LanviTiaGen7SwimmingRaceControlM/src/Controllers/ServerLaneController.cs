@@ -847,7 +847,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         // stub any split times between the last and new
         while (currentLength < newSplit.Length - leeway)
         {
-          // Without BackwardsAtFarEnd the lane only reports at one end, so lengths advance in
+          // Without FarEndSplits the lane only reports at one end, so lengths advance in
           // steps of two; with it, every length is stubbed.
           if (!backwards) currentLength++;
           currentLength++;

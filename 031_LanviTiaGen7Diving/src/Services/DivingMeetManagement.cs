@@ -576,8 +576,8 @@ namespace LanviTia.Gen7.Diving.Services
                                             divingEvent.DivingBoard = DivingBoard.Platform;
                                             divingEvent.EventType = EventType.PlatformSynchro;
                                         }
-                                        // This must follow the platform check so that Synchros
-                                        // becomes SynchrosPlatform. Types not listed in the switch
+                                        // After the platform check: PlatformSynchro stays as it
+                                        // is and gets IsSynchro. Types not listed in the switch
                                         // are left as they are while IsSynchro is still set.
                                         if (EventTypes.Any(et => et >= 4 && et <= 6)) // syncs 1m/3m
                                         {
