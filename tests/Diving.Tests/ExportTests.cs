@@ -9,13 +9,13 @@ using Xunit;
 namespace Diving.Tests;
 
 /// <summary>
-/// The operations screen's exports (027 ExportCSVNames, ExportDisplayLinkNames, ExportEvent) hand
+/// The operations screen's exports (027 ExportCSVNames, ExportDisplayLinkNames) hand
 /// the current event to these calls.
 /// </summary>
 public class ExportTests
 {
     [Fact]
-    public void NamesExportsListTheDiversInDivingOrderAndTheEventExportsAsJson()
+    public void NamesExportsListTheDiversInDivingOrder()
     {
         var evt = new DivingEvent { EventNumber = 4, EventGender = Gender.Girls, EventType = EventType.OneMeter, DivingBoard = DivingBoard.OneMeter, JudgePattern = new JudgePattern() };
         var team = new Team { Name = "North, East" };
@@ -33,7 +33,5 @@ public class ExportTests
         evt.ExportToXml(xml);
         var divers = XDocument.Parse(xml.ToString()).Root!.Elements("diver").ToList();
         Assert.Equal(new[] { "1", "2" }, divers.Select(d => (string)d.Attribute("order")));
-
-        Assert.Contains("\"Bo Kim\"", evt.ExportToJson());   // loops back from divers to their event are skipped
     }
 }

@@ -1455,7 +1455,11 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
 
             if (result.IsValid)
             {
-                File.WriteAllText(result.FileName, CurrentEvent.ExportToJson());
+                // Loops between linked objects, such as a dive pointing back to its diver, are
+                // skipped instead of failing serialization.
+                var output = JsonConvert.SerializeObject(CurrentEvent, Formatting.Indented,
+                    new JsonSerializerSettings {ReferenceLoopHandling = ReferenceLoopHandling.Ignore});
+                File.WriteAllText(result.FileName, output);
             }
         }
 

@@ -13,7 +13,6 @@ using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Helpers;
 using LanviTia.Gen7.Diving.Common.Interfaces;
 using LanviTia.Gen7.Diving.Common.Properties;
-using Newtonsoft.Json;
 
 namespace LanviTia.Gen7.Diving.Common.Models
 {
@@ -728,14 +727,6 @@ namespace LanviTia.Gen7.Diving.Common.Models
             }
             new XDocument(root).Save(writer);
         }
-
-        /// <summary>
-        /// The whole event as indented JSON. Loops between linked objects, such as a dive pointing
-        /// back to its diver, are skipped instead of failing serialization.
-        /// </summary>
-        public string ExportToJson() =>
-            JsonConvert.SerializeObject(this, Formatting.Indented,
-                new JsonSerializerSettings {ReferenceLoopHandling = ReferenceLoopHandling.Ignore});
 
         #endregion
 
