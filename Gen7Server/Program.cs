@@ -99,7 +99,8 @@ public static class Program
             options.AssumeDefaultVersionWhenUnspecified = true;
             options.ApiVersionSelector = new CurrentImplementationApiVersionSelector(options);
         });
-        builder.Services.AddControllers()
+        // Nullable annotations must not make the DTOs' reference properties required; the controllers read them as optional.
+        builder.Services.AddControllers(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true)
             .AddApplicationPart(typeof(Program).Assembly)
             .AddApplicationPart(typeof(MeetManagementController).Assembly)
             .AddApplicationPart(typeof(AuthenticateV0Controller).Assembly)

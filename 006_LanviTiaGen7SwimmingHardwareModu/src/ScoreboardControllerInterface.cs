@@ -293,7 +293,8 @@ public class ScoreboardControllerInterface : InterfaceBase, IScoreboardControlle
                     }
 
                     break;
-                case PaceClockGroupState when data.Length > 0 && _simulatedPaceClocks.TryGetValue(data[0], out var requested):
+                case PaceClockGroupState when data.Length > 0:
+                    var requested = Group(data[0]);
                     var set = requested.CurrentSet ?? new byte[13];
                     status = new byte[30];
                     status[1] = data[0];

@@ -687,6 +687,13 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 throw new RecordNotFoundException(string.Format(ErrorNotFound, nameof(Athlete), athlete.Id));
             }
 
+            foundAthlete.AthleteStatus = athlete.AthleteStatus;
+            foundAthlete.FamilyName = athlete.FamilyName;
+            foundAthlete.Gender = athlete.Gender;
+            foundAthlete.GivenName = athlete.GivenName;
+            foundAthlete.TeamId = athlete.TeamId;
+            foundAthlete.UseEastAsianNameOrder = athlete.UseEastAsianNameOrder;
+
             await SwimmingRepository.UpdateAsync(foundAthlete);
 
             return foundAthlete;

@@ -7,6 +7,7 @@ using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
+using LanviTia.Gen7.Swimming.Common.OtherModels;
 using LanviTia.Gen7.Swimming.Common.Settings;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
@@ -155,5 +156,70 @@ public class ServerTests(ServerFixture server) : IClassFixture<ServerFixture>
         Assert.Equal("Morning", workout.Description);
         Assert.Equal(new[] { (sprint, (byte)1, "Sprint", 3), (distance, (byte)2, "Distance", 1) },
             workout.Groups.OrderBy(g => g.CurrentGroupNumber).Select(g => (g.Id, g.CurrentGroupNumber, g.Description, g.Sets.Count)));
+    }
+
+    [Fact]
+    public async Task The_connected_devices_begin_with_the_server_entry_without_serial_bytes()
+    {
+        await using var hub = await server.ConnectAsync();
+        var devices = await hub.InvokeAsync<List<Gen7DeviceNode>>("GetConnectedDevicesAsync");
+        Assert.Equal((ProductTypeGen7.TimerServer, ""), (devices[0].ProductType, devices[0].SerialNumber));
+    }
+
+    [Fact]
+    public async Task An_athlete_update_is_stored()
+    {
+        await using var hub = await server.ConnectAsync();
+        var meet = await hub.InvokeAsync<SwimMeet>("AddSwimMeetAsync", new SwimMeet { Title = "Athletes" });
+        var team = await hub.InvokeAsync<Team>("AddTeamAsync", new Team { FullName = "Team", ShortName = "T", Abbreviation = "T" }, meet.Id);
+        var athlete = await hub.InvokeAsync<Athlete>("AddAthleteAsync", new Athlete { GivenName = "Ada", FamilyName = "Lovelace" }, team.Id);
+        athlete.GivenName = "Augusta Ada";
+        await hub.InvokeAsync<Athlete>("UpdateAthleteAsync", athlete);
+        Assert.Equal("Augusta Ada", (await hub.InvokeAsync<Athlete>("GetAthleteAsync", athlete.Id, Array.Empty<string>())).GivenName);
+    }
+
+    [Fact]
+    public async Task An_event_sequence_without_custom_texts_is_uploaded_for_the_active_session()
+    {
+        await using var hub = await server.ConnectAsync();
+        await hub.InvokeAsync<bool>("RegisterControlForCourseAsync", new RegisterControlForCourseInfo(1));
+        var meet = await hub.InvokeAsync<SwimMeet>("AddSwimMeetAsync", new SwimMeet { Title = "Sequence" });
+        var settings = (await hub.InvokeAsync<SwimmingSettings>("GetSwimmingSettingsAsync", new[] { "ScoreboardMappings" })).GetSessionSpecificCopy();
+        var session = await hub.InvokeAsync<Session>("AddSessionAsync", new Session { SessionNumber = 1, Settings = settings }, meet.Id);
+        await hub.InvokeAsync("ActivateCourseAsync", new ActivateCourseInfo(1));
+        await hub.InvokeAsync("SetCurrentSessionAsync", new SetCurrentSessionInfo(1, session.Id));
+
+        using var http = new HttpClient { BaseAddress = new Uri(server.BaseAddress) };
+        var reply = await http.PostAsJsonAsync("Authenticate", new { ClientId = "MeetManagement", ClientSecret = server.MeetManagementSecret });
+        http.DefaultRequestHeaders.Authorization = new("Bearer", (await reply.Content.ReadFromJsonAsync<Dictionary<string, string>>())!["accessToken"]);
+        var upload = await http.PostAsJsonAsync($"api/v1/MeetManagement/UploadEventSequences/{session.Id}",
+            new[] { new { EventNumber = 1, Distance = 100, Stroke = "Freestyle", RecordTimes = Array.Empty<object>() } });
+        Assert.Equal(HttpStatusCode.OK, upload.StatusCode);
+        Assert.Equal(100, Assert.Single(await hub.InvokeAsync<List<SwimEvent>>("GetSwimEventsForSessionAsync", session.Id, Array.Empty<string>())).Distance);
+    }
+
+    /// <summary>
+    /// The pace clock program turns the pace clock on when it connects, so the first group of a
+    /// workout is added while the server polls the groups' state.
+    /// </summary>
+    [Fact]
+    public async Task A_first_group_added_to_a_loaded_empty_workout_is_started_and_stopped()
+    {
+        await using var hub = await server.ConnectAsync();
+        PaceClockGroupStatus? status = null;
+        hub.On<PaceClockWorkoutStatus>("PaceClockWorkoutStatusChanged", workout => status = workout.GroupStatus.FirstOrDefault() ?? status);
+        Assert.True(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(true)));
+        var workoutId = await hub.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", new PaceClockCreateNewWorkoutRequest("Evening", new DateTime(2026, 3, 2)));
+        await hub.InvokeAsync("PaceClockLoadWorkoutAsync", new PaceClockLoadWorkoutRequest(workoutId, true));
+        var group = await hub.InvokeAsync<int>("PaceClockAddGroupAsync", new PaceClockAddGroupRequest(workoutId, new PaceClockWorkoutGroup
+        {
+            Description = "First", LaneNumbersString = "1", Sets = [new PaceClockSet { RepCount = 2, SetTime = S(30) }]
+        })).WaitAsync(Wait);
+
+        await hub.InvokeAsync("PaceClockStartGroupsAsync", new PaceClockStartGroupsRequest([group]));
+        await Eventually(() => status?.GroupId == group && status.WorkoutGroupState == PaceClockWorkoutGroupState.Running, "running");
+        await hub.InvokeAsync("PaceClockStopGroupsAsync", new PaceClockStopGroupsRequest([group]));
+        await Eventually(() => status?.WorkoutGroupState == PaceClockWorkoutGroupState.Stopped, "stopped");
+        Assert.False(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(false)));
     }
 }

@@ -9,11 +9,11 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
     public static partial class StringHelpers
     {
         /// <summary>
-        /// Two upper-case hex digits per byte, in order: { 0x0A, 0xFF } gives "0AFF".
+        /// Two upper-case hex digits per byte, in order: { 0x0A, 0xFF } gives "0AFF"; null gives "".
         /// </summary>
         public static string ToHexString(this IEnumerable<byte> bytes)
         {
-            return string.Concat(bytes.Select(b => b.ToString("X2")));
+            return string.Concat(bytes?.Select(b => b.ToString("X2")) ?? []);
         }
 
         /// <summary>
