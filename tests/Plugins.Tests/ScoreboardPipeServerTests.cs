@@ -19,6 +19,9 @@ namespace Plugins.Tests
     /// 040's scoreboard pipe server (behind the MelteNix Connector's key gate): a client activates a
     /// pool of a timer and gets its running time, heat and lanes, read from the aquatic input.
     /// </summary>
+    // Mono can fail ("Method has zero rva") when two threads first call protobuf-net at once,
+    // so the two pipe test classes run one after the other.
+    [Collection("protobuf pipes")]
     public class ScoreboardPipeServerTests
     {
         [Fact]

@@ -13,6 +13,7 @@ namespace Plugins.Tests
     /// 040's virtual meet pipe server (behind the MelteNix Connector's key gate): what the virtual
     /// meet client sends lands in the store the SCBD_SW_* items are read from.
     /// </summary>
+    [Collection("protobuf pipes")]
     public class VirtualMeetPipeServerTests
     {
         [Fact]
