@@ -59,6 +59,30 @@ namespace LanviTia.Gen7.Diving.Common.Helpers
             return string.Join(" ", parts.FindAll(p => !string.IsNullOrWhiteSpace(p)));
         }
 
+        /// <summary>The age group of an event or sub-event, as SubEvent.AgeGroupString describes it.</summary>
+        public static string FormatAgeGroup(string customAgeGroupString, int? lowerAge, int? upperAge)
+        {
+            if(!string.IsNullOrWhiteSpace(customAgeGroupString))
+            {
+                return customAgeGroupString;
+            }
+
+            if (lowerAge == null && upperAge == null)
+            {
+                return string.Empty;
+            }
+
+            if (lowerAge == null)
+            {
+                return $"{upperAge} {Resources.And} {Resources.Under}";
+            }
+            if (upperAge == null)
+            {
+                return $"{lowerAge} {Resources.And} {Resources.Over}";
+            }
+            return $"{lowerAge} - {upperAge}";
+        }
+
         private static string GenderString(Gender gender, CultureInfo culture) => gender switch
         {
             Gender.Womens => Resources.ResourceManager.GetString(nameof(Resources.Womens), culture),

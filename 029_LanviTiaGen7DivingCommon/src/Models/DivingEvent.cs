@@ -279,29 +279,7 @@ namespace LanviTia.Gen7.Diving.Common.Models
         [EntityExclusion]
         public IEnumerable<Judge> PanelBJudges => PanelJudges.Where(j => j.Panel == "B").OrderBy(j => j.Number);
 
-        public string AgeGroupString
-        {
-            get
-            {
-                if (!string.IsNullOrWhiteSpace(CustomAgeGroupString))
-                {
-                    return CustomAgeGroupString;
-                }
-                if (LowerAge == null && UpperAge == null)
-                {
-                    return string.Empty;
-                }
-                if (LowerAge == null)
-                {
-                    return $"{UpperAge} {Resources.And} {Resources.Under}";
-                }
-                if (UpperAge == null)
-                {
-                    return $"{LowerAge} {Resources.And} {Resources.Over}";
-                }
-                return $"{LowerAge} - {UpperAge}";
-            }
-        }
+        public string AgeGroupString => DivingEventFormatter.FormatAgeGroup(CustomAgeGroupString, LowerAge, UpperAge);
 
         public int SubEventCount => SubEvents.Count;
 

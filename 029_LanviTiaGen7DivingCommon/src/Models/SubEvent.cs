@@ -128,31 +128,7 @@ namespace LanviTia.Gen7.Diving.Common.Models
         /// age gives e.g. "14 And Under"; only the lower gives "12 And Over"; both give "12 - 14".
         /// The words come from resources.
         /// </summary>
-        public string AgeGroupString
-        {
-            get
-            {
-                if(!string.IsNullOrWhiteSpace(CustomAgeGroupString))
-                {
-                    return CustomAgeGroupString;
-                }
-
-                if (LowerAge == null && UpperAge == null)
-                {
-                    return string.Empty;
-                }
-
-                if (LowerAge == null)
-                {
-                    return $"{UpperAge} {Resources.And} {Resources.Under}";
-                }
-                if (UpperAge == null)
-                {
-                    return $"{LowerAge} {Resources.And} {Resources.Over}";
-                }
-                return $"{LowerAge} - {UpperAge}";
-            }
-        }
+        public string AgeGroupString => DivingEventFormatter.FormatAgeGroup(CustomAgeGroupString, LowerAge, UpperAge);
 
         public string Tag
         {
