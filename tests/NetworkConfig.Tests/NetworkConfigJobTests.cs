@@ -119,6 +119,30 @@ public sealed class NetworkConfigJobTests : IDisposable
         Assert.Equal(answered, Record.Exception(() => Read(peer, 6)) == null);
     }
 
+    /// <summary>
+    /// A device on a link of its own sends a "backplane type: serial" reply (02 01 01 02, frame id 0,
+    /// checksum 0x38, payload XORed with 0x3C) that no request waits for, as the timer does when it
+    /// answers a resent request twice; then it acks and answers the client's next request with it.
+    /// </summary>
+    [Fact]
+    public async Task Reply_that_no_request_waits_for_is_dropped()
+    {
+        using var link = new PtyPair();
+        var client = _timer.Client(link.B);
+        using var device = new SerialPort(link.A, 115200, Parity.None, 8, StopBits.One) { ReadTimeout = 1000 };
+        device.Open();
+        var reply = new byte[] { 0xFF, 0x04, 0x38, 0x00, 0x01, 0x2D, 0x3E, 0x3D, 0x3D, 0x3E };
+
+        device.Write(reply, 0, reply.Length);
+        await Task.Delay(200);
+        var backplane = client.GetBackplaneType();
+        var frameId = (byte)(Read(device, 9)[3] | 0x10);
+        device.Write(new byte[] { 0xFF, 0x00, (byte)(0x2E + frameId), frameId, 0x01, 0x2D }, 0, 6);
+        device.Write(reply, 0, reply.Length);
+
+        Assert.Equal(BackplaneType.Serial, await backplane);
+    }
+
     private static byte[] Read(SerialPort port, int count)
     {
         var data = new byte[count];

@@ -170,8 +170,14 @@ public class ClientSideSerialInterface : SerialInterfaceBase
                     else
                     {
                         // Any other reply of type 1 or 2 is taken as the answer to a waiting
-                        // request and marks it received for the polling loop.
+                        // request and marks it received for the polling loop. A repeat reply to a
+                        // request that was resent before its ack came back finds none and is dropped.
                         var sent = GetTransmittedMessageForResponse(message);
+                        if (sent == null)
+                        {
+                            break;
+                        }
+
                         sent.ReceivedData = message.ToList();
                         sent.ResponseReceived = true;
                     }
