@@ -129,15 +129,17 @@ namespace LanviTia.CommonData.Helpers
                 {
                     valueStr = tmDivided[0] + "." + tmDivided[1].PadRight(resolutionCountAfterDecimal, '0');
                 }
-                else if (tmDivided[1].Length > resolutionCountAfterDecimal)
+                else if (tmDivided[1].Length > resolutionCountAfterDecimal || resolutionCountAfterDecimal == 0)
                 {
-                    valueStr = tmDivided[0] + "." + tmDivided[1].Substring(0, resolutionCountAfterDecimal);
+                    valueStr = resolutionCountAfterDecimal > 0
+                        ? tmDivided[0] + "." + tmDivided[1].Substring(0, resolutionCountAfterDecimal)
+                        : tmDivided[0];
                 }
             }
 
-            while (valueStr.Length < requiredLength)
+            while (valueStr.TrimStart('-').Length < requiredLength)
             {
-                valueStr = valueStr.Insert(0, "0");
+                valueStr = valueStr.Insert(valueStr.StartsWith("-", StringComparison.Ordinal) ? 1 : 0, "0");
             }
 
             // A bare digit run takes its last digits as the fraction: "12345" at Hundredths
@@ -149,9 +151,9 @@ namespace LanviTia.CommonData.Helpers
 
             // The colon goes before the two-digit seconds, counting from the end past the fraction
             // and the point.
-            if (!valueStr.Contains(":") && resolutionCountAfterDecimal > 0)
+            if (!valueStr.Contains(":"))
             {
-                valueStr = valueStr.InsertFromEnd(resolutionCountAfterDecimal + 3, ":");
+                valueStr = valueStr.InsertFromEnd(resolutionCountAfterDecimal > 0 ? resolutionCountAfterDecimal + 3 : 2, ":");
             }
 
             // The negative formats include the literal minus sign, and AssumeNegative applies the
