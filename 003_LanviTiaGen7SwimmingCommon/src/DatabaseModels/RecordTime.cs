@@ -101,10 +101,16 @@ namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
         }
 
         /// <summary>
-        /// Clone is shallow. The copy carries the same SwimEvent reference and whatever handlers
-        /// were attached to the original.
+        /// Clone is shallow. The copy carries the same SwimEvent reference and whatever other handlers
+        /// were attached to the original; its own sync handler acts on the copy.
         /// </summary>
-        public RecordTime Clone() { return (RecordTime) MemberwiseClone(); }
+        public RecordTime Clone()
+        {
+            var clone = (RecordTime) MemberwiseClone();
+            clone.PropertyChanged -= OnPropertyChanged;
+            clone.PropertyChanged += clone.OnPropertyChanged;
+            return clone;
+        }
 
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -120,9 +126,15 @@ namespace LanviTia.Gen7.Swimming.Common.DatabaseModels
                 // Code branch does not fire again and loop. They must be switched back on
                 // afterwards, or later edits go silent.
                 PropertyChangeNotificationEnabled = false;
-                // If DisplayCode is null, Replace throws, so DisplayCode must not be set to null.
-                Code = DisplayCode.Replace($" - {Resources.Hidden}", string.Empty);
-                PropertyChangeNotificationEnabled = true;
+                try
+                {
+                    // A null DisplayCode gives a null Code.
+                    Code = DisplayCode?.Replace($" - {Resources.Hidden}", string.Empty);
+                }
+                finally
+                {
+                    PropertyChangeNotificationEnabled = true;
+                }
             }
         }
 
