@@ -221,10 +221,26 @@ public class EventDescription : ModelBase, IFormattable
     #region Methods
 
     /// <summary>
-    /// Shallow copy: the shared PropertyChanged delegate list is copied too, so handlers subscribed
-    /// to the source also receive the clone's notifications.
+    /// Copies the event fields into a new instance with its own PropertyChanged subscribers.
     /// </summary>
-    public EventDescription Clone() => (EventDescription)MemberwiseClone();
+    public EventDescription Clone() => new()
+    {
+        _customAgeGroupString = _customAgeGroupString,
+        _customGender = _customGender,
+        _customRound = _customRound,
+        _customString = _customString,
+        _customStroke = _customStroke,
+        _distance = _distance,
+        _gender = _gender,
+        _isCustom = _isCustom,
+        _isRelay = _isRelay,
+        _lowerAge = _lowerAge,
+        _numberOfRelaySwimmers = _numberOfRelaySwimmers,
+        _poolLength = _poolLength,
+        _poolUnit = _poolUnit,
+        _stroke = _stroke,
+        _upperAge = _upperAge
+    };
 
     /// <summary>
     /// Only fields used in the display text raise DisplayName; custom strings, IsCustom and
