@@ -84,8 +84,8 @@ namespace LanviTia.Gen7.Swimming.Common.OtherModels
             // Each raw count is 2500 ticks (250 µs): raw 0x10 = 16 gives 40,000 ticks = 4 ms. The
             // result is then cut down to whole tenths of a second.
             rli.TimeStamp = TimeSpan.FromTicks(TimeHelpers.Truncate(rawTicks * 2500L, TimingResolution.Tenths));
-            Enum.TryParse(match.Groups[nameof(End)].Value, out rli._end);
-            Enum.TryParse(match.Groups[nameof(EventType)].Value, out rli._eventType);
+            Enum.TryParse(match.Groups[nameof(End)].Value, true, out rli._end);
+            Enum.TryParse(match.Groups[nameof(EventType)].Value, true, out rli._eventType);
             // Case-sensitive compare: only upper-case "C" means closed, so a lower-case "c"
             // accepted by the regex reads as open.
             rli.IsClosed = match.Groups["IsClosed"].Value == "C";
