@@ -47,7 +47,7 @@ namespace LanviTia.Gen7.Swimming.Common.SemVer
 
         /// <summary>
         /// Json.NET builds instances through this constructor. Prerelease and build are not set by
-        /// it and stay null.
+        /// it; Json.NET fills them in afterwards through their properties.
         /// </summary>
         [JsonConstructor]
         public SemanticVersion(int majorVersion, int minorVersion, int patchVersion)
@@ -57,6 +57,7 @@ namespace LanviTia.Gen7.Swimming.Common.SemVer
             PatchVersion = patchVersion;
         }
 
+        [JsonProperty]
         public string BuildVersion { get; private set; }
 
         public int MajorVersion { get; private set; }
@@ -65,6 +66,7 @@ namespace LanviTia.Gen7.Swimming.Common.SemVer
 
         public int PatchVersion { get; private set; }
 
+        [JsonProperty]
         public string PrereleaseVersion { get; private set; }
         
         /// <summary>
@@ -376,7 +378,7 @@ namespace LanviTia.Gen7.Swimming.Common.SemVer
 
         public static implicit operator SemanticVersion(Version v)
         {
-            return v == null ? null : new SemanticVersion(v.ToString(3));
+            return v == null ? null : new SemanticVersion(v.Major, v.Minor, v.Build < 0 ? 0 : v.Build);
         }
 
         /// <summary>
