@@ -88,7 +88,7 @@ Mens,800R,Freestyle=21.54;44.83;1:09.02;1:32.84;1:54.64;2:18.70;2:42.94;3:07.16;
 						// relay in a 25 pool with far-end splits, 8 / 4 = 2 gives exchanges after
 						// splits 2, 4 and 6. For a 400 relay without far-end splits, 16 / 8 = 2
 						// gives the same splits, which are lengths 4, 8 and 12.
-						IList<int> exchangeLengths = RelayExchangeLengths(distance, poolLength, splitsFarEnd);
+						IList<int> exchangeLengths = RelayExchangeLengths(distance, poolLength, needsFarEnd && splitsFarEnd);
 						if (needsFarEnd && splitsFarEnd) {
 							SplitTime previousSplit = null;
 							for (int splitIndex = 0; splitIndex < splitsCount; splitIndex++) {
@@ -124,7 +124,7 @@ Mens,800R,Freestyle=21.54;44.83;1:09.02;1:32.84;1:54.64;2:18.70;2:42.94;3:07.16;
 							for (int splitIndex = 0; splitIndex < splitsCount; splitIndex++) {
 								// Each split here covers two lengths, so the length number is
 								// doubled, for example 2, 4, 6 and 8.
-								var split = new SplitTime {Length = (splitIndex + 1) * 2, PadTime = GetRandomTimeSpan(splitsForEvent[splitIndex], 2000, 0)};
+								var split = new SplitTime {Length = (splitIndex + 1) * 2, PadTime = GetRandomTimeSpan(splitsForEvent[splitsFarEnd ? splitIndex * 2 + 1 : splitIndex], 2000, 0)};
 								split.OriginalPadTime = split.PadTime;
 								split.Lane = lane;
 								split.End = TimingEventEnd.North;
