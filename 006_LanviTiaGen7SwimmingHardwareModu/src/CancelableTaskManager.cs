@@ -23,9 +23,9 @@ public class CancelableTaskManager
         _tokenSource.Cancel();
 
         _tokenSource = new CancellationTokenSource();
-        _task = Task.Run(() =>
+        _task = Task.Run(async () =>
             {
-                try { func.Invoke(_tokenSource.Token); }
+                try { await func.Invoke(_tokenSource.Token); }
                 catch (OperationCanceledException) { logger?.LogInformation("Previous Task Canceled"); }
             }, 
             _tokenSource.Token);
