@@ -910,6 +910,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                             newState = GetNewState(obj.GetValue(), threshold.GetValueOrDefault());
                             ac = true;
                             src.SetInputState(evtType, newState);
+                            src.SetValue(evtType, obj.GetValue());
                         }
                     }
                 }
@@ -1048,7 +1049,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                         }
                     }
 
-                    foreach (var map in s1Map.Where(m => m.LaneNumber == 0))
+                    foreach (var map in s1Map.Where(m => m.LaneNumber == 0 && _nearEndItems[courseId].All(i => i.NodeAddress != m.Address)))
                     {
                         {
                             _nearEndItems[courseId].Add(new AdcLaneRecord
@@ -1064,7 +1065,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                         _farEndItems[courseId][map.LaneNumber].NodeAddress = map.Address;
                     }
 
-                    foreach (var map in s2Map.Where(m => m.LaneNumber == 0))
+                    foreach (var map in s2Map.Where(m => m.LaneNumber == 0 && _farEndItems[courseId].All(i => i.NodeAddress != m.Address)))
                     {
                         _farEndItems[courseId].Add(new AdcLaneRecord
                         {
@@ -1081,8 +1082,11 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
                         ? s1Map.FirstOrDefault(n => n.LaneNumber == laneNumber.Value)
                         : s2Map.FirstOrDefault(n => n.LaneNumber == laneNumber.Value);
 
-                    await _timingControllerInterface.StartAllAdcStreamsSerial(0, target!.Address);
-                    await Task.Delay(100);
+                    if (target != null)
+                    {
+                        await _timingControllerInterface.StartAllAdcStreamsSerial(0, target.Address);
+                        await Task.Delay(100);
+                    }
                 }
                 else
                 {
