@@ -41,9 +41,8 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
             var newPayload = new byte[Payload.Length];
             Payload.CopyTo(newPayload, 0);
 
-            // The copy is built from the command only, so CourseNumber goes back to 8 and any
-            // changed DeviceId to 0x0121.
-            return new ScoreboardInterfaceMessage(_cmd, newPayload);
+            // The copy keeps the command, CourseNumber and DeviceId of this message.
+            return new ScoreboardInterfaceMessage(_cmd, newPayload) { CourseNumber = CourseNumber, DeviceId = DeviceId };
         }
 
         /// <summary>
