@@ -11,14 +11,22 @@ public class MeetManagementApiNotificationService : IMeetManagementApiNotificati
 {
     private static readonly TimeSpan PurgeInterval = TimeSpan.FromMinutes(5);
     private ConcurrentQueue<InternalServerRequest> Requests { get; } = new();
+    private readonly object RequestsLock = new();
 
     public IEnumerable<ServerRequest> DequeueRequests()
     {
         // Lazy: nothing is removed until the caller enumerates.
-        while (!Requests.IsEmpty)
+        while (TryDequeueRequest(out InternalServerRequest? request))
         {
-            Requests.TryDequeue(out InternalServerRequest? request);
             yield return request!.Request;
+        }
+    }
+
+    private bool TryDequeueRequest(out InternalServerRequest? request)
+    {
+        lock (RequestsLock)
+        {
+            return Requests.TryDequeue(out request);
         }
     }
 
@@ -55,9 +63,12 @@ public class MeetManagementApiNotificationService : IMeetManagementApiNotificati
         // Removes every request stamped at or before this timer's own time stamp, so a single
         // firing also clears older entries whose timers have not yet run. Stops at the first newer
         // request, relying on insertion order matching time order.
-        while (Requests.TryPeek(out InternalServerRequest? oldestRequest) && oldestRequest.TimeStamp <= timeStamp)
+        lock (RequestsLock)
         {
-            Requests.TryDequeue(out _);
+            while (Requests.TryPeek(out InternalServerRequest? oldestRequest) && oldestRequest.TimeStamp <= timeStamp)
+            {
+                Requests.TryDequeue(out _);
+            }
         }
     }
 
