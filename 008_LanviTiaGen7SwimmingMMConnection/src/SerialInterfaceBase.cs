@@ -36,6 +36,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             Logger = logger;
             _sentMessages = new SentMessage[16];
             _sendAckTimer = new Timer(SendAckTimerOnElapsed, null, 100, 100);
+            _receiveTimeoutTimer = new Timer(TimerOnElapsed, null, 10, 10);
 
             OutboxEmptySignal = new AsyncAutoResetEvent();
 
@@ -585,6 +586,11 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                         token.ThrowIfCancellationRequested();
                     await OutboxEmptySignal.WaitAsync(token);
                     var fid = SendMessage(packet, packet.AckRequested);
+                    while (fid == -1)
+                    {
+                        await OutboxEmptySignal.WaitAsync(token);
+                        fid = SendMessage(packet, packet.AckRequested);
+                    }
                     // SendMessage returns -1 while slot 1 is still waiting for an ack, and 0 when
                     // no ack was requested.
                     packet.FrameId = fid; //will be non-zero if AckRequested
