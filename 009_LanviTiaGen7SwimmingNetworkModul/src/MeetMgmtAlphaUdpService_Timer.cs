@@ -171,7 +171,14 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 foreach (var (clientId, courseId) in activeSessions)
                 {
                     UpdateStartListInfo updateStartListInfo = new UpdateStartListInfo(courseId, convertedStartList);
-                    context.UpdateStartListAsync(updateStartListInfo);
+                    try
+                    {
+                        context.UpdateStartListAsync(updateStartListInfo).GetAwaiter().GetResult();
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.LogError(ex, @"SaveStartList: ERROR " + ex.Message);
+                    }
                 }
             }
         }
