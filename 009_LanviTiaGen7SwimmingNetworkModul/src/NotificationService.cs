@@ -540,8 +540,15 @@ public sealed class NotificationService : IClientFunctions
     /// background thread never waits for SignalR delivery. Because of that, sends for two events
     /// can overlap and are not guaranteed to reach clients in publish order.
     /// </summary>
-    private static async void InvokeMethodAsync(Task task)
+    private async void InvokeMethodAsync(Task task)
     {
-        await task;
+        try
+        {
+            await task;
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(ex, "Hub S->C send failed");
+        }
     }
 }
