@@ -486,18 +486,16 @@ public class TimerSwimmingFunctionsService : ITimerSwimmingFunctions
         if( !Directory.Exists( dir ) )
             return null;
 
-        // The course number in this traced pattern is not part of the search. The file search
-        // below matches on race number alone, so logs from other courses in the same session
-        // folder can match.
+        // The file search below uses this traced pattern, matching on course and race number.
         _logger.LogTraceWithCallerName( @$"{{0}}: {dir} *Course_{ServerCourseController.CourseId}*Race_{request.RaceNumber}.zip" );
 
         // When several files match, only the first one returned is streamed.
-        var file = Directory.GetFiles( dir, $@"*Race_{request.RaceNumber}.zip" );
+        var file = Directory.GetFiles( dir, $@"*Course_{ServerCourseController.CourseId}*Race_{request.RaceNumber}.zip" );
 
         if( file.Any() )
             return AsyncEnumerableHelpers.StreamFileAsAsyncEnumerable( file[ 0 ], LogChunkSize, ct );
 
-        file = Directory.GetFiles( dir, $@"*Race_{request.RaceNumber}.log" );
+        file = Directory.GetFiles( dir, $@"*Course_{ServerCourseController.CourseId}*Race_{request.RaceNumber}.log" );
 
         if( !file.Any() )
             return null;
