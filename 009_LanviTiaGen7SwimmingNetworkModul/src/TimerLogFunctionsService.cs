@@ -149,6 +149,8 @@ public class TimerLogFunctionsService : ITimerLogFunctions
         catch (Exception)
         {
             //This call throws if the folder doesn't exist.
+            if (File.Exists(tempFilePath))
+                File.Delete(tempFilePath);
         }
     }
 
@@ -356,9 +358,12 @@ try
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
             //This call throws if the folder doesn't exist.
+            _logger.LogError(ex, "Zipping logs failed");
+            if (File.Exists(tempFilePath))
+                File.Delete(tempFilePath);
         }
     }
 }
