@@ -538,10 +538,11 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                 processStartInfo = new ProcessStartInfo("/usr/bin/hcitool") {Arguments = "lescan --duplicates", RedirectStandardOutput = true, UseShellExecute = false};
                 process = Process.Start(processStartInfo);
+                var outputTask = process.StandardOutput.ReadToEndAsync();
                 await Task.Delay(10000);
                 await Trdx.GetCommandOutput("/usr/bin/pkill", "--signal SIGINT hcitool");
                 await process.WaitForExitAsync();
-                output = await process.StandardOutput.ReadToEndAsync();
+                output = await outputTask;
                 _logger.LogInformation("hcitool interrupted");
                 process.Close();
                 _logger.LogInformation($"BT: \r\n{output}");
@@ -629,7 +630,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 await Trdx.I2CSet(Trdx.GasGaugeChipBus, 0b_0110_0100, 0b_0000_0011, 0b_1010_1010);
                 var hiRead = await Trdx.I2CReadByte(Trdx.GasGaugeChipBus, 0b_0110_0100, 0b_0000_0010);
                 var loRead = await Trdx.I2CReadByte(Trdx.GasGaugeChipBus, 0b_0110_0100, 0b_0000_0011);
-                if (hiRead != 0b_0101_0101 && loRead != 0b_1010_1010)
+                if (hiRead != 0b_0101_0101 || loRead != 0b_1010_1010)
                 {
                     return 0b_0000_0010_0000;
                 }
@@ -637,7 +638,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 await Trdx.SetGpioValue(38, false);
                 hiRead = await Trdx.I2CReadByte(Trdx.GasGaugeChipBus, 0b_0110_0100, 0b_0000_0010);
                 loRead = await Trdx.I2CReadByte(Trdx.GasGaugeChipBus, 0b_0110_0100, 0b_0000_0011);
-                if (hiRead != 0b_1111_1111 && loRead != 0b_1111_1111)
+                if (hiRead != 0b_1111_1111 || loRead != 0b_1111_1111)
                 {
                     return 0b_0000_0010_0000;
                 }
