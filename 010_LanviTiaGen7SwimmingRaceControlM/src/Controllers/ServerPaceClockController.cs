@@ -84,7 +84,7 @@ public class ServerPaceClockController : IServerPaceClockController
 
                 // Send bytes to load new groups
                 _awaitingGroupStatus = true;
-                while (_awaitingGroupStatus)
+                while (_awaitingGroupStatus && Enabled)
                 {
                     await Task.Delay(15);
                 }
@@ -175,6 +175,10 @@ public class ServerPaceClockController : IServerPaceClockController
                 throw new RecordNotFoundException(nameof(PaceClockWorkoutGroup));
             }
             await repo.RemoveAsync(group);
+            if (currentGroup == null)
+            {
+                return;
+            }
 
             // The workout is reloaded from storage, so CurrentWorkout no longer holds the removed
             // group after this point.
@@ -498,7 +502,7 @@ public class ServerPaceClockController : IServerPaceClockController
 
                 // Send bytes to load new groups
                 _awaitingGroupStatus = true;
-                while (_awaitingGroupStatus)
+                while (_awaitingGroupStatus && Enabled)
                 {
                     await Task.Delay(15);
                 }
@@ -759,14 +763,14 @@ public class ServerPaceClockController : IServerPaceClockController
         }
 
         var groupNumber = obj[1];
-        // The scoreboard's group number is one-based and is used as a list position, which relies
-        // on CurrentGroupNumber matching the order of Groups as loaded.
-        if (groupNumber == 0 || CurrentWorkout?.Groups == null || CurrentWorkout.Groups.Count <= groupNumber - 1)
+        // The scoreboard's group number is one-based and is matched against the CurrentGroupNumber
+        // of the loaded groups.
+        if (groupNumber == 0 || CurrentWorkout?.Groups == null)
         {
             return;
         }
 
-        var group = CurrentWorkout.Groups[groupNumber - 1];
+        var group = CurrentWorkout.Groups.FirstOrDefault(g => g?.CurrentGroupNumber == groupNumber);
         if (group == null)
         {
             return;
@@ -795,7 +799,7 @@ public class ServerPaceClockController : IServerPaceClockController
 
     /// <summary>
     /// Being async void, this runs as an event callback; an exception from the scoreboard call is
-    /// not returned to the publisher.
+    /// logged here and not returned to the publisher.
     /// </summary>
     private async void OnRequestNextSetEvent((int, int) obj)
     {
@@ -808,16 +812,24 @@ public class ServerPaceClockController : IServerPaceClockController
             return;
         }
 
-        if (groupNumber > 0 && CurrentWorkout.Groups.Count > groupNumber - 1)
+        var group = CurrentWorkout.Groups.FirstOrDefault(g => g?.CurrentGroupNumber == groupNumber);
+        if (groupNumber > 0 && group != null)
         {
-            var group = CurrentWorkout.Groups[groupNumber - 1];
             for (var i = 0; i < group.Sets.Count; i++)
             {
                 // The last set has no successor, so a request while it runs loads nothing and
                 // leaves both ids unchanged.
                 if (group.Sets[i].Id == currentSetId && i != group.Sets.Count - 1)
                 {
-                    await _scoreboardController.PaceClockLoadNextSet((byte)groupNumber, group.Sets[i + 1]);
+                    try
+                    {
+                        await _scoreboardController.PaceClockLoadNextSet((byte)groupNumber, group.Sets[i + 1]);
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.LogError(ex, $"PC: {nameof(OnRequestNextSetEvent)} failed for group {groupNumber}");
+                        return;
+                    }
                     // The set that was queued as next becomes current, and the set just sent
                     // becomes the new next.
                     group.CurrentSetId = group.NextSetId;
@@ -868,7 +880,14 @@ public class ServerPaceClockController : IServerPaceClockController
             return;
         }
 
-        await Task.WhenAll(CurrentWorkout.Groups.Where(g => g != null)
-            .Select(g => _scoreboardController.PaceClockRequestGroupState(g.CurrentGroupNumber)));
+        try
+        {
+            await Task.WhenAll(CurrentWorkout.Groups.Where(g => g != null)
+                .Select(g => _scoreboardController.PaceClockRequestGroupState(g.CurrentGroupNumber)));
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError(ex, $"PC: {nameof(UpdateTimerCallback)} group state request failed");
+        }
     }
 }
