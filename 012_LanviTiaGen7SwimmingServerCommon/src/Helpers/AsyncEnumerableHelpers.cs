@@ -65,9 +65,9 @@ public static class AsyncEnumerableHelpers {
                     ? CryptoService.EncryptArray(buffer.Take(bytesRead).ToArray())
                     : (IEnumerable<byte>)buffer.Take(bytesRead);
 
-                // The total is Length / bufferSize + 1, so 10000 bytes with 4096 per block reports
+                // The total is Length / bufferSize rounded up, so 10000 bytes with 4096 per block reports
                 // 3, with indices 0 to 2.
-                yield return new DataPacket(iteration, fsSource.Length / bufferSize + 1,
+                yield return new DataPacket(iteration, (fsSource.Length + bufferSize - 1) / bufferSize,
                     enumerable);
                 iteration++;
             }
