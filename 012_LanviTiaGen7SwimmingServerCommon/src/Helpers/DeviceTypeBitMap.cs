@@ -46,6 +46,8 @@ public class DeviceTypeBitMap {
 
         if (backplaneType == BackplaneType.Legacy)
             backplane._bitmap |= LegacyBackplane;
+        else if (backplaneType == BackplaneType.Serial)
+            backplane._bitmap |= SerialBackplane;
     }
 
     /// <summary>
