@@ -75,7 +75,7 @@ public static class Trdx
 
     #region Methods
 
-    private static async Task ExportGpioScripts()
+    private static void ExportGpioScripts()
     {
         if (!RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
         {
@@ -86,16 +86,24 @@ public static class Trdx
         // Set script arguments are $1 the value, $2 the pin number and $3 the sysfs file, such as
         // value or direction.
         builder.Append("echo $1 > /sys/class/gpio/gpio$2/$3");
-        await File.WriteAllTextAsync(SetGpioScriptPath, builder.ToString());
+        WriteNewFile(SetGpioScriptPath, builder.ToString());
 
         builder = new StringBuilder("#!/bin/bash\n");
         builder.Append("cat /sys/class/gpio/gpio$1/value");
-        await File.WriteAllTextAsync(GetGpioScriptPath, builder.ToString());
+        WriteNewFile(GetGpioScriptPath, builder.ToString());
 
         // Executable permission is needed because the scripts are started directly as FileName,
         // not through bash.
-        await GetCommandOutput("/bin/chmod", $"a+x {SetGpioScriptPath}");
-        await GetCommandOutput("/bin/chmod", $"a+x {GetGpioScriptPath}");
+        GetCommandOutput("/bin/chmod", $"a+x {SetGpioScriptPath}").Wait();
+        GetCommandOutput("/bin/chmod", $"a+x {GetGpioScriptPath}").Wait();
+    }
+
+    private static void WriteNewFile(string path, string text)
+    {
+        File.Delete(path);
+        using var stream = new FileStream(path, FileMode.CreateNew, FileAccess.Write);
+        using var writer = new StreamWriter(stream);
+        writer.Write(text);
     }
 
     /// <summary>
