@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Security;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
@@ -365,6 +366,7 @@ public abstract class AppBase<TSplashScreen,TShellWindow> : PrismApplication, IS
         chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
         chain.ChainPolicy.RevocationFlag = X509RevocationFlag.ExcludeRoot;
         chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
+        chain.ChainPolicy.ApplicationPolicy.Add(new Oid("1.3.6.1.5.5.7.3.1")); // server authentication
         // Trust comes only from the custom store holding our own root, not from the machine's root
         // store, so a server passes only when it chains to that same root.
         chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
