@@ -187,12 +187,19 @@ public abstract class MainViewModelBase : ModelBase, INavigationAware
 	/// </summary>
 	protected virtual async void OnDisconnectedEvent(ConnectionStateInfo info)
 	{
-		_commandService.ShowBlockingMessage.Execute(Common.Properties.Resources.Loading);
+		try
+		{
+			_commandService.ShowBlockingMessage.Execute(Common.Properties.Resources.Loading);
 
-		_connectionLostViewModel?.CloseWindow();
-		_connectionLostViewModel = null;
+			_connectionLostViewModel?.CloseWindow();
+			_connectionLostViewModel = null;
 
-		await SelectServerAndConnect(true);
+			await SelectServerAndConnect(true);
+		}
+		catch (Exception ex)
+		{
+			Logger.LogErrorWithCallerName(ex, "{0}|", nameof(OnDisconnectedEvent));
+		}
 	}
 
 	protected virtual async void OnReconnectedEvent(ConnectionStateInfo info)
@@ -254,12 +261,24 @@ public abstract class MainViewModelBase : ModelBase, INavigationAware
 				FirstTime = false;
 				// Started without awaiting, so the consent callback returns before scanning
 				// finishes.
-				_ = SelectServerAndConnect(false);
+				_ = SelectServerAndConnectLogged(false);
 			}
 		}
 		else
 		{
 			Application.Current.Shutdown();
+		}
+	}
+
+	private async Task SelectServerAndConnectLogged(bool fromFailure)
+	{
+		try
+		{
+			await SelectServerAndConnect(fromFailure);
+		}
+		catch (Exception ex)
+		{
+			Logger.LogErrorWithCallerName(ex, "{0}|", nameof(SelectServerAndConnect));
 		}
 	}
 
@@ -286,7 +305,7 @@ public abstract class MainViewModelBase : ModelBase, INavigationAware
 					// If the dialog was confirmed but the client still is not connected, the
 					// selection is shown again. The FromFailure value from the dialog is carried
 					// over, and the original cancellation token is not.
-					_ = SelectServerAndConnect(results.FromFailure);
+					await SelectServerAndConnect(results.FromFailure);
 				}
 			}
 			else
