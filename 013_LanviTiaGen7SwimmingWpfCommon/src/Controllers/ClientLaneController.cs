@@ -824,12 +824,12 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
         {
             var hasMinusTouch = (_clientRaceController.CurrentHeat?.RaceOptions ?? RaceOptions.None).HasFlag(RaceOptions.AllowMinusTouch);
             // Without the minus-touch race option a plus touch stays allowed until one length
-            // before the end. The second clause has no such condition, so from two short of the
-            // end plus touch is always blocked. Example: with 8 required and minus touch off, 6
-            // completed gives onFinalLap true through the second clause.
+            // before the end. With the option, plus touch is blocked from two short of the
+            // end. Example: with 8 required and minus touch off, 6 completed gives onFinalLap
+            // false.
             var onFinalLap = !hasMinusTouch &&
                              LengthsCompleted >= Lane.LengthsRequired - 1 ||
-                             LengthsCompleted >= Lane.LengthsRequired - 2;
+                             hasMinusTouch && LengthsCompleted >= Lane.LengthsRequired - 2;
             return !Lane.IsTurnedOff && !_clientRaceController.IsReset && !onFinalLap;
         }
 
@@ -1685,6 +1685,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
                 ExhibitionCommand.RaiseCanExecuteChanged();
                 NoShowCommand.RaiseCanExecuteChanged();
                 OpenMinusTouchPopupCommand.RaiseCanExecuteChanged();
+                OpenFinishArmPopupCommand.RaiseCanExecuteChanged();
             });
         }
 
