@@ -35,10 +35,10 @@ public sealed partial class ClientRaceController : ModelBase
 		// the wait; only the await of its result happens while holding it.
 		await _eventHeatSemaphore.WaitAsync()
 			.ConfigureAwait(true);
-		var incomingSwimEvents = await incomingSwimEventsTask;
 
 		try
 		{
+			var incomingSwimEvents = await incomingSwimEventsTask;
 			// Both flags are cleared so the SelectedEvent changes below do not reach the selection
 			// handlers and send SetCurrentEventHeat requests to the server.
 			EventHeatChangeEnabled = false;
@@ -112,7 +112,9 @@ public sealed partial class ClientRaceController : ModelBase
 	private async void OnMeetPropertiesUpdatedEvent(MeetPropertiesChangedEventInfo info)
 	{
 		_logger.LogDebugWithCallerName("{0}", nameof(OnMeetPropertiesUpdatedEvent));
-		var currentSessionId = _containerProvider.Resolve<Session>(ClientConstants.CurrentSession).Id;
+		var currentSessionId = _containerProvider.IsRegistered<Session>(ClientConstants.CurrentSession)
+			? _containerProvider.Resolve<Session>(ClientConstants.CurrentSession).Id
+			: 0;
 		// A session id of 0 means no session is current, so there is no meet data to refresh.
 		if (currentSessionId == 0)
 		{
