@@ -191,7 +191,8 @@ public sealed partial class ClientRaceController : ModelBase
         catch (Exception ex)
         {
             // The exception is logged and rethrown, so the caller still sees the failure.
-            // CanChangeEventOrHeat stays false here, unlike in PreviousHeat.
+            // CanChangeEventOrHeat is re-enabled here, as in PreviousHeat.
+            this.CanChangeEventOrHeat = true;
             this._logger.LogErrorWithCallerName(ex, "{0}|", nameof(this.PreviousEvent));
             throw;
         }
@@ -284,7 +285,7 @@ public sealed partial class ClientRaceController : ModelBase
             }
 
             // Heat numbers of 0 or below are not sent, so stepping back from heat 1 (or heat 2
-            // when skipping two) does nothing. CanChangeEventOrHeat then remains false.
+            // when skipping two) sends nothing and re-enables CanChangeEventOrHeat.
             if (heatNumber > 0)
             {
                 await this.TimerClient
@@ -292,6 +293,10 @@ public sealed partial class ClientRaceController : ModelBase
                                                                                 this.CurrentEvent.Id,
                                                                                 heatNumber))
                           .ConfigureAwait(false);
+            }
+            else
+            {
+                this.CanChangeEventOrHeat = true;
             }
         }
         catch (Exception ex)
