@@ -30,7 +30,7 @@ public sealed partial class ClientRaceController : ModelBase
         {
             // Registration comes before any query so the server treats this client as controlling
             // CourseId.
-            var controlledCourse = await TimerClient.RegisterControlForCourseAsync(new RegisterControlForCourseInfo(CourseId)).ConfigureAwait(false);
+            var controlledCourse = await TimerClient.RegisterControlForCourseAsync(new RegisterControlForCourseInfo(CourseId)).ConfigureAwait(true);
             var currentEventHeat = await TimerClient.GetCurrentEventHeatAsync(new GetCurrentEventHeatInfo(CourseId)).ConfigureAwait(true);
 
             // If there is not a current event, try to act smartly
@@ -160,8 +160,8 @@ public sealed partial class ClientRaceController : ModelBase
             // The server is re-sent the last known session, event and heat, because after a power
             // cycle it may no longer hold them. CurrentEvent and CurrentHeat are assumed non-null
             // whenever CurrentSession is set.
-            await TimerClient.SetCurrentSessionAsync(new SetCurrentSessionInfo(CourseId, CurrentSession.SessionNumber)).ConfigureAwait(true);
-            await TimerClient.SetCurrentEventHeatAsync(new SetCurrentEventHeatInfo(CourseId, CurrentEvent!.EventNumber, CurrentHeat!.HeatNumber)).ConfigureAwait(true);
+            await TimerClient.SetCurrentSessionAsync(new SetCurrentSessionInfo(CourseId, CurrentSession.Id)).ConfigureAwait(true);
+            await TimerClient.SetCurrentEventHeatAsync(new SetCurrentEventHeatInfo(CourseId, CurrentEvent!.Id, CurrentHeat!.HeatNumber)).ConfigureAwait(true);
 
             _logger.LogInformation("Firmware Update Status: Set server to last known M/S/E/H settings");
 
