@@ -204,8 +204,8 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
             // Fetch LaneStatus data from server
             if (currentHeatFromServer.Lanes.Any() && currentHeatFromServer.Status >= RaceStatus.Running)
             {
-                // A null reply from the server keeps the empty status list, so the join below
-                // yields no lanes rather than throwing.
+                // A null reply from the server keeps the empty status list, so the lanes below
+                // take the status fallbacks rather than throwing.
                 currentHeatStatus = await TimerClient.GetRaceLaneStatusesAsync(currentEventFromServer.Id, currentHeatFromServer.Id) ?? currentHeatStatus;
                 _eventInfoForSessionInfo = new SessionInfo { Adjustments = await TimerClient.GetBackupsAsync(CurrentSession.Id, currentHeatFromServer.Id) };
             }
@@ -248,10 +248,9 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
                 StartType = currentHeatFromServer.StartType
             };
             
-            // Inner joins: a lane controller gets updated only when its lane number appears both
-            // in the server heat and in the lane statuses. If the heat isn't running or has no
-            // lanes, the status list stays empty, so no lane is updated. The null-conditional
-            // fallbacks below never fire for joined rows.
+            // A lane controller gets updated only when its lane number appears in the server heat.
+            // Lane statuses are matched where present; if the heat isn't running or has no lanes,
+            // the status list stays empty and the status fallbacks below apply.
             var laneData = LaneControllers
                 .ToList()
                 .Join(
@@ -259,11 +258,11 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Controllers
                     laneController => laneController.Lane.LaneNumber,
                     lane => lane.LaneNumber,
                     (laneController, lane) => (laneController, lane))
-                .Join(
+                .GroupJoin(
                     currentHeatStatus,
                     tuple => tuple.laneController.Lane.LaneNumber,
                     laneStatus => laneStatus.LaneNumber,
-                    (tuple, status) => (tuple.laneController, tuple.lane, status)
+                    (tuple, statuses) => (tuple.laneController, tuple.lane, status: statuses.FirstOrDefault())
                 );
             
             // Lane number -1 is the no-swim lane. It never joins with server lanes, so it is
