@@ -228,11 +228,11 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Helpers {
             // The converter is registered on every path, whether or not the caller passed
             // settings.
             options ??= new JsonSerializerSettings();
-            options.Converters.Add(new SemanticVersionConverter());
 
             // A serializer is built per call from the settings, so settings changed between calls
             // take effect on the next request.
             JsonSerializer serializer = JsonSerializer.Create(options);
+            serializer.Converters.Add(new SemanticVersionConverter());
             return serializer.Deserialize(jsonReader, type);
         }
 
@@ -249,9 +249,9 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Helpers {
             using JsonReader jsonReader = new JsonTextReader(sr);
 
             options ??= new JsonSerializerSettings();
-            options.Converters.Add(new SemanticVersionConverter());
 
             JsonSerializer serializer = JsonSerializer.Create(options);
+            serializer.Converters.Add(new SemanticVersionConverter());
             return serializer.Deserialize<T>(jsonReader);
         }
 
