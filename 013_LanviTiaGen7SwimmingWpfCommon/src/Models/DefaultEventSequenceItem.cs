@@ -135,7 +135,7 @@ public sealed class DefaultEventSequenceItem : ModelBase
     }
 
     /// <summary>
-    /// Custom gender, stroke, round and Tag are not copied into the clone.
+    /// Tag is not copied into the clone.
     /// </summary>
     public DefaultEventSequenceItem Clone()
     {
@@ -155,6 +155,9 @@ public sealed class DefaultEventSequenceItem : ModelBase
             IsCustom = EventDescription.IsCustom,
             Stroke = EventDescription.Stroke,
             IsRelay = EventDescription.IsRelay,
+            CustomGender = EventDescription.CustomGender,
+            CustomStroke = EventDescription.CustomStroke,
+            CustomRound = EventDescription.CustomRound,
             NumberOfRelaySwimmers = EventDescription.IsRelay ? 4 : 0,
             PoolLength = EventDescription.PoolLength,
             PoolUnit = EventDescription.PoolUnit,
