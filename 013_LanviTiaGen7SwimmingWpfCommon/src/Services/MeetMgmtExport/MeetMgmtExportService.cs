@@ -124,10 +124,12 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Services.MeetMgmtExport
                                 if (split.PadTime.HasValue)
                                 {
                                     // Slots are 1-based here, so slot n is stored at index n-1. A
-                                    // split mapped to slot 0, such as length 0, would index -1;
-                                    // the exception this throws is caught below, logged, and no
-                                    // file is written.
-                                    spltRec.Splits[nextLength - 1] = (uint)split.PadTime.Value.TotalMilliseconds;
+                                    // split mapped to slot 0, such as length 0, has no slot and
+                                    // its pad time is not written.
+                                    if (nextLength > 0)
+                                    {
+                                        spltRec.Splits[nextLength - 1] = (uint)split.PadTime.Value.TotalMilliseconds;
+                                    }
                                 }
 
                                 nextLength++;
@@ -173,7 +175,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.Services.MeetMgmtExport
                                 // there is no exchange time.
                                 spltRec.RelayExchanges[nextLength] = (short)split.RelayTime.Value.TotalMilliseconds;
                             }
-                            else
+                            else if (nextLength < spltRec.RelayExchanges.Length)
                             {
                                 spltRec.RelayExchanges[nextLength] = 32767;
                             }

@@ -100,7 +100,7 @@ public static class MeetMgmtExportService
               continue;
             for (; splitPad > lastIndex; lastIndex++) ;
 
-            if (split.PadTime.HasValue)
+            if (split.PadTime.HasValue && lastIndex > 0)
               meetMgmtPro200Lane.Splits[lastIndex - 1] = (uint)split.PadTime.Value.TotalMilliseconds;
 
             lastIndex++;
