@@ -578,9 +578,10 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
         _cancellationTokenSource = new CancellationTokenSource();
         StopPollingTimers();
         NotifyConnectionStateChanged(ServerCommState.Disconnected);
-        // The power timer is disposed here. Only the constructors create it, through
-        // InitializePollingTimers.
+        // The power timer is disposed here and created again unstarted, through
+        // InitializePollingTimers, so a later connect can start it.
         await _powerPollTimer.DisposeAsync();
+        InitializePollingTimers();
     }
 
     /// <summary>
