@@ -422,13 +422,14 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
 			var tempPath = Path.Combine(tempPathParent, DateTime.Now.ToString("yyyyMMddHHmm"));
 			var tempServerFilePath = Path.Combine(tempPath, "serverLog.zip");
 			var tempClientFilePath = Path.Combine(tempPath, "clientLog.zip");
+			Task? clientZipTask = null;
 			try
 			{
 				Directory.CreateDirectory(tempPath);
 
 				// The token only stops the task from starting if it is already cancelled.
 				// CreateClientLogZip takes no token, so a started client zip runs to completion.
-				var clientZipTask = Task.Run(() => CreateClientLogZip(tempClientFilePath, vm.StartDate, vm.EndDate), ct);
+				clientZipTask = Task.Run(() => CreateClientLogZip(tempClientFilePath, vm.StartDate, vm.EndDate), ct);
 
 				await using var destinationStream = new MemoryStream();
 				await TimerClient.GetLatestLogAsync(vm.StartDate, vm.EndDate).ConfigureAwait(true);
@@ -486,6 +487,18 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
 			}
 			finally
 			{
+				// The client zip must be closed before its folder can be deleted.
+				if (clientZipTask != null)
+				{
+					try
+					{
+						await clientZipTask;
+					}
+					catch (System.Exception error)
+					{
+						_logger.LogErrorWithCallerName(error);
+					}
+				}
 				// After success the folder is already gone. This cleans up after cancellation or
 				// failure.
 				if (Directory.Exists(tempPath))
