@@ -282,8 +282,8 @@ public class RaceLogViewModel : BindableBase
         {
             var stateIsOkay = SelectedState switch
             {
-                Enums.InputState.Open => item.IsClosed,
-                Enums.InputState.Closed => item.IsClosed is false,
+                Enums.InputState.Open => item.IsClosed is false,
+                Enums.InputState.Closed => item.IsClosed,
                 _ => throw new ArgumentOutOfRangeException()
             };
 
@@ -338,28 +338,28 @@ public class RaceLogViewModel : BindableBase
             case nameof(IsEventEndFilterOn):
             case nameof(IsEventTypeFilterOn):
             case nameof(IsStateFilterOn):
-                // These refreshes require LogItemsView to exist, i.e. SwimHeat set with log items.
-                LogItemsView!.Refresh();
+                // These refreshes apply only once LogItemsView exists, i.e. SwimHeat set with log items.
+                LogItemsView?.Refresh();
                 break;
             case nameof(SelectedLaneNumber):
                 // Choosing a lane also switches the lane filter on, so the list narrows at once.
                 IsLaneNumberFilterOn = true;
-                LogItemsView!.Refresh();
+                LogItemsView?.Refresh();
                 break;
 
             case nameof(SelectedEventEnd):
                 IsEventEndFilterOn = true;
-                LogItemsView!.Refresh();
+                LogItemsView?.Refresh();
                 break;
 
             case nameof(SelectedEventType):
                 IsEventTypeFilterOn = true;
-                LogItemsView!.Refresh();
+                LogItemsView?.Refresh();
                 break;
 
             case nameof(SelectedState):
                 IsStateFilterOn = true;
-                LogItemsView!.Refresh();
+                LogItemsView?.Refresh();
                 break;
         }
     }
