@@ -286,8 +286,11 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
           FromFailure = true;
         }
       }
-      catch (Exception)
-      { }
+      catch (Exception ex)
+      {
+        _logger.LogError(ex, "Connecting to the selected timer failed");
+        FromFailure = true;
+      }
       finally
       {
         // Reset in finally so OK, which observes IsConnecting, is re-evaluated whatever the
