@@ -19,7 +19,7 @@ namespace LanviTia.JwtAuthentication
             CertificateAuthenticationOptions options,
             CertificateValidationServiceConfig certificateValidationServiceConfig)
         {
-            if (!(certificateValidationServiceConfig.CustomTrustStorage?.Any() ?? false))
+            if (!(certificateValidationServiceConfig?.CustomTrustStorage?.Any() ?? false))
             {
                 return;
             }
