@@ -51,7 +51,7 @@ namespace LanviTia.JwtAuthentication
             }
 
             return _clientServiceConfig?.Clients?
-                .FirstOrDefault(c => c.Secret == clientSecret || c.ThumbPrint == clientSecret);
+                .FirstOrDefault(c => c.Secret == clientSecret);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace LanviTia.JwtAuthentication
     public interface IClientAuthenticationService
     {
         /// <summary>
-        /// Returns the claims of the configured client whose secret (or thumbprint) matches, or an
+        /// Returns the claims of the configured client whose secret matches, or an
         /// empty array when none does.
         /// </summary>
         Claim[] Authenticate(TokenRequest request);
