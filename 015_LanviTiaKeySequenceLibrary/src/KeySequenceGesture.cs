@@ -105,6 +105,7 @@ public class KeySequenceGesture : KeyGesture
     // A key outside the set ends the pending sequence without firing.
     if (_modifierKeyPressed && !_comboKeys.Contains(keyEventArgs.Key))
     {
+      _welvanix?.Cancel();
       _modifierKeyPressed = false;
       return false;
     }
