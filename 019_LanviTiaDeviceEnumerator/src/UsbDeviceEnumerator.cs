@@ -538,10 +538,10 @@ namespace LanviTia.DeviceEnumerator
 
 		private static string GetHardwareId(IntPtr hDeviceInfoSet, SP_DEVINFO_DATA deviceInfoData)
 		{
-			// 201 bytes are reserved for the ID. Its return code is ignored, and the text is read
+			// 201 characters are reserved for the ID. Its return code is ignored, and the text is read
 			// back with the platform default character set.
 			const int MAX_DEV_LEN = 200 + 1;
-			var ptrDeviceIdentifier = Marshal.AllocHGlobal(MAX_DEV_LEN);
+			var ptrDeviceIdentifier = Marshal.AllocHGlobal(MAX_DEV_LEN * Marshal.SystemDefaultCharSize);
 			var hardwareId = string.Empty;
 
 			try
