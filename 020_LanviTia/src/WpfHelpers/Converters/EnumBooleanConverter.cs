@@ -46,6 +46,11 @@ namespace LanviTia.WpfHelpers.Converters
             // converter instance shared by bindings on different values would mix them up.
             Target = (Enum)value;
 
+            if (value is Enum flags && parameter is Enum flag && flags.GetType() == flag.GetType()
+                && flag.GetType().IsDefined(typeof(FlagsAttribute), false)
+                && !flag.Equals(Enum.ToObject(flag.GetType(), 0)))
+                return flags.HasFlag(flag);
+
             return value.Equals(parameter);
         }
 
@@ -103,7 +108,7 @@ namespace LanviTia.WpfHelpers.Converters
              *      However the t is Nullable<Enum>, not the specific underlying Enum type
              */
 
-            if (obj is IConvertible) return System.Convert.ChangeType(obj, t);
+            if (obj is IConvertible) return System.Convert.ChangeType(obj, Nullable.GetUnderlyingType(t) ?? t);
             try
             {
                 var p = System.Linq.Expressions.Expression.Parameter(typeof(object));
