@@ -32,7 +32,7 @@ namespace LanviTia.WpfHelpers
         /// Dependency property identifying whether the popup window is displayed modally.
         /// </summary>
         public static readonly DependencyProperty IsModalProperty =
-            DependencyProperty.Register("IsModal", typeof(bool), typeof(CustomPopupWindowAction), new PropertyMetadata(null));
+            DependencyProperty.Register("IsModal", typeof(bool), typeof(CustomPopupWindowAction), new PropertyMetadata(false));
 
         /// <summary>
         /// Wrapper window used for creating the window chrome for the notification.
@@ -168,8 +168,8 @@ namespace LanviTia.WpfHelpers
                 return;
             }
 
-            // Only the most recent window is kept in this field, and the handlers below read the
-            // field, not a local.
+            // Only the most recent window is kept in this field; the Closed handler below uses its
+            // sender, the other handlers read the field, not a local.
             _wrapperWindow = this.GetWindow(args.Context);
             _wrapperWindow.SizeToContent = SizeToContent.WidthAndHeight;
             var callback = args.Callback;
@@ -239,11 +239,11 @@ namespace LanviTia.WpfHelpers
             {
                 // The handler unsubscribes itself so the window and the captured locals are not
                 // kept alive by the event.
-                _wrapperWindow.Closed -= handler;
+                ((Window)sender).Closed -= handler;
 
                 // Clearing Content detaches PopupWindowContent, so its Parent is null again and
                 // the check in Invoke lets the next request through.
-                _wrapperWindow.Content = null;
+                ((Window)sender).Content = null;
 
                 if (IsModal && mainWindowGrid != null)
                 {
