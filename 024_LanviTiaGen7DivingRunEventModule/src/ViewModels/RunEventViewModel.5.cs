@@ -364,8 +364,8 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels
                 if (OnScreenLeaderboardSortOrder == DiverSortOrder.SplitRanking)
                 {
                     LeaderboardView.SortDescriptions.Clear();
-                    LeaderboardView.SortDescriptions.Add(new SortDescription("Order", ListSortDirection.Ascending));
                     LeaderboardView.SortDescriptions.Add(new SortDescription("SubEvent.Order", ListSortDirection.Ascending));
+                    LeaderboardView.SortDescriptions.Add(new SortDescription("Rank", ListSortDirection.Ascending));
                 }
                 else
                 {
