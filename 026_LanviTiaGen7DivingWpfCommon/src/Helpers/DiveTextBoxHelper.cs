@@ -59,6 +59,8 @@ public class DiveTextBoxHelper
             return;
         }
 
+        if (sender is not TextBox) return;
+
         if (e.Key == Key.Add)
         {
             e.Handled = true;
