@@ -348,9 +348,9 @@ public class EditJudgesViewModel : ConfirmationViewModelBase
     {
         if (propertyChangedEventArgs.PropertyName == nameof(SelectedDivingEvent))
         {
-            // The command field is created lazily on first access of CopyJudgesCommand; this
-            // assumes the view has bound the command before SelectedDivingEvent changes.
-            _copyJudgesCommand.RaiseCanExecuteChanged();
+            // The command field is created lazily on first access of CopyJudgesCommand; before
+            // that there is no command to notify.
+            _copyJudgesCommand?.RaiseCanExecuteChanged();
         }
     }
 
