@@ -215,9 +215,15 @@ internal class EditSubEventsViewModel : WpfHelpers.BaseClasses.ConfirmationViewM
     }
 
     /// <summary>
-    /// The remaining items are not renumbered here.
+    /// Items after the removed one move up by one Order so no gap remains.
     /// </summary>
-    private void RemoveSubEvent(SubEvent parameter) => SubEvents.Remove(parameter);
+    private void RemoveSubEvent(SubEvent parameter)
+    {
+        if (SubEvents.Remove(parameter))
+        {
+            SubEvents.Where(s => s.Order > parameter.Order).ForEach(s => s.Order--);
+        }
+    }
 
     private void SubEventsOnCollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
@@ -225,16 +231,17 @@ internal class EditSubEventsViewModel : WpfHelpers.BaseClasses.ConfirmationViewM
         MoveUpCommand.RaiseCanExecuteChanged();
         MoveDownCommand.RaiseCanExecuteChanged();
 
-        // Only additions are validated and update IsOk here.
+        // Additions are validated here; IsOk and the ordering warning follow every change.
         if (e.NewItems?.Count > 0)
         {
             foreach (var newItem in e.NewItems)
             {
                 (newItem as SubEvent)?.Validate();
             }
-
-            IsOk = SubEvents.All(s => s.NumberOfRounds > 0);
         }
+
+        IsOk = SubEvents.All(s => s.NumberOfRounds > 0);
+        ShowSubEventOrderingWarningMessage = !CheckSubEventOrderingIsGood();
     }
 
     private void SubEventsOnItemChanged(object? sender, ItemChangedEventArgs e)
