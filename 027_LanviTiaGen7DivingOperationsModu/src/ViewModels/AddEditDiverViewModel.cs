@@ -455,9 +455,10 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
             }
         }
 
-        // The list is cleared and refilled in place, so no change notification is raised for
-        // DiveSheetErrors itself. This flag is what signals the view that errors exist.
-        // Non-high-school events always end with an empty list.
+        // The list is cleared and refilled in place, then replaced by a copy so a change
+        // notification is raised for DiveSheetErrors itself. This flag signals the view that
+        // errors exist. Non-high-school events always end with an empty list.
+        DiveSheetErrors = new List<string>(DiveSheetErrors);
         ShowDiveSheetErrors = DiveSheetErrors.Any();
     }
 
