@@ -198,6 +198,8 @@ namespace LanviTia.Gen7.Diving.Common.Models
                 });
             }
 
+            if (Protocol == null) return Task.CompletedTask;
+
             var data = UpdateLeaderboardInternal(divingEvent, sortOrder, settings);
             return Task.Run(() => { OutputDevice?.Write(data); });
         }
@@ -265,6 +267,8 @@ namespace LanviTia.Gen7.Diving.Common.Models
                 if (isDisposing)
                 {
                     _eventAggregator.GetEvent<NewTimeOfDayEvent>().Unsubscribe(_timeOfDayEventSubscriptionToken);
+                    _repeatTimer.Elapsed -= RepeatTimerOnElapsed;
+                    _repeatTimer.Dispose();
                     OutputDevice.Dispose();
                 }
             }
@@ -337,7 +341,7 @@ namespace LanviTia.Gen7.Diving.Common.Models
         {
             if (Protocol == null || !Protocol.CanScroll) return;
 
-            if (Protocol.LeaderboardSlots != null)
+            if (Protocol.LeaderboardSlots != null && _pagesRequired != 0)
             {
                 var startPosition = _scrollCount%_pagesRequired*Protocol.LeaderboardSlots.Value;
 
@@ -422,13 +426,13 @@ namespace LanviTia.Gen7.Diving.Common.Models
                 {
                     int divers;
 
-                    if (divingEvent.CurrentDiver.SubEventKey != 0)
+                    if (divingEvent.CurrentDiver != null && divingEvent.CurrentDiver.SubEventKey != 0)
                     {
                         divers = divingEvent.Divers.Count(
                             d => d.IsCut == false && d.IsAlternate == false && d.TotalScore != null &&
                                  d.SubEventKey == divingEvent.CurrentDiver.SubEventKey);
                     }
-                    else if (divingEvent.CurrentDiver.SubEventId != 0)
+                    else if (divingEvent.CurrentDiver != null && divingEvent.CurrentDiver.SubEventId != 0)
                     {
                         divers = divingEvent.Divers.Count(
                             d => d.IsCut == false && d.IsAlternate == false && d.TotalScore != null &&
