@@ -146,7 +146,7 @@ public class OmegaDakNumericScoreboardProtocol : IScoreboardProtocolLicensed
                             // The format " 0.0" with the point removed gives three characters, so
                             // 7.5 becomes " 75". A 10 is caught above because " 10.0" would give
                             // four characters.
-                            awardString.Add((dive.Awards[awardCounter].Award.Value).ToString(" 0.0").Replace(".", ""));
+                            awardString.Add((dive.Awards[awardCounter].Award.Value).ToString(" 0.0", System.Globalization.CultureInfo.InvariantCulture).Replace(".", ""));
                         }
                         continue;
                     }
@@ -220,7 +220,7 @@ public class OmegaDakNumericScoreboardProtocol : IScoreboardProtocolLicensed
 
         // The "#" drops a zero integer part, so 0.5 formats as ".50" and becomes "50" once the
         // point is removed.
-        return score.Value.ToString("#.00");
+        return score.Value.ToString("#.00", System.Globalization.CultureInfo.InvariantCulture);
     }
 
 
@@ -245,6 +245,7 @@ public class OmegaDakNumericScoreboardProtocol : IScoreboardProtocolLicensed
         lines.AddRange(BuildLineTemplate(7, "        "));
 
         lines.AddRange(BuildLineTemplate(8, "        "));
+        lines.AddRange(BuildLineTemplate(9, "        "));
         lines.AddRange(Encoding.ASCII.GetBytes(EventHeatLine));
 
         return lines.ToArray();
