@@ -434,6 +434,7 @@ namespace LanviTia.Gen7.Diving.Services
                             _serialPort.Write($"Gen7 Diving v{ApplicationConstants.Version}");
                         }
                         _inEnquiry = false;
+                        _importing = false;
                     }
                     else if (receivedData[i] != 0x2C) // comma, shouldn't be used
                     {
