@@ -27,7 +27,7 @@ public sealed class FakeJudgesControl : IJudgesControl
         for (var i = 0; i < _sentYet.Length; i++) { _sentYet[i] = false; }
     }
 
-    public void ClearOneJudge(int judgeNumber) => _sentYet[judgeNumber] = false;
+    public void ClearOneJudge(int judgeNumber) => _sentYet[judgeNumber - 1] = false;
 
     public void SetHubMode(HubMode hubMode) => _hubMode = hubMode;
     public HubMode GetHubMode() => _hubMode;
