@@ -303,17 +303,20 @@ namespace LanviTia.Gen7.Diving.Services
                     // This is the mean absolute distance of the judge's award from the panel
                     // average over the diver's scored, non-alternate dives in this panel's rounds,
                     // not a statistical variance.
-                    decimal var = diver.Dives.Where(dv => isPanelA ?
+                    decimal? var = diver.Dives.Where(dv => isPanelA ?
                         evt.PanelARounds.Contains(dv.Order)
                         && dv.Score.HasValue
                         && dv.DiveStatus != DiveStatus.Skipped :
                         evt.PanelBRounds.Contains(dv.Order)
                         && dv.Score.HasValue
                         && dv.DiveStatus != DiveStatus.Skipped).Average(dv =>
-                        Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value)
+                        (decimal?)Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value)
                             - dv.Awards[judgeNum].Award.Value));
-                    sum.JudgeVarianceNumber += var;
-                    sum.JudgeVarianceCount += 1;
+                    if (var.HasValue)
+                    {
+                        sum.JudgeVarianceNumber += var.Value;
+                        sum.JudgeVarianceCount += 1;
+                    }
                     returnEval.Add(judgeEval);
                 }
 
@@ -490,7 +493,7 @@ namespace LanviTia.Gen7.Diving.Services
         /// </summary>
         internal static IList<Results> GetStartListData(DivingEvent divingEvent)
         {
-            return [.. divingEvent.Divers.SelectMany((Diver diver) => GetAllDives(diver, null)).OrderBy(d => d.Order)];
+            return [.. divingEvent.Divers.SelectMany((Diver diver) => GetAllDives(diver, null)).OrderBy(d => d.OrderNumber)];
         }
     }
 }
