@@ -63,7 +63,7 @@ public static class WorldAquaticsExportGenerator
                 };
                 // StartTime, StartDate and EndDate are read with .Value, so any of them being null
                 // throws and aborts the whole export.
-                tb.timestamp = evt.StartTime.Value.ToString("yyyy-dd-MM HH:mm");
+                tb.timestamp = evt.StartTime.Value.ToString("yyyy-MM-dd HH:mm");
                 // The byte casts run unchecked, so a count above 255 wraps around rather than
                 // failing.
                 tb.rounds = (byte) evt.NumberOfRounds;
@@ -100,7 +100,7 @@ public static class WorldAquaticsExportGenerator
                     gender = evt.EventGender == Gender.Womens ? "F" : "M",
                     phase = evt.EventRound == EventRound.Prelims ? "Preliminaries" : "Finals",
                     group = "Open",
-                    timestamp = evt.StartTime.Value.ToString("yyyy-dd-MM HH:mm"),
+                    timestamp = evt.StartTime.Value.ToString("yyyy-MM-dd HH:mm"),
                     rounds = (byte) evt.NumberOfRounds,
                     judgecount = (byte) evt.JudgePattern.NumberOfJudges,
                     panels = evt.PanelBRounds.Any() ? (byte) 2 : (byte) 1,
