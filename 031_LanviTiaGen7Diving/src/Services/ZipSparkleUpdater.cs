@@ -80,7 +80,7 @@ internal class ZipSparkleUpdater : SparkleUpdater
 
                 installerCommand = '"' + exe + '"';
                 // Runs in the batch after the installer returns, removing the unpacked files.
-                extraCommands = $@"rmdir /s /q {myExtractPath}";
+                extraCommands = $@"rmdir /s /q ""{myExtractPath}""";
             }
             else
             {
