@@ -560,6 +560,7 @@ public class SettingsViewModel : ConfirmationViewModelBase
             if (folder.SelectedPath == ApplicationConstants.ProgramDataDirectory)
             {
                 await _dialogService.ShowErrorAsync("Backup location cannot be main database location");
+                return;
             }
 
             ShadowSettings.BackupLocation = folder.SelectedPath;
