@@ -83,9 +83,7 @@ public class ShowReportViewModel : ConfirmationViewModelBase
                 combinedPath = response.FileName;
                 // The export is started without waiting for it, so Ok closes the dialog while the
                 // file may still be being written.
-                _ = _execute.OnUIThreadAsync(() => Task.Run(() => ReportExporter.ExportToPdf(ReportViewerData,
-                                                                                             combinedPath,
-                                                                                             ReportingData.PaperSizes.Letter)));
+                _ = _execute.OnUIThreadAsync(() => Task.Run(() => ExportPdfFile(combinedPath)));
 
                 Ok();
                 return;
@@ -93,11 +91,25 @@ public class ShowReportViewModel : ConfirmationViewModelBase
         }
         else
         {
-            _ = _execute.OnUIThreadAsync(() => Task.Run(() => ReportExporter.ExportToPdf(ReportViewerData,
-                                                                                         combinedPath,
-                                                                                         ReportingData.PaperSizes.Letter)));
+            _ = _execute.OnUIThreadAsync(() => Task.Run(() => ExportPdfFile(combinedPath)));
 
             Ok();
+        }
+    }
+
+    private void ExportPdfFile(string path)
+    {
+        try
+        {
+            ReportExporter.ExportToPdf(ReportViewerData,
+                                       path,
+                                       ReportingData.PaperSizes.Letter);
+        }
+        catch (Exception exception)
+        {
+            _logger.LogError(exception,
+                             "Error while exporting to PDF");
+            _dialogService.ShowMessageAsync(exception.Message);
         }
     }
 
