@@ -706,7 +706,7 @@ namespace LanviTia.Gen7.Diving.ViewModels
 		{
 			_timeout++;
 
-			if (_timeout == TimeoutValue)
+			if (_timeout >= TimeoutValue)
 				// DeviceDone on first device that's updating
 			{
 				// Only the first device with Updating status is failed. DeviceDone then moves on
@@ -715,6 +715,7 @@ namespace LanviTia.Gen7.Diving.ViewModels
 
 				if (updating != null)
 				{
+					_timeout = 0;
 					updating.UpdateStatus = UpdateStatus.Failure;
 					DeviceDone(this, new FirmwareUpdateEventArgs(updating));
 				}
@@ -799,11 +800,23 @@ namespace LanviTia.Gen7.Diving.ViewModels
 				{
 					temporaryDirectory = GetTemporaryDirectory();
 					Directory.CreateDirectory(temporaryDirectory);
-					ZipFile.ExtractToDirectory(fileDialogResult.FileName, temporaryDirectory);
+					XDocument xml;
 
-					// A package is a zip that holds fileInfo.xml (ProductType, Checksum, Version)
-					// and an encrypted fw.s19.
-					var xml = XDocument.Load(Path.Combine(temporaryDirectory, "fileInfo.xml"));
+					try
+					{
+						ZipFile.ExtractToDirectory(fileDialogResult.FileName, temporaryDirectory);
+
+						// A package is a zip that holds fileInfo.xml (ProductType, Checksum, Version)
+						// and an encrypted fw.s19.
+						xml = XDocument.Load(Path.Combine(temporaryDirectory, "fileInfo.xml"));
+					}
+					catch (Exception e) when (e is InvalidDataException or IOException or System.Xml.XmlException)
+					{
+						await _dialogService.ShowMessageAsync(
+							"This FWP file is corrupt. Please obtain a new file from Contoso Support");
+
+						return;
+					}
 
 					if (!xml.Descendants("ProductType").Any())
 					{
