@@ -62,9 +62,8 @@ namespace LanviTia.Gen7.Swimming.SetTimeOfDayService
             await sci.InitializeComms();
             // Read after the console sync, so the scoreboard gets the console-set time.
             var now = DateTime.Now.ToLocalTime();
-            // The year is cast to a byte, so only its low eight bits reach the scoreboard; 2024
-            // becomes 232, not 24.
-            await sci.SetTimeOfDay((byte)now.Hour, (byte)now.Minute, (byte)now.Second, (byte)now.Month, (byte)now.Day, (byte)now.Year, false);
+            // The year goes to the scoreboard as a word, so the full year is sent, as the server does.
+            await sci.SetTimeOfDay((byte)now.Hour, (byte)now.Minute, (byte)now.Second, (byte)now.Month, (byte)now.Day, now.Year, false);
             logger.LogInformation("Scoreboard T.O.D. set");
 
             await Task.Delay(750);

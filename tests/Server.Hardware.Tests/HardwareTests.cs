@@ -145,7 +145,7 @@ public class HardwareTests
         Assert.Equal(1, console.TimeOfDayRequests);
         var sent = Assert.Single(scoreboard.TimeOfDayMessages);
         var now = DateTime.Now;
-        Assert.Equal((now.Month, now.Day, now.Year & 0xFF, false), (sent.Month, sent.Day, sent.Year, sent.Show));
+        Assert.Equal((now.Month, now.Day, now.Year, false), (sent.Month, sent.Day, sent.Year, sent.Show));
         Assert.InRange(Math.Abs((new DateTime(now.Year, sent.Month, sent.Day, sent.Hour, sent.Minute, sent.Second) - now).TotalSeconds), 0, 10);
     }
 }
