@@ -1480,6 +1480,7 @@ public sealed class ClientLaneController : ModelBase
             ExhibitionCommand.RaiseCanExecuteChanged();
             NoShowCommand.RaiseCanExecuteChanged();
             OpenMinusTouchPopupCommand.RaiseCanExecuteChanged();
+            OpenFinishArmPopupCommand.RaiseCanExecuteChanged();
         });
     }
 
