@@ -1424,10 +1424,10 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             // trip overlaps any event/heat change that is holding the lock. Only the swap of the
             // event list happens inside the lock.
             await _eventHeatSemaphore.WaitAsync().ConfigureAwait(true);
-            var incomingSwimEvents = await incomingSwimEventsTask;
 
             try
             {
+                var incomingSwimEvents = await incomingSwimEventsTask;
                 EventHeatChangeEnabled = false;
                 CanChangeEventOrHeat = false;
 
@@ -1516,7 +1516,9 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
 
             // The meet refresh is skipped when the registered session has Id 0, which marks it as
             // not yet saved on the server.
-            var sessionId = _containerProvider.Resolve<Session>(ClientConstants.CurrentSession).Id;
+            var sessionId = _containerProvider.IsRegistered<Session>(ClientConstants.CurrentSession)
+                ? _containerProvider.Resolve<Session>(ClientConstants.CurrentSession).Id
+                : 0;
             if (sessionId == 0)
             {
                 return;
@@ -1733,7 +1735,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             _logger.LogDebugWithCallerName("{0}", nameof(OnSessionPropertiesChangedEvent));
 
             var sessionId = 0;
-            // Unlike the meet handler, this one first checks that a current session is registered
+            // As in the meet handler, this one first checks that a current session is registered
             // before resolving it.
             if (_containerProvider.IsRegistered<Session>(ClientConstants.CurrentSession))
             {
@@ -1949,6 +1951,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             }
             catch (Exception e)
             {
+                CanChangeEventOrHeat = true;
                 _logger.LogErrorWithCallerName(e, "{0}|", nameof(PreviousEvent));
                 throw;
             }
@@ -1963,11 +1966,11 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
 
             try
             {
-                CanChangeEventOrHeat = false;
-                // Nothing is sent at heat 1, so the heat never goes below 1. CanChangeEventOrHeat
-                // stays false until a server notification arrives.
+                // Nothing is sent at heat 1, so the heat never goes below 1. Otherwise
+                // CanChangeEventOrHeat stays false until a server notification arrives.
                 if (HeatNumber > 1)
                 {
+                    CanChangeEventOrHeat = false;
                     await TimerClient.SetCurrentEventHeatAsync(
                             new SetCurrentEventHeatInfo(CourseId, CurrentEvent.Id, HeatNumber - 1))
                         .ConfigureAwait(false);
@@ -2221,7 +2224,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             try
             {
                 await TimerClient.RegisterControlForCourseAsync(new RegisterControlForCourseInfo(CourseId))
-                    .ConfigureAwait(false);
+                    .ConfigureAwait(true);
 
                 var currentEventHeat = await TimerClient
                     .GetCurrentEventHeatAsync(new GetCurrentEventHeatInfo(CourseId))
@@ -2345,9 +2348,9 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
                 await TimerClient.RegisterControlForCourseAsync(new RegisterControlForCourseInfo(CourseId))
                     .ConfigureAwait(true);
                 await TimerClient.SetCurrentSessionAsync(new SetCurrentSessionInfo(CourseId,
-                    CurrentSession.SessionNumber)).ConfigureAwait(true);
+                    CurrentSession.Id)).ConfigureAwait(true);
                 await TimerClient.SetCurrentEventHeatAsync(new SetCurrentEventHeatInfo(CourseId,
-                    CurrentEvent.EventNumber, CurrentHeat.HeatNumber)).ConfigureAwait(true);
+                    CurrentEvent.Id, CurrentHeat.HeatNumber)).ConfigureAwait(true);
                 _logger.LogInformation(
                     "Firmware Update Status: Set server to last known M/S/E/H settings");
 
