@@ -57,9 +57,9 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Helpers
                     ct.ThrowIfCancellationRequested();
 
                     IEnumerable<byte> curBytes = bytes.Take(bytesRead);
-                    // Total count is Length / bufferSize + 1, so an exact multiple overstates it
-                    // by one: 8192 bytes at 4096 gives 3 while only packets 0 and 1 are sent.
-                    var               dp       = new DataPacket(i, fsSource.Length / bufferSize + 1, curBytes);
+                    // Total count is Length / bufferSize rounded up, so 8192 bytes at 4096 gives 2
+                    // and packets 0 and 1 are sent.
+                    var               dp       = new DataPacket(i, (fsSource.Length + bufferSize - 1) / bufferSize, curBytes);
 
                     // Reports (bytes read so far, total length), starting from the position before
                     // the first read.
