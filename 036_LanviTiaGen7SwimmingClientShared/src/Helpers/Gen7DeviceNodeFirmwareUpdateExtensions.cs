@@ -36,8 +36,8 @@ public static class Gen7DeviceNodeFirmwareUpdateExtensions
                 // the fraction done.
                 device.PacketCount = maxScaledValue;
                 // Integer math, for example 450 ms of a 1000 ms run at scale 1000 gives 450. The
-                // product is an int, so a large scale times elapsed milliseconds can overflow.
-                device.Progress = duration_ms * maxScaledValue / (int)duration.TotalMilliseconds;
+                // product is computed as a long, so a large scale times elapsed milliseconds fits.
+                device.Progress = (int)((long)duration_ms * maxScaledValue / (int)duration.TotalMilliseconds);
 
                 reportAction.Invoke(device);
 
