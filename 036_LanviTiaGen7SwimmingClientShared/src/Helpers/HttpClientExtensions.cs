@@ -53,10 +53,12 @@ public static class HttpClientExtensions
         int bufferSize = 1024)
     {
         // Downloads the response body to filePath in bufferSize chunks. The whole response is
-        // buffered by GetAsync before streaming starts, and the status code is not checked, so an
-        // error page is saved as the file.
+        // buffered by GetAsync before streaming starts, and a non-success status throws before the
+        // file is created.
         var buffer = new byte[bufferSize];
-        await using var stream = await (await client.GetAsync(requestUri, ct)).Content.ReadAsStreamAsync();
+        using var response = await client.GetAsync(requestUri, ct);
+        response.EnsureSuccessStatusCode();
+        await using var stream = await response.Content.ReadAsStreamAsync();
         // File.Create truncates an existing file at that path.
         await using var destinationStream = File.Create(filePath);
         int bytesRead;
