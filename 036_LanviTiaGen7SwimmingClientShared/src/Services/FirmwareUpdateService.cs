@@ -152,6 +152,8 @@ public class FirmwareUpdateService : IFirmwareUpdateService
 
         return AutomaticUpdateCheck.GetLatestVersion(_options.SwimSoftwareProductName);
       }).ConfigureAwait(false);
+      if (latestClientVersion == null)
+        return null;
       var clientRecord = new FirmwareRecord
       {
         Product = ProductTypeGen7.SwimSoftware,
