@@ -68,10 +68,10 @@ public static class MeetMgmtExportService
           continue;
         }
 
-        var longestSplitLength = lane.SplitTimes.DefaultIfEmpty(new SplitTime
+        var longestSplitLength = lane.SplitTimes.Where(spl => !spl.DisregardThisSplit).DefaultIfEmpty(new SplitTime
         {
           Length = 0
-        }).Where(spl => !spl.DisregardThisSplit).Max(sp => sp.Length);
+        }).Max(sp => sp.Length);
 
         var lastIndex = 0;
         var meetMgmtPro200Lane = new MeetManagement6Lane(mostSplitTimes, 3);
@@ -130,7 +130,7 @@ public static class MeetMgmtExportService
 
             if (split?.RelayTime != null && lastIndex < meetMgmtPro200Lane.RelayExchanges.Length)
               meetMgmtPro200Lane.RelayExchanges[lastIndex] = (short)split.RelayTime.Value.TotalMilliseconds;
-            else
+            else if (lastIndex < meetMgmtPro200Lane.RelayExchanges.Length)
               meetMgmtPro200Lane.RelayExchanges[lastIndex] = 32767;
 
             lastIndex++;
