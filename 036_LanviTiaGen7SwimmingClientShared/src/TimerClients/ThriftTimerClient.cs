@@ -197,7 +197,17 @@ public partial class ThriftTimerClient : ITimerClient, ITimerClientInternal
 
         // Firmware status events come from PollFirmwareUpdateMessages, so this timer must be
         // running before the upload and the start command, or status events would never be raised.
-        var firmwarePollingTimer = new Timer(async o => { await _commRouter.PollFirmwareUpdateMessages(); });
+        var firmwarePollingTimer = new Timer(async o =>
+        {
+            try
+            {
+                await _commRouter.PollFirmwareUpdateMessages();
+            }
+            catch (Exception e)
+            {
+                _logger.LogDebug(e, "Firmware update polling failed");
+            }
+        });
         firmwarePollingTimer.Change(TimeSpan.Zero, TimeSpan.FromMilliseconds(100));
 
         byte[] bytes = await File.ReadAllBytesAsync(packageFilePath, ct);
