@@ -63,6 +63,11 @@ public class TimerClientManager : ITimerClientManager
         {
             // Assigned before connecting, so a failed connect still leaves this device as the
             // current connection.
+            if (CurrentConnection is ITimerClientInternal previousInternal)
+            {
+                previousInternal.ConnectionStateChanged -= OnConnectionStateChanged;
+            }
+
             CurrentConnection = device;
 
             var result = await CurrentConnection.ConnectAsync();
@@ -392,6 +397,7 @@ public class TimerClientManager : ITimerClientManager
 
                 if (!await CurrentConnection.StartServerUpdateAsync(new StartServerUpdateInfo(device.FileName)))
                 {
+                    internTimerClient.ConnectionEventsEnabled = true;
                     return false;
                 }
 
@@ -451,6 +457,11 @@ public class TimerClientManager : ITimerClientManager
             }
             catch (Exception e)
             {
+                if (CurrentConnection is ITimerClientInternal currentInternal)
+                {
+                    currentInternal.ConnectionEventsEnabled = true;
+                }
+
                 await NotifyConnectionStateChanged(ServerCommState.Error);
 
                 _logger.LogErrorWithCallerName(e);
