@@ -380,6 +380,7 @@ namespace LanviTia.Gen7.Swimming.Thrift.Extensions
 					   IsTimeStandard       = thriftRecordTime.IsTimeStandard,
 					   UsedForScoreboard    = thriftRecordTime.UsedForScoreboard,
 					   Order                = thriftRecordTime.Order,
+					   Time                 = thriftRecordTime.Time != Int64.MinValue ? new TimeSpan(thriftRecordTime.Time) : (TimeSpan?)null,
 				   };
 		}
 
