@@ -23,7 +23,14 @@ namespace LanviTia.TenDukeClients.Services.Helpers
                 // Avoids reusing a pooled connection, so each check opens a fresh connection.
                 request.KeepAlive = false;
                 request.Timeout = timeoutMs;
-                using (var response = (HttpWebResponse)await request.GetResponseAsync())
+                var responseTask = request.GetResponseAsync();
+                if (await Task.WhenAny(responseTask, Task.Delay(timeoutMs)) != responseTask)
+                {
+                    request.Abort();
+                    _ = responseTask.ContinueWith(t => { var ignored = t.Exception; if (t.Status == TaskStatus.RanToCompletion) t.Result.Dispose(); }, TaskContinuationOptions.ExecuteSynchronously);
+                    return false;
+                }
+                using (var response = (HttpWebResponse)await responseTask)
                 {
                     return true;
                 }
