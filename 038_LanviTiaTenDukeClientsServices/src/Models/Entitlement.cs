@@ -27,10 +27,10 @@ namespace LanviTia.TenDukeClients.Services.Models
         public string Id { get; set; }
 
         /// <summary>
-        /// Bound to the JSON key "type". Because the property name differs from the key, renaming
+        /// Bound to the JSON key "defaultEntitlement". Because the property name differs from the key, renaming
         /// the property leaves the wire format unchanged.
         /// </summary>
-        [JsonProperty("type", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("defaultEntitlement", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public bool IsDefault { get; set; }
 
         [JsonProperty("modified", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
