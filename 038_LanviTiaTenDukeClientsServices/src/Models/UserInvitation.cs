@@ -8,7 +8,7 @@ namespace LanviTia.TenDukeClients.Services.Models
     /// Invitation record. Unlike User, its timestamps and RecipientIsNewUser are non-nullable value
     /// types, so an omitted field reads as DateTimeOffset.MinValue or false, and those defaults are
     /// always written out on serialization. A JSON null for one of them cannot be stored in the
-    /// value type and makes deserialization fail even though Required.AllowNull is set. Email,
+    /// value type and makes deserialization fail. Email,
     /// RecipientName, InviterName, MemberWelcomeUrl, InvitationCompletedUrl and Id are
     /// Required.Always and must be present and non-null in both directions.
     /// </summary>
@@ -17,7 +17,7 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// <summary>
         /// Gets or Sets InternalRoles
         /// </summary>
-        [JsonProperty(PropertyName = "internalRoles", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "internalRoles", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public ICollection<string> InternalRoles { get; set; }
 
         /// <summary>
@@ -30,13 +30,13 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// Time and date when the invitation was claimed
         /// </summary>
         /// <value>Time and date when the invitation was claimed</value>
-        [JsonProperty(PropertyName = "claimedAt", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "claimedAt", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTimeOffset ClaimedAt { get; set; }
 
         /// <summary>
         /// Gets or Sets MemberStatus
         /// </summary>
-        [JsonProperty(PropertyName = "memberStatus", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "memberStatus", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string MemberStatus { get; set; }
 
         /// <summary>
@@ -49,14 +49,14 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// Time and date when the invitation was declined
         /// </summary>
         /// <value>Time and date when the invitation was declined</value>
-        [JsonProperty(PropertyName = "declinedAt", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "declinedAt", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public DateTimeOffset DeclinedAt { get; set; }
 
         /// <summary>
         /// Time and date when the invitation was revoked
         /// </summary>
         /// <value>Time and date when the invitation was revoked</value>
-        [JsonProperty(PropertyName = "revokedAt", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "revokedAt", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public DateTimeOffset RevokedAt { get; set; }
 
         /// <summary>
@@ -68,13 +68,13 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// <summary>
         /// Gets or Sets ClientData
         /// </summary>
-        [JsonProperty(PropertyName = "clientData", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "clientData", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string ClientData { get; set; }
 
         /// <summary>
         /// Gets or Sets RecipientLanguageCode
         /// </summary>
-        [JsonProperty(PropertyName = "recipientLanguageCode", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "recipientLanguageCode", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string RecipientLanguageCode { get; set; }
 
         /// <summary>
@@ -92,25 +92,25 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// <summary>
         /// Gets or Sets RecipientCountryCode
         /// </summary>
-        [JsonProperty(PropertyName = "recipientCountryCode", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "recipientCountryCode", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string RecipientCountryCode { get; set; }
 
         /// <summary>
         /// Gets or Sets InvitationState
         /// </summary>
-        [JsonProperty(PropertyName = "invitationState", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "invitationState", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string InvitationState { get; set; }
 
         /// <summary>
         /// Gets or Sets RecipientIsNewUser
         /// </summary>
-        [JsonProperty(PropertyName = "recipientIsNewUser", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "recipientIsNewUser", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public bool RecipientIsNewUser { get; set; }
 
         /// <summary>
         /// Gets or Sets InvitationScopeInformation
         /// </summary>
-        [JsonProperty(PropertyName = "invitationScopeInformation", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "invitationScopeInformation", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string InvitationScopeInformation { get; set; }
 
         /// <summary>
@@ -123,40 +123,40 @@ namespace LanviTia.TenDukeClients.Services.Models
         /// Object creation timestamp
         /// </summary>
         /// <value>Object creation timestamp</value>
-        [JsonProperty(PropertyName = "created", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "created", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public DateTimeOffset Created { get; set; }
 
         /// <summary>
         /// Modifier user&#39;s unique identifier
         /// </summary>
         /// <value>Modifier user&#39;s unique identifier</value>
-        [JsonProperty(PropertyName = "editorId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "editorId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public string EditorId { get; set; }
 
         /// <summary>
         /// Author user&#39;s unique identifier
         /// </summary>
         /// <value>Author user&#39;s unique identifier</value>
-        [JsonProperty(PropertyName = "authorId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "authorId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public string AuthorId { get; set; }
 
         /// <summary>
         /// Object modification timestamp
         /// </summary>
         /// <value>Object modification timestamp</value>
-        [JsonProperty(PropertyName = "modified", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]        
+        [JsonProperty(PropertyName = "modified", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]        
         public DateTimeOffset Modified { get; set; }
 
         /// <summary>
         /// Gets or Sets ValidUntil
         /// </summary>
-        [JsonProperty(PropertyName = "validUntil", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "validUntil", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTimeOffset ValidUntil { get; set; }
 
         /// <summary>
         /// Gets or Sets ValidFrom
         /// </summary>
-        [JsonProperty(PropertyName = "validFrom", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "validFrom", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTimeOffset ValidFrom { get; set; }
         /// <summary>
         /// Collects any JSON members that match no declared property and writes them back on
