@@ -104,7 +104,7 @@ namespace LanviTia.TenDukeClients.Services.Services
                         name = li.name,
                         validFrom = (DateTimeOffset)l.validFrom,
                         validUntil = (DateTimeOffset)l.validUntil
-                    });
+                    }).ToList();
                 return joinLicensedItems;
             }
             catch (Exception)
