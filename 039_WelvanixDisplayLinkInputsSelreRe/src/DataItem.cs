@@ -39,6 +39,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_itemType != value)
                 {
                     _itemType = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -54,6 +55,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_name != value)
                 {
                     _name = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -80,6 +82,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                         LocalizedDisplayStrings.Remove("en-US");
                     }
                     LocalizedDisplayStrings.Add("en-US", _displayName);
+                    OnPropertyChanged();
                 }
             }
         }
@@ -98,6 +101,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_localizedDisplayStrings != value)
                 {
                     _localizedDisplayStrings = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -111,6 +115,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_defaultValue != value)
                 {
                     _defaultValue = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -124,6 +129,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_prefixText != value)
                 {
                     _prefixText = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -137,6 +143,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_digitCount != value)
                 {
                     _digitCount = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -150,6 +157,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_startDigit != value)
                 {
                     _startDigit = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -163,6 +171,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_module != value)
                 {
                     _module = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -180,6 +189,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_decimalPosition != value)
                 {
                     _decimalPosition = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -193,6 +203,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_maxCount != value)
                 {
                     _maxCount = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -206,6 +217,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_trueFontName != value)
                 {
                     _trueFontName = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -222,6 +234,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_trueCharacter != value)
                 {
                     _trueCharacter = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -235,6 +248,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_falseFontName != value)
                 {
                     _falseFontName = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -248,6 +262,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_falseCharacter != value)
                 {
                     _falseCharacter = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -261,6 +276,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_repeatPattern != value)
                 {
                     _repeatPattern = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -277,6 +293,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                 if (_startingSegment != value)
                 {
                     _startingSegment = value;
+                    OnPropertyChanged();
                 }
             }
         }
@@ -309,6 +326,10 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                     element.Add(new XElement("StartDigit", StartDigit));
                     element.Add(new XElement("DigitCount", DigitCount));
                     element.Add(new XElement("DefaultValue", DefaultValue));
+                    if (PrefixText != null)
+                    {
+                        element.Add(new XElement("PrefixText", PrefixText));
+                    }
                     if (DecimalPosition != null)
                     {
                         element.Add(new XElement("DecimalPosition", DecimalPosition));
@@ -398,6 +419,24 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
                     element.Add(new XElement("Module", Module));
                     element.Add(new XElement("BitCount", DigitCount));
                     element.Add(new XElement("BitOffset", StartDigit));
+                    if (RepeatPattern != null)
+                    {
+                        XElement pattern = new XElement("RepeatPattern");
+                        switch (RepeatPattern.RepeatMode)
+                        {
+                            case RepeatMode.ByDigitOffset:
+                                pattern.Add(new XElement("Mode", "ByDigitOffset"));
+                                pattern.Add(new XElement("DigitOffset", RepeatPattern.DigitOffset));
+                                break;
+                            case RepeatMode.ByModule:
+                                pattern.Add(new XElement("Mode", "ByModule"));
+                                break;
+                            case RepeatMode.None:
+                                pattern.Add(new XElement("Mode", "None"));
+                                break;
+                        }
+                        element.Add(pattern);
+                    }
                     break;
                 // A dynamic graphic carries only its name and display strings.
                 case DataItemType.DynamicGraphicItem:
@@ -585,5 +624,14 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
         /// Notifies observers that something on this object has changed.
         /// </summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
     }
 }
