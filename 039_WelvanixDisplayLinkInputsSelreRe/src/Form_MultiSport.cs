@@ -32,6 +32,8 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
         private void listBox1_DrawItem(object sender, DrawItemEventArgs e)
         {
             e.DrawBackground();
+            if (e.Index < 0)
+                return;
             var sport = (sender as ListBox).Items[e.Index] as Sport;
             if (sport?.Icon != null)
             {
