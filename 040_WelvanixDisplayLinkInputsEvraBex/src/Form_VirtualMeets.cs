@@ -158,6 +158,14 @@ namespace Welvanix.DisplayLink.Inputs.EvraBex
 
         private void _webClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            if (e.Cancelled || e.Error != null)
+            {
+                prgDownload.Visible = false;
+                lblProgressStatus.Visible = false;
+                MessageBox.Show("Download Failed");
+                return;
+            }
+
             prgDownload.Value = 0;     // Reset Download bar to zero
 
             lblProgressStatus.Text = "Installing:";
