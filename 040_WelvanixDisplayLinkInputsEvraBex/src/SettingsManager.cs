@@ -31,9 +31,9 @@ namespace Welvanix.DisplayLink.Inputs.EvraBex
                 {
                     var settings = File.ReadAllText(_filePath);
                     Settings = JsonConvert.DeserializeObject<T>(settings);
-                    // This is reached only after a successful parse, and it skips the default path
-                    // below.
-                    restoreDefaults = true;
+                    // This is reached only after a successful parse, and a non-null result skips the
+                    // default path below.
+                    restoreDefaults = Settings != null;
                 }
                 catch (Exception)
                 {
