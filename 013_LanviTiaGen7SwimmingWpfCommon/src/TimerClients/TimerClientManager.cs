@@ -51,6 +51,11 @@ public class TimerClientManager : ITimerClientManager
     {
         try
         {
+            if (CurrentConnection is ITimerClientInternal previousInternal)
+            {
+                previousInternal.ConnectionStateChanged -= OnConnectionStateChanged;
+            }
+
             CurrentConnection = device;
             var connected = await CurrentConnection.ConnectAsync();
             ((ITimerClientInternal)CurrentConnection).ConnectionStateChanged += OnConnectionStateChanged;
@@ -314,6 +319,7 @@ public class TimerClientManager : ITimerClientManager
 
                 if (!success)
                 {
+                    internTimerClient.ConnectionEventsEnabled = true;
                     return false;
                 }
 
@@ -366,6 +372,11 @@ public class TimerClientManager : ITimerClientManager
             }
             catch (Exception e)
             {
+                if (CurrentConnection is ITimerClientInternal currentInternal)
+                {
+                    currentInternal.ConnectionEventsEnabled = true;
+                }
+
                 await NotifyConnectionStateChanged(ServerCommState.Faulted);
                 _logger.LogErrorWithCallerName(e);
                 throw;
