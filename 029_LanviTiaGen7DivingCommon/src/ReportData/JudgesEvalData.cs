@@ -196,13 +196,16 @@ namespace LanviTia.Gen7.Diving.Common.ReportData
                     var judgeVariance = d.Dives.Where(dv => isPanelA
                         ? evt.PanelARounds.Contains(dv.Order)
                         : evt.PanelBRounds.Contains(dv.Order)).Where(dv => dv.Score.HasValue
-                                && dv.DiveStatus != DiveStatus.Failed).Average(dv => Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value) -
+                                && dv.DiveStatus != DiveStatus.Failed).Average(dv => (decimal?)Math.Abs(dv.FilteredAwards.Where(a => a.JudgeNumber > startNum && a.JudgeNumber <= endNum && a.Award.HasValue).Average(a => a.Award.Value) -
                             dv.Awards[judgeNum].Award.Value));
 
-                    pj.JudgeVarianceNumber += judgeVariance;
-                    // Counts divers, not dives, so the judge's figure is an average of per-diver
-                    // averages.
-                    pj.JudgeVarianceCount += 1;  // Count number of Divers with JudgeVariance
+                    if (judgeVariance.HasValue)
+                    {
+                        pj.JudgeVarianceNumber += judgeVariance.Value;
+                        // Counts divers, not dives, so the judge's figure is an average of per-diver
+                        // averages.
+                        pj.JudgeVarianceCount += 1;  // Count number of Divers with JudgeVariance
+                    }
 
                     sectionData.Add(divEval);
                 }
