@@ -44,7 +44,7 @@ public class FileStreamingController(TimerServerFunctionsService serverFunctions
     private static async IAsyncEnumerable<DataPacket> ReadPackets(IFormFile file, [EnumeratorCancellation] CancellationToken ct)
     {
         await using var stream = file.OpenReadStream();
-        var total = file.Length / PacketSize + 1;
+        var total = (file.Length + PacketSize - 1) / PacketSize;
         var buffer = new byte[PacketSize];
         int read;
         for (var number = 0L; (read = await stream.ReadAsync(buffer, ct)) > 0; number++)
