@@ -1,6 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Models;
@@ -59,5 +64,40 @@ public class MeetManagementTests
         Assert.Equal(("John SMITH", "ABC", "M1"), (diver.Athlete.Name, diver.Athlete.Team.Name, diver.MeetManagementId));
         var dive = Assert.Single(diver.Dives);
         Assert.Equal(("105B", 1.6m), (dive.DiveNumber, dive.DegreeOfDifficulty));
+    }
+
+    /// <summary>
+    /// Over a socat pseudo-terminal pair: the meet computer asks for the version ("W" between ENQ
+    /// and EOT), gets the reply, and no failure follows once the 3 s timeout has passed.
+    /// </summary>
+    [Fact]
+    public void AnEnquiryClosedByEotRaisesNoTimeout()
+    {
+        var name = $"/dev/ttyDivingMm{Environment.ProcessId}x";
+        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={name}A0 pty,raw,echo=0,link={name}B0") { UseShellExecute = false })!;
+        try
+        {
+            SpinWait.SpinUntil(() => File.Exists(name + "A0") && File.Exists(name + "B0"), 5000);
+            using var peer = new SerialPort(name + "B0", 9600, Parity.None, 8, StopBits.One);
+            peer.Open();
+            using var meetManagement = new DivingMeetManagement(NullLogger<DivingMeetManagement>.Instance) { PortName = name + "A0" };
+            Assert.True(meetManagement.Initialize());
+            var received = new List<MeetManagementReceivedEventArgs>();
+            meetManagement.NewEventReceived += (_, args) => received.Add(args);
+
+            peer.Write(new byte[] { 0x05, (byte)'W', 0x04 }, 0, 3);
+            Thread.Sleep(3500);
+
+            Assert.StartsWith("Gen7 Diving v", peer.ReadExisting());
+            Assert.Empty(received);
+        }
+        finally
+        {
+            socat.Kill();
+            socat.WaitForExit();
+            File.Delete(name + "A0");
+            File.Delete(name + "B0");
+            socat.Dispose();
+        }
     }
 }

@@ -222,4 +222,56 @@ public class ServerTests(ServerFixture server) : IClassFixture<ServerFixture>
         await Eventually(() => status?.WorkoutGroupState == PaceClockWorkoutGroupState.Stopped, "stopped");
         Assert.False(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(false)));
     }
+
+    /// <summary>
+    /// Workouts are edited with the pace clock off too, when no group state is polled: in the loaded
+    /// workout and in another one.
+    /// </summary>
+    [Fact]
+    public async Task Groups_are_added_updated_and_deleted_with_the_pace_clock_off()
+    {
+        await using var hub = await server.ConnectAsync();
+        Assert.False(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(false)));
+        var other = await hub.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", new PaceClockCreateNewWorkoutRequest("Other", new DateTime(2026, 3, 3)));
+        var otherGroup = await hub.InvokeAsync<int>("PaceClockAddGroupAsync", new PaceClockAddGroupRequest(other,
+            new PaceClockWorkoutGroup { Description = "Drill", LaneNumbersString = "2", Sets = [new PaceClockSet { RepCount = 1, SetTime = S(60) }] }));
+        var workoutId = await hub.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", new PaceClockCreateNewWorkoutRequest("Off", new DateTime(2026, 3, 3)));
+        await hub.InvokeAsync("PaceClockLoadWorkoutAsync", new PaceClockLoadWorkoutRequest(workoutId, true));
+
+        var groupId = await hub.InvokeAsync<int>("PaceClockAddGroupAsync", new PaceClockAddGroupRequest(workoutId,
+            new PaceClockWorkoutGroup { Description = "Kick", LaneNumbersString = "4", Sets = [new PaceClockSet { RepCount = 3, SetTime = S(45) }] })).WaitAsync(Wait);
+        var group = await hub.InvokeAsync<PaceClockWorkoutGroup>("PaceClockGetGroupAsync", new PaceClockGetGroupRequest(workoutId, groupId));
+        group.Description = "Pull";
+        Assert.True(await hub.InvokeAsync<bool>("PaceClockUpdateGroupAsync", new PaceClockUpdateGroupRequest(workoutId, group)).WaitAsync(Wait));
+        await hub.InvokeAsync("PaceClockDeleteGroupAsync", new PaceClockDeleteGroupRequest(otherGroup));
+
+        Assert.Equal("Pull", (await hub.InvokeAsync<PaceClockWorkoutGroup>("PaceClockGetGroupAsync", new PaceClockGetGroupRequest(workoutId, groupId))).Description);
+        Assert.Empty((await hub.InvokeAsync<PaceClockWorkout>("PaceClockGetWorkoutAsync", new PaceClockGetWorkoutRequest(other))).Groups);
+    }
+
+    /// <summary>
+    /// After the first group of the loaded workout is deleted, the status the scoreboard reports for the
+    /// second group (number 2) still reaches the clients.
+    /// </summary>
+    [Fact]
+    public async Task A_group_left_after_a_deletion_is_followed_by_its_number()
+    {
+        await using var hub = await server.ConnectAsync();
+        var workoutId = await hub.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", new PaceClockCreateNewWorkoutRequest("Relay", new DateTime(2026, 3, 4)));
+        var groups = new List<int>();
+        foreach (var description in new[] { "First", "Second" })
+        {
+            groups.Add(await hub.InvokeAsync<int>("PaceClockAddGroupAsync", new PaceClockAddGroupRequest(workoutId,
+                new PaceClockWorkoutGroup { Description = description, LaneNumbersString = "1", Sets = [new PaceClockSet { RepCount = 2, SetTime = S(30) }] })));
+        }
+
+        PaceClockGroupStatus? status = null;
+        hub.On<PaceClockWorkoutStatus>("PaceClockWorkoutStatusChanged", workout => status = workout.GroupStatus.FirstOrDefault(g => g.GroupId == groups[1]) ?? status);
+        await hub.InvokeAsync("PaceClockLoadWorkoutAsync", new PaceClockLoadWorkoutRequest(workoutId, true));
+        await hub.InvokeAsync("PaceClockDeleteGroupAsync", new PaceClockDeleteGroupRequest(groups[0]));
+        Assert.True(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(true)));
+        await hub.InvokeAsync("PaceClockStartGroupsAsync", new PaceClockStartGroupsRequest([groups[1]]));
+        await Eventually(() => status?.WorkoutGroupState == PaceClockWorkoutGroupState.Running, "running");
+        Assert.False(await hub.InvokeAsync<bool>("PaceClockEnableDisableAsync", new PaceClockEnableDisableRequest(false)));
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Gen7BusDevices;
 using LanviTia.Gen7.Swimming.Common.Enums;
@@ -126,6 +127,35 @@ public class HardwareTests
         Assert.Equal(1, tci.RejectedFrameCount);
         var accepted = Assert.Single(touches);
         Assert.Equal((3, 0x1000u), (accepted.LaneNumber, accepted.TimeStamp));
+    }
+
+    [Fact]
+    public async Task Clearing_the_timer_start_input_on_a_serial_backplane_completes()
+    {
+        using var console = new TimingConsoleDevice { Backplane = 2 };
+        HardwarePortSettings.TimingControllerPort = console.PortPath;
+        var extension = new UnityContainerExtension();
+        ContainerLocator.ResetContainer();
+        ContainerLocator.SetContainerExtension(() => extension);
+        extension.RegisterInstance(DispatchProxy.Create<IServerSystemController, NoSystemController>());
+        var ea = new EventAggregator();
+
+        using var tci = NewTci(ea);
+        tci.IsSimulator.Value = false;
+        tci.IsForTimeOfDayService.Value = false;
+        await tci.InitializeComms();
+        using var sci = new ScoreboardControllerInterface(null, ea, NullLogger<ScoreboardControllerInterface>.Instance);
+        sci.IsSimulator.Value = true;
+        await sci.InitializeComms();
+
+        var adc = new AdcStreamController(ea, NullLogger<AdcStreamController>.Instance, tci, sci);
+        await adc.ClearAdcLane(1, TimingEventEnd.Near, 127);
+        await adc.StopStreams(1);
+    }
+
+    public class NoSystemController : DispatchProxy
+    {
+        protected override object? Invoke(MethodInfo? targetMethod, object?[]? args) => throw new NotSupportedException(targetMethod?.Name);
     }
 
     [Fact]

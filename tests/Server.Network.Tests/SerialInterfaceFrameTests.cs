@@ -32,6 +32,8 @@ public sealed class SerialInterfaceFrameTests : IDisposable
 
         public Task Send(ISerialInterfaceMessage message) => EnqueueMessage(message, true);
 
+        public void Cycle() => CyclePort();
+
         protected override void ProcessMessage(ushort deviceId, byte frameId, IList<byte> message) =>
             Processed.Add(message.ToArray());
     }
@@ -109,6 +111,30 @@ public sealed class SerialInterfaceFrameTests : IDisposable
         // Unacknowledged, the slot stays taken until four resends (about 2 s) have gone.
         var released = SpinWait.SpinUntil(() => !_interface.AckPending, 400);
         Assert.True(released);
+    }
+
+    [Fact]
+    public async Task Message_queued_behind_an_unacknowledged_one_is_sent_after_a_port_cycle()
+    {
+        await _interface.Send(new SerialInterfaceMessage(Device, new List<byte> { 1 }));
+        Assert.Equal(Frame(1, Device, [1]), ReadFromInterface(7));
+        await _interface.Send(new SerialInterfaceMessage(Device, new List<byte> { 2 }));
+        _interface.Cycle();
+
+        _peer.Write(Ack(0x11, Device), 0, 6);
+        Assert.Equal(Frame(1, Device, [2]), ReadFromInterface(7));
+    }
+
+    [Fact]
+    public void Frame_cut_short_on_the_line_is_dropped_and_the_next_frame_is_taken()
+    {
+        var cut = Frame(2, Device, [2, 1, 1]);
+        _peer.Write(cut, 0, cut.Length - 1);
+        Thread.Sleep(100);
+        _peer.Write(Frame(3, Device, [4, 5]), 0, 8);
+
+        Assert.True(_interface.Processed.TryTake(out var message, 500));
+        Assert.Equal([4, 5], message);
     }
 
     [Theory]

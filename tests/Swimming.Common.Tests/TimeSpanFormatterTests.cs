@@ -12,6 +12,8 @@ public class TimeSpanFormatterTests
     [InlineData("1:05.239", TimingResolution.Hundredths, 65230)] // extra digits are cut, not rounded
     [InlineData("-05.20", TimingResolution.Hundredths, -5200)]
     [InlineData("3456", TimingResolution.Tenths, 225600)]
+    [InlineData("5", TimingResolution.Seconds, 5000)]
+    [InlineData("-5.2", TimingResolution.Hundredths, -5200)]
     public void StringToTimeSpan_ParsesLooseEntry(string text, TimingResolution resolution, int expectedMs)
     {
         Assert.True(TimeSpanFormatter.StringToTimeSpan(text, resolution, out var time));
