@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Welvanix.DisplayLink.Inputs.SelreRen;
 using Welvanix.DisplayLink.Interfaces.DataInput;
+using Welvanix.DisplayLink.Interfaces.Inputs;
 using Xunit;
 
 namespace Plugins.Tests
@@ -52,6 +53,19 @@ namespace Plugins.Tests
                 DecimalPointPosition = decimalPoint
             };
             Assert.Equal(expected, scoreboard.GetDataItem(0, code, null, null, null, item));
+        }
+
+        [Fact]
+        public void Prefix_text_and_a_packed_items_repeat_pattern_survive_a_save_and_load()
+        {
+            var digit = new DataItem { ItemType = DataItemType.DigitDataItem, DefaultValue = "0", PrefixText = "P" };
+            var packed = new DataItem { ItemType = DataItemType.PackedDigitDataItem,
+                RepeatPattern = new RepeatPattern { RepeatMode = RepeatMode.ByDigitOffset, DigitOffset = 4 } };
+
+            Assert.Equal("P", DataItem.LoadFromXml(digit.ToXml()).PrefixText);
+            var pattern = DataItem.LoadFromXml(packed.ToXml()).RepeatPattern;
+            Assert.Equal(RepeatMode.ByDigitOffset, pattern.RepeatMode);
+            Assert.Equal(4, pattern.DigitOffset);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ public class JwtAuthenticationTests
     /// A server wired as the timer registers 014 (AddJwtAuthenticationServices, the configured scope
     /// policies, the Authenticate controller), with a client "Swimming" whose secret is made per run.
     /// </summary>
-    private static async Task<WebApplication> StartServerAsync(string clientSecret)
+    private static async Task<WebApplication> StartServerAsync(string clientSecret, bool useCertAuth = false)
     {
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseTestServer();
@@ -35,7 +35,7 @@ public class JwtAuthenticationTests
             ["ClientAuthentication:Clients:0:AllowedScopes:0"] = Scope
         });
         builder.Services.AddControllers().AddApplicationPart(typeof(AuthenticateV0Controller).Assembly);
-        builder.Services.AddJwtAuthenticationServices(builder.Configuration);
+        builder.Services.AddJwtAuthenticationServices(builder.Configuration, useCertAuth);
         builder.Services.AddAuthorization(options => options.AddConfiguredAuthorizationPolicies(builder.Configuration));
 
         var app = builder.Build();
@@ -64,5 +64,14 @@ public class JwtAuthenticationTests
         Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("scoped")).StatusCode);
         client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token.TokenType, token.AccessToken);
         Assert.Equal(HttpStatusCode.OK, (await client.GetAsync("scoped")).StatusCode);
+    }
+
+    [Fact]
+    public async Task With_certificate_authentication_and_no_certificate_validation_section_a_client_still_gets_a_token()
+    {
+        var secret = Guid.NewGuid().ToString("N");
+        await using var app = await StartServerAsync(secret, useCertAuth: true);
+
+        Assert.NotNull(await app.GetTestClient().GetJwtTokenAsync(new TokenRequest { ClientId = "Swimming", Secret = secret }));
     }
 }
