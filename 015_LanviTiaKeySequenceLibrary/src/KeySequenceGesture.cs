@@ -18,7 +18,7 @@ public class KeySequenceGesture : KeyGesture
   private          DateTime   _lastKeyPress;
   private          bool       _modifierKeyPressed;
 
-  private CancellationTokenSource _welvanix;
+  private CancellationTokenSource _timeoutTokenSource;
   private Task                    _timerTask;
 
   public KeySequenceGesture(IEnumerable<Key> combinationKeys, TimeSpan timeout = default)
@@ -40,7 +40,7 @@ public class KeySequenceGesture : KeyGesture
     Timeout = timeout;
     _comboKeys = new List<Key>(combinationKeys);
     _customModifierKey = modifierKey;
-    _welvanix = new CancellationTokenSource();
+    _timeoutTokenSource = new CancellationTokenSource();
 
     // This check runs after the fields are set, but an empty key set still throws before the
     // gesture can be used.
@@ -85,16 +85,16 @@ public class KeySequenceGesture : KeyGesture
       // raising ModifierPressedEvent again.
       if (_modifierKeyPressed)
       {
-        _welvanix?.Cancel();
-        _welvanix = new CancellationTokenSource();
-        _timerTask = TimeoutTimerTask(_welvanix.Token);
+        _timeoutTokenSource?.Cancel();
+        _timeoutTokenSource = new CancellationTokenSource();
+        _timerTask = TimeoutTimerTask(_timeoutTokenSource.Token);
         return false;
       }
 
       _modifierKeyPressed = _customModifierKey == keyEventArgs.Key;
 
-      _welvanix = new CancellationTokenSource();
-      _timerTask = TimeoutTimerTask(_welvanix.Token);
+      _timeoutTokenSource = new CancellationTokenSource();
+      _timerTask = TimeoutTimerTask(_timeoutTokenSource.Token);
 
       // The lead key press is marked handled so it does not reach other handlers.
       inputEventArgs.Handled = true;
@@ -105,7 +105,7 @@ public class KeySequenceGesture : KeyGesture
     // A key outside the set ends the pending sequence without firing.
     if (_modifierKeyPressed && !_comboKeys.Contains(keyEventArgs.Key))
     {
-      _welvanix?.Cancel();
+      _timeoutTokenSource?.Cancel();
       _modifierKeyPressed = false;
       return false;
     }
@@ -113,7 +113,7 @@ public class KeySequenceGesture : KeyGesture
     MatchedEvent?.Invoke(this, keyEventArgs.Key);
     // Cancelling makes Task.Delay throw, so the timer task ends faulted and TimeoutEvent is not
     // raised.
-    _welvanix.Cancel();
+    _timeoutTokenSource.Cancel();
     _modifierKeyPressed = false;
     return true;
   }

@@ -241,7 +241,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
             new(),
             new()
         };
-        private CancellationTokenSource? _welvanix;
+        private CancellationTokenSource? _streamLoopTokenSource;
         private InputStatusTestMode _mode;
         private bool _slowStepRunning;
         private SubscriptionToken? _slowStepToken;
@@ -459,7 +459,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
         /// </summary>
         public async Task StopStreams(int courseId)
         {
-            _welvanix?.Cancel();
+            _streamLoopTokenSource?.Cancel();
             _timer.Enabled = false;
             _logger.SetComDebugEnabled(true);
             if (_timingControllerInterface?.BackplaneType == BackplaneType.Legacy)
@@ -1114,14 +1114,14 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Helpers
 
             // The read loop starts only after the streams are running, and the batch timer is
             // enabled last.
-            _welvanix = new CancellationTokenSource();
+            _streamLoopTokenSource = new CancellationTokenSource();
             if (_timingControllerInterface?.BackplaneType == BackplaneType.Legacy)
             {
-                _ = Task.Run(() => LoopOnAdcStreamEvents(_welvanix.Token), _welvanix.Token);
+                _ = Task.Run(() => LoopOnAdcStreamEvents(_streamLoopTokenSource.Token), _streamLoopTokenSource.Token);
             }
             else if (_timingControllerInterface?.BackplaneType == BackplaneType.Serial)
             {
-                _ = Task.Run(() => LoopOnSerialAdcStreamEvents(_welvanix.Token), _welvanix.Token);
+                _ = Task.Run(() => LoopOnSerialAdcStreamEvents(_streamLoopTokenSource.Token), _streamLoopTokenSource.Token);
             }
 
             _timer.Enabled = true;

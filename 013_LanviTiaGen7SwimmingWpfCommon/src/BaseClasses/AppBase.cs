@@ -441,18 +441,18 @@ public abstract class AppBase<TSplashScreen,TShellWindow> : PrismApplication, IS
     /// </summary>
     private async Task WaitForTimer(ITimerClientManager timerClientManager, int timeout)
     {
-        var welvanix = new CancellationTokenSource(timeout);
+        var timeoutTokenSource = new CancellationTokenSource(timeout);
 
         try
         {
             var localTimerClients = await timerClientManager.ScanForTimersTask;
-            while (!welvanix.IsCancellationRequested && !localTimerClients.Any(x => x.CanConnect))
+            while (!timeoutTokenSource.IsCancellationRequested && !localTimerClients.Any(x => x.CanConnect))
             {
-                localTimerClients = (await timerClientManager.ScanNetworkTimers(welvanix.Token, client =>
+                localTimerClients = (await timerClientManager.ScanNetworkTimers(timeoutTokenSource.Token, client =>
                 {
                     // Cancels as soon as any client can connect, which ends the scan early.
                     if (client.CanConnect)
-                        welvanix?.Cancel();
+                        timeoutTokenSource?.Cancel();
                     return Task.CompletedTask;
                 })).ToList();
             }

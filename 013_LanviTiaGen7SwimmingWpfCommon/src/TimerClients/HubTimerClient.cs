@@ -210,11 +210,11 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
 
             // The linked token fires if either the client's own source or the caller's token is
             // cancelled.
-            using var linkedWelvanix = CancellationTokenSource.CreateLinkedTokenSource(_cancellationTokenSource.Token, token);
+            using var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(_cancellationTokenSource.Token, token);
 
             // ConnectWithRetryAsync keeps trying every second until it succeeds or the token is
             // cancelled.
-            if (!await ConnectWithRetryAsync(_connection, linkedWelvanix.Token))
+            if (!await ConnectWithRetryAsync(_connection, linkedTokenSource.Token))
                 return false;
 
             StartPollingTimers();
@@ -239,11 +239,11 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     {
         try
         {
-            using var linkedWelvanix = CancellationTokenSource.CreateLinkedTokenSource(_cancellationTokenSource.Token, token);
+            using var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(_cancellationTokenSource.Token, token);
 
             StopPollingTimers();
 
-            await _connection.StopAsync(linkedWelvanix.Token);
+            await _connection.StopAsync(linkedTokenSource.Token);
         }
         catch (TaskCanceledException e)
         {
