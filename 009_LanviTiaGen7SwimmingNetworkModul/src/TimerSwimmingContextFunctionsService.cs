@@ -358,8 +358,8 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
         public async Task<IEnumerable<SwimEvent>> GetSwimEventsForSessionAsync(int sessionId, params string[] includes)
         {
             _logger.LogTraceWithCallerName($"{DefaultLogFormat} {nameof(sessionId)}: {sessionId}");
-            var event1 = await SwimmingRepository.FindByReadOnly<SwimEvent>(t => t.SessionId == sessionId, includes).ToListAsync();
-            return event1;
+            var swimEvents = await SwimmingRepository.FindByReadOnly<SwimEvent>(t => t.SessionId == sessionId, includes).ToListAsync();
+            return swimEvents;
         }
 
         public async Task<SwimHeat> GetSwimHeatAsync(int swimHeatId, params string[] includes)

@@ -1077,33 +1077,33 @@ namespace LanviTia.Gen7.Diving.Services
                                         // starting score is at 32. Round r's 15-byte entry starts
                                         // at 34 + 15 * r, with its degree of difficulty at 36 + 15
                                         // * r.
-                                        var fora = receivedBytes.ExtractStringProtocol1(pos, 32).Trim();
-                                        if (fora.Contains('/'))
+                                        var athleteName = receivedBytes.ExtractStringProtocol1(pos, 32).Trim();
+                                        if (athleteName.Contains('/'))
                                         {
                                             // remove / from the name
-                                            fora = fora.Replace("/", string.Empty);
+                                            athleteName = athleteName.Replace("/", string.Empty);
                                         }
                                         // convert from three field strings
-                                        if (fora.Contains(','))
+                                        if (athleteName.Contains(','))
                                         {
-                                            var foras = fora.Split(',');
+                                            var nameParts = athleteName.Split(',');
                                             // uc first of lastname
-                                            foras[0] = foras[0].ToUpperInvariant();
-                                            fora = string.Join(", ", foras);
+                                            nameParts[0] = nameParts[0].ToUpperInvariant();
+                                            athleteName = string.Join(", ", nameParts);
                                         }
                                         // convert from whole name string
-                                        else if (fora.Contains(' '))
+                                        else if (athleteName.Contains(' '))
                                         {
-                                            var foras = fora.Split(' ');
-                                            for (int ix = 1; ix < foras.Length; ix++)
+                                            var nameParts = athleteName.Split(' ');
+                                            for (int ix = 1; ix < nameParts.Length; ix++)
                                             {
-                                                foras[ix] = foras[ix].ToUpperInvariant();
+                                                nameParts[ix] = nameParts[ix].ToUpperInvariant();
                                             }
-                                            fora = string.Join(" ", foras);
+                                            athleteName = string.Join(" ", nameParts);
                                         }
                                         athlete = new Athlete
                                         {
-                                            Name = fora,
+                                            Name = athleteName,
                                             Team = team
                                         };
                                         team.Athletes.Add(athlete);

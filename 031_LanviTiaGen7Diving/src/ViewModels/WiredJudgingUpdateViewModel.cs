@@ -724,11 +724,11 @@ namespace LanviTia.Gen7.Diving.ViewModels
 
 		private async void Update()
 		{
-			var pressesClear = ConnectedDevices.FirstOrDefault(x => x.DeviceType == DeviceType.Welvanix330);
+			var welvanix330Device = ConnectedDevices.FirstOrDefault(x => x.DeviceType == DeviceType.Welvanix330);
 
 			// Any Welvanix330 in the list is given version 1.1.1. Because that is below 2.0.0, a
 			// selected Welvanix330 always triggers the confirmation below.
-			if (pressesClear != null) pressesClear.Version = new Version(1, 1, 1);
+			if (welvanix330Device != null) welvanix330Device.Version = new Version(1, 1, 1);
 
 			if (ConnectedDevices
 				    .Where(d => d.IsSelected &&
