@@ -8,8 +8,8 @@ namespace LanviTia.Gen7.Diving.RunEventModule.ViewModels;
 
 /// <summary>
 /// Members that the other parts of RunEventViewModel call but that none of them declares. They
-/// join the callers to the parts that do the work: loading the current dive is .8's StartDiver,
-/// the dive's change handler is .3's CurrentDiveOnPropertyChanged.
+/// join the callers to the parts that do the work: loading the current dive is StartDiver,
+/// the dive's change handler is CurrentDiveOnPropertyChanged.
 /// </summary>
 public partial class RunEventViewModel
 {
@@ -20,7 +20,10 @@ public partial class RunEventViewModel
     /// </summary>
     private Task UpdateCurrentAndOnDeck() => StartDiver();
 
-    /// <summary>The same step under the name the older jump handler (.4) uses; not awaited there.</summary>
+    /// <summary>
+    /// The same step under the name the older jump handler, JumpToDiverCallBack, uses; not
+    /// awaited there.
+    /// </summary>
     private void LoadCurrentDive() => UpdateCurrentAndOnDeck().FireAndForget();
 
     /// <summary>

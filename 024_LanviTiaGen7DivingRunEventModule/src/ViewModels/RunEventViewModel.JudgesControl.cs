@@ -260,8 +260,8 @@ public partial class RunEventViewModel : ModelBase, INavigationAware, INavigatio
         vm.SelectedDiver = vm.AvailableDivers.FirstOrDefault(d => d.Id == CurrentDiver.Id);
         vm.SelectedRound = CurrentEvent.CurrentRound;
 
-        // The dialog's answer goes to JumpToDiver (.8), the current handler; JumpToDiverCallBack
-        // below is the older one.
+        // The dialog's answer goes to JumpToDiver in RunEventViewModel.StartDiver.cs, the current
+        // handler; JumpToDiverCallBack below is the older one.
         _dialogService.ShowDialogFromViewModel(vm, JumpToDiver);
     }
 
