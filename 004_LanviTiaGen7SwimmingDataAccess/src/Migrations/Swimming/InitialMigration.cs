@@ -13,7 +13,7 @@ namespace LanviTia.Gen7.Swimming.DataAccess.Migrations.Swimming
     {
         /// <summary>
         /// Creates the 14 tables of the first model, in the order the target model in
-        /// InitialMigration.2.cs gives: each table comes after the tables its foreign keys point
+        /// InitialMigration.Designer.cs gives: each table comes after the tables its foreign keys point
         /// to, and the indexes follow.
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
