@@ -140,7 +140,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
 
         protected async Task<TransmittedSerialInterfaceMessage> EnqueueMessage(ISerialInterfaceMessage message, bool requestAck = false)
         {
-            var payload = new List<byte>((int)message.Length);
+            var payload = new List<byte>(message.Length);
             payload.AddRange(message.AllData);
             var tsim = new TransmittedSerialInterfaceMessage(message)
             {

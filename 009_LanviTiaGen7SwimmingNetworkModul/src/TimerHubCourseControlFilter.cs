@@ -76,7 +76,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
         private void RegisterCourseForClient(HubInvocationContext invocationContext)
         {
-            var courseId = (int?)invocationContext.HubMethodArguments.OfType<RegisterControlForCourseInfo>().FirstOrDefault()?.CourseId;
+            var courseId = invocationContext.HubMethodArguments.OfType<RegisterControlForCourseInfo>().FirstOrDefault()?.CourseId;
             if (courseId == null)
             {
                 throw new ArgumentException(invocationContext.HubMethodName + " : CourseID Was null");

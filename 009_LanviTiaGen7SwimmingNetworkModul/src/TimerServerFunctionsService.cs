@@ -227,7 +227,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             var eventInfo = new PowerStateChangedEventInfo(powerController.LastBatteryPercentage,
                                                            powerController.LastChargingState,
                                                            powerController.LastExternalPowerState,
-                                                           (int) powerController.LastBatteryCharge,
+                                                           powerController.LastBatteryCharge,
                                                            powerController.LastBatteryCurrent,
                                                            powerController.LastBatteryTemperature,
                                                            powerController.LastBatteryVoltage,

@@ -47,7 +47,7 @@ namespace LanviTia.Gen7.Swimming.SetTimeOfDayService
             
             var eventAggregator = new EventAggregator();
 
-            using var tci = new TimingControllerInterface((IServiceScopeFactory)null, (IServerDebugSettingsMonitor)null, loggerFactory.CreateLogger<TimingControllerInterface>(), eventAggregator);
+            using var tci = new TimingControllerInterface(null, null, loggerFactory.CreateLogger<TimingControllerInterface>(), eventAggregator);
             tci.IsSimulator.Value = false;
             tci.IsForTimeOfDayService.Value = true;
             await tci.InitializeComms();
@@ -57,7 +57,7 @@ namespace LanviTia.Gen7.Swimming.SetTimeOfDayService
             await Task.Delay(750);
             logger.LogInformation("Time of Day Set");
 
-            using var sci = new ScoreboardControllerInterface((IServiceScopeFactory)null, eventAggregator, loggerFactory.CreateLogger<ScoreboardControllerInterface>());
+            using var sci = new ScoreboardControllerInterface(null, eventAggregator, loggerFactory.CreateLogger<ScoreboardControllerInterface>());
             sci.IsSimulator.Value = false;
             await sci.InitializeComms();
             // Read after the console sync, so the scoreboard gets the console-set time.

@@ -43,7 +43,7 @@ public record CourseMappingDto
         builder.Append(LaneCount.ToString());
         builder.Append(", MappingErrors = ");
         // Appends the list's own ToString, not its items; a null list appends nothing.
-        builder.Append((object?)MappingErrors);
+        builder.Append(MappingErrors);
         builder.Append(", NearEndSegmentId = ");
         builder.Append(NearEndSegmentId.ToString());
 

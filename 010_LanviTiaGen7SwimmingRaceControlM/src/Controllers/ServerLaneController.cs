@@ -739,8 +739,8 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         {
           // Warning if the time since the last touch exceeds 1.5 times the last split duration.
           // Example: a 30 s last length raises the warning after 45 s with no touch.
-          IsTimeWarning = ((decimal) (currentTime - LastTime).Ticks) >
-                          ((decimal) lastTime.Value.Ticks) * TimeWarningFactor;
+          IsTimeWarning = (currentTime - LastTime).Ticks >
+                          lastTime.Value.Ticks * TimeWarningFactor;
           return;
         }
 

@@ -63,7 +63,7 @@ public static class AsyncEnumerableHelpers {
                 ct.ThrowIfCancellationRequested();
                 var enumerable = encrypt
                     ? CryptoService.EncryptArray(buffer.Take(bytesRead).ToArray())
-                    : (IEnumerable<byte>)buffer.Take(bytesRead);
+                    : buffer.Take(bytesRead);
 
                 // The total is Length / bufferSize rounded up, so 10000 bytes with 4096 per block reports
                 // 3, with indices 0 to 2.

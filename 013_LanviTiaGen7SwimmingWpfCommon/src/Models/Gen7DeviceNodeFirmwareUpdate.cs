@@ -166,7 +166,7 @@ public sealed class Gen7DeviceNodeFirmwareUpdate : Gen7DeviceNode
     /// <summary>
     /// Prefers the semantic version; falls back to LatestVersion, and is null when both are null.
     /// </summary>
-    public string? LatestVersionString => LatestSemanticVersion?.ToString() ?? LatestVersion?.ToString() as string;
+    public string? LatestVersionString => LatestSemanticVersion?.ToString() ?? LatestVersion?.ToString();
 
     public int PacketCount { get => _packetCount; set => SetProperty(ref _packetCount, value); }
 

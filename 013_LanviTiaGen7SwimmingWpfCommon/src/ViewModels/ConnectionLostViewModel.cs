@@ -1,5 +1,4 @@
 using LanviTia.WpfHelpers.BaseClasses;
-using LanviTia.WpfHelpers.Data.Commands;
 
 
 namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels;
@@ -7,12 +6,11 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels;
 public class ConnectionLostViewModel : ConfirmationViewModelBase
 {
     /// <summary>
-    /// Runs the OK command to close; any exception, including a failed cast of OkCommand, is
-    /// swallowed.
+    /// Runs the OK command to close; any exception is swallowed.
     /// </summary>
     public void CloseWindow() {
         try {
-            ((DebouncedDelegateCommand<object>)OkCommand).Execute(this);
+            OkCommand.Execute(this);
         }
         catch { }
     }

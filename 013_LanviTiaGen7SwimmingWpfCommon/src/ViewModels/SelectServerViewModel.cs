@@ -304,7 +304,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
       // Double-click goes through the same OK command, so the same checks apply.
       if (CanConnectToTimer(null))
       {
-        ((DebouncedDelegateCommand<object>)OkCommand).Execute(null);
+        OkCommand.Execute(null);
       }
     }
 
@@ -485,7 +485,7 @@ namespace LanviTia.Gen7.Swimming.WpfCommon.ViewModels
 
         // Scan results can change CanConnect on the selection, so OK's state is refreshed on the
         // UI thread.
-        _execute.OnUIThread(((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged);
+        _execute.OnUIThread(OkCommand.RaiseCanExecuteChanged);
       }
       catch (Exception)
       {

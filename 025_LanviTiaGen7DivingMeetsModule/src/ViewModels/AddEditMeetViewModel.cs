@@ -29,7 +29,7 @@ public class AddEditMeetViewModel : ConfirmationViewModelBase
     // user types.
     ValidateProperty(MeetTitle, nameof(MeetTitle));
 
-    ((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged();
+    OkCommand.RaiseCanExecuteChanged();
 
     // Watches the meet itself so date rules apply whichever control changes a date.
     _meet.PropertyChanged += AddEditMeetViewModelPropertyChanged;
@@ -60,7 +60,7 @@ public class AddEditMeetViewModel : ConfirmationViewModelBase
       {
         // The validated title is copied onto the meet only when validation succeeds.
         Meet!.Title = value!;
-        ((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged();
+        OkCommand.RaiseCanExecuteChanged();
       }
     }
   }

@@ -11,7 +11,6 @@ using LanviTia.Gen7.Diving.Common.Helpers;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Common.Properties;
 using LanviTia.WpfHelpers.BaseClasses;
-using LanviTia.WpfHelpers.Data.Commands;
 
 namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels;
 
@@ -55,7 +54,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
         // so OK starts disabled until both Athlete and Team are filled in.
         ValidateProperty(Athlete, nameof(Athlete));
         ValidateProperty(Team, nameof(Team));
-        ((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged();
+        OkCommand.RaiseCanExecuteChanged();
         // Replaces the lazily created collection with a fresh one and hooks ItemChanged on it, so
         // edits to individual dives trigger the difficulty and error recalculation.
         Dives = new NotifyingObservableCollection<Dive>();
@@ -69,7 +68,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
         set
         {
             if (!ValidateAndSetProperty(ref _athlete, value)) return;
-            ((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged();
+            OkCommand.RaiseCanExecuteChanged();
         }
     }
     public bool IsAlternate { get => _isAlternate; set => SetProperty(ref _isAlternate, value); }
@@ -206,7 +205,7 @@ public class AddEditDiverViewModel : ConfirmationViewModelBase
         set
         {
             if (!ValidateAndSetProperty(ref _team, value)) return;
-            ((DebouncedDelegateCommand<object>)OkCommand).RaiseCanExecuteChanged();
+            OkCommand.RaiseCanExecuteChanged();
         }
     }
 

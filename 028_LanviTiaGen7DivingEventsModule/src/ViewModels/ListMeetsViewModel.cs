@@ -1,8 +1,6 @@
 using LanviTia.Gen7.Diving.Common;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.WpfHelpers.BaseClasses;
-using LanviTia.WpfHelpers.Data.Commands;
-using Prism.Commands;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
@@ -24,7 +22,7 @@ namespace LanviTia.Gen7.Diving.EventsModule.ViewModels
             // Validating the still-null selection at construction makes the Required error present
             // from the start, so OK begins disabled.
             this.ValidateProperty(this.SelectedMeet, nameof(this.SelectedMeet));
-            ((DelegateCommandBase)(DebouncedDelegateCommand<object>)this.OkCommand).RaiseCanExecuteChanged();
+            this.OkCommand.RaiseCanExecuteChanged();
         }
         public bool DeleteEventsInMeetFirst
         {
@@ -49,7 +47,7 @@ namespace LanviTia.Gen7.Diving.EventsModule.ViewModels
                 // When the value is unchanged, the command state is left as is.
                 if (!this.ValidateAndSetProperty(ref this._selectedMeet, value))
                     return;
-                ((DelegateCommandBase)(DebouncedDelegateCommand<object>)this.OkCommand).RaiseCanExecuteChanged();
+                this.OkCommand.RaiseCanExecuteChanged();
             }
         }
     }

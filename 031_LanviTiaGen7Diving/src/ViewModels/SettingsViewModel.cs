@@ -658,11 +658,11 @@ public class SettingsViewModel : ConfirmationViewModelBase
         string mmOutputType = SelectedMeetManagementConnection?.OutputType.FullName;
         string mmSerial = SelectedMeetManagementConnection?.SerialNumber;
 
-        _execute.OnUIThread((Action)(() =>
+        _execute.OnUIThread(() =>
         {
             MeetManagementConnections.Clear();
             AvailableScoreboards.Clear();
-        }));
+        });
 
         IEnumerable<IScoreboardOutputDevice> devices = _containerProvider.GetContainer().ResolveMany<IScoreboardOutputDevice>();
         IList<UsbDeviceInfo> usableDevices;

@@ -347,7 +347,7 @@ namespace LanviTia.Gen7.Swimming.PaceClockW32.MainModule.ViewModels
 
             foreach (PaceClockSet set in obj.Sets)
             {
-                PaceClockSet newSet = (PaceClockSet) set.Clone();
+                PaceClockSet newSet = set.Clone();
                 // Zeroing the Id marks each cloned set as new, so AddGroup creates fresh records
                 // instead of pointing at the source group's sets.
                 newSet.Id = 0;
