@@ -198,8 +198,7 @@ namespace DatabaseMigrator
             var mapper = CreateMeetMapper();
             // The mapping walks the whole graph that was loaded, so meets whose events or teams
             // were not included come out with empty collections, not with errors.
-            var divingMeets = mapper.Map<ICollection<OldDivingMeet>, ICollection<DivingMeet>>(meets);
-            return divingMeets;
+            return mapper.Map<ICollection<OldDivingMeet>, ICollection<DivingMeet>>(meets);
         }
     }
 }

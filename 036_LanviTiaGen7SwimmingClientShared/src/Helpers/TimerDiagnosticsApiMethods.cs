@@ -97,8 +97,6 @@ public static class TimerDiagnosticsApiMethods
 
         var resultStream = await response.Content.ReadAsStreamAsync();
         var stringReader = new StreamReader(resultStream);
-        var responseJson = await stringReader.ReadToEndAsync();
-
-        return responseJson;
+        return await stringReader.ReadToEndAsync();
     }
 }

@@ -121,10 +121,8 @@ namespace LanviTia.Gen7.Swimming.Thrift.Extensions
 		{
 			// Product type goes through the explicit switch mapping rather than a numeric cast,
 			// because the two enums do not share values.
-			var productInfo    = info.ProductType.FromThriftProductType();
-			var versionInfo    = new HardwareVersionInfo(info.DeviceId, productInfo, info.Version);
-
-			return versionInfo;
+			var productInfo = info.ProductType.FromThriftProductType();
+			return new HardwareVersionInfo(info.DeviceId, productInfo, info.Version);
 		}
 
 		public static Lane FromThriftLane(this ThriftLane thriftLane, SwimHeat heat)
@@ -982,10 +980,8 @@ namespace LanviTia.Gen7.Swimming.Thrift.Extensions
 
 		public static ThriftHardwareVersionInfo ToThriftHardwareVersionInfo(this HardwareVersionInfo info)
 		{
-			var thriftProductType     = info.ProductType.ToThriftProductType();
-			var thriftVersionInfo     = new ThriftHardwareVersionInfo(info.DeviceId, thriftProductType, info.Version);
-
-			return thriftVersionInfo;
+			var thriftProductType = info.ProductType.ToThriftProductType();
+			return new ThriftHardwareVersionInfo(info.DeviceId, thriftProductType, info.Version);
 		}
 
 		public static ThriftLane ToThriftLane(this Lane lane, bool includeSplits)

@@ -115,8 +115,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                     return NotFound();
                 default:
                 {
-                    var mmSwimHeat = _mapper.Map<MeetManagementSwimHeatDto>(foundSwimHeat);
-                    return mmSwimHeat;
+                    return _mapper.Map<MeetManagementSwimHeatDto>(foundSwimHeat);
                 }
             }
         }
@@ -148,8 +147,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule.Controllers.MeetManagement.V1
                     return NotFound();
                 default:
                 {
-                    var mmSwimHeat = _mapper.Map<MeetManagementSwimHeatDto>(foundSwimHeat);
-                    return mmSwimHeat;
+                    return _mapper.Map<MeetManagementSwimHeatDto>(foundSwimHeat);
                 }
             }
         }
