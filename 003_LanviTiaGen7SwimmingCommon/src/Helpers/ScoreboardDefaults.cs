@@ -32,77 +32,77 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
                 results.Add(new ScoreboardMapping {
                     Description = string.Format("{0} {1}", Lane, i + 1),
                     MappedModule = i < 10 ? i + 1 : i + 13,
-                    ChannelNumber = 1 + i,
+                    ChannelNumber = SwimmingConstants.ScbdBaseLaneChannel + i,
                 });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Lengths}/{Record}",
                 MappedModule = 11,
-                ChannelNumber = 13,
+                ChannelNumber = SwimmingConstants.ScbdLengthsRecordChannel,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Event}/{Heat}",
-                MappedModule = 12,
-                ChannelNumber = 14,
+                MappedModule = SwimmingConstants.ScbdDefaultEventHeatModule,
+                ChannelNumber = SwimmingConstants.ScbdEventHeatChannel,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Home}/{Guest} 1/{Guest} 2",
-                MappedModule = 13,
-                ChannelNumber = 15,
+                MappedModule = SwimmingConstants.ScbdDefaultHomeGuest1Guest2Module,
+                ChannelNumber = SwimmingConstants.ScbdHomeGuest1Guest2,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{PlacePick} 1-8",
                 MappedModule = 14,
-                ChannelNumber = 16,
+                ChannelNumber = SwimmingConstants.ScbdPlacePickChannel,
             });
             results.Add(new ScoreboardMapping {
                 Description = $"{SingleLine} {PlaceOrder}",
                 MappedModule = 15,
-                ChannelNumber = 17,
+                ChannelNumber = SwimmingConstants.ScbdSingleLine,
                 RemapDisabled = true,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Lane} 1 ({Scores} {OnReset})",
                 MappedModule = 17,
-                ChannelNumber = 18,
+                ChannelNumber = SwimmingConstants.ScbdLane1ScoresOnResetChannel,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Lane} 1 ({Event}/{Heat} {OnReset})",
-                ChannelNumber = 19,
+                ChannelNumber = SwimmingConstants.ScbdLane1EventHeatOnReset,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Home}/{Guest} 1/{Guest} 2/{Guest} 3",
                 MappedModule = 19,
-                ChannelNumber = 20,
+                ChannelNumber = SwimmingConstants.ScbdFourScores,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Home}/{Guest} 1",
                 MappedModule = 20,
-                ChannelNumber = 21,
+                ChannelNumber = SwimmingConstants.ScbdHomeGuest1,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{Guest} 2/{Guest} 3",
                 MappedModule = 21,
-                ChannelNumber = 22,
+                ChannelNumber = SwimmingConstants.ScbdGuest2Guest3,
             });
 
             results.Add(new ScoreboardMapping {
                 Description = $"{TimeOfDay}",
                 MappedModule = 22,
-                ChannelNumber = 23,
+                ChannelNumber = SwimmingConstants.ScbdTimeOfDay,
             });
             results.Add(new ScoreboardMapping {
                 Description = "TV Module",
                 MappedModule = 18,
-                ChannelNumber = 24,
+                ChannelNumber = SwimmingConstants.ScbdTvChannel,
             });
 
             return results;
@@ -113,14 +113,14 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
         #region Method Definitions
 
         public static List<int> SingleLineChannels = new List<int> {
-            13,
-            14,
-            15,
-            21,
-            22,
-            20,
-            16,
-            23,
+            SwimmingConstants.ScbdLengthsRecordChannel,
+            SwimmingConstants.ScbdEventHeatChannel,
+            SwimmingConstants.ScbdHomeGuest1Guest2,
+            SwimmingConstants.ScbdHomeGuest1,
+            SwimmingConstants.ScbdGuest2Guest3,
+            SwimmingConstants.ScbdFourScores,
+            SwimmingConstants.ScbdPlacePickChannel,
+            SwimmingConstants.ScbdTimeOfDay,
             };
 
         #endregion Method Definitions

@@ -306,12 +306,12 @@ public class ServerPaceClockController : IServerPaceClockController
             // Modules 1 to 12 map to channels 1 to 12, and module 22 maps to channel 23, all on
             // scoreboard 1.
             var mappings = new List<SessionSpecificScoreboardMapping>(31);
-            for (var i = 0; i < 12; i++)
+            for (var i = 0; i < ScoreboardDefaults.ScoreboardLaneCount; i++)
             {
                 mappings.Add(new SessionSpecificScoreboardMapping
                 {
                     MappedModule = i + 1,
-                    ChannelNumber = 1 + i,
+                    ChannelNumber = SwimmingConstants.ScbdBaseLaneChannel + i,
                 });
             }
 
@@ -319,7 +319,7 @@ public class ServerPaceClockController : IServerPaceClockController
             mappings.Add(new SessionSpecificScoreboardMapping
             {
                 MappedModule = 22,
-                ChannelNumber = 23,
+                ChannelNumber = SwimmingConstants.ScbdTimeOfDay,
             });
 
             // The scoreboard interface sends every call (there is no force flag) and takes no
