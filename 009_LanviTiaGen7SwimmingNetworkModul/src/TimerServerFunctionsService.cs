@@ -188,7 +188,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             // The TimerServer is a fake device
             var serverDevice = new[] {new Gen7DeviceNode
             {
-                DeviceId = 0xff00,
+                DeviceId = (ushort)ProductTypeGen7.TimerServer,
                 ProductType = ProductTypeGen7.TimerServer,
                 FirmwareVersion = SwimmingConstants.Version
             }};

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Swimming.Common.Enums;
+using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.Common.SemVer;
 using LanviTia.Gen7.Swimming.Common.Settings;
 
@@ -150,7 +151,20 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
 
         private static readonly ushort[] CanBusUpdatableDevicesInternal = new ushort[]
         {
-            1, 8, 4, 6, 16, 17, 21, 22, 32, 33, 34, 36, 40, 42
+            (ushort)ProductTypeGen7.TitaniumDeckplate,
+            (ushort)ProductTypeGen7.QuickConnectHub,
+            (ushort)ProductTypeGen7.StartWallPlate,
+            (ushort)ProductTypeGen7.StartDeckPlate,
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryLow,
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryHigh,
+            (ushort)ProductTypeGen7.LaneHarnessBackupLow,
+            (ushort)ProductTypeGen7.LaneHarnessBackupHigh,
+            (ushort)ProductTypeGen7.QuickConnectWallPlate,
+            (ushort)ProductTypeGen7.QuickConnectDeckPlate,
+            (ushort)ProductTypeGen7.TimerWallPlate,
+            (ushort)ProductTypeGen7.TimerDeckPlate,
+            (ushort)ProductTypeGen7.BulkheadWallPlate,
+            (ushort)ProductTypeGen7.BulkheadDeckPlate
         };
 
         /// <summary>
@@ -172,58 +186,101 @@ namespace LanviTia.Gen7.Swimming.Common.Helpers
         public static readonly SemanticVersion Version = new SemanticVersion(typeof(SwimmingConstants).GetTypeInfo().Assembly.GetName().Version.ToString(3) ?? string.Empty);
 
         /// <summary>
-        /// A superset of the CAN bus list plus the legacy backplane types and 259.
+        /// A superset of the CAN bus list plus the legacy backplane types and the timing controller.
         /// </summary>
         private static readonly ushort[] TimingUpdatableDevicesInternal = new ushort[]
         {
-            1, 8, 4, 6, 16, 17, 21, 22, 32, 33, 34, 36, 40, 42, 337, 368, 369, 370, 371, 372, 373, 259
+            (ushort)ProductTypeGen7.TitaniumDeckplate,
+            (ushort)ProductTypeGen7.QuickConnectHub,
+            (ushort)ProductTypeGen7.StartWallPlate,
+            (ushort)ProductTypeGen7.StartDeckPlate,
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryLow,
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryHigh,
+            (ushort)ProductTypeGen7.LaneHarnessBackupLow,
+            (ushort)ProductTypeGen7.LaneHarnessBackupHigh,
+            (ushort)ProductTypeGen7.QuickConnectWallPlate,
+            (ushort)ProductTypeGen7.QuickConnectDeckPlate,
+            (ushort)ProductTypeGen7.TimerWallPlate,
+            (ushort)ProductTypeGen7.TimerDeckPlate,
+            (ushort)ProductTypeGen7.BulkheadWallPlate,
+            (ushort)ProductTypeGen7.BulkheadDeckPlate,
+            (ushort)ProductTypeGen7.TimerSweepLed,
+            (ushort)ProductTypeGen7.LegacyBackplane,
+            (ushort)ProductTypeGen7.LegacyBackplaneA,
+            (ushort)ProductTypeGen7.LegacyBackplaneB,
+            (ushort)ProductTypeGen7.LegacyBackplaneC,
+            (ushort)ProductTypeGen7.LegacyBackplaneD,
+            (ushort)ProductTypeGen7.LegacyBackplaneE,
+            (ushort)ProductTypeGen7.TimingController
         };
 
         private static readonly ushort[] LegacyBackplaneUpdateableDevicesInternal = new ushort[]
         {
-            337, 368, 369, 370, 371, 372, 373
+            (ushort)ProductTypeGen7.TimerSweepLed,
+            (ushort)ProductTypeGen7.LegacyBackplane,
+            (ushort)ProductTypeGen7.LegacyBackplaneA,
+            (ushort)ProductTypeGen7.LegacyBackplaneB,
+            (ushort)ProductTypeGen7.LegacyBackplaneC,
+            (ushort)ProductTypeGen7.LegacyBackplaneD,
+            (ushort)ProductTypeGen7.LegacyBackplaneE
         };
 
         /// <summary>
-        /// The legacy backplane list without 337.
+        /// The legacy backplane list without the timer sweep LED.
         /// </summary>
         private static readonly ushort[] JustLegacyBackplaneUpdateableDevicesInternal = new ushort[]
         {
-            368, 369, 370, 371, 372, 373
+            (ushort)ProductTypeGen7.LegacyBackplane,
+            (ushort)ProductTypeGen7.LegacyBackplaneA,
+            (ushort)ProductTypeGen7.LegacyBackplaneB,
+            (ushort)ProductTypeGen7.LegacyBackplaneC,
+            (ushort)ProductTypeGen7.LegacyBackplaneD,
+            (ushort)ProductTypeGen7.LegacyBackplaneE
         };
 
         private static readonly ushort[] ConnectNodeDeviceTypesInternal = new ushort[]
         {
-            32, 33, 34, 36, 40, 42
+            (ushort)ProductTypeGen7.QuickConnectWallPlate,
+            (ushort)ProductTypeGen7.QuickConnectDeckPlate,
+            (ushort)ProductTypeGen7.TimerWallPlate,
+            (ushort)ProductTypeGen7.TimerDeckPlate,
+            (ushort)ProductTypeGen7.BulkheadWallPlate,
+            (ushort)ProductTypeGen7.BulkheadDeckPlate
         };
 
         private static readonly ushort[] StartNodeDeviceTypesInternal = new ushort[]
         {
-            6, 4
+            (ushort)ProductTypeGen7.StartDeckPlate,
+            (ushort)ProductTypeGen7.StartWallPlate
         };
 
         private static readonly ushort[] TimerNodeDeviceTypesInternal = new ushort[]
         {
-            34, 36
+            (ushort)ProductTypeGen7.TimerWallPlate,
+            (ushort)ProductTypeGen7.TimerDeckPlate
         };
 
         private static readonly ushort[] LaneHarnessDeviceTypesInternal = new ushort[]
         {
-            16, 17, 21, 22
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryLow,
+            (ushort)ProductTypeGen7.LaneHarnessPrimaryHigh,
+            (ushort)ProductTypeGen7.LaneHarnessBackupLow,
+            (ushort)ProductTypeGen7.LaneHarnessBackupHigh
         };
 
         private static readonly ushort[] ScoreboardUpdatableDevices = new ushort[]
         {
-            257
+            (ushort)ProductTypeGen7.ScoreboardController
         };
         private static readonly ushort[] ScoreboardNodeDevices = new ushort[]
         {
-            48, 50
+            (ushort)ProductTypeGen7.ScoreboardWallPlate,
+            (ushort)ProductTypeGen7.ScoreboardDeckPlate
         };
 
         private static readonly ushort[] PowerControllerUpdatableDevices = new ushort[]
         {
-            0x0102
+            (ushort)ProductTypeGen7.PowerController
         };
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 
 namespace LanviTia.Gen7.Swimming.HardwareModule.Models
 {
@@ -29,7 +30,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
         /// priority.
         /// </summary>
         public CanBusInterfaceMessage(byte busAddress, MessageType messageType, MessageParameter parameter, byte busId, byte priority)
-            : this(0x017A, busId, priority, busAddress, new[] { (byte)messageType, (byte)parameter })
+            : this((ushort)ProductTypeGen7.SerialBackplane, busId, priority, busAddress, new[] { (byte)messageType, (byte)parameter })
         {
         }
     }

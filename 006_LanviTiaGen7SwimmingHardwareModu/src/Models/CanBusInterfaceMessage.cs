@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.HardwareModule;
 using LanviTia.Gen7.Swimming.HardwareModule.Models;
 
@@ -26,7 +27,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
         /// </summary>
         public CanBusInterfaceMessage(byte[] payload)
         {
-            DeviceId = 0x017A;
+            DeviceId = (ushort)ProductTypeGen7.SerialBackplane;
             Payload = payload;
             BusId = 0x00;
             Priority = 0x04;

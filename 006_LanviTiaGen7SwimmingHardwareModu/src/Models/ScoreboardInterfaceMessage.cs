@@ -1,3 +1,4 @@
+using LanviTia.Gen7.Swimming.Common.FirmwareUpdateTypes;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 using System;
 using System.Collections.Generic;
@@ -18,7 +19,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
         {
             _cmd = cmd;
             Payload = payload;
-            DeviceId = 0x0121;
+            DeviceId = (ushort)ProductTypeGen7.ScoreboardDataCommands;
             CourseNumber = 8;
         }
 
