@@ -176,7 +176,7 @@ namespace LanviTia.Gen7.Swimming.HardwareModule
                     var dataBytes = new List<byte>();
                     // The payload layout is marker 0xD0, lane and end, event type, connected flag,
                     // a zero byte, then the four timestamp bytes, nine bytes in all.
-                    dataBytes.Add(0xD0);
+                    dataBytes.Add(TimingEventMarker);
                     // The lane number goes in the low bits and bit 7 marks the far end, so lane
                     // numbers must stay below 0x80 or they would collide with the end flag. Start
                     // records always carry lane 0.

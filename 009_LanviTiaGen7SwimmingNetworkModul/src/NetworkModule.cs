@@ -65,7 +65,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
             serialIf.Initialize();
 
             _mmAlphaUdp = ContainerLocator.Current.Resolve<BaseMeetMgmtAlphaService>();
-            await _mmAlphaUdp.ChangePort(60287).ConfigureAwait(false);
+            await _mmAlphaUdp.ChangePort(SwimmingConstants.UdpNamesPort).ConfigureAwait(false);
 
             if (_serviceScopeFactory != null)
             {
@@ -129,7 +129,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 if (_mmAlphaUdp == null)
                 {
                     _mmAlphaUdp = _containerProvider.Resolve<BaseMeetMgmtAlphaService>();
-                    await _mmAlphaUdp.ChangePort(60287);
+                    await _mmAlphaUdp.ChangePort(SwimmingConstants.UdpNamesPort);
                 }
 
                 if (_mmAlphaUdp.IsOpen == false)

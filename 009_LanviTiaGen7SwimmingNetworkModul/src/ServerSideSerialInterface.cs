@@ -255,7 +255,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                     var timingController = ContainerLocator.Current.Resolve<ITimingControllerInterface>();
                     // The reply carries class 2, sub-device 1 and command 1, followed by one byte
                     // for the backplane type.
-                    var response = new SerialInterfaceMessage(301, new List<byte> {2, 1, 1});
+                    var response = new SerialInterfaceMessage(SerialInterchangeDeviceId, new List<byte> {2, 1, 1});
 
                     response.Payload.Add((byte) timingController.BackplaneType);
 
@@ -279,7 +279,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
             Logger.LogDebug(string.Format("SSSI: {0:X4} - {1}", deviceId, message.ToHexString()));
 
-            if (deviceId != 301)
+            if (deviceId != SerialInterchangeDeviceId)
             {
                 return;
             }
@@ -340,7 +340,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                                     Logger.LogInformation($"SSSI: ETH {newNetworkSettings}");
 
-                                    var response = new SerialInterfaceMessage(301, new List<byte> {1, 1, 1});
+                                    var response = new SerialInterfaceMessage(SerialInterchangeDeviceId, new List<byte> {1, 1, 1});
                                     response.Payload.AddRange(newNetworkSettings.ToBinary());
 
                                     EnqueueMessage(response);
@@ -435,7 +435,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
                                 Logger.LogInformation($"SSSI: WiFi {newNetworkSettings}");
 
-                                var response = new SerialInterfaceMessage(301, new List<byte> { 1, 2, 1 });
+                                var response = new SerialInterfaceMessage(SerialInterchangeDeviceId, new List<byte> { 1, 2, 1 });
                                 response.Payload.AddRange(newNetworkSettings.ToBinary());
 
                                 EnqueueMessage(response);
@@ -644,7 +644,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
             foreach (var ssidInfo in availableSsids)
             {
-                var response = new SerialInterfaceMessage(301, new List<byte> { 1, 2, 5});
+                var response = new SerialInterfaceMessage(SerialInterchangeDeviceId, new List<byte> { 1, 2, 5});
 
                 response.Payload.AddRange(ssidInfo.ToBinary());
 
