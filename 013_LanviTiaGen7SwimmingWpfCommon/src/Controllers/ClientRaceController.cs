@@ -119,7 +119,7 @@ public sealed partial class ClientRaceController : ModelBase
         var laneLogger = _containerProvider.Resolve<ILogger<ClientLaneController>>();
         // Lanes 1 to 20 are created once, all inactive; AdjustLanesAfterSettingsChange later
         // activates only those within the pool's lane count.
-        LaneControllers = Enumerable.Range(1, 20).Select(laneNumber =>
+        LaneControllers = Enumerable.Range(1, SwimmingSettings.MaxLanes).Select(laneNumber =>
         {
             var lane = new Lane(laneNumber);
             var laneController = new ClientLaneController(this, _containerProvider, _timerClientManager, _eventAggregator, _execute, _dialogService, lane, CourseId, laneLogger)

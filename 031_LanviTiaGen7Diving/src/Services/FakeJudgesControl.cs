@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Timers;
 using LanviTia.JudgesControlData;
+using LanviTia.Gen7.Diving.Common.Models;
 
 namespace LanviTia.Gen7.Diving.Services;
 
@@ -16,7 +17,7 @@ public sealed class FakeJudgesControl : IJudgesControl
     /// One flag per judge slot, indexed from zero. A set flag means that judge's score has gone
     /// out, and it stays silent until ClearAllJudges or ClearOneJudge resets the flag.
     /// </summary>
-    private readonly bool[] _sentYet = new bool[11];
+    private readonly bool[] _sentYet = new bool[JudgePattern.MaxJudges];
     private HubMode _hubMode;
     private int _judgeCount;
     private JudgesDisplayMode _judgesDisplayMode;

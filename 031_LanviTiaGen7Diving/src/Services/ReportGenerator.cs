@@ -51,7 +51,7 @@ public class ReportGenerator
         // in the report layout has a value. The JudgeTypes lookup above the NumberOfJudges check
         // runs on every pass, so the pattern must hold at least 11 judge types or this indexing
         // throws.
-        for (var judgeIndex = 0; judgeIndex < 11; judgeIndex++)
+        for (var judgeIndex = 0; judgeIndex < JudgePattern.MaxJudges; judgeIndex++)
         {
             // Judge types are sorted by Number, so the first Synchro judge marks where the
             // numbering restarts. The offset is chosen so that this judge's label ends in 1: an

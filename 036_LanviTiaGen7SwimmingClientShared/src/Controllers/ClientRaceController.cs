@@ -170,7 +170,7 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             // A fixed pool of lane controllers for lanes 1 to 20 is built once and reused for
             // every race. Lanes beyond the pool's LanesInPool are switched off through IsActive,
             // never removed from the collection.
-            LaneControllers = Enumerable.Range(1, 20)
+            LaneControllers = Enumerable.Range(1, SwimmingSettings.MaxLanes)
                 .Select(laneNumber =>
                 {
                     var lane = new Lane(laneNumber);
