@@ -465,9 +465,9 @@ namespace LanviTia.DeviceEnumerator
             Marshal.Copy(propertyBuffer, byteArr, 0, requiredSize);
             Marshal.FreeHGlobal(propertyBuffer);
 
-            var test2 = Encoding.Unicode.GetString(byteArr, 0, requiredSize).Replace("\0", string.Empty);
+            var description = Encoding.Unicode.GetString(byteArr, 0, requiredSize).Replace("\0", string.Empty);
 
-            return test2;
+            return description;
         }
 
 
