@@ -584,15 +584,14 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
                     Logger.LogInformation($@"New Message: {packet.Payload?.FirstOrDefault()}");
                     if (token.IsCancellationRequested)
                         token.ThrowIfCancellationRequested();
-                    await OutboxEmptySignal.WaitAsync(token);
-                    var fid = SendMessage(packet, packet.AckRequested);
-                    while (fid == -1)
+                    // SendMessage returns -1 while slot 1 is still waiting for an ack, so the message
+                    // waits for the next empty outbox; it returns 0 when no ack was requested.
+                    int fid;
+                    do
                     {
                         await OutboxEmptySignal.WaitAsync(token);
                         fid = SendMessage(packet, packet.AckRequested);
-                    }
-                    // SendMessage returns -1 while slot 1 is still waiting for an ack, and 0 when
-                    // no ack was requested.
+                    } while (fid == -1);
                     packet.FrameId = fid; //will be non-zero if AckRequested
                 }
                 catch (OperationCanceledException)
