@@ -187,19 +187,12 @@ public abstract class MainViewModelBase : ModelBase, INavigationAware
 	/// </summary>
 	protected virtual async void OnDisconnectedEvent(ConnectionStateInfo info)
 	{
-		try
-		{
-			_commandService.ShowBlockingMessage.Execute(Common.Properties.Resources.Loading);
+		_commandService.ShowBlockingMessage.Execute(Common.Properties.Resources.Loading);
 
-			_connectionLostViewModel?.CloseWindow();
-			_connectionLostViewModel = null;
+		_connectionLostViewModel?.CloseWindow();
+		_connectionLostViewModel = null;
 
-			await SelectServerAndConnect(true);
-		}
-		catch (Exception ex)
-		{
-			Logger.LogErrorWithCallerName(ex, "{0}|", nameof(OnDisconnectedEvent));
-		}
+		await SelectServerAndConnectLogged(true);
 	}
 
 	protected virtual async void OnReconnectedEvent(ConnectionStateInfo info)
