@@ -1,7 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
@@ -11,6 +8,7 @@ using LanviTia.Gen7.Diving.Common.Enums;
 using LanviTia.Gen7.Diving.Common.Models;
 using LanviTia.Gen7.Diving.Services;
 using Microsoft.Extensions.Logging.Abstractions;
+using NetworkConfig.Tests;
 using Xunit;
 
 namespace Diving.Tests;
@@ -73,31 +71,18 @@ public class MeetManagementTests
     [Fact]
     public void AnEnquiryClosedByEotRaisesNoTimeout()
     {
-        var name = $"/dev/ttyDivingMm{Environment.ProcessId}x";
-        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={name}A0 pty,raw,echo=0,link={name}B0") { UseShellExecute = false })!;
-        try
-        {
-            SpinWait.SpinUntil(() => File.Exists(name + "A0") && File.Exists(name + "B0"), 5000);
-            using var peer = new SerialPort(name + "B0", 9600, Parity.None, 8, StopBits.One);
-            peer.Open();
-            using var meetManagement = new DivingMeetManagement(NullLogger<DivingMeetManagement>.Instance) { PortName = name + "A0" };
-            Assert.True(meetManagement.Initialize());
-            var received = new List<MeetManagementReceivedEventArgs>();
-            meetManagement.NewEventReceived += (_, args) => received.Add(args);
+        using var pty = new PtyPair();
+        using var peer = new SerialPort(pty.B, 9600, Parity.None, 8, StopBits.One);
+        peer.Open();
+        using var meetManagement = new DivingMeetManagement(NullLogger<DivingMeetManagement>.Instance) { PortName = pty.A };
+        Assert.True(meetManagement.Initialize());
+        var received = new List<MeetManagementReceivedEventArgs>();
+        meetManagement.NewEventReceived += (_, args) => received.Add(args);
 
-            peer.Write(new byte[] { 0x05, (byte)'W', 0x04 }, 0, 3);
-            Thread.Sleep(3500);
+        peer.Write(new byte[] { 0x05, (byte)'W', 0x04 }, 0, 3);
+        Thread.Sleep(3500);
 
-            Assert.StartsWith("Gen7 Diving v", peer.ReadExisting());
-            Assert.Empty(received);
-        }
-        finally
-        {
-            socat.Kill();
-            socat.WaitForExit();
-            File.Delete(name + "A0");
-            File.Delete(name + "B0");
-            socat.Dispose();
-        }
+        Assert.StartsWith("Gen7 Diving v", peer.ReadExisting());
+        Assert.Empty(received);
     }
 }
