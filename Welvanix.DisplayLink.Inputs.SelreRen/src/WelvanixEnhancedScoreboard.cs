@@ -366,8 +366,8 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
         private void DataRcvd(object sender, SerialDataReceivedEventArgs e)
 
         {
-            var data = new byte[incPort.BytesToRead];
             if (!incPort.IsOpen) return;
+            var data = new byte[incPort.BytesToRead];
 
             this.incPort.Read(data, 0, data.Length);
 

@@ -56,6 +56,15 @@ namespace Plugins.Tests
         }
 
         [Fact]
+        public void Data_received_on_a_closed_port_reads_nothing()
+        {
+            var scoreboard = new WelvanixEnhancedScoreboard(string.Empty);
+            var dataReceived = typeof(WelvanixEnhancedScoreboard).GetMethod("DataRcvd", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            dataReceived.Invoke(scoreboard, new object[] { null, null });
+        }
+
+        [Fact]
         public void Prefix_text_and_a_packed_items_repeat_pattern_survive_a_save_and_load()
         {
             var digit = new DataItem { ItemType = DataItemType.DigitDataItem, DefaultValue = "0", PrefixText = "P" };
