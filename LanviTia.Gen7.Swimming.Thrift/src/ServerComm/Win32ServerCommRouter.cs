@@ -62,7 +62,7 @@ namespace LanviTia.Gen7.Swimming.Thrift.ServerComm
                 MaxFrameSize = int.MaxValue,
                 MaxMessageSize = int.MaxValue
             };
-            var socket = new TTlsSocketTransport(Address, Port, configuration, 12000, cert, CertValidator, null, SslProtocols.Tls);
+            var socket = new TTlsSocketTransport(Address, Port, configuration, 12000, cert, CertValidator, null, SslProtocols.None);
             Transport = new TFramedTransport(socket);
             var protocol = new TBinaryProtocol(Transport);
             Client = new Gen7Timer.Client(protocol);
