@@ -121,6 +121,11 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
 
         private async void OnSwimmingSettingsChanged(SwimmingSettingsChangedEventInfo obj)
         {
+            if (_serviceScopeFactory == null)
+            {
+                return;
+            }
+
             using var scope = _serviceScopeFactory.CreateScope();
             var repo = scope.ServiceProvider.GetRequiredService<IGenericRepository<DataAccess.SwimmingContext>>();
             var settings = await ServerConstants.GetSwimmingSettingsAsync(repo);

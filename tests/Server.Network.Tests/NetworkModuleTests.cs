@@ -238,4 +238,17 @@ public sealed class NetworkModuleTests : IClassFixture<SwimmingDatabaseFixture>,
 
         Assert.False(_udp.IsOpen);
     }
+
+    [Fact]
+    public async Task A_settings_change_without_a_scope_factory_leaves_the_udp_service_as_it_was()
+    {
+        _container.RegisterInstance(Fake<IServerDebugSettingsMonitor>.With(("CurrentSettings", _ => Fake<IServerDebugSettings>.With(("DisableServerSideSerialInterface", _ => true)))));
+        _container.RegisterInstance(Fake<IClientFunctions>.With());
+        var module = new NetworkModule(NullLogger<NetworkModule>.Instance, _container, null!);
+        await module.OnInitializedAsync(_container);
+
+        _events.GetEvent<SwimmingSettingsChangedEvent>().Publish(new SwimmingSettingsChangedEventInfo(1, false, false, false));
+
+        Assert.True(_udp.IsOpen);
+    }
 }
