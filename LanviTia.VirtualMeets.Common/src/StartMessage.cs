@@ -5,8 +5,7 @@ namespace LanviTia.VirtualMeets.Common
     using ProtoBuf;
 
     /// <summary>
-    /// Race start for one pool. None of its properties has a ProtoMember, so protobuf-net carries
-    /// none of them.
+    /// Race start for one pool. Tags 1 to 4 are the wire contract and must keep their numbers.
     /// </summary>
     [ProtoContract]
     public class StartMessage : MessageBase
@@ -21,6 +20,7 @@ namespace LanviTia.VirtualMeets.Common
             this.MessageType = MessageType.Start;
         }
 
+        [ProtoMember(1)]
         public DateTime LocalStartTime
         {
             get => this._localStartTime;
@@ -28,6 +28,7 @@ namespace LanviTia.VirtualMeets.Common
             set => this.SetProperty(ref this._localStartTime, value);
         }
 
+        [ProtoMember(2)]
         public int PoolNumber
         {
             get => this._poolNumber;
@@ -35,6 +36,7 @@ namespace LanviTia.VirtualMeets.Common
             set => this.SetProperty(ref this._poolNumber, value);
         }
 
+        [ProtoMember(3)]
         public RaceRunningState RaceRunningState
         {
             get => this._raceRunningState;
@@ -42,6 +44,7 @@ namespace LanviTia.VirtualMeets.Common
             set => this.SetProperty(ref this._raceRunningState, value);
         }
 
+        [ProtoMember(4)]
         public DateTime ServerReceiveTime
         {
             get => this._serverReceiveTime;

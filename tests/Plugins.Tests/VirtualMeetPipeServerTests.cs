@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.IO.Pipes;
 using System.Linq;
 using System.Threading.Tasks;
@@ -50,6 +52,20 @@ namespace Plugins.Tests
             Assert.Equal(new[] { "7", "2", "100 Free", "Dual" }, new[]
                 { VirtualDataStore.GetEventNumber(1), VirtualDataStore.GetHeatNumber(1), VirtualDataStore.GetEventTitle(1), VirtualDataStore.MeetTitle });
             Assert.Equal(new[] { "40", "35", "12", "9" }, new[] { 1, 2, 3, 4 }.Select(slot => VirtualDataStore.GetNumericTeamScore(1, slot)));
+        }
+
+        [Fact]
+        public void Start_message_keeps_its_pool_and_times_on_the_pipe()
+        {
+            var sent = new StartMessage { PoolNumber = 2, LocalStartTime = new DateTime(2024, 5, 1, 10, 0, 0), ServerReceiveTime = new DateTime(2024, 5, 1, 10, 0, 1) };
+            var stream = new MemoryStream();
+            Serializer.SerializeWithLengthPrefix<MessageBase>(stream, sent, PrefixStyle.Base128);
+            stream.Position = 0;
+
+            var received = (StartMessage)Serializer.DeserializeWithLengthPrefix<MessageBase>(stream, PrefixStyle.Base128);
+
+            Assert.Equal(new object[] { 2, sent.LocalStartTime, sent.ServerReceiveTime },
+                new object[] { received.PoolNumber, received.LocalStartTime, received.ServerReceiveTime });
         }
     }
 }
