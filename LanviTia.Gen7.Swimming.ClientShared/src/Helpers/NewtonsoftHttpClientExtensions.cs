@@ -227,11 +227,12 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Helpers
                     // A null options value gets fresh settings here, so the null-options overloads
                     // never share state.
                     options ??= new JsonSerializerSettings();
-                    // This adds to the caller's Converters list on every call, so passing the same
-                    // settings object again keeps appending another SemanticVersionConverter.
-                    options.Converters.Add(new Gen7.Swimming.Common.FirmwareUpdateTypes.SemanticVersionConverter());
+                    // The converter goes on this call's serializer, so the caller's settings are
+                    // left as they were.
+                    var serializer = JsonSerializer.Create(options);
+                    serializer.Converters.Add(new Gen7.Swimming.Common.FirmwareUpdateTypes.SemanticVersionConverter());
                     // An empty body deserializes to null rather than throwing.
-                    return JsonSerializer.Create(options).Deserialize(jsonReader, type);
+                    return serializer.Deserialize(jsonReader, type);
                 }
             }
         }
@@ -254,9 +255,10 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Helpers
                 {
                     // Fresh settings when none are given, as in the non-generic core.
                     options ??= new JsonSerializerSettings();
-                    // Also mutates a caller-supplied settings object on each call.
-                    options.Converters.Add(new Gen7.Swimming.Common.FirmwareUpdateTypes.SemanticVersionConverter());
-                    return JsonSerializer.Create(options).Deserialize<T>(jsonReader);
+                    // Also leaves a caller-supplied settings object as it was.
+                    var serializer = JsonSerializer.Create(options);
+                    serializer.Converters.Add(new Gen7.Swimming.Common.FirmwareUpdateTypes.SemanticVersionConverter());
+                    return serializer.Deserialize<T>(jsonReader);
                 }
             }
         }
