@@ -27,14 +27,13 @@ namespace LanviTia.Gen7.Swimming.ClientShared
 
         /// <summary>
         /// Sets the flag before signalling so a woken waiter sees IsCompleted as true. The wait
-        /// handle is disposed right after being set.
+        /// handle stays set, so a later waiter returns at once, until Dispose releases it.
         /// </summary>
         public void Finish()
         {
             IsCompleted = true;
 
             _manualResetEvent.Set();
-            _manualResetEvent.Dispose();
         }
     }
 }

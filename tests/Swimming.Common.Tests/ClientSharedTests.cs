@@ -1,4 +1,5 @@
 using System.Net;
+using LanviTia.Gen7.Swimming.ClientShared;
 using LanviTia.Gen7.Swimming.ClientShared.Helpers;
 using Newtonsoft.Json;
 using Xunit;
@@ -23,5 +24,14 @@ public class ClientSharedTests
         await client.GetFromJsonAsync("a", typeof(int), settings);
 
         Assert.Empty(settings.Converters);
+    }
+
+    [Fact]
+    public void SimpleAsyncResult_WaitAfterFinish_ReturnsAtOnce()
+    {
+        using var result = new SimpleAsyncResult();
+        result.Finish();
+
+        Assert.True(result.AsyncWaitHandle.WaitOne(0));
     }
 }
