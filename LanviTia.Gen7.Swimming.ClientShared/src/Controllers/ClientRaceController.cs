@@ -270,19 +270,15 @@ namespace LanviTia.Gen7.Swimming.ClientShared.Controllers
             get => _currentSession;
             set
             {
-                // The handler is detached from the old session before the value changes. If the
-                // value does not change, it is re-attached only because SetProperty returned
-                // false, which leaves it detached. Attaching it only after a change ensures one
-                // subscription per session.
+                // The handler is detached from the old session before the value changes and
+                // attached to the current one afterwards, even if the value is unchanged, which
+                // keeps one subscription per session.
                 if (_currentSession != null)
                 {
                     _currentSession.PropertyChanged -= CurrentSessionOnPropertyChanged;
                 }
 
-                if (!SetProperty(ref _currentSession, value))
-                {
-                    return;
-                }
+                SetProperty(ref _currentSession, value);
 
                 if (_currentSession != null)
                 {

@@ -236,12 +236,9 @@ public sealed partial class ClientRaceController : ModelBase
             {
                 _currentSession.PropertyChanged -= CurrentSessionOnPropertyChanged;
             }
-            // If the value is unchanged, return without re-subscribing; the handler was just
-            // removed above, so it stays detached from that same session.
-            if (!SetProperty(ref _currentSession, value))
-            {
-                return;
-            }
+            // The handler is attached again even if the value is unchanged, since it was just
+            // removed above from that same session.
+            SetProperty(ref _currentSession, value);
             if (_currentSession != null!)
             {
                 _currentSession.PropertyChanged += CurrentSessionOnPropertyChanged;
