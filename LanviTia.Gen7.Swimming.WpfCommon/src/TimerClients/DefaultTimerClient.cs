@@ -52,7 +52,7 @@ public class DefaultTimerClient : ITimerClient
     /// ServerInfo is never assigned in this class, so it stays null and CanConnect is always false.
     /// </summary>
     public bool CanConnect => ServerInfo != null;
-    public ServerCommState CommState => ServerCommState.Connected;
+    public ServerCommState CommState => ServerCommState.Disconnected;
 
     /// <summary>
     /// Always reports failure, so callers that retry on false will keep getting false.
