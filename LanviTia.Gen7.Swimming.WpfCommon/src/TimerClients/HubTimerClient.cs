@@ -139,13 +139,14 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     }
 
     /// <summary>
-    /// Builds the client around a HubConnection supplied from outside. The address and options are
-    /// not set by this constructor.
+    /// Builds the client around a HubConnection supplied from outside, with default options. The
+    /// address is not set by this constructor.
     /// </summary>
     public HubTimerClient(HubConnection connection,
         IClientFunctionsHandler clientFunctionsEventHandler,
         ILogger<HubTimerClient> logger)
     {
+        _options = new HubTimerClientOptions();
         _clientFunctionsEventHandler = clientFunctionsEventHandler;
         _logger = logger;
 
