@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace LanviTia.KeySequenceLibrary;
 
-[TypeConverter(typeof(KeyGestureConverter))]
+[TypeConverter(typeof(KeySequenceConverter))]
 [ValueSerializer(typeof(KeyGestureValueSerializer))]
 public class KeySequenceGesture : KeyGesture
 {
