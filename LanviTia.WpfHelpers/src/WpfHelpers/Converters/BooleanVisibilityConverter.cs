@@ -60,14 +60,14 @@ namespace LanviTia.WpfHelpers.Converters
         }
 
         /// <summary>
-        /// This ignores IsReversed and UseHidden and takes the reversal from the parameter instead,
-        /// so it is not the inverse of Convert; Hidden always gives false.
+        /// The inverse of Convert: Visible gives true, and Collapsed or Hidden give false, the other
+        /// way round when IsReversed is set or the parameter is a boxed true.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            bool reverse = false;
+            bool reverse = IsReversed;
             
-            // Only a boxed true turns reversal on; any other parameter leaves it off.
+            // A boxed true also turns reversal on; any other parameter leaves IsReversed in charge.
             if(parameter != null && parameter is bool && (bool)parameter)
             {
                 reverse = (bool)parameter;
@@ -77,10 +77,10 @@ namespace LanviTia.WpfHelpers.Converters
             {
                 if (reverse)
                 {
-                    return ((Visibility)value == Visibility.Visible);
+                    return ((Visibility)value != Visibility.Visible);
                 }
 
-                return ((Visibility)value == Visibility.Collapsed);
+                return ((Visibility)value == Visibility.Visible);
             }
 
             return false;
