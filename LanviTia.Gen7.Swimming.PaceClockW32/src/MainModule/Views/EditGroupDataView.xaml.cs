@@ -26,10 +26,9 @@ public partial class EditGroupDataView : UserControl
 			var tRequest = new TraversalRequest(FocusNavigationDirection.Next);
 			if (Keyboard.FocusedElement is UIElement focusedElement && focusedElement.MoveFocus(tRequest))
 			{
-				// If the focusedElement was a button,
-				// we don't want it to trigger the default-button.
-				if (Keyboard.FocusedElement is Button btn && !btn.IsDefault)
-					e.Handled = true;
+				// Whatever now has focus, a text box or a button, the default button
+				// must not be triggered by this Enter.
+				e.Handled = true;
 			}
 		}
 
