@@ -334,7 +334,7 @@ namespace LanviTia.Gen7.Swimming.MMConnections.Services
             var ch = gender switch
             {
                 Gender.Girls => 8,
-                Gender.Boys => 9,
+                Gender.Boys => 7,
                 Gender.Mixed => 9,
                 Gender.Both => 8,
                 _ => 7

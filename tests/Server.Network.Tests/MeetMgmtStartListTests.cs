@@ -1,4 +1,5 @@
 using System.Text;
+using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
 using LanviTia.Gen7.Swimming.MMConnections.Services;
@@ -16,6 +17,7 @@ public class MeetMgmtStartListTests
     private sealed class CapturingService() : BaseMeetMgmtAlphaService(NullLogger<BaseMeetMgmtAlphaService>.Instance)
     {
         public List<StartList> StartLists { get; } = new();
+        public List<string> Written { get; } = new();
 
         public void Receive(byte[] datagram) => ParseData(datagram);
 
@@ -25,7 +27,7 @@ public class MeetMgmtStartListTests
         protected override void SaveCompleteResults(MeetMgmtEventResults results) { }
         protected override void SaveStartList(StartList startList) => StartLists.Add(startList);
         protected override void SaveTeamScores(MeetMgmtTeamScores scores) { }
-        protected override void Write(string data) { }
+        protected override void Write(string data) => Written.Add(data);
     }
 
     private static void Put(char[] packet, int offset, string text) => text.CopyTo(0, packet, offset, text.Length);
@@ -69,5 +71,15 @@ public class MeetMgmtStartListTests
         Assert.Equal((1, "Smith", "Anna", "ABC"), (startList.Lanes[0].LaneNumber, startList.Lanes[0].LastName, startList.Lanes[0].FirstName, startList.Lanes[0].Team));
         Assert.Equal(("O'Neil-Ray", ""), (startList.Lanes[3].LastName, startList.Lanes[3].FirstName));
         Assert.Equal("", startList.Lanes[1].LastName);
+    }
+
+    [Fact]
+    public void Boys_team_scores_are_requested_with_the_code_the_parser_reads_as_boys()
+    {
+        var service = new CapturingService();
+
+        service.RequestAllTeamScores(12, Gender.Boys);
+
+        Assert.Equal("\u000201201" + "7\u0004", Assert.Single(service.Written));
     }
 }
