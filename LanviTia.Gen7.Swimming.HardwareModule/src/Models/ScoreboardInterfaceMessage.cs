@@ -47,9 +47,9 @@ namespace LanviTia.Gen7.Swimming.HardwareModule.Models
         }
 
         /// <summary>
-        /// Counts only the id bytes and payload; AllData also holds the command and course bytes.
+        /// Matches AllData: id, command and course bytes plus payload.
         /// </summary>
-        public byte Length => (byte)(Payload.Length + 2);
+        public byte Length => (byte)(Payload.Length + 4);
 
         public byte[] Payload { get; private set; }
 
