@@ -56,9 +56,10 @@ public class RaceControlTests
     /// <summary>
     /// The server's modules as the server start joins them: hardware (simulated in Demo), then race
     /// control, over a swimming database holding one meet, session (4 lanes on course 1) and a
-    /// 100 m event in a 25 m pool.
+    /// 100 m event in a 25 m pool, which setUp may change before they are stored.
     /// </summary>
-    private static async Task<(UnityContainerExtension Container, IEventAggregator Events, int SessionId, int EventId)> StartServer()
+    private static async Task<(UnityContainerExtension Container, IEventAggregator Events, int SessionId, int EventId)> StartServer(
+        Action<SessionSpecificSettings, SwimEvent>? setUp = null)
     {
         var services = new ServiceCollection();
         services.AddScoped<IGenericRepository<SwimmingContext>>(_ => new SwimmingRepository(NullLogger<SwimmingRepository>.Instance));
@@ -71,13 +72,15 @@ public class RaceControlTests
             var settings = repository.GetSingle<SwimmingSettings>(s => s.Id == 1, "ScoreboardMappings").GetSessionSpecificCopy();
             settings.PerCourseLaneMappings.Single(m => m.CourseId == 1).LanesInPool = 4;
             var meet = repository.Add(new SwimMeet { Title = "Race control" });
-            var session = repository.Add(new Session { SwimMeetId = meet.Id, SessionNumber = 1, Settings = settings });
             var swimEvent = new SwimEvent
             {
-                SessionId = session.Id, EventNumber = 1, Order = 1, Distance = 100, PoolLength = 25, PoolUnit = PoolUnit.Meters,
+                EventNumber = 1, Order = 1, Distance = 100, PoolLength = 25, PoolUnit = PoolUnit.Meters,
                 Stroke = Stroke.Freestyle
             };
             swimEvent.StartEnd = TimingEventEnd.Near;
+            setUp?.Invoke(settings, swimEvent);
+            var session = repository.Add(new Session { SwimMeetId = meet.Id, SessionNumber = 1, Settings = settings });
+            swimEvent.SessionId = session.Id;
             repository.Add(swimEvent);
             (sessionId, eventId) = (session.Id, swimEvent.Id);
         }
@@ -183,6 +186,32 @@ public class RaceControlTests
             Assert.Equal(S(29.5), stored[1].SplitTimes.Single(s => s.Length == 2).PadTime);
         }
 
+        await container.Resolve<LanviTia.Gen7.Swimming.RaceControlModule.RaceControlModule>().OnShutdownAsync();
+    }
+
+    [Fact]
+    public async Task A_race_from_a_button_finish_end_to_a_pad_finish_end_finishes_on_its_last_length()
+    {
+        // 75 m in a 25 m pool from the far end, whose primary finish is buttons, to the near end's pads.
+        var (container, _, sessionId, eventId) = await StartServer((settings, swimEvent) =>
+        {
+            settings.FarEndPrimaryFinish = FinishType.ButtonsWithoutSplits;
+            swimEvent.Distance = 75;
+            swimEvent.StartEnd = TimingEventEnd.Far;
+        });
+        var system = container.Resolve<IServerSystemController>();
+        var course = system.GetControllerForCourse(1);
+        await system.ActivateCourse(1);
+        await course.CurrentSessionChanged(sessionId);
+        await course.ChangeEventHeatById(eventId, -1);
+
+        // The near-end touch after the first length is a split; the one after the third is the finish.
+        var tci = container.Resolve<ITimingControllerInterface>();
+        await tci.SimulatorInjectStart(1, TimingEventEnd.Far, true, 0);
+        await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(20).Ticks);
+        await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(50).Ticks);
+
+        Assert.Equal(S(50), (await course.GetCurrentLaneData(1)).OfficialFinishTime);
         await container.Resolve<LanviTia.Gen7.Swimming.RaceControlModule.RaceControlModule>().OnShutdownAsync();
     }
 

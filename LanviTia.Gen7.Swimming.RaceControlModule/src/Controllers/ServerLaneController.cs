@@ -101,8 +101,8 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
     public TimingEventEnd FinishEnd { get; set; }
 
     private bool IsButtonFinish =>
-      (StartEnd == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.ButtonsWithoutSplits) ||
-      (StartEnd == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.ButtonsWithoutSplits);
+      (FinishEnd == TimingEventEnd.Near && CurrentSession.Settings.NearEndPrimaryFinish == FinishType.ButtonsWithoutSplits) ||
+      (FinishEnd == TimingEventEnd.Far && CurrentSession.Settings.FarEndPrimaryFinish == FinishType.ButtonsWithoutSplits);
 
     private TimeSpan LastFarEndRelayTakeoff { get; set; }
 
