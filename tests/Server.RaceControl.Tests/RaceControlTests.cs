@@ -215,6 +215,30 @@ public class RaceControlTests
         await container.Resolve<LanviTia.Gen7.Swimming.RaceControlModule.RaceControlModule>().OnShutdownAsync();
     }
 
+    [Fact]
+    public async Task A_pad_touch_after_a_promoted_backup_finish_is_kept_on_the_finish_split()
+    {
+        var (container, _, sessionId, eventId) = await StartServer();
+        var system = container.Resolve<IServerSystemController>();
+        var course = system.GetControllerForCourse(1);
+        await system.ActivateCourse(1);
+        await course.CurrentSessionChanged(sessionId);
+        await course.ChangeEventHeatById(eventId, -1);
+
+        // Lane 1's buttons finish it and the backup is promoted; its pad then registers late.
+        var tci = container.Resolve<ITimingControllerInterface>();
+        await tci.SimulatorInjectStart(1, TimingEventEnd.Near, true, 0);
+        await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(30).Ticks);
+        await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.ButtonA, true, S(61).Ticks);
+        await course.PromoteCalculatedBackup(1);
+        await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(61.5).Ticks);
+
+        var lane = await course.GetCurrentLaneData(1);
+        Assert.Equal(S(61), lane.OfficialFinishTime);
+        Assert.Equal(S(61.5), lane.SplitTimes.Single(s => s.Length == 4).PadTime);
+        await container.Resolve<LanviTia.Gen7.Swimming.RaceControlModule.RaceControlModule>().OnShutdownAsync();
+    }
+
     [Theory]
     [InlineData(BackplaneType.Serial, 2, 2)]
     [InlineData(BackplaneType.Legacy, 1, 1)]

@@ -462,8 +462,8 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
         if (touchFinishIsPrimary)
           if (isClosed)
           {
-            // Touches count only while the pad is armed. In unarmed states they fall inside the
-            // pad delay and are ignored.
+            // Touches count only while the pad is armed, or once as a late pad after a manual or
+            // promoted finish. In other unarmed states they fall inside the pad delay and are ignored.
             if (status == TimingStatus.SplitArmed || status == TimingStatus.LastSplitArmed)
             {
               AddSplitTime(time, end);
@@ -477,6 +477,7 @@ namespace LanviTia.Gen7.Swimming.RaceControlModule.Controllers
                      latePadTouches == 0)
             {
               latePadTouches = 1;
+              SetFinishTime(time, end, true);
             }
           }
           else
