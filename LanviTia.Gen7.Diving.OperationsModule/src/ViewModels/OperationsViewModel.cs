@@ -1083,20 +1083,20 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                     Athlete = SelectedDiver.Athlete?.GetNameForScreen(),
                     Team = SelectedDiver.Athlete?.Team?.Name ?? "UNAT",
                     IsSynchro = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).IsSynchro
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey)?.IsSynchro ?? CurrentEvent.IsSynchro
                         : CurrentEvent.IsSynchro,
                     IsHighSchool = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey)?.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
                         : CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                     DiveOrder = SelectedDiver.Order,
                     StartingScore = SelectedDiver.StartingScore == 0 ? null : SelectedDiver.StartingScore,
                     NumberOfDives = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).NumberOfRounds
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey)?.NumberOfRounds ?? CurrentEvent.NumberOfRounds
                         : CurrentEvent.NumberOfRounds,
                     ShowTowerLevel = CurrentEvent.DivingBoard == DivingBoard.Platform,
                     ShowSpringboardLevel = CurrentEvent.DivingBoard == DivingBoard.ComboSpringboard,
                     ShowVolCheckbox = CurrentEvent.EventType == EventType.Combined
-                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey).EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
+                        ? CurrentEvent.SubEvents.FirstOrDefault(s => s.Id == SelectedDiver.SubEventKey)?.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive
                         : CurrentEvent.EventType is EventType.NfhsSixDive or EventType.NfhsElevenDive,
                     SchoolYear = SelectedDiver.Athlete?.SchoolYear ?? "FR",
                     PossibleSubEvents = subEvents,
