@@ -1914,7 +1914,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
 
                             diveOrder++;
 
-                            addDiver.Dives.Add(new Dive(CurrentEvent.JudgePattern)
+                            addDiver.Dives.Add(new Dive(current.JudgePattern)
                             {
                                 DiveNumber = data.DiveNumber,
                                 MeetManagementId = data.DiveID,
