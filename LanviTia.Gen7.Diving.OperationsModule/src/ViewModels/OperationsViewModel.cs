@@ -1564,7 +1564,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                         Host = meetName,
                         Diver = diver.DisplayName
                     };
-                    importData.Alternate = diver.IsDisqualified ? "Y" : "N";
+                    importData.Alternate = diver.IsAlternate ? "Y" : "N";
                     importData.School = diver.Athlete.Team.Name;
                     importData.Order = dive.Order.ToString();
                     importData.DiveNumber = dive.DiveNumber;
