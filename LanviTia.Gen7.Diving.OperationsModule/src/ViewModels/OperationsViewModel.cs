@@ -494,7 +494,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                 return "DQ";
             }
 
-            if (diver.IsCut && dive.Order >= diver.CutAfterRound)
+            if (diver.IsCut && dive.Order > diver.CutAfterRound)
             {
                 return "SCR";
             }
@@ -978,7 +978,7 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
                 SelectedDiver.IsDisqualified = confirmed == false;
                 // CutAfterRound is the highest round that already has a score, or 0 when nothing
                 // is scored yet. With scored rounds 1–3 it is 3. GetStatus reports "SCR" for any
-                // dive whose Order is at or above this value.
+                // dive whose Order is above this value.
                 SelectedDiver.CutAfterRound = SelectedDiver.Dives
                     .Where(dv => dv.Score.HasValue)
                     .DefaultIfEmpty(new Dive {Order = 0}).Max(dv => dv.Order);
