@@ -1955,8 +1955,8 @@ namespace LanviTia.Gen7.Diving.OperationsModule.ViewModels
             if (presence == JudgesHardwarePresence.FullHardwareIsPresent)
             {
                 var settings = _containerProvider.GetDivingSettings();
-                // This uses the flag captured on navigation, and the handler itself never
-                // refreshes it.
+                // The flag is refreshed here, as hardware may have come up after navigation.
+                JudgeControlInitialized = _judgesControl.IsInitialized;
                 if (JudgeControlInitialized)
                 {
                     ConfigureJudgesControlForEvent(settings);
