@@ -59,9 +59,10 @@ namespace LanviTia.VirtualMeets.Common
         private int _scoreThru;
 
         /// <summary>
-        /// Has no ProtoMember, so protobuf-net leaves this list out of the message. The setter
-        /// compares by reference, so changing items in the same list raises no change event.
+        /// The setter compares by reference, so changing items in the same list raises no change
+        /// event.
         /// </summary>
+        [ProtoMember(2)]
         public List<AlphaTeamScoreDatumMessage> ScoresData
         {
             get => this._scoresData;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
@@ -66,6 +67,19 @@ namespace Plugins.Tests
 
             Assert.Equal(new object[] { 2, sent.LocalStartTime, sent.ServerReceiveTime },
                 new object[] { received.PoolNumber, received.LocalStartTime, received.ServerReceiveTime });
+        }
+
+        [Fact]
+        public void Alpha_team_scores_keep_their_rows_on_the_pipe()
+        {
+            var sent = new AlphaTeamScoresMessage { ScoresData = new List<AlphaTeamScoreDatumMessage> { new AlphaTeamScoreDatumMessage { Rank = "1", Abbreviation = "NHS", Score = 42.5 } } };
+            var stream = new MemoryStream();
+            Serializer.SerializeWithLengthPrefix<MessageBase>(stream, sent, PrefixStyle.Base128);
+            stream.Position = 0;
+
+            var received = (AlphaTeamScoresMessage)Serializer.DeserializeWithLengthPrefix<MessageBase>(stream, PrefixStyle.Base128);
+
+            Assert.Equal(new object[] { "1", "NHS", 42.5 }, received.ScoresData?.SelectMany(d => new object[] { d.Rank, d.Abbreviation, d.Score }));
         }
     }
 }
