@@ -196,7 +196,7 @@ namespace Welvanix.DisplayLink.Inputs.SelreRen
 				{
 					if (imageExtensions.Contains(file.Extension.ToLowerInvariant()))
 					{
-						flagGraphics.Add(Path.GetFileNameWithoutExtension(file.FullName), Welvanix.DisplayLink.Interfaces.DataRouter.ImageFast.FromFile(file.FullName) as Bitmap);
+						flagGraphics[Path.GetFileNameWithoutExtension(file.FullName)] = Welvanix.DisplayLink.Interfaces.DataRouter.ImageFast.FromFile(file.FullName) as Bitmap;
 					}
 				}
 			}
