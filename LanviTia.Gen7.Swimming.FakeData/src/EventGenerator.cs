@@ -36,10 +36,10 @@ namespace LanviTia.Gen7.Swimming.FakeData
                 };
 
             bool farEndHigher;
-            // The last split is taken as the record time, so the split list must not be empty or
-            // Last() throws.
+            // The last split is taken as the record time; an event absent from the split table has
+            // none and its record gets no time.
             var splits = SplitTimesGenerator.GetSplitsForEvent(gender, distance, stroke, isRelay, out farEndHigher);
-            evt.RecordTimes.Add(new RecordTime { Code = "WR", OriginalCode = "WR", UsedForScoreboard = true, Time = splits.Last()});
+            evt.RecordTimes.Add(new RecordTime { Code = "WR", OriginalCode = "WR", UsedForScoreboard = true, Time = splits?.Last()});
             
 
             // Heat numbers start at 1 and every heat shares the event's ages and settings.

@@ -77,6 +77,11 @@ Mens,800R,Freestyle=21.54;44.83;1:09.02;1:32.84;1:54.64;2:18.70;2:42.94;3:07.16;
 					if (includeSplits) {
 						int splitsCount = distance / poolLength;
 						IList<TimeSpan> splitsForEvent = GetSplitsForEvent(gender, distance, stroke, isRelay, out var splitsFarEnd);
+						// An event absent from the table gets no splits.
+						if (splitsForEvent == null) {
+							splitsCount = 0;
+						}
+
 						// Without far-end timing, only every second length is recorded. For
 						// example, a 200 in a 25 pool has 8 lengths, which gives 4 splits. The
 						// table for the event must hold at least splitsCount entries.
