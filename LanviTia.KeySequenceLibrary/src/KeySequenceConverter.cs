@@ -23,7 +23,7 @@ public class KeySequenceConverter : TypeConverter
   }
 
   /// <summary>
-  /// Text has the form "Modifiers+Key,Key,...": the part before the first comma needs a '+', or
+  /// Text has the form "LeadKey+Key,Key,...": the part before the first comma needs a '+', or
   /// indexing firstStrings[1] throws.
   /// </summary>
   public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
@@ -31,9 +31,8 @@ public class KeySequenceConverter : TypeConverter
     var str = value as string;
     var keysStrings = str!.Split(',');
     var firstStrings = keysStrings[0].Split('+');
-    // The parsed modifiers are not passed on, and the gesture is built with Key.None as its lead
-    // key.
-    var mod = (ModifierKeys)_modifierKeysConverter.ConvertFrom(firstStrings[0]);
+    // The key before the '+' is the lead key that starts the sequence.
+    var mod = (Key)_keyConverter.ConvertFrom(firstStrings[0]);
     var comb = new List<Key>
     {
       (Key)_keyConverter.ConvertFrom(firstStrings[1])
@@ -43,6 +42,6 @@ public class KeySequenceConverter : TypeConverter
     {
       comb.Add((Key)_keyConverter.ConvertFrom(keysStrings[i]));
     }
-    return new KeySequenceGesture(comb, Key.None);
+    return new KeySequenceGesture(comb, mod);
   }
 }
