@@ -398,6 +398,7 @@ public class TimerClientManager : ITimerClientManager
                 if (!await CurrentConnection.StartServerUpdateAsync(new StartServerUpdateInfo(device.FileName)))
                 {
                     internTimerClient.ConnectionEventsEnabled = true;
+                    internTimerClient.StartPollingTimers();
                     return false;
                 }
 
@@ -429,6 +430,8 @@ public class TimerClientManager : ITimerClientManager
 
                 if (newClient == null)
                 {
+                    internTimerClient.ConnectionEventsEnabled = true;
+                    internTimerClient.StartPollingTimers();
                     return false;
                 }
 
@@ -460,6 +463,7 @@ public class TimerClientManager : ITimerClientManager
                 if (CurrentConnection is ITimerClientInternal currentInternal)
                 {
                     currentInternal.ConnectionEventsEnabled = true;
+                    currentInternal.StartPollingTimers();
                 }
 
                 await NotifyConnectionStateChanged(ServerCommState.Error);

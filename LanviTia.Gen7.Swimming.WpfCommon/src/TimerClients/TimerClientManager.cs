@@ -320,6 +320,7 @@ public class TimerClientManager : ITimerClientManager
                 if (!success)
                 {
                     internTimerClient.ConnectionEventsEnabled = true;
+                    internTimerClient.StartPollingTimers();
                     return false;
                 }
 
@@ -375,6 +376,7 @@ public class TimerClientManager : ITimerClientManager
                 if (CurrentConnection is ITimerClientInternal currentInternal)
                 {
                     currentInternal.ConnectionEventsEnabled = true;
+                    currentInternal.StartPollingTimers();
                 }
 
                 await NotifyConnectionStateChanged(ServerCommState.Faulted);
