@@ -1140,7 +1140,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     {
         // The server result, if any, is discarded.
         return ExecuteAsync(
-            _connection.InvokeAsync("GetLatestLogAsync", startDate, endDate, CancellationToken), nameof(GetLatestLogAsync));
+            () => _connection.InvokeAsync("GetLatestLogAsync", startDate, endDate, CancellationToken), nameof(GetLatestLogAsync));
     }
 
     public IAsyncEnumerable<DataPacket> GetStartupDiagnosticsZipAsync(CancellationToken ct)
@@ -1160,7 +1160,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> PaceClockAddGroupAsync(PaceClockAddGroupRequest request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("PaceClockAddGroupAsync", request, CancellationToken), nameof(PaceClockAddGroupAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("PaceClockAddGroupAsync", request, CancellationToken), nameof(PaceClockAddGroupAsync));
     }
 
     /// <summary>
@@ -1171,7 +1171,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> PaceClockAdvanceSetAsync(PaceClockAdvanceSetRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("PaceClockAdvanceSetAsync", request, CancellationToken), nameof(PaceClockAdvanceSetAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("PaceClockAdvanceSetAsync", request, CancellationToken), nameof(PaceClockAdvanceSetAsync));
     }
 
     /// <summary>
@@ -1182,7 +1182,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> PaceClockCreateNewWorkoutAsync(PaceClockCreateNewWorkoutRequest request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", request, CancellationToken), nameof(PaceClockCreateNewWorkoutAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("PaceClockCreateNewWorkoutAsync", request, CancellationToken), nameof(PaceClockCreateNewWorkoutAsync));
     }
 
     /// <summary>
@@ -1193,7 +1193,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockDeleteGroupAsync(PaceClockDeleteGroupRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockDeleteGroupAsync", request, CancellationToken), nameof(PaceClockDeleteGroupAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockDeleteGroupAsync", request, CancellationToken), nameof(PaceClockDeleteGroupAsync));
     }
 
     /// <summary>
@@ -1204,7 +1204,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockDeleteWorkoutAsync(PaceClockDeleteWorkoutRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockDeleteWorkoutAsync", request, CancellationToken), nameof(PaceClockDeleteWorkoutAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockDeleteWorkoutAsync", request, CancellationToken), nameof(PaceClockDeleteWorkoutAsync));
     }
 
     /// <summary>
@@ -1215,7 +1215,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> PaceClockEnableDisableAsync(PaceClockEnableDisableRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("PaceClockEnableDisableAsync", request, CancellationToken), nameof(PaceClockEnableDisableAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("PaceClockEnableDisableAsync", request, CancellationToken), nameof(PaceClockEnableDisableAsync));
     }
 
     /// <summary>
@@ -1225,7 +1225,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> PaceClockGetCurrentWorkoutIdAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("PaceClockGetCurrentWorkoutIdAsync", CancellationToken), nameof(PaceClockGetCurrentWorkoutIdAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("PaceClockGetCurrentWorkoutIdAsync", CancellationToken), nameof(PaceClockGetCurrentWorkoutIdAsync));
     }
 
     /// <summary>
@@ -1236,7 +1236,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<PaceClockWorkoutGroup> PaceClockGetGroupAsync(PaceClockGetGroupRequest request)
     {
-        return ExecuteAsync<PaceClockWorkoutGroup>(_connection.InvokeAsync<PaceClockWorkoutGroup>("PaceClockGetGroupAsync", request, CancellationToken), nameof(PaceClockGetGroupAsync));
+        return ExecuteAsync<PaceClockWorkoutGroup>(() => _connection.InvokeAsync<PaceClockWorkoutGroup>("PaceClockGetGroupAsync", request, CancellationToken), nameof(PaceClockGetGroupAsync));
     }
 
     /// <summary>
@@ -1247,7 +1247,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<PaceClockWorkout> PaceClockGetWorkoutAsync(PaceClockGetWorkoutRequest request)
     {
-        return ExecuteAsync<PaceClockWorkout>(_connection.InvokeAsync<PaceClockWorkout>("PaceClockGetWorkoutAsync", request, CancellationToken), nameof(PaceClockGetWorkoutAsync));
+        return ExecuteAsync<PaceClockWorkout>(() => _connection.InvokeAsync<PaceClockWorkout>("PaceClockGetWorkoutAsync", request, CancellationToken), nameof(PaceClockGetWorkoutAsync));
     }
 
     /// <summary>
@@ -1258,7 +1258,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<PaceClockWorkout>> PaceClockGetWorkoutsAsync(PaceClockGetWorkoutsRequest request)
     {
-        return ExecuteAsync<IEnumerable<PaceClockWorkout>>(_connection.InvokeAsync<IEnumerable<PaceClockWorkout>>("PaceClockGetWorkoutsAsync", request, CancellationToken), nameof(PaceClockGetWorkoutsAsync));
+        return ExecuteAsync<IEnumerable<PaceClockWorkout>>(() => _connection.InvokeAsync<IEnumerable<PaceClockWorkout>>("PaceClockGetWorkoutsAsync", request, CancellationToken), nameof(PaceClockGetWorkoutsAsync));
     }
 
     /// <summary>
@@ -1269,7 +1269,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockLoadWorkoutAsync(PaceClockLoadWorkoutRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockLoadWorkoutAsync", request, CancellationToken), nameof(PaceClockLoadWorkoutAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockLoadWorkoutAsync", request, CancellationToken), nameof(PaceClockLoadWorkoutAsync));
     }
 
     /// <summary>
@@ -1280,7 +1280,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> PaceClockReverseSetAsync(PaceClockReverseSetRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("PaceClockReverseSetAsync", request, CancellationToken), nameof(PaceClockReverseSetAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("PaceClockReverseSetAsync", request, CancellationToken), nameof(PaceClockReverseSetAsync));
     }
 
     /// <summary>
@@ -1291,7 +1291,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockStartGroupsAsync(PaceClockStartGroupsRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockStartGroupsAsync", request, CancellationToken), nameof(PaceClockStartGroupsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockStartGroupsAsync", request, CancellationToken), nameof(PaceClockStartGroupsAsync));
     }
 
     /// <summary>
@@ -1302,7 +1302,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockStopGroupsAsync(PaceClockStopGroupsRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockStopGroupsAsync", request, CancellationToken), nameof(PaceClockStopGroupsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockStopGroupsAsync", request, CancellationToken), nameof(PaceClockStopGroupsAsync));
     }
 
     /// <summary>
@@ -1313,7 +1313,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> PaceClockUpdateGroupAsync(PaceClockUpdateGroupRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("PaceClockUpdateGroupAsync", request, CancellationToken), nameof(PaceClockUpdateGroupAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("PaceClockUpdateGroupAsync", request, CancellationToken), nameof(PaceClockUpdateGroupAsync));
     }
 
     /// <summary>
@@ -1324,7 +1324,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PaceClockUpdateWorkoutAsync(PaceClockUpdateWorkoutRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PaceClockUpdateWorkoutAsync", request, CancellationToken), nameof(PaceClockUpdateWorkoutAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PaceClockUpdateWorkoutAsync", request, CancellationToken), nameof(PaceClockUpdateWorkoutAsync));
     }
 
     /// <summary>
@@ -1334,7 +1334,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<ProductionLogData> GetProductionLogDataAsync()
     {
-        return ExecuteAsync<ProductionLogData>(_connection.InvokeAsync<ProductionLogData>("GetProductionLogDataAsync", CancellationToken), nameof(GetProductionLogDataAsync));
+        return ExecuteAsync<ProductionLogData>(() => _connection.InvokeAsync<ProductionLogData>("GetProductionLogDataAsync", CancellationToken), nameof(GetProductionLogDataAsync));
     }
 
     /// <summary>
@@ -1345,7 +1345,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetAdminPasswordAsync(SetAdminPasswordRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetAdminPasswordAsync", request, CancellationToken), nameof(SetAdminPasswordAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetAdminPasswordAsync", request, CancellationToken), nameof(SetAdminPasswordAsync));
     }
 
     /// <summary>
@@ -1356,7 +1356,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetTimerSerialNumberAsync(SetTimerSerialNumberRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetTimerSerialNumberAsync", request, CancellationToken), nameof(SetTimerSerialNumberAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetTimerSerialNumberAsync", request, CancellationToken), nameof(SetTimerSerialNumberAsync));
     }
 
     /// <summary>
@@ -1367,7 +1367,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> StartXbeeTestSequenceAsync(StartXbeeTestSequenceRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("StartXbeeTestSequenceAsync", request, CancellationToken),
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("StartXbeeTestSequenceAsync", request, CancellationToken),
             nameof(StartXbeeTestSequenceAsync));
     }
 
@@ -1378,7 +1378,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> TestExternalStorageAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("TestExternalStorageAsync", CancellationToken), nameof(TestExternalStorageAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("TestExternalStorageAsync", CancellationToken), nameof(TestExternalStorageAsync));
     }
 
     /// <summary>
@@ -1389,7 +1389,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task TestGpioLedAsync(TestGpioLedRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("TestGpioLedAsync", request, CancellationToken), nameof(TestGpioLedAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("TestGpioLedAsync", request, CancellationToken), nameof(TestGpioLedAsync));
     }
 
     /// <summary>
@@ -1399,7 +1399,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> TestGpioPowerAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("TestGpioPowerAsync", CancellationToken), nameof(TestGpioPowerAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("TestGpioPowerAsync", CancellationToken), nameof(TestGpioPowerAsync));
     }
 
     /// <summary>
@@ -1409,7 +1409,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> TestMiscHardwareAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("TestMiscHardwareAsync", CancellationToken), nameof(TestMiscHardwareAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("TestMiscHardwareAsync", CancellationToken), nameof(TestMiscHardwareAsync));
     }
 
     /// <summary>
@@ -1419,7 +1419,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> TestRetrieveWirelessScanResultsAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("TestRetrieveWirelessScanResultsAsync", CancellationToken), nameof(TestRetrieveWirelessScanResultsAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("TestRetrieveWirelessScanResultsAsync", CancellationToken), nameof(TestRetrieveWirelessScanResultsAsync));
     }
 
     /// <summary>
@@ -1429,7 +1429,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<string> TestSataSpeedTestAsync()
     {
-        return ExecuteAsync< string >(_connection.InvokeAsync<string>("TestSataSpeedTestAsync", CancellationToken), nameof(TestSataSpeedTestAsync));
+        return ExecuteAsync< string >(() => _connection.InvokeAsync<string>("TestSataSpeedTestAsync", CancellationToken), nameof(TestSataSpeedTestAsync));
     }
 
     /// <summary>
@@ -1440,7 +1440,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> TestScanWirelessDevicesAsync(TestScanWirelessDevicesRequest request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("TestScanWirelessDevicesAsync", request, CancellationToken), nameof(TestScanWirelessDevicesAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("TestScanWirelessDevicesAsync", request, CancellationToken), nameof(TestScanWirelessDevicesAsync));
     }
 
     /// <summary>
@@ -1451,7 +1451,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task TestSetComLoopbackAsync(TestSetComLoopbackRequest request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("TestSetComLoopbackAsync", request, CancellationToken), nameof(TestSetComLoopbackAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("TestSetComLoopbackAsync", request, CancellationToken), nameof(TestSetComLoopbackAsync));
     }
 
     /// <summary>
@@ -1461,7 +1461,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CycleMmPortAsync()
     {
-        return ExecuteAsync(_connection.InvokeAsync("CycleMmPortAsync", CancellationToken), nameof(CycleMmPortAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CycleMmPortAsync", CancellationToken), nameof(CycleMmPortAsync));
     }
 
     /// <summary>
@@ -1471,7 +1471,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<CourseMappingDto>> GetAllSerialCourseConfigsAsync()
     {
-        return ExecuteAsync<IEnumerable<CourseMappingDto>>(_connection.InvokeAsync<IEnumerable<CourseMappingDto>>("GetAllSerialCourseConfigsAsync", CancellationToken), nameof(GetAllSerialCourseConfigsAsync));
+        return ExecuteAsync<IEnumerable<CourseMappingDto>>(() => _connection.InvokeAsync<IEnumerable<CourseMappingDto>>("GetAllSerialCourseConfigsAsync", CancellationToken), nameof(GetAllSerialCourseConfigsAsync));
     }
 
     /// <summary>
@@ -1481,7 +1481,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<Gen7SerialSegment>> GetAllSerialSegmentsAsync()
     {
-        return ExecuteAsync<IEnumerable<Gen7SerialSegment>>(_connection.InvokeAsync<IEnumerable<Gen7SerialSegment>>("GetAllSerialSegmentsAsync", CancellationToken), nameof(GetAllSerialSegmentsAsync));
+        return ExecuteAsync<IEnumerable<Gen7SerialSegment>>(() => _connection.InvokeAsync<IEnumerable<Gen7SerialSegment>>("GetAllSerialSegmentsAsync", CancellationToken), nameof(GetAllSerialSegmentsAsync));
     }
 
     /// <summary>
@@ -1491,7 +1491,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<BackplaneType> GetBackplaneTypeAsync()
     {
-        return ExecuteAsync<BackplaneType>(_connection.InvokeAsync<BackplaneType>("GetBackplaneTypeAsync", CancellationToken), nameof(GetBackplaneTypeAsync));
+        return ExecuteAsync<BackplaneType>(() => _connection.InvokeAsync<BackplaneType>("GetBackplaneTypeAsync", CancellationToken), nameof(GetBackplaneTypeAsync));
     }
 
     /// <summary>
@@ -1503,7 +1503,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     {
         // A null from ExecuteAsync, for example while disconnected, is turned into an empty array
         // so callers can enumerate safely.
-        var output = await ExecuteAsync<IEnumerable<Gen7DeviceNode>>(_connection.InvokeAsync<IEnumerable<Gen7DeviceNode>>("GetConnectedDevicesAsync", CancellationToken), nameof(GetConnectedDevicesAsync));
+        var output = await ExecuteAsync<IEnumerable<Gen7DeviceNode>>(() => _connection.InvokeAsync<IEnumerable<Gen7DeviceNode>>("GetConnectedDevicesAsync", CancellationToken), nameof(GetConnectedDevicesAsync));
         if (output is null) return Array.Empty<Gen7DeviceNode>();
         return output;
     }
@@ -1545,7 +1545,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> GetRaceRunningStatusAsync()
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("GetRaceRunningStatusAsync", CancellationToken), nameof(GetRaceRunningStatusAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("GetRaceRunningStatusAsync", CancellationToken), nameof(GetRaceRunningStatusAsync));
     }
 
     /// <summary>
@@ -1576,7 +1576,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SemanticVersion> GetServerSemanticVersionAsync()
     {
-        return ExecuteAsync<SemanticVersion>(_connection.InvokeAsync<SemanticVersion>("GetServerSemanticVersionAsync", CancellationToken), nameof(GetServerSemanticVersionAsync));
+        return ExecuteAsync<SemanticVersion>(() => _connection.InvokeAsync<SemanticVersion>("GetServerSemanticVersionAsync", CancellationToken), nameof(GetServerSemanticVersionAsync));
     }
 
     /// <summary>
@@ -1587,7 +1587,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimmingSettings> GetSwimmingSettingsAsync(params string[] includes)
     {
-        return ExecuteAsync<SwimmingSettings>(_connection.InvokeAsync<SwimmingSettings>("GetSwimmingSettingsAsync", includes, CancellationToken), nameof(GetSwimmingSettingsAsync));
+        return ExecuteAsync<SwimmingSettings>(() => _connection.InvokeAsync<SwimmingSettings>("GetSwimmingSettingsAsync", includes, CancellationToken), nameof(GetSwimmingSettingsAsync));
     }
 
     /// <summary>
@@ -1597,7 +1597,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SystemCourseStatus> GetSystemCourseStatusAsync()
     {
-        return ExecuteAsync<SystemCourseStatus>(_connection.InvokeAsync<SystemCourseStatus>("GetSystemCourseStatusAsync", CancellationToken), nameof(GetSystemCourseStatusAsync));
+        return ExecuteAsync<SystemCourseStatus>(() => _connection.InvokeAsync<SystemCourseStatus>("GetSystemCourseStatusAsync", CancellationToken), nameof(GetSystemCourseStatusAsync));
     }
 
     /// <summary>
@@ -1608,7 +1608,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<DateTime> GetTimeOfDayAsync(GetTimeOfDayInfo info)
     {
-        return ExecuteAsync<DateTime>(_connection.InvokeAsync<DateTime>("GetTimeOfDayAsync", info, CancellationToken), nameof(GetTimeOfDayAsync));
+        return ExecuteAsync<DateTime>(() => _connection.InvokeAsync<DateTime>("GetTimeOfDayAsync", info, CancellationToken), nameof(GetTimeOfDayAsync));
     }
 
     /// <summary>
@@ -1618,7 +1618,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<string> GetTimerSerialNumberAsync()
     {
-        return ExecuteAsync<string>(_connection.InvokeAsync<string>("GetTimerSerialNumberAsync", CancellationToken), nameof(GetTimerSerialNumberAsync));
+        return ExecuteAsync<string>(() => _connection.InvokeAsync<string>("GetTimerSerialNumberAsync", CancellationToken), nameof(GetTimerSerialNumberAsync));
     }
 
     /// <summary>
@@ -1628,7 +1628,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<TimingBusIntegrityResultsResponse> GetTimingBusIntegrityResultsAsync()
     {
-        return ExecuteAsync<TimingBusIntegrityResultsResponse>(_connection.InvokeAsync<TimingBusIntegrityResultsResponse>("GetTimingBusIntegrityResultsAsync", CancellationToken), nameof(GetTimingBusIntegrityResultsAsync));
+        return ExecuteAsync<TimingBusIntegrityResultsResponse>(() => _connection.InvokeAsync<TimingBusIntegrityResultsResponse>("GetTimingBusIntegrityResultsAsync", CancellationToken), nameof(GetTimingBusIntegrityResultsAsync));
     }
 
     public Task<List<VersionMismatch>> GetVersionMismatchesAsync()
@@ -1646,7 +1646,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ScanTimerHardwareAsync()
     {
-        return ExecuteAsync(_connection.InvokeAsync("ScanTimerHardwareAsync", CancellationToken), nameof(ScanTimerHardwareAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ScanTimerHardwareAsync", CancellationToken), nameof(ScanTimerHardwareAsync));
     }
 
     /// <summary>
@@ -1670,7 +1670,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetDeckPowerAsync(DeckPowerInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetDeckPowerAsync", request, CancellationToken), nameof(SetDeckPowerAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetDeckPowerAsync", request, CancellationToken), nameof(SetDeckPowerAsync));
     }
 
     /// <summary>
@@ -1681,7 +1681,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetMeasureModeAsync(MeasureModeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetMeasureModeAsync", request, CancellationToken), nameof(SetMeasureModeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetMeasureModeAsync", request, CancellationToken), nameof(SetMeasureModeAsync));
     }
 
     /// <summary>
@@ -1692,7 +1692,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetPoolSettingsForTestingAsync(PoolSettingsForTestingInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetPoolSettingsForTestingAsync", request, CancellationToken), nameof(SetPoolSettingsForTestingAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetPoolSettingsForTestingAsync", request, CancellationToken), nameof(SetPoolSettingsForTestingAsync));
     }
 
     /// <summary>
@@ -1703,7 +1703,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetRaceSettingsForTestingAsync(RaceSettingsForTestingInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetRaceSettingsForTestingAsync", request, CancellationToken), nameof(SetRaceSettingsForTestingAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetRaceSettingsForTestingAsync", request, CancellationToken), nameof(SetRaceSettingsForTestingAsync));
     }
 
     /// <summary>
@@ -1714,7 +1714,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetScoreboardIntensityAsync(int intensity)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetScoreboardIntensityAsync", intensity, CancellationToken), nameof(SetScoreboardIntensityAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetScoreboardIntensityAsync", intensity, CancellationToken), nameof(SetScoreboardIntensityAsync));
     }
 
     /// <summary>
@@ -1727,7 +1727,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetTimeOfDayOptions(int courseId, bool use24HourClock, bool showSecondsOnTimeOfDay)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetTimeOfDayOptions", courseId, use24HourClock, showSecondsOnTimeOfDay, CancellationToken), nameof(SetTimeOfDayOptions));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetTimeOfDayOptions", courseId, use24HourClock, showSecondsOnTimeOfDay, CancellationToken), nameof(SetTimeOfDayOptions));
     }
 
     /// <summary>
@@ -1738,7 +1738,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetTimerLogLevelAsync(SetTimerLogFileLevelInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetTimerLogLevelAsync", request, CancellationToken), nameof(SetTimerLogLevelAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetTimerLogLevelAsync", request, CancellationToken), nameof(SetTimerLogLevelAsync));
     }
 
     /// <summary>
@@ -1749,7 +1749,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> ShutdownTimerAsync(ShutdownTimerRequest request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("ShutdownTimerAsync", request, CancellationToken), nameof(ShutdownTimerAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("ShutdownTimerAsync", request, CancellationToken), nameof(ShutdownTimerAsync));
     }
 
     /// <summary>
@@ -1760,7 +1760,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task StartAdcStreamsAsync(StartAdcStreamsInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("StartAdcStreamsAsync", info, CancellationToken), nameof(StartAdcStreamsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("StartAdcStreamsAsync", info, CancellationToken), nameof(StartAdcStreamsAsync));
     }
 
     /// <summary>
@@ -1771,7 +1771,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task StartFirmwareUpdateAsync(StartFirmwareUpdateInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("StartFirmwareUpdateAsync", request, CancellationToken), nameof(StartFirmwareUpdateAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("StartFirmwareUpdateAsync", request, CancellationToken), nameof(StartFirmwareUpdateAsync));
     }
 
     /// <summary>
@@ -1782,7 +1782,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> StartServerUpdateAsync(StartServerUpdateInfo request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("StartServerUpdateAsync", request, CancellationToken), nameof(StartServerUpdateAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("StartServerUpdateAsync", request, CancellationToken), nameof(StartServerUpdateAsync));
     }
 
     /// <summary>
@@ -1793,7 +1793,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task StopAdcStreamsAsync(StopAdcStreamsInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("StopAdcStreamsAsync", info, CancellationToken), nameof(StopAdcStreamsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("StopAdcStreamsAsync", info, CancellationToken), nameof(StopAdcStreamsAsync));
     }
 
     /// <summary>
@@ -1804,7 +1804,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SyncTimeOfDayToServerAsync(SyncTimeOfDayToServerInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SyncTimeOfDayToServerAsync", info, CancellationToken), nameof(SyncTimeOfDayToServerAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SyncTimeOfDayToServerAsync", info, CancellationToken), nameof(SyncTimeOfDayToServerAsync));
     }
 
     /// <summary>
@@ -1815,7 +1815,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task TestBeeperAsync(int newVolume)
     {
-        return ExecuteAsync(_connection.InvokeAsync("TestBeeperAsync", newVolume, CancellationToken), nameof(TestBeeperAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("TestBeeperAsync", newVolume, CancellationToken), nameof(TestBeeperAsync));
     }
 
     /// <summary>
@@ -1825,7 +1825,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task TestExceptionAsync()
     {
-        return ExecuteAsync(_connection.InvokeAsync("TestExceptionAsync", CancellationToken), nameof(TestExceptionAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("TestExceptionAsync", CancellationToken), nameof(TestExceptionAsync));
     }
 
     /// <summary>
@@ -1836,7 +1836,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UnlockIh232Async(UnlockIh232Info info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UnlockIh232Async", info, CancellationToken), nameof(UnlockIh232Async));
+        return ExecuteAsync(() => _connection.InvokeAsync("UnlockIh232Async", info, CancellationToken), nameof(UnlockIh232Async));
     }
 
     /// <param name="dataStream"></param>
@@ -1845,7 +1845,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task UpdateLicenseFileAsync(IAsyncEnumerable<DataPacket> dataStream)
     {
         // The data stream is sent as a client-to-server stream argument of the invocation.
-        return ExecuteAsync(_connection.InvokeAsync("UpdateLicenseFileAsync", dataStream, CancellationToken), nameof(UpdateLicenseFileAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateLicenseFileAsync", dataStream, CancellationToken), nameof(UpdateLicenseFileAsync));
     }
 
     /// <summary>
@@ -1857,7 +1857,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> UpdateSerialConfigFileAsync(IAsyncEnumerable<DataPacket> dataStream, SerialConfigFileInfo request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("UpdateSerialConfigFileAsync", dataStream, request, CancellationToken), nameof(UpdateSerialConfigFileAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("UpdateSerialConfigFileAsync", dataStream, request, CancellationToken), nameof(UpdateSerialConfigFileAsync));
     }
 
     /// <summary>
@@ -1868,7 +1868,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateWirelessSettings(WirelessSettingsInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateWirelessSettings", request, CancellationToken), nameof(UpdateWirelessSettings));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateWirelessSettings", request, CancellationToken), nameof(UpdateWirelessSettings));
     }
 
     /// <summary>
@@ -1880,7 +1880,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UploadFirmwarePackageAsync(IAsyncEnumerable<DataPacket> dataStream, UploadPackageInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UploadFirmwarePackageAsync", dataStream, request, CancellationToken), nameof(UploadFirmwarePackageAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UploadFirmwarePackageAsync", dataStream, request, CancellationToken), nameof(UploadFirmwarePackageAsync));
     }
 
     /// <summary>
@@ -1892,7 +1892,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UploadServerUpdatePackageAsync(IAsyncEnumerable<DataPacket> dataStream, UploadPackageInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UploadServerUpdatePackageAsync", dataStream, request, CancellationToken), nameof(UploadServerUpdatePackageAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UploadServerUpdatePackageAsync", dataStream, request, CancellationToken), nameof(UploadServerUpdatePackageAsync));
     }
 
     /// <summary>
@@ -1930,7 +1930,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
         // A null entity throws here, before anything is sent. The same rule applies to the other
         // Add methods.
         if (athlete is not null)
-            return ExecuteAsync<Athlete>(_connection.InvokeAsync<Athlete>("AddAthleteAsync", athlete, teamId, CancellationToken), nameof(AddAthleteAsync));
+            return ExecuteAsync<Athlete>(() => _connection.InvokeAsync<Athlete>("AddAthleteAsync", athlete, teamId, CancellationToken), nameof(AddAthleteAsync));
         else
             throw new ArgumentNullException(nameof(athlete));
     }
@@ -1945,7 +1945,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<RecordTime> AddOrUpdateRecordTimeAsync(RecordTime recordTime, int swimEventId)
     {
         if (recordTime is not null)
-            return ExecuteAsync<RecordTime>(_connection.InvokeAsync<RecordTime>("AddOrUpdateRecordTimeAsync", recordTime, swimEventId, CancellationToken), nameof(AddOrUpdateRecordTimeAsync));
+            return ExecuteAsync<RecordTime>(() => _connection.InvokeAsync<RecordTime>("AddOrUpdateRecordTimeAsync", recordTime, swimEventId, CancellationToken), nameof(AddOrUpdateRecordTimeAsync));
         else
             throw new ArgumentNullException(nameof(recordTime));
     }
@@ -1960,7 +1960,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<RecordTime> AddRecordTimeAsync(RecordTime recordTime, int swimEventId)
     {
         if (recordTime is not null)
-            return ExecuteAsync<RecordTime>(_connection.InvokeAsync<RecordTime>("AddRecordTimeAsync", recordTime, swimEventId, CancellationToken), nameof(AddRecordTimeAsync));
+            return ExecuteAsync<RecordTime>(() => _connection.InvokeAsync<RecordTime>("AddRecordTimeAsync", recordTime, swimEventId, CancellationToken), nameof(AddRecordTimeAsync));
         else
             throw new ArgumentNullException(nameof(recordTime));
     }
@@ -1975,7 +1975,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<Session> AddSessionAsync(Session session, int swimMeetId)
     {
         if (session is not null)
-            return ExecuteAsync<Session>(_connection.InvokeAsync<Session>("AddSessionAsync", session, swimMeetId, CancellationToken), nameof(AddSessionAsync));
+            return ExecuteAsync<Session>(() => _connection.InvokeAsync<Session>("AddSessionAsync", session, swimMeetId, CancellationToken), nameof(AddSessionAsync));
         else
             throw new ArgumentNullException(nameof(session));
     }
@@ -1990,7 +1990,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<SwimEvent> AddSwimEventAsync(SwimEvent swimEvent, int sessionId)
     {
         if (swimEvent is not null)
-            return ExecuteAsync<SwimEvent>(_connection.InvokeAsync<SwimEvent>("AddSwimEventAsync", swimEvent, sessionId, CancellationToken), nameof(AddSwimEventAsync));
+            return ExecuteAsync<SwimEvent>(() => _connection.InvokeAsync<SwimEvent>("AddSwimEventAsync", swimEvent, sessionId, CancellationToken), nameof(AddSwimEventAsync));
         else
             throw new ArgumentNullException(nameof(swimEvent));
     }
@@ -2004,7 +2004,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<SwimMeet> AddSwimMeetAsync(SwimMeet meet)
     {
         if (meet is not null)
-            return ExecuteAsync<SwimMeet>(_connection.InvokeAsync<SwimMeet>("AddSwimMeetAsync", meet, CancellationToken), nameof(AddSwimMeetAsync));
+            return ExecuteAsync<SwimMeet>(() => _connection.InvokeAsync<SwimMeet>("AddSwimMeetAsync", meet, CancellationToken), nameof(AddSwimMeetAsync));
         else
             throw new ArgumentNullException(nameof(meet));
     }
@@ -2019,7 +2019,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task<Team> AddTeamAsync(Team team, int swimMeetId)
     {
         if (team is not null)
-            return ExecuteAsync<Team>(_connection.InvokeAsync<Team>("AddTeamAsync", team, swimMeetId, CancellationToken), nameof(AddTeamAsync));
+            return ExecuteAsync<Team>(() => _connection.InvokeAsync<Team>("AddTeamAsync", team, swimMeetId, CancellationToken), nameof(AddTeamAsync));
         else
             throw new ArgumentNullException(nameof(team));
     }
@@ -2032,7 +2032,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<Athlete>> GetAllAthletesAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<Athlete>>(_connection.InvokeAsync<IEnumerable<Athlete>>("GetAllAthletesAsync", includes, CancellationToken), nameof(GetAllAthletesAsync));
+        return ExecuteAsync<IEnumerable<Athlete>>(() => _connection.InvokeAsync<IEnumerable<Athlete>>("GetAllAthletesAsync", includes, CancellationToken), nameof(GetAllAthletesAsync));
     }
 
     /// <summary>
@@ -2043,7 +2043,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<RecordTime>> GetAllRecordTimesAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<RecordTime>>(_connection.InvokeAsync<IEnumerable<RecordTime>>("GetAllRecordTimesAsync", includes, CancellationToken), nameof(GetAllRecordTimesAsync));
+        return ExecuteAsync<IEnumerable<RecordTime>>(() => _connection.InvokeAsync<IEnumerable<RecordTime>>("GetAllRecordTimesAsync", includes, CancellationToken), nameof(GetAllRecordTimesAsync));
     }
 
     /// <summary>
@@ -2054,7 +2054,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<Session>> GetAllSessionsAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<Session>>(_connection.InvokeAsync<IEnumerable<Session>>("GetAllSessionsAsync", includes, CancellationToken), nameof(GetAllSessionsAsync));
+        return ExecuteAsync<IEnumerable<Session>>(() => _connection.InvokeAsync<IEnumerable<Session>>("GetAllSessionsAsync", includes, CancellationToken), nameof(GetAllSessionsAsync));
     }
 
     /// <summary>
@@ -2065,7 +2065,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<SwimEvent>> GetAllSwimEventsAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<SwimEvent>>(_connection.InvokeAsync<IEnumerable<SwimEvent>>("GetAllSwimEventsAsync", includes, CancellationToken), nameof(GetAllSwimEventsAsync));
+        return ExecuteAsync<IEnumerable<SwimEvent>>(() => _connection.InvokeAsync<IEnumerable<SwimEvent>>("GetAllSwimEventsAsync", includes, CancellationToken), nameof(GetAllSwimEventsAsync));
     }
 
     /// <summary>
@@ -2076,7 +2076,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<SwimHeat>> GetAllSwimHeatsAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<SwimHeat>>(_connection.InvokeAsync<IEnumerable<SwimHeat>>("GetAllSwimHeatsAsync", includes, CancellationToken), nameof(GetAllSwimHeatsAsync));
+        return ExecuteAsync<IEnumerable<SwimHeat>>(() => _connection.InvokeAsync<IEnumerable<SwimHeat>>("GetAllSwimHeatsAsync", includes, CancellationToken), nameof(GetAllSwimHeatsAsync));
     }
 
     /// <summary>
@@ -2087,7 +2087,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<SwimMeet>> GetAllSwimMeetsAsync(params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<SwimMeet>>(_connection.InvokeAsync<IEnumerable<SwimMeet>>("GetAllSwimMeetsAsync", includes, CancellationToken), nameof(GetAllSwimMeetsAsync));
+        return ExecuteAsync<IEnumerable<SwimMeet>>(() => _connection.InvokeAsync<IEnumerable<SwimMeet>>("GetAllSwimMeetsAsync", includes, CancellationToken), nameof(GetAllSwimMeetsAsync));
     }
 
     /// <summary>
@@ -2099,7 +2099,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Athlete> GetAthleteAsync(int athleteId, params string[] includes)
     {
-        return ExecuteAsync<Athlete>(_connection.InvokeAsync<Athlete>("GetAthleteAsync", athleteId, includes, CancellationToken), nameof(GetAthleteAsync));
+        return ExecuteAsync<Athlete>(() => _connection.InvokeAsync<Athlete>("GetAthleteAsync", athleteId, includes, CancellationToken), nameof(GetAthleteAsync));
     }
 
     /// <summary>
@@ -2111,7 +2111,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<Athlete>> GetAthletesForTeamAsync(int teamId, params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<Athlete>>(_connection.InvokeAsync<IEnumerable<Athlete>>("GetAthletesForTeamAsync", teamId, includes, CancellationToken), nameof(GetAthletesForTeamAsync));
+        return ExecuteAsync<IEnumerable<Athlete>>(() => _connection.InvokeAsync<IEnumerable<Athlete>>("GetAthletesForTeamAsync", teamId, includes, CancellationToken), nameof(GetAthletesForTeamAsync));
     }
 
     /// <summary>
@@ -2122,7 +2122,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> GetHeatIdAsync(GetHeatIdInfo request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("GetHeatIdAsync", request, CancellationToken), nameof(GetHeatIdAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("GetHeatIdAsync", request, CancellationToken), nameof(GetHeatIdAsync));
     }
 
     /// <summary>
@@ -2134,7 +2134,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<RecordTime> GetRecordTimeAsync(int recordTimeId, params string[] includes)
     {
-        return ExecuteAsync<RecordTime>(_connection.InvokeAsync<RecordTime>("GetRecordTimeAsync", recordTimeId, includes, CancellationToken), nameof(GetRecordTimeAsync));
+        return ExecuteAsync<RecordTime>(() => _connection.InvokeAsync<RecordTime>("GetRecordTimeAsync", recordTimeId, includes, CancellationToken), nameof(GetRecordTimeAsync));
     }
 
     /// <summary>
@@ -2146,7 +2146,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<RecordTime>> GetRecordTimesForEventAsync(int swimEventId, params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<RecordTime>>(_connection.InvokeAsync<IEnumerable<RecordTime>>("GetRecordTimesForEventAsync", swimEventId, includes, CancellationToken), nameof(GetRecordTimesForEventAsync));
+        return ExecuteAsync<IEnumerable<RecordTime>>(() => _connection.InvokeAsync<IEnumerable<RecordTime>>("GetRecordTimesForEventAsync", swimEventId, includes, CancellationToken), nameof(GetRecordTimesForEventAsync));
     }
 
     /// <summary>
@@ -2158,7 +2158,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Session> GetSessionAsync(int sessionId, params string[] includes)
     {
-        return ExecuteAsync<Session>(_connection.InvokeAsync<Session>("GetSessionAsync", sessionId, includes, CancellationToken), nameof(GetSessionAsync));
+        return ExecuteAsync<Session>(() => _connection.InvokeAsync<Session>("GetSessionAsync", sessionId, includes, CancellationToken), nameof(GetSessionAsync));
     }
 
     /// <summary>
@@ -2170,7 +2170,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<Session>> GetSessionsForMeetAsync(int swimMeetId, params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<Session>>(_connection.InvokeAsync<IEnumerable<Session>>("GetSessionsForMeetAsync", swimMeetId, includes, CancellationToken), nameof(GetSessionsForMeetAsync));
+        return ExecuteAsync<IEnumerable<Session>>(() => _connection.InvokeAsync<IEnumerable<Session>>("GetSessionsForMeetAsync", swimMeetId, includes, CancellationToken), nameof(GetSessionsForMeetAsync));
     }
 
     /// <summary>
@@ -2182,7 +2182,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<StartList> GetStartListAsync(GetStartListInfo request, params string[] includes)
     {
-        return ExecuteAsync<StartList>(_connection.InvokeAsync<StartList>("GetStartListAsync", request, includes, CancellationToken), nameof(GetStartListAsync));
+        return ExecuteAsync<StartList>(() => _connection.InvokeAsync<StartList>("GetStartListAsync", request, includes, CancellationToken), nameof(GetStartListAsync));
     }
 
     /// <summary>
@@ -2194,7 +2194,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimEvent> GetSwimEventAsync(int swimEventId, params string[] includes)
     {
-        return ExecuteAsync<SwimEvent>(_connection.InvokeAsync<SwimEvent>("GetSwimEventAsync", swimEventId, includes, CancellationToken), nameof(GetSwimEventAsync));
+        return ExecuteAsync<SwimEvent>(() => _connection.InvokeAsync<SwimEvent>("GetSwimEventAsync", swimEventId, includes, CancellationToken), nameof(GetSwimEventAsync));
     }
 
     /// <summary>
@@ -2206,7 +2206,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<SwimEvent>> GetSwimEventsForSessionAsync(int sessionId, params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<SwimEvent>>(_connection.InvokeAsync<IEnumerable<SwimEvent>>("GetSwimEventsForSessionAsync", sessionId, includes, CancellationToken), nameof(GetSwimEventsForSessionAsync));
+        return ExecuteAsync<IEnumerable<SwimEvent>>(() => _connection.InvokeAsync<IEnumerable<SwimEvent>>("GetSwimEventsForSessionAsync", sessionId, includes, CancellationToken), nameof(GetSwimEventsForSessionAsync));
     }
 
     /// <summary>
@@ -2218,7 +2218,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimHeat> GetSwimHeatAsync(int swimHeatId, params string[] includes)
     {
-        return ExecuteAsync<SwimHeat>(_connection.InvokeAsync<SwimHeat>("GetSwimHeatAsync", swimHeatId, includes, CancellationToken), nameof(GetSwimHeatAsync));
+        return ExecuteAsync<SwimHeat>(() => _connection.InvokeAsync<SwimHeat>("GetSwimHeatAsync", swimHeatId, includes, CancellationToken), nameof(GetSwimHeatAsync));
     }
 
     /// <summary>
@@ -2229,7 +2229,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimHeat> GetSwimHeatByEventHeatNumberAsync(GetSwimHeatByEventHeatNumberInfo request)
     {
-        return ExecuteAsync<SwimHeat>(_connection.InvokeAsync<SwimHeat>("GetSwimHeatByEventHeatNumberAsync", request, CancellationToken), nameof(GetSwimHeatByEventHeatNumberAsync));
+        return ExecuteAsync<SwimHeat>(() => _connection.InvokeAsync<SwimHeat>("GetSwimHeatByEventHeatNumberAsync", request, CancellationToken), nameof(GetSwimHeatByEventHeatNumberAsync));
     }
 
     /// <summary>
@@ -2240,7 +2240,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimHeat> GetSwimHeatForSessionLastCompletedAsync(GetLastCompletedSwimHeatInfo request)
     {
-        return ExecuteAsync<SwimHeat>(_connection.InvokeAsync<SwimHeat>("GetSwimHeatForSessionLastCompletedAsync", request, CancellationToken), nameof(GetSwimHeatForSessionLastCompletedAsync));
+        return ExecuteAsync<SwimHeat>(() => _connection.InvokeAsync<SwimHeat>("GetSwimHeatForSessionLastCompletedAsync", request, CancellationToken), nameof(GetSwimHeatForSessionLastCompletedAsync));
     }
 
     /// <summary>
@@ -2252,7 +2252,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> GetSwimHeatIdByRaceNumberAsync(int sessionId, int raceNumber)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("GetSwimHeatIdByRaceNumberAsync", sessionId, raceNumber, CancellationToken), nameof(GetSwimHeatIdByRaceNumberAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("GetSwimHeatIdByRaceNumberAsync", sessionId, raceNumber, CancellationToken), nameof(GetSwimHeatIdByRaceNumberAsync));
     }
 
     /// <summary>
@@ -2264,7 +2264,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<SwimHeat>> GetSwimHeatsForEventAsync(int eventId, params string[] includes)
     {
-        return ExecuteAsync<IEnumerable<SwimHeat>>(_connection.InvokeAsync<IEnumerable<SwimHeat>>("GetSwimHeatsForEventAsync", eventId, includes, CancellationToken), nameof(GetSwimHeatsForEventAsync));
+        return ExecuteAsync<IEnumerable<SwimHeat>>(() => _connection.InvokeAsync<IEnumerable<SwimHeat>>("GetSwimHeatsForEventAsync", eventId, includes, CancellationToken), nameof(GetSwimHeatsForEventAsync));
     }
 
     /// <summary>
@@ -2276,7 +2276,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimMeet> GetSwimMeetAsync(int swimMeetId, params string[] includes)
     {
-        return ExecuteAsync<SwimMeet>(_connection.InvokeAsync<SwimMeet>("GetSwimMeetAsync", swimMeetId, includes, CancellationToken), nameof(GetSwimMeetAsync));
+        return ExecuteAsync<SwimMeet>(() => _connection.InvokeAsync<SwimMeet>("GetSwimMeetAsync", swimMeetId, includes, CancellationToken), nameof(GetSwimMeetAsync));
     }
 
     /// <summary>
@@ -2288,7 +2288,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Team> GetTeamAsync(int teamId, params string[] includes)
     {
-        return ExecuteAsync<Team>(_connection.InvokeAsync<Team>("GetTeamAsync", teamId, includes, CancellationToken), nameof(GetTeamAsync));
+        return ExecuteAsync<Team>(() => _connection.InvokeAsync<Team>("GetTeamAsync", teamId, includes, CancellationToken), nameof(GetTeamAsync));
     }
 
     /// <summary>
@@ -2300,7 +2300,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<List<Team>> GetTeamsForMeetAsync(int meetId, params string[] includes)
     {
-        return ExecuteAsync<List<Team>>(_connection.InvokeAsync<List<Team>>("GetTeamsForMeetAsync", meetId, includes, CancellationToken), nameof(GetTeamsForMeetAsync));
+        return ExecuteAsync<List<Team>>(() => _connection.InvokeAsync<List<Team>>("GetTeamsForMeetAsync", meetId, includes, CancellationToken), nameof(GetTeamsForMeetAsync));
     }
 
     /// <summary>
@@ -2311,7 +2311,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveAthleteAsync(int athleteId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveAthleteAsync", athleteId, CancellationToken), nameof(RemoveAthleteAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveAthleteAsync", athleteId, CancellationToken), nameof(RemoveAthleteAsync));
     }
 
     /// <summary>
@@ -2322,7 +2322,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveRecordTimeAsync(int recordTimeId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveRecordTimeAsync", recordTimeId, CancellationToken), nameof(RemoveRecordTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveRecordTimeAsync", recordTimeId, CancellationToken), nameof(RemoveRecordTimeAsync));
     }
 
     /// <summary>
@@ -2333,7 +2333,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveSessionAsync(int sessionId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveSessionAsync", sessionId, CancellationToken), nameof(RemoveSessionAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveSessionAsync", sessionId, CancellationToken), nameof(RemoveSessionAsync));
     }
 
     /// <summary>
@@ -2344,7 +2344,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveSwimEventAsync(int swimEventId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveSwimEventAsync", swimEventId, CancellationToken), nameof(RemoveSwimEventAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveSwimEventAsync", swimEventId, CancellationToken), nameof(RemoveSwimEventAsync));
     }
 
     /// <summary>
@@ -2355,7 +2355,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveSwimMeetAsync(int meetId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveSwimMeetAsync", meetId, CancellationToken), nameof(RemoveSwimMeetAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveSwimMeetAsync", meetId, CancellationToken), nameof(RemoveSwimMeetAsync));
     }
 
     /// <summary>
@@ -2366,7 +2366,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveTeamAsync(int teamId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveTeamAsync", teamId, CancellationToken), nameof(RemoveTeamAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveTeamAsync", teamId, CancellationToken), nameof(RemoveTeamAsync));
     }
 
     /// <summary>
@@ -2377,7 +2377,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetBackstrokeStartReactionAsync(SetBackstrokeStartReactionInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetBackstrokeStartReactionAsync", request, CancellationToken), nameof(SetBackstrokeStartReactionAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetBackstrokeStartReactionAsync", request, CancellationToken), nameof(SetBackstrokeStartReactionAsync));
     }
 
     /// <summary>
@@ -2388,7 +2388,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetEventHeatHomeGuestSwapStateAsync(SetEventHeatHomeGuestSwapStateInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetEventHeatHomeGuestSwapStateAsync", request, CancellationToken), nameof(SetEventHeatHomeGuestSwapStateAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetEventHeatHomeGuestSwapStateAsync", request, CancellationToken), nameof(SetEventHeatHomeGuestSwapStateAsync));
     }
 
     /// <summary>
@@ -2399,7 +2399,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetFalseStartAsync(SetFalseStartInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetFalseStartAsync", request, CancellationToken), nameof(SetFalseStartAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetFalseStartAsync", request, CancellationToken), nameof(SetFalseStartAsync));
     }
 
     /// <summary>
@@ -2410,7 +2410,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetSettingsAsDefaultsAsync(SwimmingSettings settings)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetSettingsAsDefaultsAsync", settings, CancellationToken), nameof(SetSettingsAsDefaultsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetSettingsAsDefaultsAsync", settings, CancellationToken), nameof(SetSettingsAsDefaultsAsync));
     }
 
     /// <summary>
@@ -2423,7 +2423,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task SetSwimMeetArchiveAsync(int meetId, bool isArchived)
     {
         // Typed as a SwimMeet call to match the server's return value, which is then discarded.
-        return ExecuteAsync<SwimMeet>(_connection.InvokeAsync<SwimMeet>("SetSwimMeetArchiveAsync", meetId, isArchived, CancellationToken), nameof(SetSwimMeetArchiveAsync));
+        return ExecuteAsync<SwimMeet>(() => _connection.InvokeAsync<SwimMeet>("SetSwimMeetArchiveAsync", meetId, isArchived, CancellationToken), nameof(SetSwimMeetArchiveAsync));
     }
 
     /// <summary>
@@ -2434,7 +2434,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Athlete> UpdateAthleteAsync(Athlete athlete)
     {
-        return ExecuteAsync<Athlete>(_connection.InvokeAsync<Athlete>("UpdateAthleteAsync", athlete, CancellationToken), nameof(UpdateAthleteAsync));
+        return ExecuteAsync<Athlete>(() => _connection.InvokeAsync<Athlete>("UpdateAthleteAsync", athlete, CancellationToken), nameof(UpdateAthleteAsync));
     }
 
     /// <summary>
@@ -2447,7 +2447,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     public Task UpdateEventsSequenceForSessionAsync(UpdateEventsSequenceForSessionInfo request, IDictionary<object, object> contextItems = null)
     {
         // A null contextItems is sent as null.
-        return ExecuteAsync(_connection.InvokeAsync("UpdateEventsSequenceForSessionAsync", request, contextItems, CancellationToken), nameof(UpdateEventsSequenceForSessionAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateEventsSequenceForSessionAsync", request, contextItems, CancellationToken), nameof(UpdateEventsSequenceForSessionAsync));
     }
 
     /// <summary>
@@ -2458,7 +2458,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRaceLaneBackupDiscardsAsync(UpdateRaceLaneBackupDiscardsInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRaceLaneBackupDiscardsAsync", info, CancellationToken), nameof(UpdateRaceLaneBackupDiscardsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRaceLaneBackupDiscardsAsync", info, CancellationToken), nameof(UpdateRaceLaneBackupDiscardsAsync));
     }
 
     /// <summary>
@@ -2469,7 +2469,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRaceLaneSplitTimeAsync(UpdateRaceLaneSplitTimeInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRaceLaneSplitTimeAsync", info, CancellationToken), nameof(UpdateRaceLaneSplitTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRaceLaneSplitTimeAsync", info, CancellationToken), nameof(UpdateRaceLaneSplitTimeAsync));
     }
 
     /// <summary>
@@ -2480,7 +2480,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRaceLaneTimeAsync(UpdateRaceLaneTimeInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRaceLaneTimeAsync", info, CancellationToken), nameof(UpdateRaceLaneTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRaceLaneTimeAsync", info, CancellationToken), nameof(UpdateRaceLaneTimeAsync));
     }
 
     /// <summary>
@@ -2491,7 +2491,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRacePlaceAdjustmentFlagAsync(UpdateRaceLanePlaceAdjustmentInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRacePlaceAdjustmentFlagAsync", info, CancellationToken), nameof(UpdateRacePlaceAdjustmentFlagAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRacePlaceAdjustmentFlagAsync", info, CancellationToken), nameof(UpdateRacePlaceAdjustmentFlagAsync));
     }
 
     /// <summary>
@@ -2502,7 +2502,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRacePromoteBackupAsync(UpdateRacePromoteBackupInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRacePromoteBackupAsync", info, CancellationToken), nameof(UpdateRacePromoteBackupAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRacePromoteBackupAsync", info, CancellationToken), nameof(UpdateRacePromoteBackupAsync));
     }
 
     /// <summary>
@@ -2513,7 +2513,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRaceRestoreOriginalPadAsync(UpdateRaceRestoreOriginalPadInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRaceRestoreOriginalPadAsync", info, CancellationToken), nameof(UpdateRaceRestoreOriginalPadAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRaceRestoreOriginalPadAsync", info, CancellationToken), nameof(UpdateRaceRestoreOriginalPadAsync));
     }
 
     /// <summary>
@@ -2524,7 +2524,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateRecordTagsAsync(UpdateRecordTagsInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateRecordTagsAsync", request, CancellationToken), nameof(UpdateRecordTagsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateRecordTagsAsync", request, CancellationToken), nameof(UpdateRecordTagsAsync));
     }
 
     /// <summary>
@@ -2535,7 +2535,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<RecordTime> UpdateRecordTimeAsync(RecordTime recordTime)
     {
-        return ExecuteAsync<RecordTime>(_connection.InvokeAsync<RecordTime>("UpdateRecordTimeAsync", recordTime, CancellationToken), nameof(UpdateRecordTimeAsync));
+        return ExecuteAsync<RecordTime>(() => _connection.InvokeAsync<RecordTime>("UpdateRecordTimeAsync", recordTime, CancellationToken), nameof(UpdateRecordTimeAsync));
     }
 
     /// <summary>
@@ -2546,7 +2546,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<ScoreboardMapping> UpdateScoreboardMappingAsync(ScoreboardMapping mapping)
     {
-        return ExecuteAsync<ScoreboardMapping>(_connection.InvokeAsync<ScoreboardMapping>("UpdateScoreboardMappingAsync", mapping, CancellationToken), nameof(UpdateScoreboardMappingAsync));
+        return ExecuteAsync<ScoreboardMapping>(() => _connection.InvokeAsync<ScoreboardMapping>("UpdateScoreboardMappingAsync", mapping, CancellationToken), nameof(UpdateScoreboardMappingAsync));
     }
 
     /// <summary>
@@ -2557,7 +2557,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Session> UpdateSessionAsync(UpdateSessionInfo request)
     {
-        return ExecuteAsync<Session>(_connection.InvokeAsync<Session>("UpdateSessionAsync", request, CancellationToken), nameof(UpdateSessionAsync));
+        return ExecuteAsync<Session>(() => _connection.InvokeAsync<Session>("UpdateSessionAsync", request, CancellationToken), nameof(UpdateSessionAsync));
     }
 
     /// <summary>
@@ -2568,7 +2568,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SessionSpecificSettings> UpdateSessionSettingsAsync(UpdateSessionSettingsInfo request)
     {
-        return ExecuteAsync<SessionSpecificSettings>(_connection.InvokeAsync<SessionSpecificSettings>("UpdateSessionSettingsAsync", request, CancellationToken), nameof(UpdateSessionSettingsAsync));
+        return ExecuteAsync<SessionSpecificSettings>(() => _connection.InvokeAsync<SessionSpecificSettings>("UpdateSessionSettingsAsync", request, CancellationToken), nameof(UpdateSessionSettingsAsync));
     }
 
     /// <summary>
@@ -2579,7 +2579,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateStartListAsync(UpdateStartListInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateStartListAsync", request, CancellationToken), nameof(UpdateStartListAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateStartListAsync", request, CancellationToken), nameof(UpdateStartListAsync));
     }
 
     /// <summary>
@@ -2590,7 +2590,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateStartListsAsync(UpdateStartListsInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateStartListsAsync", request, CancellationToken), nameof(UpdateStartListsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateStartListsAsync", request, CancellationToken), nameof(UpdateStartListsAsync));
     }
 
     /// <summary>
@@ -2601,7 +2601,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimEvent> UpdateSwimEventAsync(UpdateSwimEventInfo request)
     {
-        return ExecuteAsync<SwimEvent>(_connection.InvokeAsync<SwimEvent>("UpdateSwimEventAsync", request, CancellationToken), nameof(UpdateSwimEventAsync));
+        return ExecuteAsync<SwimEvent>(() => _connection.InvokeAsync<SwimEvent>("UpdateSwimEventAsync", request, CancellationToken), nameof(UpdateSwimEventAsync));
     }
 
     /// <summary>
@@ -2612,7 +2612,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimMeet> UpdateSwimMeetAsync(UpdateSwimMeetInfo request)
     {
-        return ExecuteAsync<SwimMeet>(_connection.InvokeAsync<SwimMeet>("UpdateSwimMeetAsync", request, CancellationToken), nameof(UpdateSwimMeetAsync));
+        return ExecuteAsync<SwimMeet>(() => _connection.InvokeAsync<SwimMeet>("UpdateSwimMeetAsync", request, CancellationToken), nameof(UpdateSwimMeetAsync));
     }
 
     /// <summary>
@@ -2623,7 +2623,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimmingSettings> UpdateSwimmingSettingsAsync(SwimmingSettings settings)
     {
-        return ExecuteAsync<SwimmingSettings>(_connection.InvokeAsync<SwimmingSettings>("UpdateSwimmingSettingsAsync", settings, CancellationToken), nameof(UpdateSwimmingSettingsAsync));
+        return ExecuteAsync<SwimmingSettings>(() => _connection.InvokeAsync<SwimmingSettings>("UpdateSwimmingSettingsAsync", settings, CancellationToken), nameof(UpdateSwimmingSettingsAsync));
     }
 
     /// <summary>
@@ -2634,7 +2634,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Team> UpdateTeamAsync(Team team)
     {
-        return ExecuteAsync<Team>(_connection.InvokeAsync<Team>("UpdateTeamAsync", team, CancellationToken), nameof(UpdateTeamAsync));
+        return ExecuteAsync<Team>(() => _connection.InvokeAsync<Team>("UpdateTeamAsync", team, CancellationToken), nameof(UpdateTeamAsync));
     }
 
     #endregion
@@ -2649,7 +2649,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ActivateCourseAsync(ActivateCourseInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ActivateCourseAsync", request, CancellationToken), nameof(ActivateCourseAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ActivateCourseAsync", request, CancellationToken), nameof(ActivateCourseAsync));
     }
 
     /// <summary>
@@ -2659,7 +2659,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> ActivateLaneMappingAsync(ActivateLaneMappingInfo request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("ActivateLaneMappingAsync", request, CancellationToken), nameof(ActivateLaneMappingAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("ActivateLaneMappingAsync", request, CancellationToken), nameof(ActivateLaneMappingAsync));
     }
 
     /// <summary>
@@ -2670,7 +2670,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ChangeCurrentRaceDistanceAsync(ChangeCurrentRaceDistanceInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ChangeCurrentRaceDistanceAsync", request, CancellationToken), nameof(ChangeCurrentRaceDistanceAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ChangeCurrentRaceDistanceAsync", request, CancellationToken), nameof(ChangeCurrentRaceDistanceAsync));
     }
 
     /// <summary>
@@ -2681,7 +2681,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ChangeCurrentRaceOptionsAsync(ChangeCurrentRaceOptionsInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ChangeCurrentRaceOptionsAsync", request, CancellationToken), nameof(ChangeCurrentRaceOptionsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ChangeCurrentRaceOptionsAsync", request, CancellationToken), nameof(ChangeCurrentRaceOptionsAsync));
     }
 
     /// <summary>
@@ -2692,7 +2692,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ClearAdcLaneAsync(ClearAdcLaneInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ClearAdcLaneAsync", request, CancellationToken), nameof(ClearAdcLaneAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ClearAdcLaneAsync", request, CancellationToken), nameof(ClearAdcLaneAsync));
     }
 
     /// <summary>
@@ -2703,7 +2703,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ClearAdcLaneDeviceAsync(ClearAdcLaneDeviceInfo info)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ClearAdcLaneDeviceAsync", info, CancellationToken), nameof(ClearAdcLaneDeviceAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ClearAdcLaneDeviceAsync", info, CancellationToken), nameof(ClearAdcLaneDeviceAsync));
     }
 
     /// <summary>
@@ -2714,7 +2714,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ClearAdcLaneTypeAsync(ClearAdcLaneTypeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ClearAdcLaneTypeAsync", request, CancellationToken), nameof(ClearAdcLaneTypeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ClearAdcLaneTypeAsync", request, CancellationToken), nameof(ClearAdcLaneTypeAsync));
     }
 
     /// <summary>
@@ -2725,7 +2725,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ClearLanesAsync(ClearLanesInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ClearLanesAsync", request, CancellationToken), nameof(ClearLanesAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ClearLanesAsync", request, CancellationToken), nameof(ClearLanesAsync));
     }
 
     /// <summary>
@@ -2736,7 +2736,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimEvent> CreateEventAsync(CreateEventInfo request)
     {
-        return ExecuteAsync<SwimEvent>(_connection.InvokeAsync<SwimEvent>("CreateEventAsync", request, CancellationToken), nameof(CreateEventAsync));
+        return ExecuteAsync<SwimEvent>(() => _connection.InvokeAsync<SwimEvent>("CreateEventAsync", request, CancellationToken), nameof(CreateEventAsync));
     }
 
     /// <summary>
@@ -2747,7 +2747,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentCoursePromoteLaneCalculatedBackupTimeAsync(CurrentPromoteLaneCalculatedBackupTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentCoursePromoteLaneCalculatedBackupTimeAsync", request, CancellationToken), nameof(CurrentCoursePromoteLaneCalculatedBackupTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentCoursePromoteLaneCalculatedBackupTimeAsync", request, CancellationToken), nameof(CurrentCoursePromoteLaneCalculatedBackupTimeAsync));
     }
 
     /// <summary>
@@ -2760,7 +2760,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     {
         // SendAsync does not wait for the server to run the method. It completes once the message
         // is sent, and there is no result or server exception.
-        return ExecuteAsync(_connection.SendAsync("CurrentCourseReplayLogAsync", request, CancellationToken), nameof(CurrentCourseReplayLogAsync));
+        return ExecuteAsync(() => _connection.SendAsync("CurrentCourseReplayLogAsync", request, CancellationToken), nameof(CurrentCourseReplayLogAsync));
     }
 
     /// <summary>
@@ -2771,7 +2771,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentCourseRequestResetAsync(CurrentCourseRequestResetInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentCourseRequestResetAsync", request, CancellationToken), nameof(CurrentCourseRequestResetAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentCourseRequestResetAsync", request, CancellationToken), nameof(CurrentCourseRequestResetAsync));
     }
 
     /// <summary>
@@ -2782,7 +2782,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentCourseRestoreLaneOriginalPadTimeAsync(CurrentCourseRestoreLaneOriginalPadTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentCourseRestoreLaneOriginalPadTimeAsync", request, CancellationToken), nameof(CurrentCourseRestoreLaneOriginalPadTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentCourseRestoreLaneOriginalPadTimeAsync", request, CancellationToken), nameof(CurrentCourseRestoreLaneOriginalPadTimeAsync));
     }
 
     /// <summary>
@@ -2793,7 +2793,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentEventHeatPostByLaneAsync(CurrentEventHeatPostByLaneInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentEventHeatPostByLaneAsync", request, CancellationToken), nameof(CurrentEventHeatPostByLaneAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentEventHeatPostByLaneAsync", request, CancellationToken), nameof(CurrentEventHeatPostByLaneAsync));
     }
 
     /// <summary>
@@ -2804,7 +2804,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentEventHeatPostByPlaceAsync(CurrentEventHeatPostByPlaceInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentEventHeatPostByPlaceAsync", request, CancellationToken), nameof(CurrentEventHeatPostByPlaceAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentEventHeatPostByPlaceAsync", request, CancellationToken), nameof(CurrentEventHeatPostByPlaceAsync));
     }
 
     /// <summary>
@@ -2815,7 +2815,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task CurrentManualStartAsync(CurrentCourseManualStartInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("CurrentManualStartAsync", request, CancellationToken), nameof(CurrentManualStartAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("CurrentManualStartAsync", request, CancellationToken), nameof(CurrentManualStartAsync));
     }
 
     /// <summary>
@@ -2826,7 +2826,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task DeactivateCourseAsync(DeactivateCourseInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("DeactivateCourseAsync", request, CancellationToken), nameof(DeactivateCourseAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("DeactivateCourseAsync", request, CancellationToken), nameof(DeactivateCourseAsync));
     }
 
     /// <summary>
@@ -2837,7 +2837,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SpeedlghtTestResultsInfo> FlashSpeedlightSegmentAsync(byte segmentId)
     {
-        return ExecuteAsync<SpeedlghtTestResultsInfo>(_connection.InvokeAsync<SpeedlghtTestResultsInfo>("FlashSpeedlightSegmentAsync", segmentId, CancellationToken), nameof(FlashSpeedlightSegmentAsync));
+        return ExecuteAsync<SpeedlghtTestResultsInfo>(() => _connection.InvokeAsync<SpeedlghtTestResultsInfo>("FlashSpeedlightSegmentAsync", segmentId, CancellationToken), nameof(FlashSpeedlightSegmentAsync));
     }
 
     /// <summary>
@@ -2847,7 +2847,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> GetCourseNumberAssignmentAsync()
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("GetCourseNumberAssignmentAsync", CancellationToken), nameof(GetCourseNumberAssignmentAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("GetCourseNumberAssignmentAsync", CancellationToken), nameof(GetCourseNumberAssignmentAsync));
     }
 
     /// <summary>
@@ -2858,7 +2858,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<EventHeatInfo?> GetCurrentEventHeatAsync(GetCurrentEventHeatInfo request)
     {
-        return ExecuteAsync<EventHeatInfo?>(_connection.InvokeAsync<EventHeatInfo?>("GetCurrentEventHeatAsync", request, CancellationToken), nameof(GetCurrentEventHeatAsync));
+        return ExecuteAsync<EventHeatInfo?>(() => _connection.InvokeAsync<EventHeatInfo?>("GetCurrentEventHeatAsync", request, CancellationToken), nameof(GetCurrentEventHeatAsync));
     }
 
     /// <summary>
@@ -2869,7 +2869,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<Lane> GetCurrentLaneDataAsync(GetCurrentLaneDataInfo request)
     {
-        return ExecuteAsync<Lane>(_connection.InvokeAsync<Lane>("GetCurrentLaneDataAsync", request, CancellationToken), nameof(GetCurrentLaneDataAsync));
+        return ExecuteAsync<Lane>(() => _connection.InvokeAsync<Lane>("GetCurrentLaneDataAsync", request, CancellationToken), nameof(GetCurrentLaneDataAsync));
     }
 
     /// <summary>
@@ -2880,7 +2880,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> GetCurrentSerialCourseConfigAsync(GetCurrentCourseSerialCourseConfigInfo request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("GetCurrentSerialCourseConfigAsync", request, CancellationToken), nameof(GetCurrentSerialCourseConfigAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("GetCurrentSerialCourseConfigAsync", request, CancellationToken), nameof(GetCurrentSerialCourseConfigAsync));
     }
 
     /// <summary>
@@ -2891,7 +2891,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<StartReaction>> GetCurrentStartReactionsAsync(GetCurrentStartReactionsInfo request)
     {
-        return ExecuteAsync<IEnumerable<StartReaction>>(_connection.InvokeAsync<IEnumerable<StartReaction>>("GetCurrentStartReactionsAsync", request, CancellationToken), nameof(GetCurrentStartReactionsAsync));
+        return ExecuteAsync<IEnumerable<StartReaction>>(() => _connection.InvokeAsync<IEnumerable<StartReaction>>("GetCurrentStartReactionsAsync", request, CancellationToken), nameof(GetCurrentStartReactionsAsync));
     }
 
     /// <summary>
@@ -2902,7 +2902,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimEvent> GetCurrentSwimEventAsync(GetCurrentSwimEventInfo request)
     {
-        return ExecuteAsync<SwimEvent>(_connection.InvokeAsync<SwimEvent>("GetCurrentSwimEventAsync", request, CancellationToken), nameof(GetCurrentSwimEventAsync));
+        return ExecuteAsync<SwimEvent>(() => _connection.InvokeAsync<SwimEvent>("GetCurrentSwimEventAsync", request, CancellationToken), nameof(GetCurrentSwimEventAsync));
     }
 
     /// <summary>
@@ -2913,7 +2913,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimHeat> GetCurrentSwimHeatAsync(GetCurrentSwimHeatInfo request)
     {
-        return ExecuteAsync< SwimHeat>(_connection.InvokeAsync< SwimHeat>("GetCurrentSwimHeatAsync", request, CancellationToken), nameof(GetCurrentSwimHeatAsync));
+        return ExecuteAsync< SwimHeat>(() => _connection.InvokeAsync< SwimHeat>("GetCurrentSwimHeatAsync", request, CancellationToken), nameof(GetCurrentSwimHeatAsync));
     }
 
     /// <summary>
@@ -2924,7 +2924,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<ServerLaneStatus>> GetCurrentSwimHeatStatusAsync(GetCurrentSwimHeatStatusInfo request)
     {
-        return ExecuteAsync<IEnumerable<ServerLaneStatus>>(_connection.InvokeAsync<IEnumerable<ServerLaneStatus>>("GetCurrentSwimHeatStatusAsync", request, CancellationToken), nameof(GetCurrentSwimHeatStatusAsync));
+        return ExecuteAsync<IEnumerable<ServerLaneStatus>>(() => _connection.InvokeAsync<IEnumerable<ServerLaneStatus>>("GetCurrentSwimHeatStatusAsync", request, CancellationToken), nameof(GetCurrentSwimHeatStatusAsync));
     }
 
     /// <summary>
@@ -2934,12 +2934,12 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimmingSettings> GetFactoryDefaultsAsync()
     {
-        return  ExecuteAsync<SwimmingSettings>(_connection.InvokeAsync<SwimmingSettings>("GetFactoryDefaultsAsync", CancellationToken), nameof(GetFactoryDefaultsAsync));
+        return  ExecuteAsync<SwimmingSettings>(() => _connection.InvokeAsync<SwimmingSettings>("GetFactoryDefaultsAsync", CancellationToken), nameof(GetFactoryDefaultsAsync));
     }
 
     public Task<List<HardwareVersionInfo>?> GetHardwareVersionsAsync()
     {
-        return ExecuteAsync<List<HardwareVersionInfo>?>(_connection.InvokeAsync<List<HardwareVersionInfo>?>("GetHardwareVersionsAsync", CancellationToken), nameof(GetHardwareVersionsAsync));
+        return ExecuteAsync<List<HardwareVersionInfo>?>(() => _connection.InvokeAsync<List<HardwareVersionInfo>?>("GetHardwareVersionsAsync", CancellationToken), nameof(GetHardwareVersionsAsync));
     }
 
     /// <summary>
@@ -2950,7 +2950,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<IEnumerable<LaneInputDetectionStatus>> GetLaneDetectionStatusAsync(int courseId)
     {
-       return ExecuteAsync<IEnumerable<LaneInputDetectionStatus>>(_connection.InvokeAsync<IEnumerable<LaneInputDetectionStatus>>("GetLaneDetectionStatusAsync", courseId, CancellationToken), nameof(GetLaneDetectionStatusAsync));
+       return ExecuteAsync<IEnumerable<LaneInputDetectionStatus>>(() => _connection.InvokeAsync<IEnumerable<LaneInputDetectionStatus>>("GetLaneDetectionStatusAsync", courseId, CancellationToken), nameof(GetLaneDetectionStatusAsync));
     }
 
     /// <summary>
@@ -2972,7 +2972,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<GetTimerVoltagesAsyncResponseInfo> GetTimerVoltagesAsync()
     {
-        return ExecuteAsync<GetTimerVoltagesAsyncResponseInfo>(_connection.InvokeAsync<GetTimerVoltagesAsyncResponseInfo>("GetTimerVoltagesAsync", CancellationToken), nameof(GetTimerVoltagesAsync));
+        return ExecuteAsync<GetTimerVoltagesAsyncResponseInfo>(() => _connection.InvokeAsync<GetTimerVoltagesAsyncResponseInfo>("GetTimerVoltagesAsync", CancellationToken), nameof(GetTimerVoltagesAsync));
     }
 
     /// <summary>
@@ -2982,7 +2982,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<SwimmingSettings> GetUserDefaultsAsync()
     {
-         return ExecuteAsync<SwimmingSettings>(_connection.InvokeAsync<SwimmingSettings>("GetUserDefaultsAsync", CancellationToken), nameof(GetUserDefaultsAsync));
+         return ExecuteAsync<SwimmingSettings>(() => _connection.InvokeAsync<SwimmingSettings>("GetUserDefaultsAsync", CancellationToken), nameof(GetUserDefaultsAsync));
     }
 
     /// <summary>
@@ -2993,7 +2993,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PostByLaneForHeatAsync(PostByLaneForHeatInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PostByLaneForHeatAsync", request, CancellationToken), nameof(PostByLaneForHeatAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PostByLaneForHeatAsync", request, CancellationToken), nameof(PostByLaneForHeatAsync));
     }
 
     /// <summary>
@@ -3004,7 +3004,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task PostByPlaceForHeatAsync(PostByPlaceForHeatInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("PostByPlaceForHeatAsync", request, CancellationToken), nameof(PostByPlaceForHeatAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("PostByPlaceForHeatAsync", request, CancellationToken), nameof(PostByPlaceForHeatAsync));
     }
 
     /// <summary>
@@ -3015,7 +3015,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RefreshStartNodePlugStatesAsync(int courseId)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RefreshStartNodePlugStatesAsync", courseId, CancellationToken), nameof(RefreshStartNodePlugStatesAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RefreshStartNodePlugStatesAsync", courseId, CancellationToken), nameof(RefreshStartNodePlugStatesAsync));
     }
 
     /// <summary>
@@ -3025,7 +3025,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> RegisterControlForCourseAsync(RegisterControlForCourseInfo request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("RegisterControlForCourseAsync", request, CancellationToken), nameof(RegisterControlForCourseAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("RegisterControlForCourseAsync", request, CancellationToken), nameof(RegisterControlForCourseAsync));
     }
 
     /// <summary>
@@ -3036,7 +3036,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RemoveRjpTimeAsync(RemoveRjpTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RemoveRjpTimeAsync", request, CancellationToken), nameof(RemoveRjpTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RemoveRjpTimeAsync", request, CancellationToken), nameof(RemoveRjpTimeAsync));
     }
 
     /// <summary>
@@ -3047,7 +3047,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ReplayFullLogAsync(ReplayLogInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ReplayFullLogAsync", request, CancellationToken), nameof(ReplayFullLogAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ReplayFullLogAsync", request, CancellationToken), nameof(ReplayFullLogAsync));
     }
 
     /// <summary>
@@ -3058,7 +3058,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ReplayLogAsync(ReplayLogInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ReplayLogAsync", request, CancellationToken), nameof(ReplayLogAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ReplayLogAsync", request, CancellationToken), nameof(ReplayLogAsync));
     }
 
     /// <summary>
@@ -3069,7 +3069,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RequestCompleteResultsAsync(CompleteResultsUpdatedEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RequestCompleteResultsAsync", request, CancellationToken), nameof(RequestCompleteResultsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RequestCompleteResultsAsync", request, CancellationToken), nameof(RequestCompleteResultsAsync));
     }
 
     /// <summary>
@@ -3079,7 +3079,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RequestNodeTempVoltageMoistureAsync()
     {
-        return ExecuteAsync(_connection.InvokeAsync("RequestNodeTempVoltageMoistureAsync", CancellationToken), nameof(RequestNodeTempVoltageMoistureAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RequestNodeTempVoltageMoistureAsync", CancellationToken), nameof(RequestNodeTempVoltageMoistureAsync));
     }
 
     /// <summary>
@@ -3090,7 +3090,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RequestTeamScoresAsync(TeamScoresUpdatedEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("RequestTeamScoresAsync", request, CancellationToken), nameof(RequestTeamScoresAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RequestTeamScoresAsync", request, CancellationToken), nameof(RequestTeamScoresAsync));
     }
 
     /// <summary>
@@ -3100,7 +3100,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task RequestTimerVoltagesAsync()
     {
-        return ExecuteAsync(_connection.InvokeAsync("RequestTimerVoltagesAsync", CancellationToken), nameof(RequestTimerVoltagesAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("RequestTimerVoltagesAsync", CancellationToken), nameof(RequestTimerVoltagesAsync));
     }
 
     /// <summary>
@@ -3111,7 +3111,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetCurrentEventHeatAsync(SetCurrentEventHeatInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetCurrentEventHeatAsync", request, CancellationToken), nameof(SetCurrentEventHeatAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetCurrentEventHeatAsync", request, CancellationToken), nameof(SetCurrentEventHeatAsync));
     }
 
     /// <summary>
@@ -3124,7 +3124,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
         // the offset is computed from them.
         await EstablishTimeOfDayOffset();
 
-        await ExecuteAsync(_connection.InvokeAsync("SetCurrentSessionAsync", request, CancellationToken), nameof(SetCurrentSessionAsync));
+        await ExecuteAsync(() => _connection.InvokeAsync("SetCurrentSessionAsync", request, CancellationToken), nameof(SetCurrentSessionAsync));
     }
 
     /// <summary>
@@ -3135,7 +3135,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneBackupButtonTimeAsync(SetLaneBackupButtonTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneBackupButtonTimeAsync", request, CancellationToken), nameof(SetLaneBackupButtonTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneBackupButtonTimeAsync", request, CancellationToken), nameof(SetLaneBackupButtonTimeAsync));
     }
 
     /// <summary>
@@ -3146,7 +3146,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneDiscardBackupAsync(SetLaneDiscardBackupEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneDiscardBackupAsync", request, CancellationToken), nameof(SetLaneDiscardBackupAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneDiscardBackupAsync", request, CancellationToken), nameof(SetLaneDiscardBackupAsync));
     }
 
     /// <summary>
@@ -3157,7 +3157,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneFinishArmAsync(SetLaneFinishArmInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneFinishArmAsync", request, CancellationToken), nameof(SetLaneFinishArmAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneFinishArmAsync", request, CancellationToken), nameof(SetLaneFinishArmAsync));
     }
 
     /// <summary>
@@ -3168,7 +3168,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneFinishTimeAsync(SetLaneFinishTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneFinishTimeAsync", request, CancellationToken), nameof(SetLaneFinishTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneFinishTimeAsync", request, CancellationToken), nameof(SetLaneFinishTimeAsync));
     }
 
     /// <summary>
@@ -3179,7 +3179,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> SetLaneMinusTouchAsync(SetLaneMinusTouchInfo request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("SetLaneMinusTouchAsync", request, CancellationToken), nameof(SetLaneMinusTouchAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("SetLaneMinusTouchAsync", request, CancellationToken), nameof(SetLaneMinusTouchAsync));
     }
 
     /// <summary>
@@ -3190,7 +3190,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneOnOffAsync(SetLaneOnOffInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneOnOffAsync", request, CancellationToken), nameof(SetLaneOnOffAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneOnOffAsync", request, CancellationToken), nameof(SetLaneOnOffAsync));
     }
 
     /// <summary>
@@ -3201,7 +3201,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLanePlaceAdjustmentFlagAsync(LanePlaceAdjustmentEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLanePlaceAdjustmentFlagAsync", request, CancellationToken), nameof(SetLanePlaceAdjustmentFlagAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLanePlaceAdjustmentFlagAsync", request, CancellationToken), nameof(SetLanePlaceAdjustmentFlagAsync));
     }
 
     /// <summary>
@@ -3212,7 +3212,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLanePlusTouchAsync(SetLanePlusTouchInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLanePlusTouchAsync", request, CancellationToken), nameof(SetLanePlusTouchAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLanePlusTouchAsync", request, CancellationToken), nameof(SetLanePlusTouchAsync));
     }
 
     /// <summary>
@@ -3223,7 +3223,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneRaceDistance(LaneRaceDistanceChangedEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneRaceDistance", request, CancellationToken), nameof(SetLaneRaceDistance));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneRaceDistance", request, CancellationToken), nameof(SetLaneRaceDistance));
     }
 
     /// <summary>
@@ -3234,7 +3234,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetLaneSplitArmAsync(SetLaneSplitArmInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetLaneSplitArmAsync", request, CancellationToken), nameof(SetLaneSplitArmAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetLaneSplitArmAsync", request, CancellationToken), nameof(SetLaneSplitArmAsync));
     }
 
     /// <summary>
@@ -3245,7 +3245,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetScoreboardDisplayModeAsync(ScoreboardDisplayModeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetScoreboardDisplayModeAsync", request, CancellationToken), nameof(SetScoreboardDisplayModeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetScoreboardDisplayModeAsync", request, CancellationToken), nameof(SetScoreboardDisplayModeAsync));
     }
 
     /// <summary>
@@ -3256,7 +3256,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetScoreboardSelfTestModeAsync(ScoreboardSelfTestModeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetScoreboardSelfTestModeAsync", request, CancellationToken), nameof(SetScoreboardSelfTestModeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetScoreboardSelfTestModeAsync", request, CancellationToken), nameof(SetScoreboardSelfTestModeAsync));
     }
 
     /// <summary>
@@ -3267,7 +3267,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<bool> SetSerialCourseConfigAsync(SerialCourseConfigInfo request)
     {
-        return ExecuteAsync<bool>(_connection.InvokeAsync<bool>("SetSerialCourseConfigAsync", request, CancellationToken), nameof(SetSerialCourseConfigAsync));
+        return ExecuteAsync<bool>(() => _connection.InvokeAsync<bool>("SetSerialCourseConfigAsync", request, CancellationToken), nameof(SetSerialCourseConfigAsync));
     }
 
     /// <summary>
@@ -3278,7 +3278,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetTeamScoresAsync(TeamScoresInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetTeamScoresAsync", request, CancellationToken), nameof(SetTeamScoresAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetTeamScoresAsync", request, CancellationToken), nameof(SetTeamScoresAsync));
     }
 
     /// <summary>
@@ -3289,7 +3289,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SetWirelessScoreboardRssiModeAsync(WirelessScoreboardRssiModeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SetWirelessScoreboardRssiModeAsync", request, CancellationToken), nameof(SetWirelessScoreboardRssiModeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SetWirelessScoreboardRssiModeAsync", request, CancellationToken), nameof(SetWirelessScoreboardRssiModeAsync));
     }
 
     /// <summary>
@@ -3300,7 +3300,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task ShowDefsOnScoreboardAsync(ShowDefsOnScoreboardInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("ShowDefsOnScoreboardAsync", request, CancellationToken), nameof(ShowDefsOnScoreboardAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("ShowDefsOnScoreboardAsync", request, CancellationToken), nameof(ShowDefsOnScoreboardAsync));
     }
 
     /// <summary>
@@ -3311,7 +3311,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SimulatorInjectEventAsync(SimulatorInjectEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SimulatorInjectEventAsync", request, CancellationToken), nameof(SimulatorInjectEventAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SimulatorInjectEventAsync", request, CancellationToken), nameof(SimulatorInjectEventAsync));
     }
 
     /// <summary>
@@ -3322,7 +3322,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task SimulatorInjectStartAsync(SimulatorInjectStartInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("SimulatorInjectStartAsync", request, CancellationToken), nameof(SimulatorInjectStartAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("SimulatorInjectStartAsync", request, CancellationToken), nameof(SimulatorInjectStartAsync));
     }
 
     /// <summary>
@@ -3333,7 +3333,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task<int> StartStepResponseAsync(StartStepResponseInfo request)
     {
-        return ExecuteAsync<int>(_connection.InvokeAsync<int>("StartStepResponseAsync", request, CancellationToken), nameof(StartStepResponseAsync));
+        return ExecuteAsync<int>(() => _connection.InvokeAsync<int>("StartStepResponseAsync", request, CancellationToken), nameof(StartStepResponseAsync));
     }
 
     /// <summary>
@@ -3344,7 +3344,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateCompleteResultsAsync(CompleteResultsUpdatedEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateCompleteResultsAsync", request, CancellationToken), nameof(UpdateCompleteResultsAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateCompleteResultsAsync", request, CancellationToken), nameof(UpdateCompleteResultsAsync));
     }
 
     /// <summary>
@@ -3355,7 +3355,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateCurrentRaceStartTimeAsync(UpdateRaceStartTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateCurrentRaceStartTimeAsync", request, CancellationToken), nameof(UpdateCurrentRaceStartTimeAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateCurrentRaceStartTimeAsync", request, CancellationToken), nameof(UpdateCurrentRaceStartTimeAsync));
     }
 
     /// <summary>
@@ -3366,7 +3366,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateCurrentRaceStartTimeWrongEndAsync(UpdateRaceStartTimeInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateCurrentRaceStartTimeWrongEndAsync", request, CancellationToken), nameof(UpdateCurrentRaceStartTimeWrongEndAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateCurrentRaceStartTimeWrongEndAsync", request, CancellationToken), nameof(UpdateCurrentRaceStartTimeWrongEndAsync));
     }
 
     /// <summary>
@@ -3377,7 +3377,7 @@ public class HubTimerClient : ITimerClientInternal, ISwimmingTimerClient, IPaceC
     /// <exception cref="Exception"></exception>
     public Task UpdateTeamScoresAsync(TeamScoresUpdatedEventInfo request)
     {
-        return ExecuteAsync(_connection.InvokeAsync("UpdateTeamScoresAsync", request, CancellationToken), nameof(UpdateTeamScoresAsync));
+        return ExecuteAsync(() => _connection.InvokeAsync("UpdateTeamScoresAsync", request, CancellationToken), nameof(UpdateTeamScoresAsync));
     }
 
     #endregion
