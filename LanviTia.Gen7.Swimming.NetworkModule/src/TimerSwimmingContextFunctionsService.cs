@@ -267,7 +267,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
         public async Task<IEnumerable<Athlete>> GetAthletesForTeamAsync(int teamId, params string[] includes)
         {
             _logger.LogTraceWithCallerName($"{DefaultLogFormat} {nameof(teamId)}: {teamId}");
-            var athletes = await SwimmingRepository.FindByReadOnly<Athlete>(a => a.TeamId == teamId).ToListAsync();
+            var athletes = await SwimmingRepository.FindByReadOnly<Athlete>(a => a.TeamId == teamId, includes).ToListAsync();
             return athletes;
         }
 
@@ -291,7 +291,7 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
         public async Task<IEnumerable<RecordTime>> GetRecordTimesForEventAsync(int swimEventId, params string[] includes)
         {
             _logger.LogTraceWithCallerName($"{DefaultLogFormat} {nameof(swimEventId)}: {swimEventId}");
-            var list = await SwimmingRepository.FindByReadOnly<RecordTime>(a => a.SwimEventId == swimEventId).ToListAsync();
+            var list = await SwimmingRepository.FindByReadOnly<RecordTime>(a => a.SwimEventId == swimEventId, includes).ToListAsync();
             return list;
         }
 

@@ -232,6 +232,28 @@ public sealed class NetworkModuleTests : IClassFixture<SwimmingDatabaseFixture>,
     }
 
     [Fact]
+    public async Task Athletes_of_a_team_are_read_with_the_requested_includes()
+    {
+        using var scope = _scopes.CreateScope();
+        var athlete = _db.Repository.Add(new Athlete { GivenName = "Bo", FamilyName = "Kim", Team = new Team { FullName = "Sharks", SwimMeet = new SwimMeet { Title = "Teams" } } });
+
+        var athletes = await scope.ServiceProvider.GetRequiredService<TimerSwimmingContextFunctionsService>().GetAthletesForTeamAsync(athlete.TeamId, "Team");
+
+        Assert.Equal("Sharks", Assert.Single(athletes).Team?.FullName);
+    }
+
+    [Fact]
+    public async Task Record_times_of_an_event_are_read_with_the_requested_includes()
+    {
+        using var scope = _scopes.CreateScope();
+        var record = _db.Repository.Add(new RecordTime { Code = "P", SwimEvent = new SwimEvent { SessionId = _db.OtherSessionId, EventNumber = 40 } });
+
+        var records = await scope.ServiceProvider.GetRequiredService<TimerSwimmingContextFunctionsService>().GetRecordTimesForEventAsync(record.SwimEventId, "SwimEvent");
+
+        Assert.Equal(40, Assert.Single(records).SwimEvent?.EventNumber);
+    }
+
+    [Fact]
     public async Task Shutdown_closes_the_udp_service_that_was_opened()
     {
         await _module.OnShutdownAsync();
