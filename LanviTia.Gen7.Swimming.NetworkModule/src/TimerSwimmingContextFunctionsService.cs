@@ -1485,7 +1485,6 @@ namespace LanviTia.Gen7.Swimming.NetworkModule
                 foundSettings.FarEndCableHarnessPool = TimingControllerInterface.MaxSimultaneousCourses > 1 ? settings.FarEndCableHarnessPool : 1;
 
                 foundSettings.TimerStartInputSpeedLightSegment = settings.TimerStartInputSpeedLightSegment;
-                foundSettings.TimerStartInputPool = settings.TimerStartInputPool;
                 foundSettings.TimerStartInputEnd = settings.TimerStartInputEnd;
                 foundSettings.NearEndCableHarnessEnd = settings.NearEndCableHarnessEnd;
                 foundSettings.FarEndCableHarnessEnd = settings.FarEndCableHarnessEnd;

@@ -6,6 +6,7 @@ using AutoMapper;
 using LanviTia.CommonData.Enums;
 using LanviTia.Gen7.Swimming.Common;
 using LanviTia.Gen7.Swimming.Common.DatabaseModels;
+using LanviTia.Gen7.Swimming.Common.Enums;
 using LanviTia.Gen7.Swimming.Common.Helpers;
 using LanviTia.Gen7.Swimming.Common.Interfaces;
 using LanviTia.Gen7.Swimming.Common.OtherModels;
@@ -251,6 +252,23 @@ public sealed class NetworkModuleTests : IClassFixture<SwimmingDatabaseFixture>,
         var records = await scope.ServiceProvider.GetRequiredService<TimerSwimmingContextFunctionsService>().GetRecordTimesForEventAsync(record.SwimEventId, "SwimEvent");
 
         Assert.Equal(40, Assert.Single(records).SwimEvent?.EventNumber);
+    }
+
+    [Fact]
+    public async Task A_single_course_serial_controller_stores_timer_start_input_pool_1_whatever_pool_is_asked()
+    {
+        // A repository of its own: the fixture's tracks the settings row.
+        using var repository = new SwimmingRepository(NullLogger<SwimmingRepository>.Instance);
+        var service = new TimerSwimmingContextFunctionsService(null!, null!, repository, NullLogger<TimerSwimmingContextFunctionsService>.Instance, _events)
+        {
+            TimingControllerInterface = Fake<ITimingControllerInterface>.With(("BackplaneType", _ => BackplaneType.Serial), ("MaxSimultaneousCourses", _ => 1))
+        };
+        var settings = repository.GetSingleReadOnly<SwimmingSettings>(s => s.Id == 1);
+        settings.TimerStartInputPool = 2;
+
+        await service.UpdateSwimmingSettingsAsync(settings);
+
+        Assert.Equal(1, repository.GetSingleReadOnly<SwimmingSettings>(s => s.Id == 1).TimerStartInputPool);
     }
 
     [Fact]
