@@ -94,6 +94,31 @@ public class DataTests
         }
     }
 
+    [Fact]
+    public void DeletingAJudgeWhoRefereesAnEventLeavesTheEventWithNoReferee()
+    {
+        int eventId;
+        using (var repository = NewRepository())
+        {
+            repository.Initialize();
+            var meet = new DivingMeet { Title = "Judges Night", StartDate = new DateTime(2024, 3, 9) };
+            var evt = NewEvent(1, "Ed Fox");
+            evt.DivingMeet = meet;
+            meet.Events.Add(evt);
+            repository.Add(meet);
+            eventId = evt.Id;
+            repository.Remove(evt.Referee);
+            repository.Remove(evt.AsstReferee);
+        }
+
+        using (var repository = NewRepository())
+        {
+            var stored = repository.GetSingle<DivingEvent>(e => e.Id == eventId, "Referee", "AsstReferee");
+            Assert.Null(stored.RefereeId);
+            Assert.Null(stored.AsstReferee);
+        }
+    }
+
     private sealed class MeetManagementLine : IDivingMeetManagement
     {
         public event EventHandler<MeetManagementReceivedEventArgs> NewEventReceived;

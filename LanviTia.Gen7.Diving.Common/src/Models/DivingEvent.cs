@@ -64,7 +64,7 @@ namespace LanviTia.Gen7.Diving.Common.Models
             set => SetProperty(ref _asstReferee, value);
         }
 
-        public int AsstRefereeId { get; set; }
+        public int? AsstRefereeId { get; set; }
 
         public string CustomAgeGroupString
         {
@@ -198,7 +198,7 @@ namespace LanviTia.Gen7.Diving.Common.Models
             set => SetProperty(ref _referee, value);
         }
 
-        public int RefereeId { get; set; }
+        public int? RefereeId { get; set; }
 
         public DateTime? StartTime
         {

@@ -225,7 +225,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                         .ValueGeneratedOnAdd()
                         .HasColumnType("INTEGER");
 
-                    b.Property<int>("AsstRefereeId")
+                    b.Property<int?>("AsstRefereeId")
                         .HasColumnType("INTEGER");
 
                     b.Property<string>("CustomAgeGroupString")
@@ -285,7 +285,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.Property<string>("PanelBRoundsString")
                         .HasColumnType("TEXT");
 
-                    b.Property<int>("RefereeId")
+                    b.Property<int?>("RefereeId")
                         .HasColumnType("INTEGER");
 
                     b.Property<DateTime?>("StartTime")
@@ -833,8 +833,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.HasOne("LanviTia.Gen7.Diving.Common.Models.Judge", "AsstReferee")
                         .WithMany()
                         .HasForeignKey("AsstRefereeId")
-                        .OnDelete(DeleteBehavior.SetNull)
-                        .IsRequired();
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     // Deleting a meet removes its events. Through the configured cascades, that in
                     // turn removes their divers, sub-events, panel judges and awards.
@@ -855,8 +854,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.HasOne("LanviTia.Gen7.Diving.Common.Models.Judge", "Referee")
                         .WithMany()
                         .HasForeignKey("RefereeId")
-                        .OnDelete(DeleteBehavior.SetNull)
-                        .IsRequired();
+                        .OnDelete(DeleteBehavior.SetNull);
 
                     b.Navigation("AsstReferee");
 

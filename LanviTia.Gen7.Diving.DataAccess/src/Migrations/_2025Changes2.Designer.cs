@@ -133,7 +133,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                 b =>
                 {
                     b.Property<int>("Id").ValueGeneratedOnAdd().HasColumnType("INTEGER");
-                    b.Property<int>("AsstRefereeId").HasColumnType("INTEGER");
+                    b.Property<int?>("AsstRefereeId").HasColumnType("INTEGER");
                     b.Property<string>("CustomAgeGroupString").HasColumnType("TEXT");
                     b.Property<string>("CutDescriptionString").HasColumnType("TEXT");
                     b.Property<int>("DiverOrder").HasColumnType("INTEGER");
@@ -153,7 +153,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.Property<int>("NumberOfRounds").HasColumnType("INTEGER");
                     b.Property<string>("PanelARoundsString").HasColumnType("TEXT");
                     b.Property<string>("PanelBRoundsString").HasColumnType("TEXT");
-                    b.Property<int>("RefereeId").HasColumnType("INTEGER");
+                    b.Property<int?>("RefereeId").HasColumnType("INTEGER");
                     b.Property<DateTime?>("StartTime").HasColumnType("TEXT");
                     b.Property<string>("Tag").HasColumnType("TEXT");
                     b.Property<int?>("UpperAge").HasColumnType("INTEGER");
@@ -447,8 +447,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.HasOne("LanviTia.Gen7.Diving.Common.Models.Judge", "AsstReferee")
                         .WithMany()
                         .HasForeignKey("AsstRefereeId")
-                        .OnDelete(DeleteBehavior.SetNull)
-                        .IsRequired();
+                        .OnDelete(DeleteBehavior.SetNull);
                     b.HasOne("LanviTia.Gen7.Diving.Common.Models.DivingMeet", "DivingMeet")
                         .WithMany("EventsDb")
                         .HasForeignKey("DivingMeetId")
@@ -465,8 +464,7 @@ namespace LanviTia.Gen7.Diving.DataAccess.Migrations
                     b.HasOne("LanviTia.Gen7.Diving.Common.Models.Judge", "Referee")
                         .WithMany()
                         .HasForeignKey("RefereeId")
-                        .OnDelete(DeleteBehavior.SetNull)
-                        .IsRequired();
+                        .OnDelete(DeleteBehavior.SetNull);
                     b.Navigation("AsstReferee");
                     b.Navigation("DivingMeet");
                     b.Navigation("JudgePattern");
