@@ -103,6 +103,12 @@ public class ScoringTests
     }
 
     [Fact]
+    public void JudgesEvaluationOfAnEventWithNoDiversHasNoRows()
+    {
+        Assert.Empty(JudgesEvalData.GetEvalData(Event(5, 1, false)));
+    }
+
+    [Fact]
     public void RunningOrderGoesRoundByRoundAndSkippedDivesGoLast()
     {
         var evt = Event(5, 1, false, new[] { 7m }, new[] { 7m }, new[] { 7m });

@@ -210,8 +210,8 @@ namespace LanviTia.Gen7.Diving.Common.ReportData
                     sectionData.Add(divEval);
                 }
 
-                // Dividing by zero throws when no diver was kept.
-                pj.JudgeVarianceNumber /= pj.JudgeVarianceCount; // Finish calculation for Judge Variance.
+                // With no diver counted the sum is 0 and stays 0, with no division by zero.
+                pj.JudgeVarianceNumber /= Math.Max(pj.JudgeVarianceCount, 1); // Finish calculation for Judge Variance.
                 // When no award fell on either side of the margin, this is 0/0 in double and the
                 // text shows NaN.
                 pj.PercentInsideMargin = ((double)pj.InsideMargin / (pj.InsideMargin + pj.OutsideMargin)).ToString("P2");

@@ -321,8 +321,8 @@ namespace LanviTia.Gen7.Diving.Services
                 }
 
                 // The per-diver averages are averaged again across divers, so each diver weighs
-                // equally whatever their number of dives.
-                sum.JudgeVarianceNumber /= sum.JudgeVarianceCount;
+                // equally whatever their number of dives. With no diver counted the sum stays 0.
+                sum.JudgeVarianceNumber /= Math.Max(sum.JudgeVarianceCount, 1);
                 // Percentage of dives with a margin result that fell inside the margin, e.g. 18
                 // inside and 2 outside gives 90.00 %.
                 sum.PercentInsideMargin = ((double)sum.InsideMargin / (sum.InsideMargin + sum.OutsideMargin)).ToString("P2");
