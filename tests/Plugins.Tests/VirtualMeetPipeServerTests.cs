@@ -55,15 +55,23 @@ namespace Plugins.Tests
             Assert.Equal(new[] { "40", "35", "12", "9" }, new[] { 1, 2, 3, 4 }.Select(slot => VirtualDataStore.GetNumericTeamScore(1, slot)));
         }
 
+        /// <summary>
+        /// The message written and read back with the pipe's framing (length-prefixed MessageBase).
+        /// </summary>
+        private static MessageBase OverThePipe(MessageBase sent)
+        {
+            var stream = new MemoryStream();
+            Serializer.SerializeWithLengthPrefix(stream, sent, PrefixStyle.Base128);
+            stream.Position = 0;
+            return Serializer.DeserializeWithLengthPrefix<MessageBase>(stream, PrefixStyle.Base128);
+        }
+
         [Fact]
         public void Start_message_keeps_its_pool_and_times_on_the_pipe()
         {
             var sent = new StartMessage { PoolNumber = 2, LocalStartTime = new DateTime(2024, 5, 1, 10, 0, 0), ServerReceiveTime = new DateTime(2024, 5, 1, 10, 0, 1) };
-            var stream = new MemoryStream();
-            Serializer.SerializeWithLengthPrefix<MessageBase>(stream, sent, PrefixStyle.Base128);
-            stream.Position = 0;
 
-            var received = (StartMessage)Serializer.DeserializeWithLengthPrefix<MessageBase>(stream, PrefixStyle.Base128);
+            var received = (StartMessage)OverThePipe(sent);
 
             Assert.Equal(new object[] { 2, sent.LocalStartTime, sent.ServerReceiveTime },
                 new object[] { received.PoolNumber, received.LocalStartTime, received.ServerReceiveTime });
@@ -73,11 +81,8 @@ namespace Plugins.Tests
         public void Alpha_team_scores_keep_their_rows_on_the_pipe()
         {
             var sent = new AlphaTeamScoresMessage { ScoresData = new List<AlphaTeamScoreDatumMessage> { new AlphaTeamScoreDatumMessage { Rank = "1", Abbreviation = "NHS", Score = 42.5 } } };
-            var stream = new MemoryStream();
-            Serializer.SerializeWithLengthPrefix<MessageBase>(stream, sent, PrefixStyle.Base128);
-            stream.Position = 0;
 
-            var received = (AlphaTeamScoresMessage)Serializer.DeserializeWithLengthPrefix<MessageBase>(stream, PrefixStyle.Base128);
+            var received = (AlphaTeamScoresMessage)OverThePipe(sent);
 
             Assert.Equal(new object[] { "1", "NHS", 42.5 }, received.ScoresData?.SelectMany(d => new object[] { d.Rank, d.Abbreviation, d.Score }));
         }

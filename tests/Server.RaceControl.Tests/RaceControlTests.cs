@@ -189,24 +189,33 @@ public class RaceControlTests
         await container.Resolve<LanviTia.Gen7.Swimming.RaceControlModule.RaceControlModule>().OnShutdownAsync();
     }
 
-    [Fact]
-    public async Task A_race_from_a_button_finish_end_to_a_pad_finish_end_finishes_on_its_last_length()
+    /// <summary>
+    /// StartServer, then course 1 active on the stored session with the event's first heat up.
+    /// </summary>
+    private static async Task<(UnityContainerExtension Container, IServerCourseController Course, ITimingControllerInterface Tci)> StartHeatOnCourse1(
+        Action<SessionSpecificSettings, SwimEvent>? setUp = null)
     {
-        // 75 m in a 25 m pool from the far end, whose primary finish is buttons, to the near end's pads.
-        var (container, _, sessionId, eventId) = await StartServer((settings, swimEvent) =>
-        {
-            settings.FarEndPrimaryFinish = FinishType.ButtonsWithoutSplits;
-            swimEvent.Distance = 75;
-            swimEvent.StartEnd = TimingEventEnd.Far;
-        });
+        var (container, _, sessionId, eventId) = await StartServer(setUp);
         var system = container.Resolve<IServerSystemController>();
         var course = system.GetControllerForCourse(1);
         await system.ActivateCourse(1);
         await course.CurrentSessionChanged(sessionId);
         await course.ChangeEventHeatById(eventId, -1);
+        return (container, course, container.Resolve<ITimingControllerInterface>());
+    }
+
+    [Fact]
+    public async Task A_race_from_a_button_finish_end_to_a_pad_finish_end_finishes_on_its_last_length()
+    {
+        // 75 m in a 25 m pool from the far end, whose primary finish is buttons, to the near end's pads.
+        var (container, course, tci) = await StartHeatOnCourse1((settings, swimEvent) =>
+        {
+            settings.FarEndPrimaryFinish = FinishType.ButtonsWithoutSplits;
+            swimEvent.Distance = 75;
+            swimEvent.StartEnd = TimingEventEnd.Far;
+        });
 
         // The near-end touch after the first length is a split; the one after the third is the finish.
-        var tci = container.Resolve<ITimingControllerInterface>();
         await tci.SimulatorInjectStart(1, TimingEventEnd.Far, true, 0);
         await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(20).Ticks);
         await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(50).Ticks);
@@ -218,15 +227,9 @@ public class RaceControlTests
     [Fact]
     public async Task A_pad_touch_after_a_promoted_backup_finish_is_kept_on_the_finish_split()
     {
-        var (container, _, sessionId, eventId) = await StartServer();
-        var system = container.Resolve<IServerSystemController>();
-        var course = system.GetControllerForCourse(1);
-        await system.ActivateCourse(1);
-        await course.CurrentSessionChanged(sessionId);
-        await course.ChangeEventHeatById(eventId, -1);
+        var (container, course, tci) = await StartHeatOnCourse1();
 
         // Lane 1's buttons finish it and the backup is promoted; its pad then registers late.
-        var tci = container.Resolve<ITimingControllerInterface>();
         await tci.SimulatorInjectStart(1, TimingEventEnd.Near, true, 0);
         await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.Pad, true, S(30).Ticks);
         await tci.SimulatorInjectEvent(1, 1, TimingEventEnd.Near, TimingEventType.ButtonA, true, S(61).Ticks);
